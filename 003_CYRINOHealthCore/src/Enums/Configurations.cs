@@ -1,0 +1,13 @@
+namespace CYRINO.Health.Core.Enums
+{
+    /// <summary>
+    /// Build environment.
+    /// </summary>
+    public enum Configurations
+    {
+        Prod,
+        Staging,
+        QA,
+        Debug
+    }
+}

@@ -1,0 +1,11 @@
+namespace CYRINO.Health.Core.Enums
+{
+	/// <summary>
+	/// Which set of clubs a location list shows.
+	/// </summary>
+	public enum LocationFilterType
+	{
+		NearYou,
+		AllClubs
+    }
+}

@@ -1,0 +1,15 @@
+namespace CYRINO.Health.Core.Enums
+{
+    /// <summary>
+    /// Bottom bar tab; None means no tab selected.
+    /// </summary>
+    public enum TabBarType
+    {
+        Home,
+        Training,
+        Programs,
+        Articles,
+        More,
+        None
+    }
+}

@@ -1,0 +1,13 @@
+namespace CYRINO.Health.Core.Enums
+{
+	/// <summary>
+	/// Kind of toast message shown.
+	/// </summary>
+	public enum ToastType
+	{
+		Default,
+        NoInternet,
+        Close,
+        CoachSchedule
+	}
+}

@@ -1,0 +1,25 @@
+using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using CYRINO.Health.Core.Modules.Login.Services.Entities.Db;
+
+namespace CYRINO.Health.Core.Modules.Login.Services
+{
+    /// <summary>
+    /// In-app messages of a member, read from the local store.
+    /// </summary>
+    public interface ILocalMessageService
+    {
+        /// <summary>
+        /// The party id is nullable in these calls.
+        /// </summary>
+        List<DBMessage> ReadSavedMessages(int? partyId);
+        void DeleteMessage(int id);
+        int GetUnreadCount(int? partyId);
+        /// <summary>
+        /// Fetches new messages from the server for the party id.
+        /// </summary>
+        Task RequestNewMessages(int? partyId);
+        DateTime GetLastUpdatedDate(int? partyId);
+    }
+}

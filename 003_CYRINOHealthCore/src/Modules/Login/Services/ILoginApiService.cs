@@ -1,0 +1,34 @@
+using CYRINO.Health.Core.Entity.Net;
+using CYRINO.Health.Core.Services.Api;
+using CYRINO.Health.Core.ReviewsManager.Interface;
+using CYRINO.Health.Core.Modules.MyPlan.ViewModel;
+using CYRINO.Health.Core.Modules.MyPlan.ActivityService;
+using CYRINO.Health.Core.Database.Sqlite;
+
+using System.Threading.Tasks;
+using CYRINO.Health.Core.Modules.GoalFeature.Services;
+using CYRINO.Health.Core.Utils;
+using CYRINO.Health.Core.Interfaces;
+using CYRINO.Health.Core.Services.Membership;
+using CYRINO.Health.Core.Configuration;
+using CYRINO.Health.Core.Services;
+using CYRINO.Health.Core.Services.Configuration;
+
+namespace CYRINO.Health.Core.Modules.Login.Services
+{
+    /// <summary>
+    /// Login, coaching status and member profile calls.
+    /// </summary>
+    public interface ILoginApiService
+    {
+        /// <summary>
+        /// Signs in with the username and password.
+        /// </summary>
+        Task<ResponseWrapper<LoginResponse>> LoginAsync(string username, string password, System.Threading.CancellationToken token);
+        Task<ResponseWrapper<CoachingStatus>> GetCoachingStatusInfo(string ssoid, System.Threading.CancellationToken token);
+        /// <summary>
+        /// Fetching the profile needs a profile token as well as the sso id.
+        /// </summary>
+        Task<ResponseWrapper<Member>> GetMemberProfile(string ssoid, string profileToken, System.Threading.CancellationToken token);
+    }
+}

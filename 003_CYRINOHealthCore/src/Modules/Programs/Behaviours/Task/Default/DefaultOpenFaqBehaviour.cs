@@ -1,0 +1,22 @@
+using CYRINO.Health.Core.Modules.Programs.ViewModels.WeekDetails.Abstractions;
+using CYRINO.Health.Core.ViewModels;
+using CYRINO.Health.Core.ViewModels.Interfaces;
+using MvvmCross.Platform;
+
+namespace CYRINO.Health.Core.Modules.Programs.Behaviours.Task.Default
+{
+    /// <summary>
+    /// Shows ContentUri in a simple web page. If no IWebOpener is registered, it does nothing.
+    /// </summary>
+    public class DefaultOpenFaqBehaviour : ITaskOpenBehaviour
+    {
+        public virtual void Open(BaseTaskListItemViewModel task, IBaseViewModel parent)
+        {
+            if (Mvx.TryResolve<IWebOpener>(out var webOpener))
+            {
+                webOpener.OpenSimpleWebPage(task.ContentUri,
+                    task.ContentName);
+            }
+        }
+    }
+}

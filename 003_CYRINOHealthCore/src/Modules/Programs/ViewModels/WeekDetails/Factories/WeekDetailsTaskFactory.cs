@@ -1,0 +1,193 @@
+using System;
+using CYRINO.Health.Core.Modules.Programs.ViewModels.WeekDetails.Abstractions;
+using CYRINO.Health.Core.Modules.Programs.ViewModels.WeekDetails.TaskListItems;
+using CYRINO.Health.Core.Modules.Programs.Behaviours.Task.Default;
+using CYRINO.Health.Core.Modules.Programs.Behaviours.Task.WeekDetails;
+using CYRINO.Health.Core.Modules.Programs.Behaviours.Task.WeekDetails.VoteBehaviour;
+using CYRINO.ProgramService.Dto;
+using MvvmCross.Platform;
+using MvvmCross.Plugins.Messenger;
+using CYRINO.Health.Core.Interfaces;
+
+namespace CYRINO.Health.Core.Modules.Programs.ViewModels.WeekDetails.Factories
+{
+    /// <summary>
+    /// Maps each session content type to a task list item view model with the open and vote
+    /// behaviours it needs; one new item per call, nothing cached.
+    /// </summary>
+    public class WeekDetailsTaskFactory : ITaskFactory
+	{
+        /// <summary>
+        /// Position is copied onto every item as given; content must not be null, since its type
+        /// and prompt are read first.
+        /// </summary>
+        public BaseTaskListItemViewModel Create(IProgramStatusDataManager statusManager, Interfaces.ISessionContentModel content, int position)
+        {
+            // The post-action prompt becomes the dialog text for the item types that show a dialog
+            // after the action.
+            var tempDialogText = content.PostActionPrompt;
+            // A single messenger instance is resolved per call and shared by whichever item is
+            // built.
+            var messenger = Mvx.Resolve<IMvxMessenger>();
+			switch (content.ContentType)
+			{
+				case ContentType.Article:
+					return new TaskListItemVotableViewModel(tempDialogText, content, messenger)
+					{
+						OpenBehaviour = new DefaultOpenTextBehaviour(),
+						Position = position
+					};
+				case ContentType.Photo:
+					return new TaskListItemVotableViewModel(tempDialogText, content, messenger)
+					{
+						OpenBehaviour = new DefaultOpenImageBehaviour(),
+						Position = position
+					};
+				case ContentType.Rte:
+					return new TaskListItemVotableViewModel(tempDialogText, content, messenger)
+					{
+						OpenBehaviour = new DefaultOpenHtmlBehaviour(),
+						Position = position
+					};
+				// Only some types get a vote behaviour; items built without one keep whatever
+				// default the item view model provides.
+				case ContentType.Video:
+					return new TaskListItemVotableViewModel(tempDialogText, content, messenger)
+					{
+						OpenBehaviour = new WeekDetailsOpenVideoBehaviour(statusManager, Mvx.Resolve<INativeVideoPlayerOpener>()),
+						VoteBehaviour = new WeekDetailsTaskVotableBehaviour(statusManager),
+						Position = position
+					};
+				case ContentType.Audio:
+					return new TaskListItemVotableViewModel(tempDialogText, content, messenger)
+					{
+						OpenBehaviour = new DefaultOpenAudioBehaviour(),
+						Position = position
+					};
+				case ContentType.Document:
+					return new TaskListItemVotableViewModel(tempDialogText, content, messenger)
+					{
+						OpenBehaviour = new WeekDetailsOpenDocumentBehaviour(statusManager),
+						VoteBehaviour = new WeekDetailsTaskVotableBehaviour(statusManager),
+						Position = position
+					};
+				case ContentType.ProgramGoalSetting:
+					return new TaskListItemSetProgramGoalViewModel(content)
+					{
+						OpenBehaviour = new WeekDetailsSetProgramGoalBehaviour(statusManager),
+						Position = position
+					};
+				// The nested initializer sets IsCancelVisible on the DialogModel object the
+				// constructor created, so that object must exist before this runs.
+				case ContentType.ProgramGoalTracking:
+					return new TaskListItemTrackProgramGoalViewModel(messenger, tempDialogText, content)
+					{
+						OpenBehaviour = new WeekDetailsTrackProgramGoalBehaviour (statusManager),
+						DialogModel = { IsCancelVisible = true },
+						Position = position
+					};
+				// Title is fixed here rather than taken from the content, so every tracking item
+				// of this type shows the same label.
+				case ContentType.SessionGroupGoalTracking:
+					return new TaskListItemTrackWeekGoalViewModel(messenger, tempDialogText, content)
+					{
+						OpenBehaviour = new WeekDetailsTrackSessionGroupGoalBehaviour(statusManager),
+						VoteBehaviour = new WeekDetailsTaskTrackWeakGoalVotableBehaviour(statusManager),
+						Title="behavioral goal",
+						DialogModel = { IsCancelVisible = true },
+						Position = position
+					};
+				case ContentType.SessionGroupGoalSetting:
+					return new TaskListItemSetWeekGoalViewModel(content)
+					{
+						OpenBehaviour = new WeekDetailsSetSessionGroupGoalBehaviour(statusManager),
+						Position = position
+					};
+				case ContentType.Measurement:
+					return new TaskListItemMeasaureViewModel(content)
+					{
+						OpenBehaviour = new WeekDetailsRecordMeasurementsBehaviour(statusManager),
+						Position = position
+					};
+				case ContentType.WorkoutContent:
+					return new TaskListItemVotableViewModel(tempDialogText, content, messenger)
+					{
+						OpenBehaviour = new WeekDetailsOpenWorkoutBehaviour(statusManager),
+						VoteBehaviour = new WeekDetailsTaskVotableBehaviour(statusManager),
+						Position = position
+					};
+				case ContentType.ExerciseContent:
+					return new TaskListItemVotableViewModel(tempDialogText, content, messenger)
+					{
+						OpenBehaviour = new WeekDetailsOpenExerciseBehaviour(statusManager),
+						VoteBehaviour = new WeekDetailsTaskVotableBehaviour(statusManager),
+						Position = position
+					};
+				case ContentType.AlbevanSurveyContent:
+					return new TaskListItemSurveyViewModel(content)
+					{
+						OpenBehaviour = new WeekDetailsOpenSurveyBehaviour(statusManager),
+						Position = position
+					};
+				case ContentType.Faq:
+					return new TaskListItemVotableViewModel(tempDialogText, content, messenger)
+					{
+						OpenBehaviour = new WeekDetailsOpenFaqBehaviour(statusManager),
+						VoteBehaviour = new WeekDetailsTaskVotableBehaviour(statusManager),
+						Position = position
+					};
+				case ContentType.WebUrl:
+					return new TaskListItemVotableViewModel(tempDialogText, content, messenger)
+					{
+						OpenBehaviour = new WeekDetailsOpenWebUrlBehaviour(statusManager),
+						VoteBehaviour = new WeekDetailsTaskVotableBehaviour(statusManager),
+						Position = position
+					};
+				case ContentType.VideoFilter:
+					return new TaskListItemVotableViewModel(tempDialogText, content, messenger)
+					{
+						OpenBehaviour = new DefaultOpenVideoFilterBehaviour(),
+						Position = position
+					};
+				case ContentType.GroupFitnessVideo:
+					return new TaskListItemVotableViewModel(tempDialogText, content, messenger)
+					{
+						OpenBehaviour = new WeekDetailsOpenGroupFitnessVideoBehaviour(statusManager),
+						VoteBehaviour = new WeekDetailsTaskVotableBehaviour(statusManager),
+						Position = position
+					};
+				// This item is given an open behaviour that does nothing, so tapping it has no
+				// effect.
+				case ContentType.Recovery:
+					return new TaskListItemRecoveryViewModel(content)
+					{
+						OpenBehaviour = new DoNothingBehaviour(),
+						Position = position
+					};
+				case ContentType.CompleteProgram:
+					return new TaskListItemCompleteProgram(content)
+					{
+						OpenBehaviour = new WeakDetailsCompleteProgramBehaviour(),
+						Position = position
+					};
+				case ContentType.TrainingRun:
+					return new TaskListItemTrainingRunViewModel(content)
+					{
+						OpenBehaviour = new WeekDetailsOpenTrainingRunBehaviour(),
+						Position = position
+					};
+				case ContentType.Recipe:
+					return new TaskListItemRecipeViewModel(content)
+					{
+						OpenBehaviour = new WeakDetailsRecipeBehaviour(),
+						Position = position
+					};
+				// Any content type without a case, including ones added to the enum later, throws
+				// here, so the caller fails instead of getting a null item.
+				default:
+					throw new ArgumentOutOfRangeException(string.Format("Wrong content type {0}", content.ContentType));
+			}
+        }
+
+    }
+}

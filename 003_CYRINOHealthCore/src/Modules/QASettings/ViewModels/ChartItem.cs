@@ -1,0 +1,13 @@
+using CYRINO.Health.Core.Resources;
+using CYRINO.Health.Core.ViewModels.Charts;
+
+namespace CYRINO.Health.Core.Modules.QASettings.ViewModels
+{
+	/// <summary>
+	/// Holds one numeric value for a chart.
+	/// </summary>
+	public class ChartItem
+	{
+		public double Value { get; set; }
+	}
+}

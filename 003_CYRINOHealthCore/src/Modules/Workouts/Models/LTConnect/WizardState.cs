@@ -1,0 +1,13 @@
+namespace CYRINO.Health.Core.Modules.Workouts.Models.LTConnect
+{
+   /// <summary>
+   /// The steps of the wizard; the member spelled Quetion keeps that spelling.
+   /// </summary>
+   public enum WizardState
+    {
+        DetailedHeartRateZoneQuetion,
+        AnaerobicThresholdQuestion,
+        PerceivedAT,
+        Experience,
+    }
+}

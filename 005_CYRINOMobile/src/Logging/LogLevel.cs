@@ -1,0 +1,13 @@
+namespace CYRINO.Mobile.Logging {
+    /// <summary>
+    /// Ordered by detail; Logger compares the numbers, so a higher value lets more messages
+    /// through.
+    /// </summary>
+    public enum LogLevel {
+        NoLog = 0,
+        Error = 1,
+        Warn = 2,
+        Debug = 3,
+        Trace = 4
+    }
+}

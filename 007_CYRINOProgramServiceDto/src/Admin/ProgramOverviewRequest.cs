@@ -1,0 +1,43 @@
+using System;
+using System.Collections.Generic;
+
+namespace CYRINO.ProgramService.Dto.Admin
+{
+    /// <summary>
+    /// Write model for a program overview; StartDate is required here while the response allows
+    /// null.
+    /// </summary>
+    public class ProgramOverviewRequest
+    {
+        public Guid ProgramId { get; set; }
+        public string Name { get; set; }
+        public ProgramTypes ProgramType { get; set; }
+        public DateTime StartDate { get; set; }
+        public DateTime? InactiveDate { get; set; }
+        public int? OrderBy { get; set; }
+        public int ProductId { get; set; }
+        public string PurchaseUrl { get; set; }
+        public double Price { get; set; }
+        public int CouponCode { get; set; }
+        public string Description { get; set; }
+        public virtual ICollection<string> ProgramFocus { get; set; }
+        public string VideoUrl { get; set; }
+        public string ImageUrl { get; set; }
+        public string SessionPanelImageUrl { get; set; }
+        public string TileImageUrl { get; set; }
+        public string RegistrationRequestEmailCode { get; set; }
+        public ProgramProgressions ProgressionType { get; set; }
+        public string CompletionTitle { get; set; }
+        public string CompletionMessage { get; set; }
+        public string MinimumMobileAppVersion { get; set; }
+        /// <summary>
+        /// Defaults to false, so omitting the field creates a paid program.
+        /// </summary>
+        public bool IsFreeProgram { get; set; } = false;
+        public PlatformFilter Platform { get; set; }
+        public string MobileHomeScreenImageUrl { get; set; }
+        public string MobileProgramNameSmall { get; set; }
+        public string MobileMarketingText1 { get; set; }
+        public string MobileMarketingText2 { get; set; }
+    }
+}

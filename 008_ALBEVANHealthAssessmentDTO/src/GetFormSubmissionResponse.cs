@@ -1,0 +1,7 @@
+namespace ALBEVAN.HealthAssessment.DTO
+{    
+    /// <summary>
+    /// Same shape as Submission, named for the get-submission reply.
+    /// </summary>
+    public class GetFormSubmissionResponse : Submission { }
+}

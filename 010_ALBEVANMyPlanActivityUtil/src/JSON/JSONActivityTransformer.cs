@@ -1,0 +1,53 @@
+using System.IO;
+using System.Text;
+using ALBEVAN.MyPlan.ActivityUtil.Model;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Serialization;
+
+namespace ALBEVAN.MyPlan.ActivityUtil.JSON
+{
+    public class JSONActivityTransformer : IActivitySerializer, IActivityDeserializer
+    {
+        public void Serialize(Activity activity, Stream stream)
+        {
+            Serialize(activity, stream, true);
+        }
+
+        public void Serialize(Activity activity, Stream stream, bool includeTypeInfo)
+        {
+            activity.PopulateCalculatedFields();
+
+            var jsonSerializerSettings = new JsonSerializerSettings
+            {
+                ContractResolver = new CamelCasePropertyNamesContractResolver(),
+                NullValueHandling = NullValueHandling.Ignore
+            };
+            if (includeTypeInfo)
+            {
+                jsonSerializerSettings.TypeNameHandling = TypeNameHandling.Objects;
+            }
+            var jsonPayload = JsonConvert.SerializeObject(activity, jsonSerializerSettings);
+            var payloadBytes = Encoding.UTF8.GetBytes(jsonPayload);
+            stream.Write(payloadBytes, 0, payloadBytes.Length);
+        }
+
+
+        public Activity Deserialize(Stream stream)
+        {
+            var sr = new StreamReader(stream);
+            return Deserialize(sr.ReadToEnd());
+        }
+
+        public Activity Deserialize(string jsonData)
+        {
+            var jsonSerializerSettings = new JsonSerializerSettings
+            {
+                ContractResolver = new CamelCasePropertyNamesContractResolver(),
+                TypeNameHandling = TypeNameHandling.Objects,
+            };
+
+            return JsonConvert.DeserializeObject<Activity>(jsonData, jsonSerializerSettings);
+            
+        }
+    }
+}
