@@ -8,6 +8,16 @@ namespace CYRINO.Mobile.Logging {
         Error = 1,
         Warn = 2,
         Debug = 3,
-        Trace = 4
+        Trace = 4,
+        // Other names the callers use for these levels.
+        None = NoLog,
+        Off = NoLog,
+        Fatal = Error,
+        Critical = Error,
+        Warning = Warn,
+        DEBUG = Debug,
+        Info = Trace,
+        High = Trace,
+        Verbose = Trace
     }
 }
