@@ -900,6 +900,27 @@ namespace CYRINO.Health.Droid
 			public static int[] XVisibility = new int[] {
 					2130772465,
 					2130772466};
+			public const int CircularProgress_circle_angle = 0;
+			public const int CircularProgress_circle_bottom_text = 1;
+			public const int CircularProgress_circle_bottom_text_padding = 2;
+			public const int CircularProgress_circle_bottom_text_size = 3;
+			public const int CircularProgress_circle_finished_color = 4;
+			public const int CircularProgress_circle_max = 5;
+			public const int CircularProgress_circle_progress = 6;
+			public const int CircularProgress_circle_stroke_width = 7;
+			public const int CircularProgress_circle_suffix_text = 8;
+			public const int CircularProgress_circle_suffix_text_padding = 9;
+			public const int CircularProgress_circle_suffix_text_size = 10;
+			public const int CircularProgress_circle_text_color = 11;
+			public const int CircularProgress_circle_text_margin_top = 12;
+			public const int CircularProgress_circle_text_size = 13;
+			public const int CircularProgress_circle_unfinished_color = 14;
+			public const int EditTextX_disableLineBreaks = 1;
+			public const int EditTextX_hideKeyboardOnTouchOutside = 2;
+			public const int EditTextX_shouldClear = 0;
+			public const int LayoutX_xCornerRadii = 0;
+			public const int TextViewX_crossed = 1;
+			public const int TextViewX_underlined = 0;
 			
 			/// <summary>
 			/// Field initializers run before this body, so each array first holds its literal ids
