@@ -5,7 +5,6 @@ namespace MaterialCalendarLibrary;
 
 public partial class MaterialCalendarView : global::Android.Views.ViewGroup
 {
-    private static global::System.Delegate? cb_setOnRangeSelectedListener_Lcom_dorberel_materialcalendarview_OnRangeSelectedListener_;
     /// <summary>
     /// The delegate is built once and then reused. If two threads race here, each may create one,
     /// and either is valid because both wrap the same static method.
@@ -60,7 +59,6 @@ public partial class MaterialCalendarView : global::Android.Views.ViewGroup
     }
 #pragma warning restore 0169
 
-    private static global::System.Delegate? cb_setSelectedDate_Ljava_util_Calendar_;
     private static global::System.Delegate GetSetSelectedDate_Ljava_util_Calendar_Handler()
     {
         if (cb_setSelectedDate_Ljava_util_Calendar_ == null)
@@ -95,7 +93,6 @@ public partial class MaterialCalendarView : global::Android.Views.ViewGroup
     }
 #pragma warning restore 0169
 
-    private static global::System.Delegate? cb_setSelectedDate_Ljava_util_Date_;
     private static global::System.Delegate GetSetSelectedDate_Ljava_util_Date_Handler()
     {
         if (cb_setSelectedDate_Ljava_util_Date_ == null)
@@ -129,7 +126,6 @@ public partial class MaterialCalendarView : global::Android.Views.ViewGroup
     }
 #pragma warning restore 0169
 
-    private static global::System.Delegate? cb_setTileHeightDp_I;
     private static global::System.Delegate GetSetTileHeightDp_IHandler()
     {
         if (cb_setTileHeightDp_I == null)
@@ -161,7 +157,6 @@ public partial class MaterialCalendarView : global::Android.Views.ViewGroup
     }
 #pragma warning restore 0169
 
-    private static global::System.Delegate? cb_setTileSizeDp_I;
     private static global::System.Delegate GetSetTileSizeDp_IHandler()
     {
         if (cb_setTileSizeDp_I == null)
@@ -193,7 +188,6 @@ public partial class MaterialCalendarView : global::Android.Views.ViewGroup
     }
 #pragma warning restore 0169
 
-    private static global::System.Delegate? cb_setTileWidthDp_I;
     private static global::System.Delegate GetSetTileWidthDp_IHandler()
     {
         if (cb_setTileWidthDp_I == null)
@@ -224,7 +218,6 @@ public partial class MaterialCalendarView : global::Android.Views.ViewGroup
     }
 #pragma warning restore 0169
 
-    private static global::System.Delegate? cb_setTitleFormatter_Lcom_dorberel_materialcalendarview_format_TitleFormatter_;
     private static global::System.Delegate GetSetTitleFormatter_Lcom_dorberel_materialcalendarview_format_TitleFormatter_Handler()
     {
         if (cb_setTitleFormatter_Lcom_dorberel_materialcalendarview_format_TitleFormatter_ == null)
@@ -258,7 +251,6 @@ public partial class MaterialCalendarView : global::Android.Views.ViewGroup
     }
 #pragma warning restore 0169
 
-    private static global::System.Delegate? cb_setTitleMonths_I;
     private static global::System.Delegate GetSetTitleMonths_IHandler()
     {
         if (cb_setTitleMonths_I == null)
@@ -290,7 +282,6 @@ public partial class MaterialCalendarView : global::Android.Views.ViewGroup
     }
 #pragma warning restore 0169
 
-    private static global::System.Delegate? cb_setTitleMonths_arrayLjava_lang_CharSequence_;
     private static global::System.Delegate GetSetTitleMonths_arrayLjava_lang_CharSequence_Handler()
     {
         if (cb_setTitleMonths_arrayLjava_lang_CharSequence_ == null)
@@ -370,7 +361,6 @@ public partial class MaterialCalendarView : global::Android.Views.ViewGroup
         }
     }
 
-    private static global::System.Delegate? cb_setWeekDayFormatter_Lcom_dorberel_materialcalendarview_format_WeekDayFormatter_;
     private static global::System.Delegate GetSetWeekDayFormatter_Lcom_dorberel_materialcalendarview_format_WeekDayFormatter_Handler()
     {
         if (cb_setWeekDayFormatter_Lcom_dorberel_materialcalendarview_format_WeekDayFormatter_ == null)
@@ -400,7 +390,6 @@ public partial class MaterialCalendarView : global::Android.Views.ViewGroup
     }
 #pragma warning restore 0169
 
-    private static global::System.Delegate? cb_setWeekDayLabels_I;
     private static global::System.Delegate GetSetWeekDayLabels_IHandler()
     {
         if (cb_setWeekDayLabels_I == null)
@@ -431,7 +420,6 @@ public partial class MaterialCalendarView : global::Android.Views.ViewGroup
     }
 #pragma warning restore 0169
 
-    private static global::System.Delegate? cb_setWeekDayLabels_arrayLjava_lang_CharSequence_;
     private static global::System.Delegate GetSetWeekDayLabels_arrayLjava_lang_CharSequence_Handler()
     {
         if (cb_setWeekDayLabels_arrayLjava_lang_CharSequence_ == null)
@@ -499,7 +487,6 @@ public partial class MaterialCalendarView : global::Android.Views.ViewGroup
         }
     }
 
-    private static global::System.Delegate? cb_setWeekDayTextAppearance_I;
     private static global::System.Delegate GetSetWeekDayTextAppearance_IHandler()
     {
         if (cb_setWeekDayTextAppearance_I == null)
