@@ -7,6 +7,8 @@ namespace CYRINO.GoalService.Dto.Enums
     {
         Unspecified = 0,
         Behavior = 1,
-        Outcome = 2
+        Outcome = 2,
+        Physical = 3,
+        FreeForm = 4
     }
 }

@@ -8,6 +8,9 @@ namespace CYRINO.GoalService.Dto.Enums
         General = 0,
         Programs = 1,
         SessionGroups = 2,
-        BehaviorGoalTracking = 3
+        BehaviorGoalTracking = 3,
+        // The app sends its own goals as Internal and lists them under target system 3.
+        Internal = 3,
+        Core = 4
     }
 }

@@ -30,6 +30,8 @@ namespace ALBEVAN.HealthAssessment.DTO.Enums
         Select,
         Signature,
         Text,
-        TextArea
+        TextArea,
+        Dropdown,
+        SingleCheckbox
     }
 }
