@@ -319,6 +319,8 @@ namespace Backend
             foreach (var field in fields)
             {
                 field["Comments"] ??= new JsonArray();
+                // The app posts fields without their category; the submission carries the form's.
+                field["Category"] ??= AssessmentForm["Fields"].AsArray().FirstOrDefault(f => (int)f["Id"] == (int)field["Id"])?["Category"]?.DeepClone();
                 var answers = Answers(field);
                 foreach (var rule in AssessmentRecommendations.Where(r => r.FieldId == (int)field["Id"] && answers.Contains(r.Answer)))
                 {
