@@ -1,19 +1,5 @@
-using CYRINO.Health.Core.Modules.Categories.Services.Interfaces;
-using CYRINO.Health.Core.Modules.Categories.Services.Concrete;
-using CYRINO.Health.Core.Modules.Categories.Services.Models;
-using CYRINO.Health.Core.Modules.Common.Services.Interfaces;
-using CYRINO.Health.Core.Modules.Common.Services.Concrete;
-using CYRINO.Health.Core.Modules.Activities.Services.Interfaces;
-using CYRINO.Health.Core.Modules.Activities.Services.Concrete;
 using MvvmCross.Core.ViewModels;
 using CYRINO.Health.Core.Services.Interfaces;
-using CYRINO.Health.Core.Modules.PlanDashboard.ViewModels.PlanShell;
-using CYRINO.Mobile.Infrastructure.Interfaces;
-using CYRINO.Health.Core.Services.Concrete;
-using CYRINO.Health.Core.Modules.Account.ViewModels;
-using CYRINO.Health.Core.Modules.QASettings.Interfaces;
-using CYRINO.Health.Core.Modules.QASettings.Services.Concrete;
-using CYRINO.Health.Core.Infrastructure.Interfaces;
 
 namespace CYRINO.Health.Core
 {

@@ -2,6 +2,10 @@ namespace CYRINO.Health.Core
 {
 	public static class Constants
 	{
+		/// <summary>
+		/// Stands in texts for the number that replaces it.
+		/// </summary>
+		public const string numReplacementString = "#num#";
 	    /// <summary>
 	    /// Settable, so other code can change these values while the app runs.
 	    /// </summary>

@@ -14,7 +14,6 @@ using MvvmCross.Platform;
 using MvvmCross.Core.ViewModels;
 using System;
 using System.Threading.Tasks;
-using CYRINO.Mobile.Metrics;
 using CYRINO.Mobile.Util;
 
 namespace CYRINO.Health.Core
@@ -101,9 +100,9 @@ namespace CYRINO.Health.Core
                 if (!(!(member.IsAccessMember || member.IsPackageMember) || (member.IsB2BMember && member.LocalState.ActivityStates
                         .HasFlag(MemberActivityState.SupportNonBtbUsersStoppedDialogShown))))
                 {
-                    RedirectToFitnessViewModel.MessageType messageType = member.IsB2BMember
-                ? RedirectToFitnessViewModel.MessageType.UnsupportedUser
-                : RedirectToFitnessViewModel.MessageType.SupportNonBtbUsersStopped;
+                    Modules.Login.ViewModels.RedirectToFitnessViewModel.MessageType messageType = member.IsB2BMember
+                ? Modules.Login.ViewModels.RedirectToFitnessViewModel.MessageType.DualWrongApp
+                : Modules.Login.ViewModels.RedirectToFitnessViewModel.MessageType.AccessWrongApp;
                     BooleanInterrupterResult description = await _navigationService.Navigate<RedirectToFitnessAppInterrupterViewModel, RedirectToFitnessViewModelParameters, BooleanInterrupterResult>(new RedirectToFitnessViewModelParameters(messageType));
                     // The flag and time are saved whatever the answer, so the flag check above
                     // skips the prompt on later starts.
@@ -127,7 +126,7 @@ namespace CYRINO.Health.Core
                 // signed out.
                 if (member.IsAccessMember || member.IsPackageMember)
                 {
-                    BooleanInterrupterResult description = await _navigationService.Navigate<RedirectToFitnessAppInterrupterViewModel, RedirectToFitnessViewModelParameters, BooleanInterrupterResult>(new RedirectToFitnessViewModelParameters(RedirectToFitnessViewModel.MessageType.AccessWrongApp));
+                    BooleanInterrupterResult description = await _navigationService.Navigate<RedirectToFitnessAppInterrupterViewModel, RedirectToFitnessViewModelParameters, BooleanInterrupterResult>(new RedirectToFitnessViewModelParameters(Modules.Login.ViewModels.RedirectToFitnessViewModel.MessageType.AccessWrongApp));
                     if (description.Success)
                         OpenFintessAppOnStore();
                 }

@@ -12,7 +12,7 @@ namespace CYRINO.Health.Core
         /// The start date is subtracted from DateTime.UtcNow without checking its Kind, so callers
         /// must pass a UTC value. The limit is in minutes.
         /// </summary>
-        public static bool IsPassedSsoExpirationTime(DateTime sessionStartDate)
+        public static bool IsPassedSsoExpirationTime(this DateTime sessionStartDate)
         {
             return (DateTime.UtcNow - sessionStartDate).TotalMinutes > Constants.ExpiryTimeSSOID;
         }

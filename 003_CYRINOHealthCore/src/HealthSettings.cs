@@ -1,4 +1,3 @@
-using CYRINO.Health.Core.Environment;
 using CYRINO.Health.Core.Modules.Programs;
 using CYRINO.Health.Core.Resources;
 

@@ -1,5 +1,4 @@
 using CYRINO.Health.Core.Enums;
-using CYRINO.Health.Core.Constants;
 
 namespace CYRINO.Health.Core
 {
@@ -9,6 +8,14 @@ namespace CYRINO.Health.Core
         /// Reads AppSettings.AppConfiguration on each access.
         /// </summary>
         public static Configurations Services => AppSettings.AppConfiguration;
+
+        /// <summary>
+        /// The configuration whose services are mocked: the QA services switch sets Dev.
+        /// </summary>
+        public static class ServicesType
+        {
+            public const Configurations Mock = Configurations.Dev;
+        }
 
         #region QA Support
         /// <summary>

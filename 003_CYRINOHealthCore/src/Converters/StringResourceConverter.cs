@@ -1,6 +1,6 @@
 using System;
 using System.Reflection;
-using CYRINO.Health.Core.Resources.AppRes;
+using static CYRINO.Health.Core.Resources.AppRes;
 using MvvmCross.Platform;
 using MvvmCross.Platform.Converters;
 

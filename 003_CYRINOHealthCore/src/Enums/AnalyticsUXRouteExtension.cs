@@ -6,7 +6,7 @@
         {
             // The prefix follows the build configuration: only Production gives "[PROD]", every
             // other setting gives "[QA]".
-            var displayName = (AppSettings.AppConfiguration == AppConfigurationType.Production ? "[PROD]" : "[QA]");
+            var displayName = (AppSettings.AppConfiguration == Configurations.Prod ? "[PROD]" : "[QA]");
 
             return $"{displayName} {Helpers.EnumHelper.Display(route)}";
         }

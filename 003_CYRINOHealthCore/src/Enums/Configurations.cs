@@ -8,6 +8,10 @@ namespace CYRINO.Health.Core.Enums
         Prod,
         Staging,
         QA,
-        Debug
+        Debug,
+        /// <summary>
+        /// The name the settings and setup use for Debug.
+        /// </summary>
+        Dev = Debug
     }
 }

@@ -12,6 +12,8 @@ namespace CYRINO.Health.Core.Enums
         RequestCanceled,
         Unauthorized,
         NotFound404,
-        SerializationError
+        SerializationError,
+        ClientCanceled,
+        ServerCanceled
     }
 }

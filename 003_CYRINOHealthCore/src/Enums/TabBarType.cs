@@ -10,6 +10,8 @@ namespace CYRINO.Health.Core.Enums
         Programs,
         Articles,
         More,
-        None
+        None,
+        Meals,
+        LetsGo
     }
 }

@@ -1,11 +1,5 @@
 namespace CYRINO.Health.Core.Enums
 {
-    public enum UnitOfDistance
-    {
-        Kilometer,
-        Mile,
-    }
-
     public static class UnitOfDistanceExtension
     {
         public static UnitOfDistance GetBasedOnState(string state)

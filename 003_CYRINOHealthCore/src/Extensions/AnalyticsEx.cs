@@ -10,8 +10,8 @@ namespace CYRINO.Health.Core.Extensions
         /// Details go along only when the message is non-empty; otherwise null is passed.
         /// </summary>
         public static void TrackException(
-            Exception exception,
-            bool isFatal,
+            this Exception exception,
+            bool isFatal = false,
             string additionalMessage = null)
         {
             Dictionary<string, string> details = null;
@@ -39,7 +39,7 @@ namespace CYRINO.Health.Core.Extensions
         /// <summary>
         /// The page name becomes the "Page" detail. An empty page sends no details.
         /// </summary>
-        public static void TrackAction(string action, string pageName)
+        public static void TrackAction(this string action, string pageName)
         {
             Dictionary<string, string> details = null;
             if (!string.IsNullOrEmpty(pageName))

@@ -12,7 +12,7 @@ namespace CYRINO.Health.Core.Extensions
         {
             // The mock check runs first. In any non-release build with a mock status set, every
             // call throws, even for a successful response.
-            if (AppSettings.AppConfiguration != AppConfiguration.Release
+            if (AppSettings.AppConfiguration != Configurations.Prod
                 && QASettings.MockNetworkStatus != null)
             {
                 throw new MockEnabledException(QASettings.MockNetworkStatus.Value);

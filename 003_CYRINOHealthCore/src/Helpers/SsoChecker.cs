@@ -3,7 +3,6 @@ using MvvmCross.Platform;
 using System.Threading.Tasks;
 using CYRINO.Health.Core.Enums;
 using CYRINO.Health.Core.Extensions;
-using CYRINO.Health.Core.Modules.Login.Extensions;
 using CYRINO.Health.Core.Modules.Login.Models;
 using CYRINO.Health.Core.Modules.Login.Services;
 using CYRINO.Health.Core.Services.Membership;

@@ -1,6 +1,5 @@
 using System.Threading.Tasks;
 using CYRINO.Health.Core.Enums;
-using CYRINO.Health.Core.ReviewsManager.Interface;
 
 namespace CYRINO.Health.Core.Interfaces
 {

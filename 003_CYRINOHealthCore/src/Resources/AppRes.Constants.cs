@@ -166,6 +166,8 @@ namespace CYRINO.Health.Core.Resources
 
             public static XColor GoalActive { get; } = new XColor(182, 220, 140);
 
+            public static XColor Yellow { get; } = new XColor(255, 204, 0);
+
             public static XColor Gray4 { get; } = new XColor(68, 68, 68);
 
             public static XColor Gray5 { get; } = new XColor(112, 112, 112);

@@ -80,6 +80,8 @@ namespace CYRINO.Health.Core.Resources
 
             public const string GetStarted = "Get Started";
 
+            public const string NumberItemsNeeded = Constants.numReplacementString + " items needed";
+
             public const string Devices = "Devices:";
 
             public const string PairInstructions = "Please force quit any apps that have recently used your device, and move away from devices that you do not wish to connect with.";

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Reflection;
 using MvvmCross.Platform;
 using CYRINO.Health.Core.Extensions;
-using CYRINO.Health.Core.Controls;
 
 namespace CYRINO.Health.Core.Resources
 {

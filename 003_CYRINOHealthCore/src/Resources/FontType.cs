@@ -12,6 +12,7 @@ namespace CYRINO.Health.Core.Resources
 		RobotoSlab_Bold,
 		RobotoSlab_Light,
 		RobotoSlab_Regular,
-		RobotoSlab_Thin
+		RobotoSlab_Thin,
+		System_Medium
 	}
 }

@@ -5,7 +5,7 @@ using CYRINO.Health.Core.Converters;
 using CYRINO.Health.Core.Entity.DB;
 using CYRINO.Health.Core.Extensions;
 using CYRINO.Health.Core.Interfaces;
-using CYRINO.Health.Core.Resources.AppRes;
+using CYRINO.Health.Core.Resources;
 using CYRINO.Health.Core.Services.AlertDialogs;
 using CYRINO.Health.Core.Services.Interfaces;
 using CYRINO.Mobile.Logging;

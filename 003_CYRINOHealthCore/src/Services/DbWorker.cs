@@ -1,7 +1,6 @@
 using CYRINO.Health.Core.Enums;
 using CYRINO.Health.Core.Extensions;
 using CYRINO.Health.Core.Services.Abstractions;
-using CYRINO.Mobile.Droid.Helpers;
 using CYRINO.Mobile.Logging;
 using CYRINO.Mobile.Util;
 using SQLite;
@@ -104,7 +103,7 @@ namespace CYRINO.Health.Core.Services
         {
 			// FullMutex together with the locking connection wrapper serialises access to this
 			// shared connection across threads.
-			return new SQLiteConnectionWithLock(new SQLiteConnectionString(path, true), SQLiteOpenFlags.FullMutex | SQLiteOpenFlags.Create | SQLiteOpenFlags.ReadWrite);
+			return new SQLiteConnectionWithLock(new SQLiteConnectionString(path, SQLiteOpenFlags.FullMutex | SQLiteOpenFlags.Create | SQLiteOpenFlags.ReadWrite, true));
         }
 
         protected SQLiteAsyncConnection CreateAsyncConnection(string path)

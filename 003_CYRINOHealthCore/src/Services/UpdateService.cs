@@ -4,9 +4,10 @@ using System.Threading.Tasks;
 using CYRINO.Health.Core.Entity.Net;
 using CYRINO.Health.Core.Interfaces;
 using CYRINO.Health.Core.Messages;
-using CYRINO.Health.Core.Modules.Login;
+using CYRINO.Health.Core.Modules.Login.Services;
 using CYRINO.Health.Core.Services.Interfaces;
 using CYRINO.Health.Core.Services.Membership;
+using CYRINO.Mobile.Util;
 using MvvmCross.Platform;
 using MvvmCross.Plugins.Messenger;
 

@@ -113,6 +113,20 @@ namespace MvvmCross.Plugins.Location.Fused.Droid
     {
         public void Load()
         {
+            Mvx.RegisterSingleton<IMvxLocationWatcher>(new FusedLocationWatcher());
+        }
+    }
+
+    // The host has no location provider: every start reports that the service is unavailable.
+    public class FusedLocationWatcher : IMvxLocationWatcher
+    {
+        public void Start(MvxLocationOptions options, System.Action<MvxGeoLocation> success, System.Action<MvxLocationError> error)
+        {
+            error?.Invoke(new MvxLocationError("ServiceUnavailable"));
+        }
+
+        public void Stop()
+        {
         }
     }
 }

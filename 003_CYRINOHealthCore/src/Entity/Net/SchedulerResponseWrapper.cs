@@ -1,5 +1,4 @@
 using CYRINO.Health.Core.Entity.Net.Edge;
-using CYRINO.Health.Core.Entity.Responses;
 using CYRINO.Health.Core.Enums;
 using System.Linq;
 using System.Net;

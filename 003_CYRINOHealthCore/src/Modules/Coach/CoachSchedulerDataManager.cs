@@ -5,7 +5,6 @@ using System.Threading.Tasks;
 using CYRINO.Health.Core.Entity.Net;
 using CYRINO.Health.Core.Extensions;
 using CYRINO.Health.Core.Interfaces;
-using CYRINO.Health.Core.Modules.Coach.Enums;
 using CYRINO.Health.Core.Modules.Coach.Services.Entities;
 using CYRINO.Health.Core.Modules.Coach.Services.Entities.Api;
 using CYRINO.Health.Core.Services.Membership;

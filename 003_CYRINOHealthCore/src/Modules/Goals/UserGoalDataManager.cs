@@ -241,8 +241,8 @@ namespace CYRINO.Health.Core.Modules.Goals
             {
                 Category = goalSet.Category,
                 GoalText = goalText,
-                TargetSystem = GoalService.Dto.Enums.TargetSystem.Health,
-                GoalType = GoalService.Dto.Enums.GoalType.Basic,
+                TargetSystem = GoalService.Dto.Enums.TargetSystem.BehaviorGoalTracking,
+                GoalType = GoalService.Dto.Enums.GoalType.Behavior,
                 StartDate = DateTimeOffset.Now,
                 ParentGoalId = null
             };
@@ -255,8 +255,8 @@ namespace CYRINO.Health.Core.Modules.Goals
             {
                 Category = userGoal.Category,
                 GoalText = userGoal.Text,
-                TargetSystem = GoalService.Dto.Enums.TargetSystem.Health,
-                GoalType = GoalService.Dto.Enums.GoalType.Basic,
+                TargetSystem = GoalService.Dto.Enums.TargetSystem.BehaviorGoalTracking,
+                GoalType = GoalService.Dto.Enums.GoalType.Behavior,
                 StartDate = DateTimeOffset.Now,
                 ParentGoalId = userGoal.ParentGoalId
             };
@@ -269,8 +269,8 @@ namespace CYRINO.Health.Core.Modules.Goals
             {
                 Category = goalSet.Category,
                 GoalText = goal.Text,
-                TargetSystem = GoalService.Dto.Enums.TargetSystem.Health,
-                GoalType = GoalService.Dto.Enums.GoalType.Basic,
+                TargetSystem = GoalService.Dto.Enums.TargetSystem.BehaviorGoalTracking,
+                GoalType = GoalService.Dto.Enums.GoalType.Behavior,
                 StartDate = DateTimeOffset.Now,
                 ParentGoalId = goal.Id
             };

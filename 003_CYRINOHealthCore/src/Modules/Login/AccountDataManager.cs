@@ -1,14 +1,11 @@
 using MvvmCross.Platform;
 using CYRINO.Health.Core.Entity.Net;
 using CYRINO.Health.Core.Enums;
-using CYRINO.Health.Core.Entity.DTO;
 using CYRINO.Health.Core.Modules.Login.Services;
 using CYRINO.Health.Core.Interfaces;
 using CYRINO.Health.Core.Extensions;
 using Newtonsoft.Json;
 using CYRINO.Health.Core.Entity.DB;
-using CYRINO.Health.Core.Services.Http;
-using CYRINO.Health.Core.Utils;
 
 namespace CYRINO.Health.Core.Modules.Login
 {

@@ -1,12 +1,9 @@
 using MvvmCross.Platform;
 using CYRINO.Health.Core.Entity.Net;
 using CYRINO.Health.Core.Enums;
-using CYRINO.Health.Core.Entity.DTO;
 using CYRINO.Health.Core.Modules.Login.Services;
 using CYRINO.Health.Core.Interfaces;
 using CYRINO.Health.Core.Extensions;
-using CYRINO.Health.Core.Services.Http;
-using CYRINO.Health.Core.Utils;
 
 namespace CYRINO.Health.Core.Modules.Login
 {
@@ -39,7 +36,7 @@ namespace CYRINO.Health.Core.Modules.Login
 
         private static int GetNotificationsCount()
         {
-            return Mvx.Resolve<LocalMessageService>().GetUnreadCount();
+            return Mvx.Resolve<ILocalMessageService>().GetUnreadCount();
         }
     }
 }

@@ -1,7 +1,7 @@
 using System;
 using CYRINO.Health.Core.Modules.Programs.Enums;
 using CYRINO.ProgramService.Dto;
-using CYRINO.ProgramService.Dto.UserProgramStatus;
+using static CYRINO.ProgramService.Dto.UserProgramStatus;
 
 namespace CYRINO.Health.Core.Modules.Main
 {

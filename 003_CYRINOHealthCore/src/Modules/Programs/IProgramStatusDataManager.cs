@@ -1,30 +1,20 @@
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using CYRINO.Health.Core.ActivityService;
 using CYRINO.Health.Core.Entity.Net;
 using CYRINO.Health.Core.Enums;
 using CYRINO.Health.Core.Modules.Coach.Services.Entities.Db;
-using CYRINO.Health.Core.Modules.ContentLibrary.Services.Entities.Db;
-using CYRINO.Health.Core.Modules.MyPlan.ActivityService;
-using CYRINO.Health.Core.Modules.MyPlan.Exceptions;
 using CYRINO.Health.Core.Modules.Programs.Enums;
-using CYRINO.Health.Core.Modules.Programs.Exceptions;
 using CYRINO.Health.Core.Modules.Programs.Models;
 using CYRINO.Health.Core.Modules.Programs.Models.Abstractions;
 using CYRINO.Health.Core.Modules.Programs.Services.Entities.Db;
 using CYRINO.Health.Core.Modules.Programs.Services.Entities.Db.Statuses;
-using CYRINO.Health.Core.Modules.Programs.ViewModels.WeekDetails.AttributeViewModel;
 using CYRINO.Health.Core.Modules.Workouts.Services.Entities.Db;
-using CYRINO.Health.Core.Services.Configuration;
 using CYRINO.Health.Core.Services.Membership;
 using CYRINO.ProgramService.Dto;
-using CYRINO.ProgramService.Dto.UserProgramStatus;
 using MvvmCross.Platform;
 using CYRINO.Health.Core.Services.Workout;
 using CYRINO.Health.Core.Services;
-using CYRINO.Health.Core.Configuration;
-using CYRINO.Health.Core.Entity.Analytics;
 
 namespace CYRINO.Health.Core.Modules.Programs
 {

@@ -3,9 +3,7 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using CYRINO.Health.Core.Entity.Net;
 using CYRINO.Health.Core.Enums;
-using CYRINO.Health.Core.Modules.MyPlan.ActivityService;
 using CYRINO.Health.Core.Modules.Programs.Enums;
-using CYRINO.Health.Core.Modules.Programs.Exceptions;
 using CYRINO.Health.Core.Modules.Programs.Models.Abstractions;
 
 namespace CYRINO.Health.Core.Modules.Programs

@@ -3,9 +3,7 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using CYRINO.Health.Core.Entity.Net;
 using CYRINO.Health.Core.Enums;
-using CYRINO.Health.Core.Modules.MyPlan.ActivityService;
 using CYRINO.Health.Core.Modules.Programs.Enums;
-using CYRINO.Health.Core.Modules.Programs.Exceptions;
 using CYRINO.Health.Core.Modules.Programs.Models.Abstractions;
 
 namespace CYRINO.Health.Core.Modules.Programs
@@ -21,7 +19,7 @@ namespace CYRINO.Health.Core.Modules.Programs
         /// <summary>
         /// Returns the status data manager of one user program; the program id is optional.
         /// </summary>
-        IProgramStatusDataManager GetProgramStatusDataManager(Guid userProgramStatusId, Guid? programId);
+        IProgramStatusDataManager GetProgramStatusDataManager(Guid userProgramStatusId, Guid? programId = null);
 
         Task<NetworkStatus> PrepareProgramsCacheAsync();
         /// <summary>

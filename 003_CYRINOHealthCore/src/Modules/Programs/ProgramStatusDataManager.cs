@@ -7,7 +7,6 @@ using CYRINO.Health.Core.Entity.Net;
 using CYRINO.Health.Core.Enums;
 using CYRINO.Health.Core.Extensions;
 using CYRINO.Health.Core.Messages;
-using CYRINO.Health.Core.Modules.Programs.Exceptions;
 using CYRINO.Health.Core.Modules.Programs.Messages;
 using CYRINO.Health.Core.Modules.Programs.Models;
 using CYRINO.Health.Core.Modules.Programs.Models.Abstractions;
@@ -221,7 +220,7 @@ namespace CYRINO.Health.Core.Modules.Programs
 
             // Programs with cardio training-data tasks also need the workout service initialized,
             // mirroring the check in PrepareExtraDataForProgramAsync.
-            if (ProgramHasRunTasks(_programDetailsManager.Program) && (WorkoutServiceState.NoInit == _workoutService.DataStateInfo))
+            if (ProgramHasRunTasks(_programDetailsManager.Program) && (TrainingDataStateInfo.NotLoaded == _workoutService.DataStateInfo))
             {
                 return true;
             }
@@ -625,7 +624,7 @@ namespace CYRINO.Health.Core.Modules.Programs
         {
             // Only metadata entries under the local or remote key are used as workout ids;
             // statuses without such entries add nothing, and a null MetaData list would throw.
-            var ids = userSessionContentStatuses.SelectMany(c => c.MetaData.Where(md => md.Key == Constants.LocalKey || md.Key == Constants.RemoteKey)).Select(mdi => mdi.Value).ToList();
+            var ids = userSessionContentStatuses.SelectMany(c => c.MetaData.Where(md => md.Key == Models.Constants.LocalKey || md.Key == Models.Constants.RemoteKey)).Select(mdi => mdi.Value).ToList();
 
             var result = await _workoutService.GetWorkoutResultsAsync<T>(ids).ConfigureAwait(false);
 
@@ -689,7 +688,7 @@ namespace CYRINO.Health.Core.Modules.Programs
                     sessionContentId,
                     new Dictionary<string, string>
                     {
-                        [Constants.LocalKey] = message.LocalKey,
+                        [Models.Constants.LocalKey] = message.LocalKey,
                     });
                 return;
             }
@@ -702,7 +701,7 @@ namespace CYRINO.Health.Core.Modules.Programs
                     sessionContentId,
                     new Dictionary<string, string>
                     {
-                        [Constants.LocalKey] = message.LocalKey,
+                        [Models.Constants.LocalKey] = message.LocalKey,
                     });
 
                 _messenger.Publish(new OnCompleteContentMessage(this, sessionContentId));
@@ -761,7 +760,7 @@ namespace CYRINO.Health.Core.Modules.Programs
             var content = sessions.SelectMany(s => s.SessionContent);
             // Only cardio tasks that request training data count as run tasks needing workout
             // data.
-            var array = content.Where(sc => sc.ContentType == ContentType.ActivityTask_Cardio_RequestTrainingData);
+            var array = content.Where(sc => sc.ContentType == ContentType.Run);
 
             if (array.Any())
             {//no workout info fetched or getting stale
@@ -775,7 +774,7 @@ namespace CYRINO.Health.Core.Modules.Programs
         {
             var result = true;
 
-            if (ProgramHasRunTasks(program) && (WorkoutServiceState.NoInit == _workoutService.DataStateInfo))
+            if (ProgramHasRunTasks(program) && (TrainingDataStateInfo.NotLoaded == _workoutService.DataStateInfo))
             {
                 // Training data is fetched only while the workout service reports NoInit; a failed
                 // fetch fails the whole preparation.

@@ -422,8 +422,8 @@ namespace CYRINO.Health.Core.Modules.Programs
                         if (_db.IsRunTask(sessionContentStatus.SessionContentId))
                         {
                             //starting new workout
-                            var localResultId = sessionContentStatus.MetaData.FirstOrDefault(md => md.Key == Constants.LocalKey)?.Value;
-                            var remoteResultId = sessionContentStatus.MetaData.FirstOrDefault(md => md.Key == Constants.RemoteKey)?.Value;
+                            var localResultId = sessionContentStatus.MetaData.FirstOrDefault(md => md.Key == Models.Constants.LocalKey)?.Value;
+                            var remoteResultId = sessionContentStatus.MetaData.FirstOrDefault(md => md.Key == Models.Constants.RemoteKey)?.Value;
 
                             if (!string.IsNullOrEmpty(localResultId))
                             {
@@ -433,8 +433,8 @@ namespace CYRINO.Health.Core.Modules.Programs
                                 {
                                     // The local key is swapped for the remote key and stored, so
                                     // later passes skip the workout lookup.
-                                    sessionContentStatus.RemoveFromMetaData(Constants.LocalKey);
-                                    sessionContentStatus.AddToMetaData(Constants.RemoteKey, remoteResultId);
+                                    sessionContentStatus.RemoveFromMetaData(Models.Constants.LocalKey);
+                                    sessionContentStatus.AddToMetaData(Models.Constants.RemoteKey, remoteResultId);
 
                                     _db.UpdateUserSessionContentStatus(sessionContentStatus);
                                 }

@@ -450,7 +450,7 @@ namespace CYRINO.Health.Core.Modules.Programs
                         // Keeps the later of the server's modified date and local activity. For
                         // example, server 10:00 and local 11:30 give 11:30. A null local value
                         // leaves the server date.
-                        var maxTime = DateTimeHelper.GetMaxDateTimeUtc(userStatus.ModifiedDate, localUserStatus?.LastActivityDate);
+                        var maxTime = DateTimeHelper.GetMaxDateTimeUtc(new DateTime?[] { userStatus.ModifiedDate, localUserStatus?.LastActivityDate });
                         programStatusInfo.LastActivityDate = maxTime;
 
                         UserProgramStatusInfoCache[userStatus.UserProgramStatusId] = programStatusInfo;

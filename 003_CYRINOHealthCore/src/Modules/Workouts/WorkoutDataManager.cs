@@ -8,8 +8,6 @@ using CYRINO.Health.Core.Entity.Net;
 using CYRINO.Health.Core.Extensions;
 using CYRINO.Health.Core.Message;
 using CYRINO.Health.Core.Models;
-using CYRINO.Health.Core.Payload.Activity.Workout;
-using CYRINO.Health.Core.Payload.Activity.Workout.Zone;
 using CYRINO.Health.Core.Services.Interfaces;
 using CYRINO.Health.Core.Services.Membership;
 using CYRINO.Health.Core.ViewModels.Interfaces;
@@ -18,7 +16,6 @@ using CYRINO.Health.Core.Modules.Workouts.Extensions;
 using CYRINO.Health.Core.Modules.Workouts.Models;
 using CYRINO.Health.Core.Modules.Workouts.Models.Filter;
 using CYRINO.Health.Core.Modules.Workouts.Models.LTConnect;
-using CYRINO.Health.Core.Modules.Workouts.Interface.Live;
 using CYRINO.Health.Core.Modules.Workouts.Services;
 using CYRINO.Health.Core.Modules.Workouts.Services.Entities.Db;
 using CYRINO.Health.Core.Modules.Workouts.Services.Entities.Net.LTConnect;
@@ -26,7 +23,6 @@ using CYRINO.Health.Core.Modules.Workouts.ViewModels.Workouts.Browse;
 using MvvmCross.Platform;
 using MvvmCross.Plugins.Messenger;
 using Newtonsoft.Json;
-using CYRINO.Health.Core.Modules.Workouts.ViewModels.Interfaces;
 using CYRINO.Health.Core.Modules.Workouts.Services.Entities.Net.Workout;
 using CYRINO.Mobile.Logging;
 using CYRINO.Mobile.Util;
@@ -1002,7 +998,7 @@ namespace CYRINO.Health.Core.Modules.Workouts
 			}
 
 			var response = await _apiService.GetZoneUserWorkoutsAsync(_membershipService.CurrentMember.PartyId, DateTime.Now.Date,
-					_membershipService.CurrentMember.LocalState.SsoId);
+					_membershipService.CurrentMember.LocalState.SsoId, CancellationToken.None);
 
 			if (response.Status != NetworkStatus.Success || response.Result == null || !response.Result.Any())
 				return null;

@@ -21,13 +21,13 @@ namespace CYRINO.Health.Core.Modules.Workouts
 
         public override DBZoneWorkoutTemplate GetZoneWorkoutTemplate(int templateId)
         {
-            if(QASettings.IsMockCardioDurationOn)
+            if(CYRINO.Health.Core.QASettings.IsMockCardioDurationOn)
             {
                 var template = _dbService.GetZoneWorkoutTemplate(templateId);
                 // The QA duration in minutes is divided evenly among the segments in seconds,
                 // using integer division: 10 minutes and 4 segments give 150 each. A template with
                 // no segments causes a division by zero.
-                var segmentDuration = QASettings.CardioDuration * 60/template.Segments.Count;
+                var segmentDuration = CYRINO.Health.Core.QASettings.CardioDuration * 60/template.Segments.Count;
                 foreach (var templateSegment in template.Segments)
                 {
                     templateSegment.DurationValue = segmentDuration;

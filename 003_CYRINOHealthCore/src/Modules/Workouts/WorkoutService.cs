@@ -190,7 +190,7 @@ namespace CYRINO.Health.Core.Modules.Workouts
             if (typeof(T) == typeof(ICardioWorkoutResult))
             {
                 List<T> cardioResults = allResults.Select(r => new CardioWorkoutResultModel(r)).Cast<T>().ToList();
-                return new ResponseWrapper<List<T>>(Enums.NetworkStatus.Success, cardioResults);
+                return new ResponseWrapper<List<T>>(NetworkStatus.Success, cardioResults);
             }
             else
                 throw new NotImplementedException("Method is implemented for ICardioWorkoutResult only");

@@ -1,4 +1,3 @@
-using CYRINO.Health.Core.Entity.Interface;
 using CYRINO.Health.Core.Enums;
 using CYRINO.Health.Core.Modules.Workouts.Services;
 using CYRINO.Health.Core.Services.AlertDialogs;
@@ -8,7 +7,7 @@ using System;
 using CYRINO.Health.Core.Modules.Workouts.Services.Entities.Db;
 using CYRINO.Health.Core.Modules.Workouts.ViewModels.Workouts.Recap;
 using CYRINO.Health.Core.Modules.Workouts.ViewModels.Workouts.Strength;
-using CYRINO.Health.Core.Resources.AppRes;
+using static CYRINO.Health.Core.Resources.AppRes;
 using System.ServiceModel;
 
 namespace CYRINO.Health.Core.Modules.Workouts

@@ -1,9 +1,7 @@
-using cynenix.myphysicaltherapy.Portable.Extensions;
 using CYRINO.Health.Core.Entity.DB;
 using CYRINO.Health.Core.Entity.Net;
 using CYRINO.Health.Core.Extensions;
 using CYRINO.Health.Core.Helpers;
-using CYRINO.Health.Core.Modules.Workouts.Helpers;
 using CYRINO.Health.Core.Modules.Workouts.Services;
 using CYRINO.Health.Core.Modules.Workouts.Services.Entities.Db;
 using CYRINO.Health.Core.Modules.Workouts.Services.Entities.Net.Workout;

@@ -10,8 +10,8 @@ namespace CYRINO.Health.Core.Modules.Workouts
 	using System.Threading;
 	using System.Threading.Tasks;
 	using Entity.Net;
-	using Enums;
-	using Extensions;
+	using CYRINO.Health.Core.Enums;
+	using CYRINO.Health.Core.Extensions;
 	using Modules.Workouts.Services;
 	using Modules.Workouts.Services.Entities.Db;
 	using CYRINO.Health.Core.Services.Membership;

@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
-using CYRINO.Health.Core.Entity.DB.MembershipTraining;
 using CYRINO.Health.Core.Enums;
 using CYRINO.ProgramService.Dto;
-using CYRINO.ProgramService.Dto.Extensions;
 
 namespace CYRINO.Health.Core.Services.Membership
 {

@@ -1,6 +1,5 @@
 using System;
 using CYRINO.ProgramService.Dto;
-using CYRINO.ProgramService.Dto.Extensions;
 
 namespace CYRINO.Health.Core.Services.Membership
 {

@@ -2,8 +2,6 @@ using System;
 using System.Threading.Tasks;
 using CYRINO.Health.Core.Enums;
 using CYRINO.Health.Core.Extensions;
-using CYRINO.Health.Core.Models.Events;
-using CYRINO.Health.Core.Models.Events.Dto;
 using CYRINO.Health.Core.Resources;
 using static CYRINO.Health.Core.Resources.AppRes;
 using CYRINO.Health.Core.Services.Membership;
@@ -69,7 +67,7 @@ namespace CYRINO.Health.Core.ViewModels.Web
                 case WebAppResolverType.LtBucks:
                     Url = string.Format(ExternalWebAppViewModelResources.LTBucksLink, Member.LocalState.SsoId);
                     Title = ExternalWebAppViewModelResources.LtBucksTitle;
-                    LoadingMessage = Resources.AppRes.Strings.LtBucksLoadingMessage;
+                    LoadingMessage = AppRes.Strings.LtBucksLoadingMessage;
                     InjectedInWebViewScript = string.Format(ExternalWebAppViewModelResources.ChangeClubLink, Member.FavoriteClubId);
                     goto case WebAppResolverType.Login;
                 case WebAppResolverType.HealthStore:

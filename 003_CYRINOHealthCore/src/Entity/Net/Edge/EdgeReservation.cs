@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using CYRINO.Health.Core.Entity.Net.Edge.Helpers;
 using Newtonsoft.Json;
 // ReSharper disable CollectionNeverUpdated.Global
 

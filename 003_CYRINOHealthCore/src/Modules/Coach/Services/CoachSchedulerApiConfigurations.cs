@@ -43,18 +43,18 @@ namespace CYRINO.Health.Core.Modules.Coach.Services
 		}
 
 		/// <summary>
-		/// Approved and Rejected address one registration and need registrationId; with the empty
+		/// Completed and Cancelled address one registration and need registrationId; with the empty
 		/// default the path ends in a slash.
 		/// </summary>
 		public static string GetSendReservationStatusUrl(CoachSchedulerReservationStatus status, string registrationId = "")
 		{
 			switch (status)
 			{
-				case CoachSchedulerReservationStatus.Registration:
+				case CoachSchedulerReservationStatus.Pending:
 					return $"{AppSettings.MobileAzureApiUrl}/registration";
 
-				case CoachSchedulerReservationStatus.Approved:
-				case CoachSchedulerReservationStatus.Rejected:
+				case CoachSchedulerReservationStatus.Completed:
+				case CoachSchedulerReservationStatus.Cancelled:
 					return $"{AppSettings.MobileAzureApiUrl}/registration/{registrationId}";
 
 				default:

@@ -1,14 +1,11 @@
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using CYRINO.Health.Core.Database.Sqlite;
 using CYRINO.Health.Core.Entity.Net;
 using CYRINO.Health.Core.Enums;
 using CYRINO.Health.Core.Modules.Coach.Services.Entities.Db;
 using CYRINO.Health.Core.Modules.Goals.Services.Interfaces;
 using CYRINO.GoalService.Dto.Request;
 using CYRINO.GoalService.Dto.Response;
-using CYRINO.Health.Core.Services.Configuration;
-using CYRINO.Health.Core.Database.Sqlite.Entity;
 
 namespace CYRINO.Health.Core.Modules.Goals.Services
 {

@@ -24,7 +24,7 @@ namespace CYRINO.Health.Core.Modules.Goals.ViewModels
         public override ICommand SaveCommand =>
             _saveCommand ?? (_saveCommand = new AlbevanAsyncCommand(
                                 SaveGoal,
-                                isEnabledFunc: () => IsSaveButtonActive
+                                canExecute: () => IsSaveButtonActive
                          ));
 
         protected readonly IUserGoalDataManager UserGoalDataManager;

@@ -2,11 +2,9 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using CYRINO.Health.Core.Entity.Net;
 using CYRINO.Health.Core.Modules.Login.Services;
-using CYRINO.Health.Core.Services.Api;
 using ALBEVAN.HealthAssessment.DTO;
 using Field = ALBEVAN.HealthAssessment.DTO.Field;
 using CYRINO.Health.Core.Services;
-using CYRINO.Health.Core.Services.Configuration;
 
 namespace CYRINO.Health.Core.Modules.HealthAssessment.Services
 {

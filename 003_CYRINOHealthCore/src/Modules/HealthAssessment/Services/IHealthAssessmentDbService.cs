@@ -1,7 +1,5 @@
-using CYRINO.Health.Core.Database.Sqlite;
 using CYRINO.Health.Core.Modules.HealthAssessment.Services.Entities.Db;
-using CYRINO.Health.Core.Services.Configuration;
-using SQLite.Net;
+using SQLite;
 
 namespace CYRINO.Health.Core.Modules.HealthAssessment.Services
 {

@@ -1,8 +1,6 @@
 using System.Collections.Generic;
-using CYRINO.Health.Core.Database.Sqlite;
 using CYRINO.Health.Core.Modules.Login.Services.Entities.Db;
 using System.Linq.Expressions;
-using CYRINO.Health.Core.Database.Sqlite.Entity;
 
 namespace CYRINO.Health.Core.Modules.Login.Services
 {

@@ -13,9 +13,9 @@ namespace CYRINO.Health.Core.Modules.Login.Services
         /// <summary>
         /// The party id is nullable in these calls.
         /// </summary>
-        List<DBMessage> ReadSavedMessages(int? partyId);
+        List<DBMessage> ReadSavedMessages(int? partyId = null);
         void DeleteMessage(int id);
-        int GetUnreadCount(int? partyId);
+        int GetUnreadCount(int? partyId = null);
         /// <summary>
         /// Fetches new messages from the server for the party id.
         /// </summary>

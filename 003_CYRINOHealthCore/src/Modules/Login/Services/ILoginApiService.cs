@@ -1,18 +1,9 @@
 using CYRINO.Health.Core.Entity.Net;
-using CYRINO.Health.Core.Services.Api;
-using CYRINO.Health.Core.ReviewsManager.Interface;
-using CYRINO.Health.Core.Modules.MyPlan.ViewModel;
-using CYRINO.Health.Core.Modules.MyPlan.ActivityService;
-using CYRINO.Health.Core.Database.Sqlite;
 
 using System.Threading.Tasks;
-using CYRINO.Health.Core.Modules.GoalFeature.Services;
-using CYRINO.Health.Core.Utils;
 using CYRINO.Health.Core.Interfaces;
 using CYRINO.Health.Core.Services.Membership;
-using CYRINO.Health.Core.Configuration;
 using CYRINO.Health.Core.Services;
-using CYRINO.Health.Core.Services.Configuration;
 
 namespace CYRINO.Health.Core.Modules.Login.Services
 {

@@ -1,9 +1,7 @@
-using CYRINO.Health.Core.Database.Sqlite;
 using CYRINO.Health.Core.Modules.Login.Services.Entities.Db;
 using SQLiteNetExtensions.Extensions;
 using System.Linq.Expressions;
 using System;
-using CYRINO.Health.Core.Database.Sqlite.Entity;
 
 namespace CYRINO.Health.Core.Modules.Login.Services
 {

@@ -1,10 +1,6 @@
 using CYRINO.Health.Core.Entity.Net;
 using CYRINO.Health.Core.Modules.Login.Models;
-using CYRINO.Health.Core.Services.Api;
 using System.Threading.Tasks;
-using CYRINO.Health.Core.Modules.MemberEvents.Services;
-using CYRINO.Health.Core.Modules.ProductExperience.Services;
-using CYRINO.Health.Core.Modules.Settings.Services;
 using CYRINO.Health.Core.Services.Membership;
 
 namespace CYRINO.Health.Core.Modules.Login.Services

@@ -6,7 +6,6 @@ using CYRINO.Health.Core.Entity.Net;
 using CYRINO.Health.Core.Enums;
 using CYRINO.Health.Core.Extensions;
 using CYRINO.Health.Core.Interfaces;
-using CYRINO.Health.Core.Modules.Base;
 using CYRINO.Health.Core.Modules.Login.Models;
 using CYRINO.Health.Core.Modules.Login.Services.Entities.Db;
 using CYRINO.Health.Core.Services.Membership;

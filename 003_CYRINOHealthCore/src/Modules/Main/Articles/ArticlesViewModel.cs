@@ -10,7 +10,6 @@ using CYRINO.Health.Core.Helpers;
 using CYRINO.Health.Core.Interfaces;
 using CYRINO.Health.Core.Modules.Main.ViewModels;
 using CYRINO.Health.Core.Resources;
-using CYRINO.Health.Core.Utility.Extensions;
 using CYRINO.Health.Core.ViewModels;
 using CYRINO.Health.Core.ViewModels.Dialogs;
 using CYRINO.Health.Core.ViewModels.Interfaces;

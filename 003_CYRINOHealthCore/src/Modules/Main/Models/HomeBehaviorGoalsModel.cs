@@ -4,7 +4,6 @@ using CYRINO.Health.Core.Extensions;
 using CYRINO.Health.Core.Modules.Goals.Models;
 using CYRINO.Health.Core.Modules.Goals.Services;
 using CYRINO.Health.Core.Modules.Goals.Services.Interfaces;
-using CYRINO.Health.Core.Utils;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -48,7 +47,7 @@ namespace CYRINO.Health.Core.Modules.Main.Models
             }
 
             var haveActiveGoals = userGoals.Any(x => !x.IsEnded);
-            return haveActiveGoals ? UserGoalsTrackingState.Active : UserGoalsTrackingState.Stopped;
+            return haveActiveGoals ? UserGoalsTrackingState.HasActiveGoals : UserGoalsTrackingState.NoActiveGoals;
         }
 
         public bool GoalsMustBeLoaded { get { return _userGoalDataManager.MustLoadData; } }

@@ -8,8 +8,7 @@ using CYRINO.Health.Core.Modules.Programs.Enums;
 using CYRINO.Health.Core.Modules.Programs.Models;
 using CYRINO.Health.Core.Services.Interfaces;
 using CYRINO.Health.Core.Services.Membership;
-using CYRINO.Health.Core.Utils;
-using CYRINO.ProgramService.Dto.UserProgramStatus;
+using static CYRINO.ProgramService.Dto.UserProgramStatus;
 using MvvmCross.Platform;
 using System;
 using System.Collections.Generic;
@@ -107,8 +106,8 @@ namespace CYRINO.Health.Core.Modules.Main.Models
             {
                 try
                 {
-                    status = await _programsManager.PrepareProgramsHomeTilesCacheAsync()
-                        .WithTimeout(MaxTimeToPrepareCacheInMs, token);
+                    status = await TaskHelper.WithTimeout(_programsManager.PrepareProgramsHomeTilesCacheAsync(),
+                        MaxTimeToPrepareCacheInMs, token);
                 }
                 catch (TimeoutException)
                 {
@@ -174,7 +173,7 @@ namespace CYRINO.Health.Core.Modules.Main.Models
 
                 var programStatusDataManager = userProgramsManager.GetProgramStatusDataManager(
                     userProgram.UserProgramStatusId, userProgram.ProgramId);
-                if (programStatusDataManager.NeedsToBePrepared() ||
+                if (programStatusDataManager.NeedsToBePrepared(null) ||
                     programStatusDataManager.GetStatusDetails(null).CurrentStatus != ProgramStatus.Completed)
                 {
                     // If we don't have status data, then we will just consider that it is NotStarted, but
@@ -263,9 +262,9 @@ namespace CYRINO.Health.Core.Modules.Main.Models
         {
             var statusDataManager = userProgramsManager.GetProgramStatusDataManager(itemViewModel.UserProgram.UserProgramStatusId,
                                                                                     itemViewModel.ProgramInfo.ProgramId);
-            if (statusDataManager.NeedsToBePrepared())
+            if (statusDataManager.NeedsToBePrepared(null))
             {
-                var result = await statusDataManager.PrepareProgramAsync();
+                var result = await statusDataManager.PrepareProgramAsync(null, CancellationToken.None);
                 if (!result.Success)
                 {
                     return result.Status;
@@ -314,8 +313,8 @@ namespace CYRINO.Health.Core.Modules.Main.Models
 
             if (_programsManager.IsHomeInfoExpired)
             {
-                var refreshProgramsTask = _programsManager.PrepareProgramsHomeTilesCacheAsync()
-                                                          .WithTimeout(MaxTimeToPrepareCacheInMs, token);
+                var refreshProgramsTask = TaskHelper.WithTimeout(_programsManager.PrepareProgramsHomeTilesCacheAsync(),
+                                                          MaxTimeToPrepareCacheInMs, token);
                 try
                 {
                     await Task.WhenAll(refreshProgramsTask, refreshMemberTask);

@@ -50,15 +50,12 @@ namespace CYRINO.Health.Core.Modules.Programs.Converters
 
             switch (enumType)
             {
-                case MeasurementType.Height:
+                case MeasurementType.Weight:
                     // Up to three whole digits and one optional decimal, for example 180 or 180.5.
                     // 1805 fails, so the last valid value is kept.
                     result = Validate(value, "^[0-9]{1,3}([.,][0-9]{1})?$");
                     break; 
-                case MeasurementType.Weight:
-                    result = Validate(value, "^[0-9]{1,3}([.,][0-9]{1})?$");
-                    break; 
-                case MeasurementType.WaistCircumference:
+                case MeasurementType.Waist:
                     // Only two whole digits, so the largest is 99.9. For example, 105 is rejected.
                     result = Validate(value, "^[0-9]{1,2}([.,][0-9]{1})?$");
                     break;

@@ -1,5 +1,3 @@
-using CYRINO.Health.Core.Entity.Configuration;
-using CYRINO.Health.Core.Entity.Net.EventBuilding;
 using CYRINO.Health.Core.Enums;
 using CYRINO.ProgramService.Dto;
 

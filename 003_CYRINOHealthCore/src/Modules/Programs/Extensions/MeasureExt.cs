@@ -17,8 +17,8 @@ namespace CYRINO.Health.Core.Modules.Programs.Extensions
 			switch (type)
 			{
 				case MeasurementType.Weight: return "lbs";
-				case MeasurementType.BodyFatPercent: return "%";
-				case MeasurementType.WaistCircumference: return "in";
+				case MeasurementType.BodyFatPercentage: return "%";
+				case MeasurementType.Waist: return "in";
 				// An unlisted measurement type throws, so every new type needs a unit here.
 				default: throw new ArgumentOutOfRangeException(nameof(type), type, null);
 			}
@@ -28,8 +28,8 @@ namespace CYRINO.Health.Core.Modules.Programs.Extensions
 		{
 			switch (measurementType)
 			{
-				case MeasurementType.BodyFatPercent: return "Body Fat %";
-				case MeasurementType.WaistCircumference: return "Waist Circumference";
+				case MeasurementType.BodyFatPercentage: return "Body Fat %";
+				case MeasurementType.Waist: return "Waist Circumference";
 				case MeasurementType.Weight: return "Weight";
 				// Throws for a type with no label, so labels must be added here along with units.
 				default: throw new NotImplementedException();

@@ -1,6 +1,5 @@
 using System.Diagnostics.Contracts;
 
-using CYRINO.Health.Core.Modules.Programs.DataManagers;
 using CYRINO.Health.Core.Modules.Programs.Models.Abstractions;
 using CYRINO.Health.Core.Modules.Programs.Services.Entities.Db;
 

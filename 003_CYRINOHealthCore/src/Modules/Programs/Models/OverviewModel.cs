@@ -54,10 +54,10 @@ namespace CYRINO.Health.Core.Modules.Programs.Models
                         new SessionItemViewModel(sg, this.StatusDetails.GetSessionGroupCompletionProgress(sg.SessionGroupId))).ToList();
                     break;
 
-                case ProgramProgressions.Progressive1:
-                case ProgramProgressions.Progressive2:
-                case ProgramProgressions.Progressive3:
-                case ProgramProgressions.Progressive4:
+                case ProgramProgressions.TimeLapse:
+                case ProgramProgressions.DateSpecific:
+                case ProgramProgressions.SessionComplete:
+                case ProgramProgressions.SessionGroupComplete:
                     var previousSessionGroupProgress = (ProgressStatus?)null;
 
                     foreach (var sessionGroup in orderedSessionGroups)
@@ -68,7 +68,7 @@ namespace CYRINO.Health.Core.Modules.Programs.Models
 
 	                    // A group that has already been started stays enabled even when the group
 	                    // before it is unfinished, so only unstarted groups are locked.
-	                    if (currentSessionGroupProgress.State == ProgressStatus.ProgressState.Unstarted)
+	                    if (currentSessionGroupProgress.State == ProgressStatus.ProgressState.NotStarted)
 	                    {
 	                        // The first group has no predecessor (null), so it is never locked;
 	                        // each later unstarted group is locked unless the group right before
@@ -206,7 +206,7 @@ namespace CYRINO.Health.Core.Modules.Programs.Models
         protected virtual ProgramGoalItemViewModel GetProgramGoalItem()
         {
             var goalToDisplay = this.FindGoalToDisplay(this.StatusDetails.UserProgramGoals);
-            var sessionContent = this.FindSessionContentForGoal(this.StatusDetails.Program.FindProgramSessionContent(ContentType.ProgramGoal), goalToDisplay);
+            var sessionContent = this.FindSessionContentForGoal(this.StatusDetails.Program.FindProgramSessionContent(ContentType.SetProgramGoal), goalToDisplay);
 
             // Without a user goal the item is built from program and status ids so a new goal can
             // be created; the last argument is true unless the program is Completed.
@@ -249,7 +249,7 @@ namespace CYRINO.Health.Core.Modules.Programs.Models
                 return allSessionContents.FirstOrDefault(s => s.SessionContentId == goal.SessionContentId.Value);
             }
 
-            return allSessionContents.FirstOrDefault(s => s.ContentType == ContentType.ProgramGoal);
+            return allSessionContents.FirstOrDefault(s => s.ContentType == ContentType.SetProgramGoal);
         }
 
         protected List<BaseMeasureProgressItemViewModel> GetMeasureItemsAsync(CancellationToken token, bool isEditMeasureEnabled)
@@ -273,7 +273,7 @@ namespace CYRINO.Health.Core.Modules.Programs.Models
                             }
                         );
                         break;
-                    case MeasurementType.BodyFat:
+                    case MeasurementType.BodyFatPercentage:
                         items.Add(
                             new MeasureProgressItemBodyFatViewModel(measurementItemViewModel, this.StatusDetails)
                             {
@@ -452,7 +452,7 @@ namespace CYRINO.Health.Core.Modules.Programs.Models
 
         private BehaviorGoalStatus GetItemStatus(ISessionModel session, List<DBUserSessionGroupGoalHistory> histories)
         {
-            var trackContent = session.SessionContent.FirstOrDefault(c => c.ContentType == ContentType.Track);
+            var trackContent = session.SessionContent.FirstOrDefault(c => c.ContentType == ContentType.TrackSessionGroupGoal);
             if (trackContent != null)
             {
                 // Histories are sorted by TrackingDate, so the earliest entry for this content
@@ -481,7 +481,7 @@ namespace CYRINO.Health.Core.Modules.Programs.Models
         /// <summary>
         /// Archived programs are shown read-only.
         /// </summary>
-        public bool IsReadOnlyMode => this.Program.ProgramType == ProgramTypes.Archived;
+        public bool IsReadOnlyMode => this.Program.State == ProgramStates.Archived;
 
         public bool HasProgressOverview => this.Program.HasProgressOverview;
 

@@ -82,7 +82,7 @@ namespace CYRINO.Health.Core.Modules.Programs.Models
         /// </summary>
         private static bool IsCompletableTask(ContentType contentType)
         {
-            if (contentType == ContentType.BiometricRecord)
+            if (contentType == ContentType.NoContent)
                 return false;
             return true;
         }

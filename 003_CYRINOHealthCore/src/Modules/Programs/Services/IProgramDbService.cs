@@ -23,7 +23,7 @@ namespace CYRINO.Health.Core.Modules.Programs.Services
 		/// <summary>
 		/// isSync tells apart changes received from the server and local changes.
 		/// </summary>
-		DBUserProgramStatusHistory ChangeProgramStatus(DBUserProgramStatus programStatus, Guid statusHistoryId, UserProgramStatus.UserProgramStates newStatus, bool isSync);
+		DBUserProgramStatusHistory ChangeProgramStatus(DBUserProgramStatus programStatus, Guid statusHistoryId, UserProgramStatus.UserProgramStates newStatus, bool isSync = true);
 
 		void UpdateProgramStatusHistory(Guid userProgramStatusId, Guid statusHistoryId);
 
@@ -36,7 +36,7 @@ namespace CYRINO.Health.Core.Modules.Programs.Services
 		/// <summary>
 		/// isUpdate chooses between updating and inserting the row.
 		/// </summary>
-		void SaveActiveSessionContentItem(DBActiveSessionGroupItem activeSessionGroupItem, bool isUpdate);
+		void SaveActiveSessionContentItem(DBActiveSessionGroupItem activeSessionGroupItem, bool isUpdate = false);
 
 		DBActiveSessionGroupItem GetActiveSessionContentItem(Guid sessionGroupId, Guid userProgramStatusId);
 

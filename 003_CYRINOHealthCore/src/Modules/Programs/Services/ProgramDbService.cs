@@ -10,7 +10,6 @@ using CYRINO.Health.Core.Services;
 using CYRINO.Health.Core.Services.Abstractions;
 using CYRINO.Mobile.Logging;
 using CYRINO.Mobile.Util;
-using CYRINO.ProgramService.Contracts;
 using CYRINO.ProgramService.Dto;
 
 namespace CYRINO.Health.Core.Modules.Programs.Services
@@ -75,7 +74,7 @@ namespace CYRINO.Health.Core.Modules.Programs.Services
 
         public DBProgram GetProgramWithChildrens(Guid programId)
         {
-            return DbWorker.FindWithChildren<DBProgram>(programId);
+            return DbWorker.FindWithChildren<DBProgram>(programId, true);
         }
 
         public async Task FullUpdateDbProgramAsync(Program program, CancellationToken token)
@@ -452,7 +451,7 @@ namespace CYRINO.Health.Core.Modules.Programs.Services
             // Otherwise the first status of this user-status whose content is any ProgramGoal item
             // is used, across all programs. Its order is whatever the table returns.
             var sessionContentGuids = DbWorker
-                .GetAll<DBSessionContent>(x => x.ContentType == ContentType.ProgramGoal)
+                .GetAll<DBSessionContent>(x => x.ContentType == ContentType.SetProgramGoal)
                 .Select(x => x.SessionContentId);
 
             // Loads every content status row and filters in memory.
@@ -475,7 +474,7 @@ namespace CYRINO.Health.Core.Modules.Programs.Services
             if (sessionIds.Any())
             {
                 var sessionContents = DbWorker
-                    .GetAll<DBSessionContent>(x => x.ContentType == ContentType.WeekGoal &&
+                    .GetAll<DBSessionContent>(x => x.ContentType == ContentType.SetSessionGroupGoal &&
                                                    sessionIds.Contains(x.SessionId))
                     .Select(x => x.SessionContentId);
 
@@ -782,7 +781,7 @@ namespace CYRINO.Health.Core.Modules.Programs.Services
         public bool IsRunTask(Guid sessionContentId)
         {
             var content = DbWorker.Find<DBSessionContent>(x =>
-                x.SessionContentId == sessionContentId && x.ContentType == ContentType.RunTask);
+                x.SessionContentId == sessionContentId && x.ContentType == ContentType.Run);
 
             return content != null;
         }

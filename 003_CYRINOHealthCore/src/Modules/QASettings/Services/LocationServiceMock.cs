@@ -11,6 +11,8 @@ using MvvmCross.Plugins.Location;
 
 namespace CYRINO.Health.Core.Modules.QASettings.Services
 {
+    using Enums = CYRINO.Health.Core.Enums;
+
     public class LocationServiceMock : LocationService
     {
         public override Task<LocationDataModel> GetCurrentLocation(

@@ -6,7 +6,6 @@ using CYRINO.Health.Core.Modules.Login.Services.Entities.Db;
 using CYRINO.Health.Core.Modules.Login.Models;
 using CYRINO.Health.Core.Services.Membership;
 using CYRINO.Mobile.Logging;
-using CYRINO.Health.Core.Modules.Login.Models.Requests;
 
 namespace CYRINO.Health.Core.Modules.QASettings.Services
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Net.Http;
 using System.Text;
-using CYRINO.Health.Core.Web.Utils;
 using Newtonsoft.Json;
 
 namespace CYRINO.Health.Core.Modules.QASettings.Services

@@ -1,5 +1,4 @@
 using CYRINO.Health.Core.Resources;
-using CYRINO.Health.Core.ViewModels.Charts;
 
 namespace CYRINO.Health.Core.Modules.QASettings.ViewModels
 {

@@ -91,7 +91,7 @@ namespace CYRINO.Health.Core.Modules.QASettings.ViewModels
                         var value = Math.Round(rnd.Next(minValue, rnd.Next(minValue, maxValue)) + rnd.NextDouble(), 1);
                         list.Add(new ChartItem { Value = value });
                     }
-                    var sorced = list.Shuffle().ToList();
+                    var sorced = CollectionsExtensions.Shuffle(list).ToList();
 
                     // Both collections are replaced together so they stay the same length and
                     // order.

@@ -1,6 +1,5 @@
 using CYRINO.Health.Core.Enums;
 using CYRINO.Health.Core.Resources;
-using CYRINO.Health.Core.Utility.Logging.Events;
 using CYRINO.Health.Core.ViewModels;
 using CYRINO.Health.Core.Commands;
 

@@ -1,4 +1,3 @@
-using CYRINO.Health.Core.Modules.Video.Models.VideoParameters;
 using CYRINO.Health.Core.ViewModels;
 using CYRINO.Health.Core.Commands;
 using CYRINO.Health.Core.Modules.Video.Enums;

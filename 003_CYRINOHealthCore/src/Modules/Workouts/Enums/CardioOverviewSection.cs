@@ -1,4 +1,3 @@
-using CYRINO.Health.Core.Enums.Attributes;
 
 namespace CYRINO.Health.Core.Modules.Workouts.Enums
 {

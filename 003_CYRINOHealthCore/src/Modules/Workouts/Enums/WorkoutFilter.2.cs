@@ -1,5 +1,4 @@
 using System.Runtime.Serialization;
-using CYRINO.Health.Core.Enums.Attributes;
 
 namespace CYRINO.Health.Core.Modules.Workouts.Enums
 {

@@ -6,7 +6,6 @@ using System.Text;
 using CYRINO.Health.Core.Modules.Workouts.Models;
 using CYRINO.Health.Core.Modules.Workouts.Services.Entities.Db;
 using CYRINO.Health.Core.Services.Membership;
-using CYRINO.Mobile.Firmware;
 using CYRINO.Mobile.Util;
 using ALBEVAN.MyPlan.ActivityUtil.JSON;
 using ALBEVAN.MyPlan.ActivityUtil.Model;

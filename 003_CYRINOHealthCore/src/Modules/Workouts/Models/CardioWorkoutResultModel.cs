@@ -50,8 +50,8 @@ namespace CYRINO.Health.Core.Modules.Workouts.Models
 			WorkoutActivityModel activity = dbWorkout.WorkoutResult.ToWorkoutActivityModel();
 			Detail detail = activity?.Detail;
 			// A missing detail, a null type or an unknown type name all fall back to
-			// WorkoutSessionType.Unknown.
-			ActivityType = Enum.TryParse(detail?.Type, out WorkoutSessionType type) ? type : WorkoutSessionType.Unknown;
+			// WorkoutSessionType.Undefined.
+			ActivityType = Enum.TryParse(detail?.Type, out WorkoutSessionType type) ? type : WorkoutSessionType.Undefined;
 			Rating = dbWorkout.WorkoutRating;
 			Note = dbWorkout.WorkoutNotes;
 

@@ -104,7 +104,7 @@ namespace CYRINO.Health.Core.Modules.Workouts.Services
             if (_session != null && _session.IsActive)
             {
                 result = _session.Finish();
-                var message = new CardioWorkoutEventsMessage(this, result.LocalKey, result.TemplateId, isCancelled ? CardioWorkoutEventsMessage.SessionState.Cancelled : CardioWorkoutEventsMessage.SessionState.Completed);
+                var message = new CardioWorkoutEventsMessage(this, result.LocalKey, result.TemplateId, isCancelled ? CardioWorkoutEventsMessage.SessionState.Canceled : CardioWorkoutEventsMessage.SessionState.Finished);
                 Mvx.Resolve<IMvxMessenger>().Publish(message);
             }
 

@@ -2,7 +2,6 @@ using CYRINO.Health.Core.Modules.Workouts.Controller;
 using CYRINO.Health.Core.Modules.Workouts.Models;
 using CYRINO.Health.Core.Modules.Workouts.Models.LTConnect;
 using CYRINO.Health.Core.ViewModels;
-using CYRINO.Health.Core.ViewModels.Workout.Cardio;
 
 namespace CYRINO.Health.Core.Modules.Workouts.Services
 {

@@ -56,7 +56,7 @@ namespace CYRINO.Health.Core.Modules.Workouts.Services
             _settingsService = Mvx.Resolve<ISettingsService>();
         }
 
-        public void SpeakVoicePrompts(int timeElapsed, int heartRate, string currentSpeed, string currentPace, string currentDistance, bool distanceReached)
+        public void SpeakVoicePrompts(int timeElapsed, int heartRate, string currentSpeed, string currentPace, string currentDistance, bool distanceReached = false)
         {
             var currentZone = _workoutSessionModel.WorkoutTemplate?.GetCurrentZone(timeElapsed);
 
@@ -66,7 +66,7 @@ namespace CYRINO.Health.Core.Modules.Workouts.Services
 
             if (_volumeSetting > 0)
             {
-                if (_workoutSessionModel.WorkoutTemplate?.Type != LTConnect.TemplateTypes.FreeFlow)
+                if (_workoutSessionModel.WorkoutTemplate?.Type != CYRINO.Health.Core.Enums.WorkoutExerciseType.Freeflow)
                 {
                     if ((currentZone != null) || (_currentZone != null))
                     {

@@ -4,7 +4,6 @@ using System.Linq;
 using CYRINO.Health.Core.Enums;
 using CYRINO.Health.Core.Extensions;
 using CYRINO.Health.Core.Models;
-using CYRINO.Health.Core.Modules.Home.Services.Net;
 using CYRINO.Health.Core.Modules.Workouts.Models;
 using CYRINO.Health.Core.Modules.Workouts.Models.LTConnect;
 using CYRINO.Health.Core.Modules.Workouts.Services.Entities.Db;
@@ -267,6 +266,15 @@ namespace CYRINO.Health.Core.Modules.Workouts.Services
                 .FirstOrDefault();
         }
 
+        /// <summary>
+        /// Active exercises with their steps, tags and videos; with ids given, only those.
+        /// </summary>
+        public List<DBExercise> GetActiveExercises(int[] ids = null)
+        {
+            var exercises = DbWorker.GetAllWithChildren<DBExercise>(x => x.IsActive);
+            return ids == null ? exercises : exercises.Where(x => ids.Contains(x.Id)).ToList();
+        }
+
         public DBExercise GetExerciseById(int id)
         {
             return DbWorker.GetWithChildren<DBExercise>(id);
@@ -288,6 +296,16 @@ namespace CYRINO.Health.Core.Modules.Workouts.Services
         public DBWorkoutExercise GetWorkoutExercise(int exerciseId)
         {
             return DbWorker.Find<DBWorkoutExercise>(e => e.Id == exerciseId);
+        }
+
+        /// <summary>
+        /// Active strength workouts (the unconnected cardio one left out) with their tags and
+        /// exercises; with ids given, only those.
+        /// </summary>
+        public List<DBWorkout> GetActiveWorkouts(int[] ids = null)
+        {
+            var workouts = DbWorker.GetAllWithChildren<DBWorkout>(x => x.IsActive && x.Type != UnconnectedCardioWorkoutType, true);
+            return ids == null ? workouts : workouts.Where(x => ids.Contains(x.Id)).ToList();
         }
 
         public List<DBWorkout> GetFavoriteWorkouts()
@@ -403,6 +421,16 @@ namespace CYRINO.Health.Core.Modules.Workouts.Services
             }
 
             DbWorker.Delete(workout);
+        }
+
+        /// <summary>
+        /// Zone workout templates with their parent workout and segments; with ids given, only
+        /// those.
+        /// </summary>
+        public List<DBZoneWorkoutTemplate> GetZoneWorkoutsTemplates(int[] ids = null)
+        {
+            var templates = DbWorker.GetAllWithChildren<DBZoneWorkoutTemplate>(null, true);
+            return ids == null ? templates : templates.Where(x => ids.Contains(x.Id)).ToList();
         }
 
         public List<DBZoneWorkoutTemplate> GetFavoriteZoneWorkoutsTemplates()

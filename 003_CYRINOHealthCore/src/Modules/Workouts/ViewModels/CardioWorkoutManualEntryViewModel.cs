@@ -10,7 +10,6 @@ using CYRINO.Health.Core.Modules.Workouts.ViewModels.Workouts.Recap;
 using CYRINO.Health.Core.Modules.Workouts.ViewModels.Workouts.Recap.Cardio;
 using CYRINO.Health.Core.Services.Interfaces;
 using CYRINO.Health.Core.Services.Workout;
-using CYRINO.Health.Core.ValidationRules;
 using CYRINO.Health.Core.ViewModels;
 using CYRINO.Health.Core.ViewModels.Interrupters;
 

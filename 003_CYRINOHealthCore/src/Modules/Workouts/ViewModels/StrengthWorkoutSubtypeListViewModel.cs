@@ -62,7 +62,7 @@ namespace CYRINO.Health.Core.Modules.Workouts.ViewModels
 
                     // Workout ids are gathered from every focus filter whose name matches the
                     // first filter name for the subtype.
-                    FilterModel model = TrainingFilterViewModel.CachedDbFilters.FirstOrDefault(x => x.Type == FilterType.Focus);
+                    FilterModel model = TrainingFilterViewModel.CachedDbFilters.FirstOrDefault(x => x.Type == FilterTypes.Focus);
 
                     var filter = WorkoutSubTypeExtensions.GetFilter(item.SubType).FirstOrDefault();
                     foreach (var innerModel in model.Filters)
@@ -86,7 +86,7 @@ namespace CYRINO.Health.Core.Modules.Workouts.ViewModels
                     // as the one active filter.
                     TrainingFilterViewModel.CachedSelectedFilters = new List<SelectedFilterViewModel>();
                     TrainingFilterViewModel.CachedSelectedFilters.Add(new SelectedFilterViewModel(
-                        new FilterItemViewModel(0, filter, filter, FilterType.Focus), null));
+                        new FilterItemViewModel(0, filter, filter, FilterTypes.Focus), null));
 
                     await NavigationService.Navigate<BrowseWorkoutViewModel, BrowseWorkoutViewModel.BrowseWorkoutParametr>(workoutBrowseModel);
 

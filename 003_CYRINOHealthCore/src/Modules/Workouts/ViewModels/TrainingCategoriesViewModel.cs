@@ -11,7 +11,6 @@ using CYRINO.Health.Core.Modules.Workouts.Enums;
 using CYRINO.Health.Core.Modules.Workouts.Services;
 using CYRINO.Health.Core.Modules.Workouts.ViewModels.Exercises;
 using CYRINO.Health.Core.Modules.Workouts.ViewModels.TrainingHome;
-using CYRINO.Health.Core.Modules.Workouts.ViewModels.Workouts.Cardio;
 using CYRINO.Health.Core.Modules.Workouts.ViewModels.Workouts.Favorites;
 using CYRINO.Health.Core.Modules.Workouts.ViewModels.Workouts.History;
 using CYRINO.Health.Core.Modules.Workouts.ViewModels.Workouts.Recap;
@@ -162,7 +161,7 @@ namespace CYRINO.Health.Core.Modules.Workouts.ViewModels
                         await NavigationService.Navigate<T>();
                     }
                 }
-                else if (loadWorkouts == TrainingDataStateInfo.Failed)
+                else if (loadWorkouts == TrainingDataStateInfo.NotLoaded)
                 {
                     // Retry calls this method again from the start. Each retry fetches the token
                     // again and repeats the download, with no limit on how many times the user can
@@ -189,7 +188,7 @@ namespace CYRINO.Health.Core.Modules.Workouts.ViewModels
 
         /// <summary>
         /// Returns UpToDate after a successful download. On failure it returns Canceled if the
-        /// token was cancelled, otherwise the state read before the download, either Failed or
+        /// token was cancelled, otherwise the state read before the download, either NotLoaded or
         /// Expired. The blocking loader shown here is what lets OnBackPressed cancel.
         /// </summary>
         private async Task<TrainingDataStateInfo> DownloadWorkoutsIfNotExists(System.Threading.CancellationToken token)

@@ -3,7 +3,6 @@ using System.Linq;
 using System.Windows.Input;
 using CYRINO.Health.Core.Enums;
 using CYRINO.Health.Core.Modules.Video.ViewModels.Filters.Models;
-using CYRINO.Health.Core.Modules.Video.ViewModels.Interfaces;
 using CYRINO.Health.Core.Modules.Video.ViewModels.Overview;
 using CYRINO.Health.Core.Resources;
 using MvvmCross.Core.ViewModels;

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Windows.Input;
 using CYRINO.Health.Core.Attributes;
 using CYRINO.Health.Core.Enums;
-using CYRINO.Health.Core.Modules.Video.ViewModels.Interfaces;
 using CYRINO.Health.Core.Resources;
 using CYRINO.Health.Core.ViewModels;
 using MvvmCross.Core.ViewModels;

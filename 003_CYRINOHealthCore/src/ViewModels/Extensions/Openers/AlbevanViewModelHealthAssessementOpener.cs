@@ -5,7 +5,6 @@ using CYRINO.Health.Core.Enums;
 using CYRINO.Health.Core.Extensions;
 using CYRINO.Health.Core.Modules.HealthAssessment.Services;
 using CYRINO.Health.Core.Modules.HealthAssessment.ViewModels;
-using CYRINO.Health.Core.Modules.Profile.ViewModels;
 using CYRINO.Mobile.Util;
 using MvvmCross.Platform;
 

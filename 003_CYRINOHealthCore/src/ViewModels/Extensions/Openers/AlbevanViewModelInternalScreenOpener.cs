@@ -4,7 +4,7 @@ using System.Threading.Tasks;
 using CYRINO.Health.Core.Enums;
 using CYRINO.Health.Core.Extensions;
 using CYRINO.Health.Core.Modules.Coach.ViewModels;
-using CYRINO.Health.Core.Modules.Video.ViewModels.Details;
+using CYRINO.Health.Core.Modules.Video.ViewModels;
 using CYRINO.Health.Core.Modules.Video.Services;
 using CYRINO.Health.Core.Modules.Workouts;
 using CYRINO.Health.Core.Modules.Workouts.Services.Entities.Db;
@@ -260,7 +260,7 @@ namespace CYRINO.Health.Core.ViewModels.Extensions.Openers
 		{
 			// With metadata missing, the local lookup is skipped and the dictionary is downloaded
 			// straight away.
-			bool hasMetadata = WorkoutDataManager.GetTrainingDataStateInfo() != TrainingDataStateInfo.MissingMetadata;
+			bool hasMetadata = WorkoutDataManager.GetTrainingDataStateInfo() != TrainingDataStateInfo.NotLoaded;
 			DBWorkout workout = null;
 
 			if (hasMetadata)
@@ -292,7 +292,7 @@ namespace CYRINO.Health.Core.ViewModels.Extensions.Openers
 		{
 			// Same download-then-retry order as the strength check, but against zone workout
 			// templates.
-			bool hasMetadata = WorkoutDataManager.GetTrainingDataStateInfo() != TrainingDataStateInfo.MissingMetadata;
+			bool hasMetadata = WorkoutDataManager.GetTrainingDataStateInfo() != TrainingDataStateInfo.NotLoaded;
 			DBZoneWorkoutTemplate template = null;
 
 			if (hasMetadata)
@@ -320,7 +320,7 @@ namespace CYRINO.Health.Core.ViewModels.Extensions.Openers
 		private static async Task<bool> CanOpenExercise(int exerciseId)
 		{
 			// Same download-then-retry order as the strength check, but against exercises.
-			bool hasMetadata = WorkoutDataManager.GetTrainingDataStateInfo() != TrainingDataStateInfo.MissingMetadata;
+			bool hasMetadata = WorkoutDataManager.GetTrainingDataStateInfo() != TrainingDataStateInfo.NotLoaded;
 			DBExercise exercise = null;
 
 			if (hasMetadata)

@@ -4,7 +4,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using CYRINO.Health.Core.Entity.Net;
 using CYRINO.Health.Core.Enums;
-using CYRINO.Health.Core.Enums.Extensions;
 using CYRINO.Health.Core.Interfaces;
 using CYRINO.Health.Core.Modules.Programs;
 using CYRINO.Health.Core.Modules.Programs.Enums;
@@ -16,9 +15,9 @@ using CYRINO.Health.Core.Modules.Programs.ViewModels.Program.Recap;
 using CYRINO.Health.Core.Modules.Programs.ViewModels.ProgramDetails;
 using CYRINO.Health.Core.Modules.Programs.ViewModels.ProgramsList;
 using CYRINO.Health.Core.Services.Interfaces;
-using CYRINO.Mobile;
+using Util = CYRINO.Mobile.Util;
 using CYRINO.ProgramService.Dto;
-using CYRINO.ProgramService.Dto.UserProgramStatus;
+using static CYRINO.ProgramService.Dto.UserProgramStatus;
 using MvvmCross.Core.ViewModels;
 using MvvmCross.Platform;
 
@@ -39,7 +38,7 @@ namespace CYRINO.Health.Core.ViewModels.Extensions.Openers {
             Guid? userProgramStatusId,
             UserProgramStates? expectedStatus,
             CancellationToken token,
-            bool animated) {
+            bool animated = true) {
             var manager = Manager.CurrentUserProgramsManager;
             var userProgramsStatusInfo = FindAppropriateStatusInfoModel(manager, programId, userProgramStatusId);
 
@@ -84,7 +83,7 @@ namespace CYRINO.Health.Core.ViewModels.Extensions.Openers {
         /// <summary>
         /// Open ProgramList.
         /// </summary>
-        public static async Task OpenProgramList(this IBaseViewModel viewModel, bool animated) {
+        public static async Task OpenProgramList(this IBaseViewModel viewModel, bool animated = true) {
             (ProgramsNavigationParameter parameter, MvvmCross.Core.ViewModels.MvxBundle parameters) = GetParameters(Guid.Empty, Guid.Empty, animated);
             await viewModel.NavigationService.Navigate<ProgramsListViewModel>(parameters);
         }
@@ -144,7 +143,7 @@ namespace CYRINO.Health.Core.ViewModels.Extensions.Openers {
 
             var manager = Manager.CurrentUserProgramsManager;
             var programStatusManager = manager.GetProgramStatusDataManager(
-                statusData: programStatusInfo.UserProgramStatusId,
+                userProgramStatusId: programStatusInfo.UserProgramStatusId,
                 programId: programStatusInfo.ProgramId);
 
             //Check if Program needs to be prepared (download content). In case when we have internet connection and we have to update program.
@@ -167,7 +166,7 @@ namespace CYRINO.Health.Core.ViewModels.Extensions.Openers {
                                 IUserProgramStatusDetailsModel currentState = programStatusManager.GetStatusDetails(programStatusInfo.StatusHistory);
                                 await viewModel.NavigateToProgram(currentState, animated);
                             } else {
-                                Mvx.Resolve<IToastHelper>().ShowMessage(text: "We're sorry, this program isn't available yet.", toastType: ToastType.Default);
+                                Mvx.Resolve<IToastHelper>().ShowMessage(message: "We're sorry, this program isn't available yet.", type: ToastType.Default);
                             }
                         }
                         break;

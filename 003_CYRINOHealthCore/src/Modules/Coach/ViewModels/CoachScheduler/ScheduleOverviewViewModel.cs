@@ -192,9 +192,9 @@ namespace CYRINO.Health.Core.Modules.Coach.ViewModels.CoachScheduler
                             _dialogTask = AlertDialogService.ShowThreeChoicesDialog(
                                 "Appointments Unavailable",
                                 "All online schedule appointments are currently filled. Contact us to get scheduled.",
-                                positiveButton: "Call Us",
-                                neutralButton: "Email Us",
-                                cancelButton: "OK");
+                                positiveButtonName: "Call Us",
+                                negativeButtonName: "Email Us",
+                                neutralButtonName: "OK");
                             bool? result = await _dialogTask;
                             // A null result means OK or dismiss. false means the neutral "Email
                             // Us" button and true means "Call Us". The screen closes in every

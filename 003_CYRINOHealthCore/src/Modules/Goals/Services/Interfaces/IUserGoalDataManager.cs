@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using CYRINO.Health.Core.Modules.Coach.Services.Entities.Db;
 using CYRINO.Health.Core.Modules.Goals.Models;
 using System.Threading.Tasks;
-using CYRINO.Health.Core.Entity.Analytics;
 using CYRINO.Health.Core.Entity.Net;
 
 namespace CYRINO.Health.Core.Modules.Goals.Services.Interfaces

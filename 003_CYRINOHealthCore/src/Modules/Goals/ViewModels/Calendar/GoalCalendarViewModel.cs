@@ -6,9 +6,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using CYRINO.Health.Core.Commands;
-using CYRINO.Health.Core.Constants;
 using CYRINO.Health.Core.Extensions;
-using CYRINO.Health.Core.Modules.Goals.Enums.GoalCalendar;
 using CYRINO.Health.Core.Modules.Goals.Models;
 using CYRINO.Health.Core.Modules.Goals.Services;
 using CYRINO.Health.Core.Resources;
@@ -262,7 +260,7 @@ namespace CYRINO.Health.Core.Modules.Goals.ViewModels.Calendar
 	    public XStyle GoalTextStyle => new XStyle
 	    {
 	        Font = FontType.System_Regular,
-            Size = AppRes.PlatformValue(17),
+            Size = AppRes.PlatformValue(17, 0),
             Text = AppRes.ColorGuide.Gray4,
 	        Text_Pressed = AppRes.ColorGuide.Gray4,
 	        Text_Disabled = AppRes.ColorGuide.Gray4,

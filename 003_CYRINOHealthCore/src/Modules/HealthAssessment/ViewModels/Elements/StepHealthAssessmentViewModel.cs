@@ -129,7 +129,7 @@ namespace CYRINO.Health.Core.Modules.HealthAssessment.ViewModels.Elements
 						});
 					}
 					break;
-				case FieldType.RadioDefinedValue:
+				case FieldType.RadioDefined:
 					foreach (var item in _qestion.Answers)
 					{
 						// Each answer value is itself JSON holding Heading and Text; only Text is
@@ -167,7 +167,7 @@ namespace CYRINO.Health.Core.Modules.HealthAssessment.ViewModels.Elements
 		public Field GetFormPost()
 		{
 			var field = new Field { Id = _qestion.ServerId, Label = _qestion.Label, Type = _qestion.Type };
-			if (_qestion.Type == FieldType.RadioDefinedValue)
+			if (_qestion.Type == FieldType.RadioDefined)
 			{
 				// Keyed by Header, a space and Title, e.g. "Diet Daily"; two selected rows with
 				// the same key make ToDictionary throw.

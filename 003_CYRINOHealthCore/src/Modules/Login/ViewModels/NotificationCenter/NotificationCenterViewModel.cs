@@ -5,7 +5,6 @@ namespace CYRINO.Health.Core.Modules.Login.ViewModels.NotificationCenter
     using CYRINO.Health.Core.Modules.Login.Services;
     using CYRINO.Health.Core.Resources;
     using CYRINO.Health.Core.Services.Membership;
-    using CYRINO.Health.Core.Threading;
     using CYRINO.Health.Core.ViewModels;
     using CYRINO.Mobile.Util;
     using System.Collections.Generic;
@@ -199,7 +198,7 @@ namespace CYRINO.Health.Core.Modules.Login.ViewModels.NotificationCenter
                     {
                         // Redirect runs without being awaited so the tap returns at once; the
                         // blocking loader and CancelRedirect handle the wait.
-                        message.Redirect().RunNotAwaited();
+                        TaskHelper.RunNotAwaited(message.Redirect());
                         Logger.Debug(string.Format("Single click. MessageId {0}", message.MessageId), Logging.LogLevel.Info);
                     }
                 }));

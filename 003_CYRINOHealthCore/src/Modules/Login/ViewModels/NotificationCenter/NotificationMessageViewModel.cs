@@ -13,7 +13,6 @@ namespace CYRINO.Health.Core.Modules.Login.ViewModels.NotificationCenter
     using Modules.Login.ViewModels.NotificationCenter;
     using CYRINO.Health.Core.ViewModels.Interfaces;
     using System.Globalization;
-    using CYRINO.Health.Core.ViewModels.NewEducationCollection;
     using CYRINO.Mobile.Util;
     using Resources;
     using CYRINO.Health.Core.Services.Membership;
@@ -249,7 +248,7 @@ namespace CYRINO.Health.Core.Modules.Login.ViewModels.NotificationCenter
                                 // The same "LTBucks" key opens a different page for B2B and other
                                 // members.
                                 case "LTBucks" when user.IsB2BMember:
-                                    await OpenWebApp(WebAppResolverType.LtBucksB2B, user.IsB2BMember);
+                                    await OpenWebApp(WebAppResolverType.LtBucksInfo, user.IsB2BMember);
                                     break;
                                 case "LTBucks" when !user.IsB2BMember:
                                     await OpenWebApp(WebAppResolverType.LtBucks, user.IsB2BMember);

@@ -5,13 +5,8 @@ using MvvmCross.Platform;
 using CYRINO.Health.Core.Services;
 using MvvmCross.Plugins.Messenger;
 using CYRINO.Health.Core.Messages;
-using CYRINO.Health.Core.Entity.Analytics;
-using CYRINO.Health.Core.Entity.Configuration;
 using CYRINO.Health.Core.Entity.Net;
-using CYRINO.Health.Core.Services.Api;
 using CYRINO.GoalService.Dto;
-using CYRINO.Health.Core.Configuration;
-using CYRINO.Health.Core.Services.Configuration;
 using CYRINO.Health.Core.Resources;
 
 namespace CYRINO.Health.Core.Modules.Login.ViewModels.RedirectToFitnessViewModel

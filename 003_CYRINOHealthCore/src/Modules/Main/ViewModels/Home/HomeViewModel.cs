@@ -7,11 +7,9 @@ using MvvmCross.Core.ViewModels;
 using static CYRINO.Health.Core.Resources.AppRes;
 using CYRINO.Health.Core.Commands;
 using CYRINO.Health.Core.Interfaces;
-using CYRINO.Health.Core.Modules.Coach.Backup.Services.Entities.Dto.Api;
 using CYRINO.Health.Core.Modules.Coach.Models;
 using CYRINO.Health.Core.Modules.Coach.Services;
 using CYRINO.Health.Core.Modules.Coach.Services.Entities.Api;
-using CYRINO.Health.Core.Modules.Coach.Services.Interfaces;
 using CYRINO.Health.Core.Modules.Coach.ViewModels;
 using CYRINO.Health.Core.Modules.Coach.ViewModels.CoachScheduler;
 using CYRINO.Health.Core.Modules.Goals.Models;
@@ -24,7 +22,6 @@ using CYRINO.Health.Core.Modules.Main.ViewModels.Home.GoalsSection;
 using CYRINO.Health.Core.Modules.Main.ViewModels.Home.LandingItems;
 using CYRINO.Health.Core.Modules.Main.ViewModels.Profile;
 using CYRINO.Health.Core.Modules.Programs;
-using CYRINO.Health.Core.Modules.Programs.Cache;
 using CYRINO.Health.Core.Resources;
 using CYRINO.Health.Core.Services.Interfaces;
 using CYRINO.Health.Core.Services.Membership;
@@ -32,7 +29,7 @@ using CYRINO.Health.Core.ViewModels;
 using CYRINO.Health.Core.ViewModels.Interfaces;
 using CYRINO.Health.Core.ViewModels.Extensions.Openers;
 using CYRINO.Mobile.Util;
-using CYRINO.ProgramService.Dto.UserProgramStatus;
+using CYRINO.ProgramService.Dto;
 using Newtonsoft.Json;
 using CYRINO.Health.Core.Enums;
 using CYRINO.Health.Core.Extensions;
@@ -295,11 +292,11 @@ namespace CYRINO.Health.Core.Modules.Main.ViewModels.Home
 			}
 			catch (ArgumentNullException ex)
 			{
-				ex.TrackException(skipPackages: true);
+				ex.TrackException();
 			}
 			catch (Exception ex)
 			{
-				ex.TrackException(skipPackages: true);
+				ex.TrackException();
 			}
 		}
 
@@ -519,7 +516,7 @@ namespace CYRINO.Health.Core.Modules.Main.ViewModels.Home
 						return;
 
 					if (status == NetworkStatus.Success)
-						await this.OpenProgram(programId, userProgramStatusId, expectedStatus, token, notifyParent: false);
+						await this.OpenProgram(programId, userProgramStatusId, expectedStatus, token);
 					else
 						await this.DefaultHandlingOnFailedResponse(status);
 
@@ -529,7 +526,7 @@ namespace CYRINO.Health.Core.Modules.Main.ViewModels.Home
 				//Open program details
 				else
 				{
-					await this.OpenProgram(programId, userProgramStatusId, expectedStatus, token, notifyParent: false);
+					await this.OpenProgram(programId, userProgramStatusId, expectedStatus, token);
 				}
 				// Ends the timed event that OpenMealPlans started, but only for the meal plans
 				// program.
@@ -545,7 +542,7 @@ namespace CYRINO.Health.Core.Modules.Main.ViewModels.Home
 			(_openProgramsCommand = new AlbevanAsyncCommand(async () =>
 			{
 				Extensions.AnalyticsEx.TrackAction("Go to Programs", AnalyticsTitle);
-				await this.OpenProgramList(ignoreIfPresent: false);
+				await this.OpenProgramList();
 			}, this.CanExecuteCommand()));
 
 		public ICommand ViewFeedbackCommand =>
@@ -553,7 +550,7 @@ namespace CYRINO.Health.Core.Modules.Main.ViewModels.Home
 			(_viewFeedbackCommand = new AlbevanAsyncCommand(async () =>
 			{
 				Extensions.AnalyticsEx.TrackAction("Go to App: Member Advantage", AnalyticsTitle);
-				WebOpener.OpenWebPage(WebAppResolverType.Feedback, asInternalUrl: false);
+				WebOpener.OpenWebPage(WebAppResolverType.Feedback);
 			}, this.CanExecuteCommand()));
 
 		public ICommand SignOutCommand =>

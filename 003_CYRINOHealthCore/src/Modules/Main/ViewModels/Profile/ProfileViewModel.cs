@@ -3,7 +3,6 @@ using System.Linq;
 using System.Threading;
 using System.Windows.Input;
 using MvvmCross.Plugins.File;
-using CYRINO.Health.Core.Dtos;
 using CYRINO.Health.Core.Commands;
 using CYRINO.Health.Core.Enums;
 using CYRINO.Health.Core.Extensions;

@@ -1,5 +1,4 @@
 using CYRINO.Health.Core.Modules.Programs.ViewModels.WeekDetails.TaskListItems;
-using CYRINO.Health.Core.ViewModels.WeekDetails.TaskListItems;
 
 namespace CYRINO.Health.Core.Modules.Programs.Behaviours.Task
 {

@@ -1,17 +1,12 @@
 using System.Threading;
 using System.Threading.Tasks;
-using CYRINO.Health.Core.Modules.Programs.Behaviours.Profession;
 using CYRINO.Health.Core.Modules.Programs.Services.Entities.Db.Statuses;
 using CYRINO.Health.Core.Modules.Programs.ViewModels.WeekDetails;
 using CYRINO.Health.Core.Modules.Programs.ViewModels.WeekDetails.Abstractions;
 using CYRINO.Health.Core.Modules.Programs.ViewModels.WeekDetails.TaskListItems;
-using CYRINO.Health.Core.ReviewsManager.Interface;
 using CYRINO.Health.Core.ViewModels;
-using CYRINO.Health.Core.ViewModels.WeekDetails.TaskListItems;
 using CYRINO.ProgramService.Dto;
 using CYRINO.Health.Core.Services;
-using CYRINO.Health.Core.Services.Configuration;
-using CYRINO.Health.Core.Utils;
 
 namespace CYRINO.Health.Core.Modules.Programs.Behaviours.Task
 {

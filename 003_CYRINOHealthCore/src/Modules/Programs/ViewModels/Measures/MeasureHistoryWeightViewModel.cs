@@ -2,7 +2,6 @@ using CYRINO.Health.Core.Extensions;
 using CYRINO.Health.Core.Modules.Programs.ViewModels.Measures.Abstractions;
 using CYRINO.Health.Core.Modules.Programs.ViewModels.Measures.Validators;
 using CYRINO.Health.Core.ViewModels.Interfaces;
-using CYRINO.Mobile.Util.Extensions;
 using CYRINO.ProgramService.Dto;
 
 namespace CYRINO.Health.Core.Modules.Programs.ViewModels.Measures

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Windows.Input;
 using CYRINO.Health.Core.Attributes;
 using CYRINO.Health.Core.Commands;
-using CYRINO.Health.Core.Entity.Database.ProgramEntities;
 using CYRINO.Health.Core.Enums;
 using CYRINO.Health.Core.Extensions;
 using CYRINO.Health.Core.Helpers;
@@ -21,10 +20,8 @@ using CYRINO.Health.Core.Modules.Programs.ViewModels.Program.Recap;
 using CYRINO.Health.Core.Resources;
 using CYRINO.Health.Core.Services.Interfaces;
 using CYRINO.Health.Core.ViewModels;
-using CYRINO.Health.Core.ViewModels.Controls;
 using CYRINO.Health.Core.ViewModels.Dialogs;
 using CYRINO.Health.Core.ViewModels.Extensions;
-using CYRINO.Mobile.Util.Extensions;
 using MvvmCross.Core.ViewModels;
 using MvvmCross.Platform;
 
@@ -42,7 +39,7 @@ namespace CYRINO.Health.Core.Modules.Programs.ViewModels.ProgramDetails
         public string EnrollNotificationText { get; } = "Tap \"Request Enrollment\" and we'll send you an email with next steps.";
         public string StartProgramTitle { get; set; } = "Start Guide";
 
-        public XStyle EnrollButtonStyle { get; } = Resources.AppRes.StyleGuide.PrimaryButtonStyle;
+        public XStyle EnrollButtonStyle { get; } = AppRes.StyleGuide.PrimaryButtonStyle;
         public XStyle HintButtonTitleStyle { get; } = new XStyle
         {
             Text = AppRes.ColorGuide.Green,

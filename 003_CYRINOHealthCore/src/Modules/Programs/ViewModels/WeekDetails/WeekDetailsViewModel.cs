@@ -19,11 +19,9 @@ using CYRINO.Health.Core.Modules.Programs.ViewModels.Program.Recap;
 using CYRINO.Health.Core.Modules.Programs.ViewModels.WeekDetails.Abstractions;
 using CYRINO.Health.Core.Modules.Programs.ViewModels.WeekDetails.Messages;
 using CYRINO.Health.Core.Modules.Programs.ViewModels.WeekDetails.TaskListItems;
-using CYRINO.Health.Core.Modules.Programs.ViewModels.WeekDetails.TaskListItems.Abstractions;
 using CYRINO.Health.Core.Modules.Programs.ViewModels.WeekDetails.TaskListItems.Messages;
 using CYRINO.Health.Core.Modules.Programs.ViewModels.WeekDetails.TaskManagers;
 using CYRINO.Health.Core.Resources;
-using CYRINO.Health.Core.ViewModels.Abstractions.PlanDetail;
 using CYRINO.Health.Core.ViewModels.Interfaces;
 using CYRINO.Mobile.Util;
 using CYRINO.ProgramService.Dto;
@@ -507,10 +505,10 @@ namespace CYRINO.Health.Core.Modules.Programs.ViewModels.WeekDetails
         {
             // Tips never count, neither as done nor in the total. For example, 5 tasks with 1 tip
             // and 3 completed non-tips shows "3/4 complete".
-            CompletedTasks = Tasks.Where(x => x is BaseTaskListItemViewModel).Cast<BaseTaskListItemViewModel>().Where(x => x.IsDailyTaskCompleted && x.ContentType != ContentType.Tip).Count();
+            CompletedTasks = Tasks.Where(x => x is BaseTaskListItemViewModel).Cast<BaseTaskListItemViewModel>().Where(x => x.IsDailyTaskCompleted && x.ContentType != ContentType.NoContent).Count();
             RaisePropertyChanged(() => CompletedTasks);
 
-            TotalTasks = Tasks.Where(x => x is BaseTaskListItemViewModel).Cast<BaseTaskListItemViewModel>().Where(x => x.ContentType != ContentType.Tip).Count();
+            TotalTasks = Tasks.Where(x => x is BaseTaskListItemViewModel).Cast<BaseTaskListItemViewModel>().Where(x => x.ContentType != ContentType.NoContent).Count();
             RaisePropertyChanged(() => TotalTasks);
 
             RaisePropertyChanged(() => WeeklyProgress);

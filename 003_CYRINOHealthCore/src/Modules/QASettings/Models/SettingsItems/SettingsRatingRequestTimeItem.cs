@@ -1,5 +1,7 @@
 namespace CYRINO.Health.Core.Modules.QASettings.Models.SettingsItems
 {
+    using QASettings = CYRINO.Health.Core.QASettings;
+
     /// <summary>
     /// QA switch that shortens the wait between rating prompts.
     /// </summary>

@@ -17,7 +17,7 @@ using CYRINO.Health.Core.ViewModels.Interfaces;
 
 namespace CYRINO.Health.Core.Modules.Video.ViewModels.Filters
 {
-    [BottomNavigation(Enums.TabBarType.Training)]
+    [BottomNavigation(TabBarType.Training)]
     public class VideoCustomFilterViewModel : FilterViewViewModel
     {
         /// <summary>

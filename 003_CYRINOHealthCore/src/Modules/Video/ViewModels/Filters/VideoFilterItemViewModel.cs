@@ -5,6 +5,8 @@ using CYRINO.Health.Core.ViewModels.Filters;
 
 namespace CYRINO.Health.Core.Modules.Video.ViewModels.Filters
 {
+    using Enums = CYRINO.Health.Core.Enums;
+
     /// <summary>
     /// Filter option row tagged with its VideoFilterType.
     /// </summary>
@@ -21,12 +23,12 @@ namespace CYRINO.Health.Core.Modules.Video.ViewModels.Filters
 
         /// <summary>
         /// Experience levels sort by SkillLevel enum order instead of by name, but only when the
-        /// other item's FilterType equals FilterType.Category. A name that does not parse as a
+        /// other item's FilterType equals WorkoutFilter.Category. A name that does not parse as a
         /// SkillLevel is placed after one that does.
         /// </summary>
         public override int Compare(FilterItemViewModel other)
         {
-            if (VideoFilterType == VideoFilterType.ExperienceLevel && other.FilterType == (int)Enums.FilterType.Category)
+            if (VideoFilterType == VideoFilterType.ExperienceLevel && other.FilterType == (int)Modules.Workouts.Enums.WorkoutFilter.Category)
             {
                 SkillLevel skillLevelA;
                 if (!Enum.TryParse(Name, out skillLevelA))

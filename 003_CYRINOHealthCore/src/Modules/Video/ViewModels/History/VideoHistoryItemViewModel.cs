@@ -1,7 +1,7 @@
 using CYRINO.Health.Core.Commands;
 using CYRINO.Health.Core.Modules.Video.ViewModels.Rate;
 using CYRINO.Health.Core.Resources;
-using CYRINO.Health.Core.Resources.AppRes;
+using static CYRINO.Health.Core.Resources.AppRes;
 using CYRINO.Health.Core.ViewModels;
 using System;
 using MvvmCross.Core.ViewModels;

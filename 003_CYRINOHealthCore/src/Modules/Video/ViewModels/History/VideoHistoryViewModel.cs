@@ -4,7 +4,7 @@ using CYRINO.Health.Core.Enums;
 using CYRINO.Health.Core.Modules.Video.Services;
 using CYRINO.Health.Core.Modules.Workouts.ViewModels;
 using CYRINO.Health.Core.Resources;
-using CYRINO.Health.Core.Resources.AppRes;
+using static CYRINO.Health.Core.Resources.AppRes;
 using CYRINO.Health.Core.ViewModels;
 using MvvmCross.Core.ViewModels;
 using System.Collections.Generic;

@@ -133,7 +133,7 @@ namespace CYRINO.Health.Core.Modules.Video.ViewModels.Overview
                 AnalyticsTitle = Title;
                 // Whole minutes rounded down: 150 seconds shows as "2 min", under 60 as "0 min".
                 var lengthInMin = Math.Floor(((double)video.LengthInSec / 60));
-                Summary = video.SkillLevel == ProgramSkillLevel.None ? $"{lengthInMin} min" : $"{lengthInMin} min - {video.SkillLevel}";
+                Summary = video.SkillLevel == SkillLevel.None ? $"{lengthInMin} min" : $"{lengthInMin} min - {video.SkillLevel}";
                 Tags = new List<VideoListItemTagViewModel>
                 {
                     new VideoListItemTagViewModel(video.Category.ToLower(), TagType.Category),

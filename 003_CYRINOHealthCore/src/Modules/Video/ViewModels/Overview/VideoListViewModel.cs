@@ -7,7 +7,7 @@ using CYRINO.Health.Core.Modules.Video.ViewModels.Filters;
 using CYRINO.Health.Core.Modules.Video.ViewModels.Filters.Models;
 using CYRINO.Health.Core.Modules.Video.ViewModels.Interfaces;
 using CYRINO.Health.Core.Resources;
-using CYRINO.Health.Core.Resources.AppRes;
+using AppRes = CYRINO.Health.Core.Resources.AppRes;
 using CYRINO.Health.Core.ViewModels;
 using CYRINO.Health.Core.ViewModels.Filters;
 using CYRINO.Health.Core.ViewModels.Interfaces;

@@ -3,7 +3,6 @@ using System.Windows.Input;
 using MvvmCross.Core.ViewModels;
 using CYRINO.Health.Core.Attributes;
 using CYRINO.Health.Core.Commands;
-using CYRINO.Health.Core.Common;
 using CYRINO.Health.Core.Enums;
 using CYRINO.Health.Core.Modules.Video.Services;
 using CYRINO.Health.Core.Modules.Video.ViewModels.Details;

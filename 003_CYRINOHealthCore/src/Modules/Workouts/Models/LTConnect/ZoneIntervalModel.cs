@@ -32,8 +32,8 @@ namespace CYRINO.Health.Core.Modules.Workouts.Models.LTConnect
                 Duration = model.DurationValue;
                 Description = model.Description;
                 // The zone type is derived from the text "TargetType TargetValue" through
-                // GetZoneType.
-                ZoneType = $"{model.TargetType} {model.TargetValue}".GetZoneType();
+                // GetZoneTypeEnumByName.
+                ZoneType = $"{model.TargetType} {model.TargetValue}".GetZoneTypeEnumByName();
             }
         }
     }

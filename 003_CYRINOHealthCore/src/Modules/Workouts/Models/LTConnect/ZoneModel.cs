@@ -26,8 +26,8 @@ namespace CYRINO.Health.Core.Modules.Workouts.Models.LTConnect
             Top = zone.HeartRate.Max;
             Bottom = zone.HeartRate.Min;
             // Type is parsed from the zone's name, so the name must be recognisable to
-            // GetZoneType.
-            Type = Name.GetZoneType();
+            // GetZoneTypeEnumByName.
+            Type = Name.GetZoneTypeEnumByName();
         }
 
     }

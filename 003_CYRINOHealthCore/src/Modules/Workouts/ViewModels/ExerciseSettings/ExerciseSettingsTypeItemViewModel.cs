@@ -1,5 +1,5 @@
 using MvvmCross.Core.ViewModels;
-using CYRINO.Health.Core.Entity.DB.DBSetting;
+using static CYRINO.Health.Core.Entity.DB.DBSetting;
 using CYRINO.Health.Core.Resources;
 using CYRINO.Health.Core.Services.Interfaces;
 

@@ -8,7 +8,7 @@ using CYRINO.Health.Core.ViewModels;
 using MvvmCross.Core.Navigation;
 using MvvmCross.Core.ViewModels;
 using CYRINO.Health.Core.Services.Interfaces;
-using CYRINO.Health.Core.Entity.DB.DBSetting;
+using static CYRINO.Health.Core.Entity.DB.DBSetting;
 
 namespace CYRINO.Health.Core.Modules.Workouts.ViewModels.ExerciseSettings
 {

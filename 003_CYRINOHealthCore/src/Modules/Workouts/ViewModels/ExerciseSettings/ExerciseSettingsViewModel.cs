@@ -216,7 +216,7 @@ namespace CYRINO.Health.Core.Modules.Workouts.ViewModels.ExerciseSettings
 					};
 					NavigationService.Navigate<ExerciseSettingsFrequencyViewModel, ExerciseSettingsFrequencyViewModel.ExerciseSettingsFrequencyParametr>(param);
                 },
-                    this.CanExecuteCommand);
+                    this.CanExecuteCommand());
             }
         }
 
@@ -234,7 +234,7 @@ namespace CYRINO.Health.Core.Modules.Workouts.ViewModels.ExerciseSettings
 					};
                     NavigationService.Navigate<ExerciseSettingsTypesViewModel, ExerciseSettingsTypesViewModel.ExerciseSettingsTypesParametr>(param);
                 },
-                    this.CanExecuteCommand);
+                    this.CanExecuteCommand());
             }
         }
 

@@ -73,7 +73,7 @@ namespace CYRINO.Health.Core.Modules.Workouts.ViewModels.Exercises
                     // The order restarts at zero under each header and follows the order the data
                     // manager returned, e.g. items 0, 1, 2 in one group and 0, 1 in the next.
                     var itemSortOrderIndex = 0;
-                    foreach (Filter item in filter.Filters)
+                    foreach (var item in filter.Filters)
                     {
                         var itemViewModel = CreateFilterItemModel(item.Name,
                                                                   filter.Type,

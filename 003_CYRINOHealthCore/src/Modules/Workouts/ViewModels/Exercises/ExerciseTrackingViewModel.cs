@@ -6,20 +6,19 @@ namespace CYRINO.Health.Core.Modules.Workouts.ViewModels.Exercises
     using MvvmCross.Plugins.Messenger;
     using Modules.Workouts.Services.Entities.Db;
     using Resources;
-    using Extensions;
+    using CYRINO.Health.Core.Extensions;
     using System.Linq;
     using Commands;
-    using Enums;
+    using CYRINO.Health.Core.Enums;
     using System.Collections.ObjectModel;
     using System.Collections.Generic;
     using MvvmCross.Core.ViewModels;
-    using ViewModels;
-    using Services.Interfaces;
+    using CYRINO.Health.Core.ViewModels;
+    using CYRINO.Health.Core.Services.Interfaces;
     using Attributes;
     using Modules.Workouts.ViewModels.Workouts.Recap;
-    using ViewModels.Interrupters;
+    using CYRINO.Health.Core.ViewModels.Interrupters;
     using Modules.Workouts.ViewModels.Exercises.Details;
-    using Badges;
     using Modules.Workouts.ViewModels.Workouts.Strength;
     using Modules.Workouts.ViewModels.Workouts.Recap.Strength;
     using Modules.Workouts.ViewModels.Workouts.Messages;
@@ -605,7 +604,7 @@ namespace CYRINO.Health.Core.Modules.Workouts.ViewModels.Exercises
         {
             get
             {
-                return new AlbevanAsyncCommand(async () => { await AddSet(); }, CanExecuteCommand(), allowsMultipleExecutions: false);
+                return new AlbevanAsyncCommand(async () => { await AddSet(); }, CanExecuteCommand(), allowConcurrentExecutions: false);
             }
         }
 
@@ -621,7 +620,7 @@ namespace CYRINO.Health.Core.Modules.Workouts.ViewModels.Exercises
         {
             get
             {
-                return new AlbevanAsyncCommand(async () => { await ExercisesList(); }, CanExecuteCommand(), allowsMultipleExecutions: false);
+                return new AlbevanAsyncCommand(async () => { await ExercisesList(); }, CanExecuteCommand(), allowConcurrentExecutions: false);
             }
         }
 
@@ -645,7 +644,7 @@ namespace CYRINO.Health.Core.Modules.Workouts.ViewModels.Exercises
         {
             get
             {
-                return new AlbevanAsyncCommand(async () => { await Rate(); }, CanExecuteCommand(), allowsMultipleExecutions: false);
+                return new AlbevanAsyncCommand(async () => { await Rate(); }, CanExecuteCommand(), allowConcurrentExecutions: false);
             }
         }
 
@@ -653,7 +652,7 @@ namespace CYRINO.Health.Core.Modules.Workouts.ViewModels.Exercises
         {
             get
             {
-                return new AlbevanAsyncCommand(async () => { await EndExercise(); }, CanExecuteCommand(), allowsMultipleExecutions: false);
+                return new AlbevanAsyncCommand(async () => { await EndExercise(); }, CanExecuteCommand(), allowConcurrentExecutions: false);
             }
         }
 

@@ -5,11 +5,8 @@ using Newtonsoft.Json;
 
 using CYRINO.Health.Core.Enums;
 using CYRINO.Health.Core.Entity.Net.Edge;
-using CYRINO.Health.Core.Entity.Watches.Api;
 
-using CYRINO.ProgramService.Dto.Response;
 using CYRINO.Health.Core.Entity.Net;
-using CYRINO.Mobile.Database;
 
 namespace CYRINO.Health.Core.Modules.Coach.Services.Entities.Api
 {

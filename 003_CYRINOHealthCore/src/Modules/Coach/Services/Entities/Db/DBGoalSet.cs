@@ -8,7 +8,6 @@ using SQLiteNetExtensions.Attributes;
 
 using CYRINO.GoalService.Dto.Response;
 using MvvmCross.Plugins.Messenger;
-using CYRINO.Health.Core.Messenger;
 
 namespace CYRINO.Health.Core.Modules.Coach.Services.Entities.Db
 {

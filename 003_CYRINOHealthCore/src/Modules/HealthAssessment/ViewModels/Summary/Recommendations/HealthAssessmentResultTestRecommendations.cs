@@ -29,11 +29,10 @@ using CYRINO.Health.Core.Modules.Programs.Models;
 using CYRINO.Health.Core.Modules.Programs.Models.Abstractions;
 using CYRINO.Health.Core.Modules.Programs.ViewModels.ProgramDetails;
 using CYRINO.Health.Core.Modules.Workouts.Enums;
-using CYRINO.Health.Core.Modules.Workouts.Services.Enities.Db;
+using CYRINO.Health.Core.Modules.Workouts.Services.Entities.Db;
 using CYRINO.Health.Core.Modules.Workouts.ViewModels;
 using CYRINO.Health.Core.Modules.Workouts.ViewModels.Workouts.Browse;
 using CYRINO.Health.Core.Resources;
-using CYRINO.Health.Core.Views.Interfaces;
 using CYRINO.Mobile.Util;
 
 namespace CYRINO.Health.Core.Modules.HealthAssessment.ViewModels.Summary.Recommendations
@@ -209,8 +208,8 @@ namespace CYRINO.Health.Core.Modules.HealthAssessment.ViewModels.Summary.Recomme
                 await _workoutDataManager.DownloadDataDictionaryAsync();
             }
 
-            // Builds a comma-separated id list with a type prefix and a trailing comma. Circuits
-            // "a" and "b" plus standalone "x" give "c_a,c_b,s_x,". Videos go into a separate list,
+            // Builds a comma-separated id list with a type prefix and a trailing comma. Cardio
+            // "a" and "b" plus strength "x" give "c_a,c_b,s_x,". Videos go into a separate list,
             // and other content types are dropped.
             var ids = string.Empty;
             var videosIds = new List<string>();
@@ -219,10 +218,10 @@ namespace CYRINO.Health.Core.Modules.HealthAssessment.ViewModels.Summary.Recomme
             {
                 switch (recomendation.Type)
                 {
-                    case ALBEVAN.HealthAssessment.DTO.Enums.ContentType.Circuit:
+                    case ALBEVAN.HealthAssessment.DTO.Enums.ContentType.Cardio:
                         ids += $"c_{recomendation.Url},";
                         break;
-                    case ALBEVAN.HealthAssessment.DTO.Enums.ContentType.Standalone:
+                    case ALBEVAN.HealthAssessment.DTO.Enums.ContentType.Strength:
                         ids += $"s_{recomendation.Url},";
                         break;
                     case ALBEVAN.HealthAssessment.DTO.Enums.ContentType.Video:

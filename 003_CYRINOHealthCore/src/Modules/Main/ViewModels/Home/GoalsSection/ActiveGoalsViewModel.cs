@@ -9,7 +9,6 @@ using CYRINO.Health.Core.Enums;
 using CYRINO.Health.Core.Extensions;
 using CYRINO.Health.Core.Modules.Goals.Models;
 using CYRINO.Health.Core.Resources;
-using CYRINO.Health.Core.Services.Config;
 using CYRINO.Health.Core.Services.Interfaces;
 using CYRINO.Health.Core.Services.Membership;
 using CYRINO.Health.Core.ViewModels;

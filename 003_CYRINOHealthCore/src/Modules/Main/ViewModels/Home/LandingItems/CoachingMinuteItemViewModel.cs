@@ -1,12 +1,8 @@
 using System;
 using CYRINO.Health.Core.Modules.Coach.Services.Entities.Api;
 using CYRINO.Health.Core.Services.AlertDialogs;
-using CYRINO.Health.Core.Services.AppNotifications;
-using CYRINO.Health.Core.Services.AppNotifications.ScheduledLocal;
-using CYRINO.Health.Core.Services.Config;
 using CYRINO.Health.Core.Services.Interfaces;
 using CYRINO.Health.Core.Services.Membership;
-using CYRINO.Health.Core.Utils;
 using MvvmCross.Core.ViewModels;
 using MvvmCross.Platform;
 using Newtonsoft.Json;

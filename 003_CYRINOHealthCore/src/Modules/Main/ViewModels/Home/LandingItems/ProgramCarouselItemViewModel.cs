@@ -2,7 +2,6 @@ using CYRINO.Health.Core.Enums;
 using CYRINO.Health.Core.Extensions;
 using CYRINO.Health.Core.Modules.Main.Models;
 using CYRINO.Health.Core.Modules.Main.ViewModels.Home.ProgramsCarousel;
-using CYRINO.Health.Core.Settings.Appearance;
 using CYRINO.Mobile.Util;
 using MvvmCross.Core.ViewModels;
 using System;

@@ -12,7 +12,6 @@ using Plugin.Permissions.Abstractions;
 using CYRINO.Health.Core.Commands;
 using CYRINO.Health.Core.Extensions;
 using CYRINO.Health.Core.Interfaces;
-using CYRINO.Health.Core.Ioc.LazyProperties;
 using CYRINO.Health.Core.Modules.Main.Models;
 using CYRINO.Health.Core.Modules.Main.ViewModels.Profile.Sections.Base;
 using CYRINO.Health.Core.Resources;

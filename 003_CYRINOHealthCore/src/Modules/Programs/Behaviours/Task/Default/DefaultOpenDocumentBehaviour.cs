@@ -19,6 +19,11 @@ namespace CYRINO.Health.Core.Modules.Programs.Behaviours.Task.Default
     {
         protected readonly IDownloadFileService FileService;
 
+        /// <summary>
+        /// A stored document older than this many days is downloaded again.
+        /// </summary>
+        private const int DocumentMaxDays = 7;
+
         public DefaultOpenDocumentBehaviour()
         {
             FileService = Mvx.Resolve<IDownloadFileService>();
@@ -74,7 +79,7 @@ namespace CYRINO.Health.Core.Modules.Programs.Behaviours.Task.Default
         {
             bool isExists = FileService.IsFileExists(uri);
             // Validity is only checked when the file exists.
-            bool isValidDocument = isExists && FileService.IsFileValid(uri);
+            bool isValidDocument = isExists && FileService.IsFileValid(uri, DocumentMaxDays);
 
             if (!isExists || !isValidDocument)
             {

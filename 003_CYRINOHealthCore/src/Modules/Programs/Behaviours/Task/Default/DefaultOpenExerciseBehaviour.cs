@@ -1,5 +1,5 @@
 using CYRINO.Health.Core.Modules.Programs.ViewModels.WeekDetails.Abstractions;
-using CYRINO.Health.Core.Modules.Video.ViewModels.Details;
+using CYRINO.Health.Core.Modules.Video.ViewModels;
 using CYRINO.Health.Core.ViewModels;
 
 namespace CYRINO.Health.Core.Modules.Programs.Behaviours.Task.Default

@@ -2,7 +2,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using CYRINO.Health.Core.Modules.Programs.Behaviours.Task.Default;
 using CYRINO.Health.Core.Modules.Programs.ViewModels.WeekDetails.Abstractions;
-using CYRINO.Health.Core.Services.HealthAssessments;
 using CYRINO.Health.Core.ViewModels;
 
 namespace CYRINO.Health.Core.Modules.Programs.Behaviours.Task.WeekDetails

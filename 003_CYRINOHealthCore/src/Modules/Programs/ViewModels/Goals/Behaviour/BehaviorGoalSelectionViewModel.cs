@@ -7,7 +7,6 @@ using System.Windows.Input;
 using MvvmCross.Core.ViewModels;
 using MvvmCross.Plugins.Messenger;
 
-using CYRINO.Health.Core.Assests;
 using CYRINO.Health.Core.Commands;
 using CYRINO.Health.Core.Extensions;
 using CYRINO.Health.Core.Modules.Programs.Enums;

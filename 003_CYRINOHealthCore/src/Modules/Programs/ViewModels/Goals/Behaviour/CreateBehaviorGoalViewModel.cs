@@ -4,7 +4,6 @@ using System.Windows.Input;
 
 using MvvmCross.Plugins.Messenger;
 
-using CYRINO.Health.Core.Assests;
 using CYRINO.Health.Core.Commands;
 using CYRINO.Health.Core.Extensions;
 using CYRINO.Health.Core.Modules.Programs.Enums;

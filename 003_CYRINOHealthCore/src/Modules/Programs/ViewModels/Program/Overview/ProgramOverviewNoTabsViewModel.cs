@@ -49,7 +49,7 @@ namespace CYRINO.Health.Core.Modules.Programs.ViewModels.Program.Overview
             LogoImage = OverviewModel.LogoImage;
             ActionMenuTitle = OverviewModel.ActionMenuTitle;
             // Completion is offered only when the program contains scorecard content.
-            IsCanCompleted = OverviewModel.StatusDetails.Program.FindProgramSessionContent(ContentType.Scorecard).Any();
+            IsCanCompleted = OverviewModel.StatusDetails.Program.FindProgramSessionContent(ContentType.CompleteProgram).Any();
 
             Items = OverviewModel.GetSessionGroupItems();
             

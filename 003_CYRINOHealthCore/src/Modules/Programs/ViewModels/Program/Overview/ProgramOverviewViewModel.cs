@@ -13,7 +13,6 @@ using System.Threading.Tasks;
 using CYRINO.Health.Core.Modules.Programs.ViewModels.Goals.Messages;
 using CYRINO.Mobile.Util;
 using CYRINO.Health.Core.Modules.Programs.Models.NavigationModels;
-using CYRINO.Health.Core.Models.Analytics;
 using CYRINO.Health.Core.Modules.Programs.Interfaces;
 using CYRINO.ProgramService.Dto;
 using AlbevanAnalytics = CYRINO.Health.Core.Extensions.AnalyticsEx;
@@ -53,7 +52,7 @@ namespace CYRINO.Health.Core.Modules.Programs.ViewModels.Program.Overview
             Subscribe();
             await base.Initialize();
 
-            if (OverviewModel.StatusDetails.Program.ProgramType == ProgramTypes.Collections)
+            if (OverviewModel.StatusDetails.Program.ProgramType == ProgramTypes.Collection)
             {
                 var tabs = new List<BaseOverviewTabViewModel>();
 
@@ -105,7 +104,7 @@ namespace CYRINO.Health.Core.Modules.Programs.ViewModels.Program.Overview
             IsCoachingEnabled = OverviewModel.IsCoachingEnabled;
             LogoImage = OverviewModel.LogoImage;
             ActionMenuTitle = OverviewModel.ActionMenuTitle;
-            IsCanCompleted = OverviewModel.StatusDetails.Program.FindProgramSessionContent(ContentType.Scorecard).Any();
+            IsCanCompleted = OverviewModel.StatusDetails.Program.FindProgramSessionContent(ContentType.CompleteProgram).Any();
             AlbevanAnalytics.TrackAction($"{Tabs.FirstOrDefault()?.DisplayTitle}", AnalyticsTitle);
 
             // Tabs are initialised one after another in order, and again on every update.

@@ -7,7 +7,6 @@ using CYRINO.Health.Core.Modules.Programs.Models.Abstractions;
 using CYRINO.Health.Core.Modules.Programs.ViewModels.Program.Recap.Abstractions;
 using CYRINO.Health.Core.Modules.Programs.ViewModels.WeekDetails.Abstractions;
 using CYRINO.Health.Core.ViewModels;
-using CYRINO.Health.Core.ViewModels.Abstractions;
 
 namespace CYRINO.Health.Core.Modules.Programs.ViewModels.Program.Recap
 {

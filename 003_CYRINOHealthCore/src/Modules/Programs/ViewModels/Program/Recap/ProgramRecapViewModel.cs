@@ -6,20 +6,15 @@ using CYRINO.Health.Core.Commands;
 using CYRINO.Health.Core.Enums;
 using CYRINO.Health.Core.Interfaces;
 using CYRINO.Health.Core.Models;
-using CYRINO.Health.Core.Models.NavigationModels;
-using CYRINO.Health.Core.Modules.MyResults.ViewModels;
-using CYRINO.Health.Core.Modules.MyWorkouts;
 using CYRINO.Health.Core.Modules.Programs.Models.Abstractions;
 using CYRINO.Health.Core.Modules.Programs.ViewModels.Program.Recap.Tabs.Materials;
 using CYRINO.Health.Core.Modules.Programs.ViewModels.Program.Recap.Tabs.Results;
-using CYRINO.Health.Core.Modules.Programs.ViewModels.Program.Recap.Tabs.Recap;
 using CYRINO.Health.Core.Modules.Programs.ViewModels.WeekDetails.Abstractions;
 using CYRINO.Health.Core.ViewModels;
 using CYRINO.Health.Core.Extensions;
 using CYRINO.Health.Core.Modules.Programs.Models;
 using CYRINO.Health.Core.Modules.Programs.ViewModels.Program.Recap.Abstractions;
 using CYRINO.Health.Core.ViewModels.Interfaces;
-using CYRINO.Mobile.Exceptions;
 using CYRINO.Mobile.Util;
 
 namespace CYRINO.Health.Core.Modules.Programs.ViewModels.Program.Recap
@@ -175,6 +170,20 @@ namespace CYRINO.Health.Core.Modules.Programs.ViewModels.Program.Recap
         {
             base.OnFinished();
             RecapOverviewModel?.Dispose();
+        }
+
+        /// <summary>
+        /// The flag the overview writes into the presentation bundle when it replaces itself with
+        /// the recap.
+        /// </summary>
+        public class ProgramRecapParam
+        {
+            public ProgramRecapParam(bool value)
+            {
+                Value = value;
+            }
+
+            public bool Value { get; }
         }
     }
 }

@@ -23,7 +23,7 @@ namespace CYRINO.Health.Core.Modules.Programs.ViewModels.Program.Recap
             ContentType.Document,
             ContentType.Video,
             ContentType.Faq,
-            ContentType.WorkoutPlan,
+            ContentType.Workout,
             ContentType.Exercise,
             ContentType.WebUrl,
             ContentType.GroupFitnessVideo

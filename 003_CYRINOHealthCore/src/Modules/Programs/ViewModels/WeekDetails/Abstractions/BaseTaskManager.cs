@@ -25,7 +25,7 @@ namespace CYRINO.Health.Core.Modules.Programs.ViewModels.WeekDetails.Abstraction
         /// headers and tasks share one sequence, e.g. header 0, tasks 1 and 2, next header 3.
         /// </summary>
         protected List<BaseListItemElementViewModel> GetTasksForSessionGroup(IProgramStatusDataManager statusManager,
-            SessionGroupModel sessiongGroup, bool includeSessionHeader, Func<SessionContentModel, bool> filter = null)
+            SessionGroupModel sessiongGroup, bool includeSessionHeader = true, Func<SessionContentModel, bool> filter = null)
         {
             List<BaseListItemElementViewModel> items = new List<BaseListItemElementViewModel>();
 

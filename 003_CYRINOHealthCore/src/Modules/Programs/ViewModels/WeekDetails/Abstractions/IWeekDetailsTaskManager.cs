@@ -3,7 +3,6 @@ using CYRINO.Health.Core.Modules.Programs.Enums;
 using CYRINO.Health.Core.Modules.Programs.Interfaces;
 using CYRINO.Health.Core.Modules.Programs.Models;
 using CYRINO.Health.Core.Modules.Programs.Services.Entities.Db.Statuses;
-using CYRINO.Health.Core.Modules.Programs.ViewModels.WeekDetails.Tasks;
 using CYRINO.Health.Core.ViewModels;
 using System.Collections.Generic;
 

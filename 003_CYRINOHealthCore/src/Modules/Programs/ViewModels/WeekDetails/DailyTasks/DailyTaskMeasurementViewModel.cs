@@ -8,7 +8,7 @@ namespace CYRINO.Health.Core.Modules.Programs.ViewModels.WeekDetails.DailyTasks
 	using Messages;
 	using MvvmCross.Platform;
 	using MvvmCross.Plugins.Messenger;
-    using Extensions;
+    using CYRINO.Health.Core.Extensions;
     using CYRINO.Mobile.Util;
     using Newtonsoft.Json;
     using CYRINO.Health.Core.Interfaces;
@@ -81,7 +81,7 @@ namespace CYRINO.Health.Core.Modules.Programs.ViewModels.WeekDetails.DailyTasks
                         case CYRINO.ProgramService.Dto.MeasurementType.Weight:
                             tempItems.Add(new WeekMeasureItemWeightViewModel(tempProgramMeasure, tempUserMeasureValue, tempIndex, ToastService, _webOpener, _reachability));
                             break;
-                        case CYRINO.ProgramService.Dto.MeasurementType.BodyFat:
+                        case CYRINO.ProgramService.Dto.MeasurementType.BodyFatPercentage:
                             tempItems.Add(new WeekMeasureItemBodyFatViewModel(tempProgramMeasure, tempUserMeasureValue, tempIndex, ToastService, _webOpener, _reachability));
                             break;
                         case CYRINO.ProgramService.Dto.MeasurementType.Waist:

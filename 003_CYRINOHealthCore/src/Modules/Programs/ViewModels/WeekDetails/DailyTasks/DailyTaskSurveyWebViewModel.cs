@@ -71,9 +71,9 @@ namespace CYRINO.Health.Core.Modules.Programs.ViewModels.WeekDetails.DailyTasks
 
         public override async Task<bool> OnBackPressed()
         {
-            // Engagement programs close with no prompt. For any other type the dialog is shown,
+            // Challenge programs close with no prompt. For any other type the dialog is shown,
             // and the page closes whatever the answer.
-            if (ProgramDetails.ProgramType != ProgramTypes.Engagement)
+            if (ProgramDetails.ProgramType != ProgramTypes.Challenge)
             {
                 await OpenConfirmationDialog();
             }

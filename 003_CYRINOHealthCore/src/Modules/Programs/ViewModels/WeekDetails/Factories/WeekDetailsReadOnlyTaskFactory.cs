@@ -42,7 +42,7 @@ namespace CYRINO.Health.Core.Modules.Programs.ViewModels.WeekDetails.Factories
                     return new TaskListItemReadOnlyViewModel(content) { OpenBehaviour = new DefaultOpenWebUrlBehaviour(), Position = position };
                 case ContentType.VideoFilter:
                     return new TaskListItemReadOnlyViewModel(content) { OpenBehaviour = new DefaultOpenVideoFilterBehaviour(), Position = position };
-                case ContentType.HealthKitCompleteActivity:
+                case ContentType.Run:
                     // Activity items in the read-only list open nothing.
                     return new TaskListItemReadOnlyViewModel(content) { OpenBehaviour = new DoNothingBehaviour(), Position = position };
                 case ContentType.Recipe:

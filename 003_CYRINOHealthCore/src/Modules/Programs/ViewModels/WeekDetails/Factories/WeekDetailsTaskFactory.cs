@@ -31,19 +31,19 @@ namespace CYRINO.Health.Core.Modules.Programs.ViewModels.WeekDetails.Factories
             var messenger = Mvx.Resolve<IMvxMessenger>();
 			switch (content.ContentType)
 			{
-				case ContentType.Article:
+				case ContentType.Text:
 					return new TaskListItemVotableViewModel(tempDialogText, content, messenger)
 					{
 						OpenBehaviour = new DefaultOpenTextBehaviour(),
 						Position = position
 					};
-				case ContentType.Photo:
+				case ContentType.Image:
 					return new TaskListItemVotableViewModel(tempDialogText, content, messenger)
 					{
 						OpenBehaviour = new DefaultOpenImageBehaviour(),
 						Position = position
 					};
-				case ContentType.Rte:
+				case ContentType.Html:
 					return new TaskListItemVotableViewModel(tempDialogText, content, messenger)
 					{
 						OpenBehaviour = new DefaultOpenHtmlBehaviour(),
@@ -71,7 +71,7 @@ namespace CYRINO.Health.Core.Modules.Programs.ViewModels.WeekDetails.Factories
 						VoteBehaviour = new WeekDetailsTaskVotableBehaviour(statusManager),
 						Position = position
 					};
-				case ContentType.ProgramGoalSetting:
+				case ContentType.SetProgramGoal:
 					return new TaskListItemSetProgramGoalViewModel(content)
 					{
 						OpenBehaviour = new WeekDetailsSetProgramGoalBehaviour(statusManager),
@@ -79,7 +79,7 @@ namespace CYRINO.Health.Core.Modules.Programs.ViewModels.WeekDetails.Factories
 					};
 				// The nested initializer sets IsCancelVisible on the DialogModel object the
 				// constructor created, so that object must exist before this runs.
-				case ContentType.ProgramGoalTracking:
+				case ContentType.TrackProgramGoal:
 					return new TaskListItemTrackProgramGoalViewModel(messenger, tempDialogText, content)
 					{
 						OpenBehaviour = new WeekDetailsTrackProgramGoalBehaviour (statusManager),
@@ -88,7 +88,7 @@ namespace CYRINO.Health.Core.Modules.Programs.ViewModels.WeekDetails.Factories
 					};
 				// Title is fixed here rather than taken from the content, so every tracking item
 				// of this type shows the same label.
-				case ContentType.SessionGroupGoalTracking:
+				case ContentType.TrackSessionGroupGoal:
 					return new TaskListItemTrackWeekGoalViewModel(messenger, tempDialogText, content)
 					{
 						OpenBehaviour = new WeekDetailsTrackSessionGroupGoalBehaviour(statusManager),
@@ -97,33 +97,33 @@ namespace CYRINO.Health.Core.Modules.Programs.ViewModels.WeekDetails.Factories
 						DialogModel = { IsCancelVisible = true },
 						Position = position
 					};
-				case ContentType.SessionGroupGoalSetting:
+				case ContentType.SetSessionGroupGoal:
 					return new TaskListItemSetWeekGoalViewModel(content)
 					{
 						OpenBehaviour = new WeekDetailsSetSessionGroupGoalBehaviour(statusManager),
 						Position = position
 					};
-				case ContentType.Measurement:
+				case ContentType.RecordMeasurement:
 					return new TaskListItemMeasaureViewModel(content)
 					{
 						OpenBehaviour = new WeekDetailsRecordMeasurementsBehaviour(statusManager),
 						Position = position
 					};
-				case ContentType.WorkoutContent:
+				case ContentType.Workout:
 					return new TaskListItemVotableViewModel(tempDialogText, content, messenger)
 					{
 						OpenBehaviour = new WeekDetailsOpenWorkoutBehaviour(statusManager),
 						VoteBehaviour = new WeekDetailsTaskVotableBehaviour(statusManager),
 						Position = position
 					};
-				case ContentType.ExerciseContent:
+				case ContentType.Exercise:
 					return new TaskListItemVotableViewModel(tempDialogText, content, messenger)
 					{
 						OpenBehaviour = new WeekDetailsOpenExerciseBehaviour(statusManager),
 						VoteBehaviour = new WeekDetailsTaskVotableBehaviour(statusManager),
 						Position = position
 					};
-				case ContentType.AlbevanSurveyContent:
+				case ContentType.Survey:
 					return new TaskListItemSurveyViewModel(content)
 					{
 						OpenBehaviour = new WeekDetailsOpenSurveyBehaviour(statusManager),
@@ -158,7 +158,7 @@ namespace CYRINO.Health.Core.Modules.Programs.ViewModels.WeekDetails.Factories
 					};
 				// This item is given an open behaviour that does nothing, so tapping it has no
 				// effect.
-				case ContentType.Recovery:
+				case ContentType.NoContent:
 					return new TaskListItemRecoveryViewModel(content)
 					{
 						OpenBehaviour = new DoNothingBehaviour(),
@@ -170,7 +170,7 @@ namespace CYRINO.Health.Core.Modules.Programs.ViewModels.WeekDetails.Factories
 						OpenBehaviour = new WeakDetailsCompleteProgramBehaviour(),
 						Position = position
 					};
-				case ContentType.TrainingRun:
+				case ContentType.Run:
 					return new TaskListItemTrainingRunViewModel(content)
 					{
 						OpenBehaviour = new WeekDetailsOpenTrainingRunBehaviour(),

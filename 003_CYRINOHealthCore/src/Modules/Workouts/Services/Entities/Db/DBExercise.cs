@@ -12,7 +12,7 @@ namespace CYRINO.Health.Core.Modules.Workouts.Services.Entities.Db
     /// <summary>
     /// Keeps all members so they survive linker stripping in the platform build.
     /// </summary>
-    [Preserve(AllMembers = true)]
+    [Attributes.Preserve(AllMembers = true)]
     public class DBExercise
     {
         /// <summary>

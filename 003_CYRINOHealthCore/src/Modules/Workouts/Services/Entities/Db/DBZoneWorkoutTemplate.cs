@@ -11,7 +11,7 @@ namespace CYRINO.Health.Core.Modules.Workouts.Services.Entities.Db {
     /// </summary>
     public class DBZoneWorkoutTemplate {
         public DBZoneWorkoutTemplate(Net.LTConnect.ZoneWorkoutTemplate template, int workoutId) {
-            Id = AppSettings.AppConfiguration != AppSettings.Configuration.QA ? GetFixedId_Hack(template) : template.id;
+            Id = AppSettings.AppConfiguration != CYRINO.Health.Core.Enums.Configurations.QA ? GetFixedId_Hack(template) : template.id;
             Name = template.name;
             Description = template.description;
             Duration = template.duration;

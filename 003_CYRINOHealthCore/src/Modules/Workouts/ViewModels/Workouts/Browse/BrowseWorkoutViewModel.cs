@@ -4,8 +4,6 @@ using CYRINO.Health.Core.Modules.Workouts.Enums;
 using CYRINO.Health.Core.Modules.Workouts.Models;
 using CYRINO.Health.Core.Modules.Workouts.Services.Entities.Db;
 using CYRINO.Health.Core.Modules.Workouts.ViewModels.Filters;
-using CYRINO.Health.Core.Modules.Workouts.ViewModels.Workouts.StrengthWorkout;
-using CYRINO.Health.Core.Services.Badges;
 using CYRINO.Health.Core.ViewModels;
 using CYRINO.Health.Core.ViewModels.Filters;
 using MvvmCross.Core.ViewModels;
@@ -18,7 +16,6 @@ using System.Windows.Input;
 using CYRINO.Health.Core.Resources;
 using CYRINO.Health.Core.Modules.Workouts.Extensions;
 using CYRINO.Health.Core.Modules.Workouts.Interfaces;
-using CYRINO.Health.Core.ViewModels.Parameters;
 using MvvmCross.Platform;
 using CYRINO.Health.Core.Modules.Workouts.ViewModels.Workouts.CardioWorkout;
 using CYRINO.Health.Core.ViewModels.Dialogs;
@@ -127,7 +124,7 @@ namespace CYRINO.Health.Core.Modules.Workouts.ViewModels.Workouts.Browse
                 // With exactly one predefined filter, the title shows that filter's name and
                 // count; otherwise it shows the generic matching-results text.
                 FilterTitle = IsPredefinedFilterApplied()
-                    ? $"{CachedSelectedFilters.FirstOrDefault()?.Name} ({_workouts?.Count ?? 0})"
+                    ? $"{TrainingFilterViewModel.CachedSelectedFilters.FirstOrDefault()?.Name} ({_workouts?.Count ?? 0})"
                     : string.Format(AppRes.Strings.MatchingResultsFormat, Workouts.Count);
             }
             else
@@ -135,13 +132,13 @@ namespace CYRINO.Health.Core.Modules.Workouts.ViewModels.Workouts.Browse
                 DisplayTitle = AppRes.Strings.CardioWorkouts;
                 AnalyticsTitle = "Workouts: Cardio: List";
                 FilterTitle = IsPredefinedFilterApplied()
-                    ? $"{CachedSelectedFilters.FirstOrDefault()?.Name} ({_workouts?.Count ?? 0})"
+                    ? $"{TrainingFilterViewModel.CachedSelectedFilters.FirstOrDefault()?.Name} ({_workouts?.Count ?? 0})"
                     : string.Format(AppRes.Strings.MatchingResultsFormat, Workouts.Count);
             }
         }
         private bool IsPredefinedFilterApplied()
         {
-            var selectedFilters = CachedSelectedFilters;
+            var selectedFilters = TrainingFilterViewModel.CachedSelectedFilters;
             return selectedFilters != null && selectedFilters.Count == 1 && selectedFilters.All(x => x.FilterType == FilterTypes.PredefinedFilter);
         }
 

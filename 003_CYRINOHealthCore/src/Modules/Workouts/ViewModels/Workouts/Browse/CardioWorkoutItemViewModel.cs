@@ -1,7 +1,6 @@
 using CYRINO.Health.Core.Enums;
 using CYRINO.Health.Core.Modules.Workouts.Models;
 using CYRINO.Health.Core.Modules.Workouts.Services.Entities.Db;
-using CYRINO.Health.Core.Modules.Workouts.ViewModels.Workouts.StrengthWorkout;
 using CYRINO.Health.Core.Resources;
 using CYRINO.Health.Core.ViewModels;
 using System;

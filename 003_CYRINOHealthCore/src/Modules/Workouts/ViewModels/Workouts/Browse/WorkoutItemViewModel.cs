@@ -1,4 +1,3 @@
-using CYRINO.Health.Core.Modules.Gamification.Services;
 using CYRINO.Health.Core.Modules.Workouts.Services.Entities.Db;
 using System.Linq;
 using CYRINO.Health.Core.Modules.Workouts.ViewModels.Workouts.History.Messages;
@@ -14,7 +13,6 @@ using CYRINO.Health.Core.Resources;
 using MvvmCross.Platform.WeakSubscription;
 using CYRINO.Health.Core.Modules.Workouts.Models;
 using CYRINO.Health.Core.Modules.Workouts.ViewModels.Workouts.CardioWorkout;
-using CYRINO.Health.Core.Extensions.Linq;
 
 namespace CYRINO.Health.Core.Modules.Workouts.ViewModels.Workouts.Browse
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Input;
-using CYRINO.Health.Core.Base;
 using CYRINO.Health.Core.Commands;
 using CYRINO.Health.Core.Enums;
 using CYRINO.Health.Core.Modules.Workouts.Models.LTConnect;

@@ -7,7 +7,6 @@ using CYRINO.Health.Core.Services.Workout;
 using CYRINO.Health.Core.Resources;
 using CYRINO.Health.Core.ViewModels;
 using CYRINO.Health.Core.Modules.Programs.ViewModels.WeekDetails.DailyTasks;
-using CYRINO.Health.Core.Utility;
 using CYRINO.Health.Core.Helpers;
 using CYRINO.Health.Core.Enums;
 using CYRINO.Health.Core.ViewModels.ListItems;
@@ -104,8 +103,8 @@ namespace CYRINO.Health.Core.Modules.Workouts.ViewModels.Workouts.CardioWorkout
         {
             _calculatedItems = new List<TaskRunManualEntryListItemViewModel>()
             {
-                new TaskRunManualEntryListItemViewModel(TaskRunManualEntryType.AverageSpeed),
-                new TaskRunManualEntryListItemViewModel(TaskRunManualEntryType.AveragePace)
+                new TaskRunManualEntryListItemViewModel(TaskRunManualEntryType.AverageSpeed, false),
+                new TaskRunManualEntryListItemViewModel(TaskRunManualEntryType.AveragePace, false)
             };
         }
 

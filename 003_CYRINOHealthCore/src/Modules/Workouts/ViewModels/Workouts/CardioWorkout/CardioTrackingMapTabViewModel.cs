@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using CYRINO.Health.Core.Enums;
 using CYRINO.Health.Core.Models;
 using CYRINO.Health.Core.Modules.Workouts.Services;
-using CYRINO.Health.Core.Modules.Workouts.ViewModels.Body;
 using CYRINO.Health.Core.Modules.Workouts.ViewModels.Workouts.CardioWorkout;
 using CYRINO.Health.Core.Resources;
 using CYRINO.Health.Core.Services.Interfaces;

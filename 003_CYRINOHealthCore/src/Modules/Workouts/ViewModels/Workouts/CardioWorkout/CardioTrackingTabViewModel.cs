@@ -8,16 +8,13 @@ using MvvmCross.Platform;
 using MvvmCross.Plugins.Messenger;
 using Newtonsoft.Json;
 using CYRINO.Health.Core.Commands;
-using CYRINO.Health.Core.Commands.ViewModels;
 using CYRINO.Health.Core.Enums;
 using CYRINO.Health.Core.Extensions;
 using CYRINO.Health.Core.Interfaces;
 using CYRINO.Health.Core.LocalNotifications;
 using CYRINO.Health.Core.Modules.Workouts.Controller;
 using CYRINO.Health.Core.Modules.Workouts.Models;
-using CYRINO.Health.Core.Modules.Workouts.Models.Charts;
 using CYRINO.Health.Core.Modules.Workouts.Models.LTConnect;
-using CYRINO.Health.Core.Modules.Workouts.Models.MyZone;
 using CYRINO.Health.Core.Modules.Workouts.Services;
 using CYRINO.Health.Core.Modules.Workouts.Services.Entities.Db;
 using CYRINO.Health.Core.Modules.Workouts.ViewModels.Workouts.Messages;
@@ -28,7 +25,7 @@ using CYRINO.Health.Core.Services.Interfaces;
 using CYRINO.Health.Core.ViewModels;
 using CYRINO.Health.Core.ViewModels.Interrupters;
 using CYRINO.Mobile.Util;
-using CardioWorkoutState = CYRINO.Health.Core.Modules.Workouts.ViewModels.Devices.ExternalDevicesPairViewModel.Results.CardioWorkoutState;
+using CardioWorkoutState = CYRINO.Health.Core.CardioWorkoutState;
 using ExerciseSettingsParametr = CYRINO.Health.Core.Modules.Workouts.ViewModels.ExerciseSettings.ExerciseSettingsViewModel.ExerciseSettingsParametr;
 using ExerciseSettingsViewModel = CYRINO.Health.Core.Modules.Workouts.ViewModels.ExerciseSettings.ExerciseSettingsViewModel;
 using ExternalDevicesPairParameters = CYRINO.Health.Core.Modules.Workouts.ViewModels.Devices.ExternalDevicesPairViewModel.Parameters;
@@ -177,7 +174,7 @@ namespace CYRINO.Health.Core.Modules.Workouts.ViewModels.Workouts.CardioWorkout
                         // set from the permission callbacks. No property change is raised from
                         // them here, so the binding only sees the value raised just below, which
                         // is still the old one.
-                        if (currentStatus == LocationServiceState.None)
+                        if (currentStatus == LocationServiceState.NotDetermined)
                         {
                             _gpsChecker.CheckStatus(
                                 () =>
@@ -486,7 +483,7 @@ namespace CYRINO.Health.Core.Modules.Workouts.ViewModels.Workouts.CardioWorkout
 
             var ratingResults = await NavigationService.Navigate<RateWorkoutViewModel, AlbevanViewModelParameter, RateStateInfoResult>(new AlbevanViewModelParameter());
 
-            WorkoutDataManager.UpdateCardioUserWorkout(SessionModel.Id, ratingResults.Rating, ratingResults.Comment);
+            WorkoutDataManager.UpdateCardioUserWorkout(SessionModel.Id, (WorkoutRating)ratingResults.Rating, ratingResults.Comment);
             WorkoutDataManager.UpdateFinishedZoneWorkoutSession(SessionModel.Id);
             Messenger.Publish(new WorkoutIsCompleteMessage(this, WorkoutType.Cardio, SessionModel.Id));
 

@@ -9,7 +9,6 @@ using CYRINO.Health.Core.Exceptions;
 using CYRINO.Health.Core.Extensions;
 using CYRINO.Health.Core.Interfaces;
 using CYRINO.Health.Core.Modules.QASettings.Services;
-using CYRINO.Health.Core.Modules.UserSettings.ViewModels;
 using CYRINO.Health.Core.Modules.Workouts.Models;
 using CYRINO.Health.Core.Modules.Workouts.Models.LTConnect;
 using CYRINO.Health.Core.Modules.Workouts.Services;
@@ -56,7 +55,7 @@ namespace CYRINO.Health.Core.Modules.Workouts.ViewModels.Workouts.CardioWorkout
 
             _zoneProfileSelectedSubscriptionToken = _messenger.Subscribe<ZoneProfileSelectedMessage>(OnProfileSelected);
             _zoneProfileDeletedSubscriptionToken = _messenger.Subscribe<ZoneProfileDeletedMessage>(OnProfileDeleted);
-            if(AppSettings.AppConfiguration == AppConfiguration.Production) ExternalDeviceItemViewModel = new ExternalDeviceItemViewModel();
+            if(AppSettings.AppConfiguration == Configurations.Prod) ExternalDeviceItemViewModel = new ExternalDeviceItemViewModel();
             else ExternalDeviceItemViewModel = new ExternalDeviceItemViewModelMock();
             SelectZoneProfileViewModel = new SelectZoneProfileViewModel();
             DisplayTitle = "Workout Details";

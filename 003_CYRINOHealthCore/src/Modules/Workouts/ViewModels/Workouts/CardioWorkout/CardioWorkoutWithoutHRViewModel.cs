@@ -14,7 +14,6 @@ using CYRINO.Health.Core.Modules.Workouts.ViewModels.Workouts.Messages;
 using CYRINO.Health.Core.Resources;
 using CYRINO.Health.Core.Services.Interfaces;
 using CYRINO.Health.Core.ViewModels;
-using CYRINO.Health.Resources;
 using CYRINO.Mobile.Util;
 using MvvmCross.Plugins.Messenger;
 
@@ -389,7 +388,7 @@ namespace CYRINO.Health.Core.Modules.Workouts.ViewModels.Workouts.CardioWorkout
                         }
                         else
                         {
-                            _gpsChecker.ShowLocationDialog(isGlobal: true);
+                            _gpsChecker.ShowLocationDialog(cardioWorkout: true);
                             // This recursive call passes false, so it reaches the last branch and
                             // cannot loop.
                             IsTrackRouteOn = false;

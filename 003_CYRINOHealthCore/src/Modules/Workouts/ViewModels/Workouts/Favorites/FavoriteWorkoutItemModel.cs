@@ -12,7 +12,6 @@ using CYRINO.Health.Core.Modules.Workouts.ViewModels.Workouts.Strength;
 using CYRINO.Health.Core.Modules.Workouts.Services.Entities.Db;
 using CYRINO.Health.Core.Commands;
 using MvvmCross.Plugins.Messenger;
-using CYRINO.Health.Core.Extensions.Linq;
 using System.Collections.Generic;
 
 namespace CYRINO.Health.Core.Modules.Workouts.ViewModels.Workouts.Favorites

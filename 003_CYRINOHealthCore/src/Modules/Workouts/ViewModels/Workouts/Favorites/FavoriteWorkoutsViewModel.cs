@@ -5,7 +5,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using CYRINO.Health.Core.Attributes;
-using CYRINO.Health.Core.Base;
 using CYRINO.Health.Core.Commands;
 using CYRINO.Health.Core.Enums;
 using CYRINO.Health.Core.Extensions;

@@ -231,7 +231,7 @@ namespace CYRINO.Health.Core.Modules.Workouts.ViewModels.Workouts.History
 
         public virtual ICommand ItemClickedCommand => _itemClickedCommand ?? (_itemClickedCommand = new AlbevanCommand<HistoricalWorkoutItemViewModel>(item =>
         {
-            item?.ClickCommand?.Execute();
+            item?.ClickCommand?.Execute(null);
         }));
         
         public ICommand RemoveCheckedItemsCommand => _removeCheckedItemsCommand ?? (_removeCheckedItemsCommand = new AlbevanAsyncCommand(RemoveAferConfiramtion));

@@ -45,7 +45,7 @@ namespace CYRINO.Health.Core.Modules.Workouts.ViewModels.Workouts.Recap
                 initSucceeded = false;
                 // Only the view model type goes into the description, so no workout data is sent
                 // with the exception.
-                AnalyticsEx.TrackException(ex, hasSensitiveData:false, description: $"Failed to init workout in: {GetType().Name}");
+                AnalyticsEx.TrackException(ex, isFatal: false, additionalMessage: $"Failed to init workout in: {GetType().Name}");
             }
 
             if (initSucceeded == false)

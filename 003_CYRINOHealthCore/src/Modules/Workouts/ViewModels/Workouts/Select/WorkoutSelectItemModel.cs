@@ -2,7 +2,6 @@ using CYRINO.Health.Core.Commands;
 using CYRINO.Health.Core.Enums;
 using CYRINO.Health.Core.Modules.Workouts.Interfaces;
 using CYRINO.Health.Core.Modules.Workouts.Services.Entities.Db;
-using CYRINO.Health.Core.Modules.Workouts.Services.Interaces;
 using CYRINO.Health.Core.Resources;
 using CYRINO.Health.Core.Services.Interfaces;
 using CYRINO.Health.Core.ViewModels;

@@ -13,7 +13,6 @@ using CYRINO.Health.Core.Modules.Workouts.Services.Entities.Db;
 using CYRINO.Health.Core.Modules.Workouts.ViewModels.Exercises;
 using CYRINO.Health.Core.Modules.Workouts.ViewModels.Workouts.Messages;
 using CYRINO.Health.Core.Resources;
-using CYRINO.Health.Core.Resources.Converters;
 using CYRINO.Health.Core.Services.Interfaces;
 using CYRINO.Health.Core.ViewModels;
 using CYRINO.Health.Core.ViewModels.Interfaces;

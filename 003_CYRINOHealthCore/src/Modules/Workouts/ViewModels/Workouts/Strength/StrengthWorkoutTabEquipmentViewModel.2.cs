@@ -9,7 +9,6 @@ using MvvmCross.Plugins.Messenger;
 using System.Collections.Generic;
 using System.Linq;
 using System;
-using CYRINO.Health.Core.Modules.Workouts.Services.Interaces;
 using CYRINO.Health.Core.Commands;
 
 namespace CYRINO.Health.Core.Modules.Workouts.ViewModels.Workouts.Strength
@@ -18,7 +17,7 @@ namespace CYRINO.Health.Core.Modules.Workouts.ViewModels.Workouts.Strength
 	/// Equipment tab of a strength workout. It lists each distinct equipment tag value across the
 	/// workout's exercises, sorted, one item per value.
 	/// </summary>
-	public class StrengthWorkoutTabEquipmentViewModel : AlbevanViewModel, IDataSourceViewModel
+	public partial class StrengthWorkoutTabEquipmentViewModel : AlbevanViewModel, IDataSourceViewModel
 	{
 	    // ------------------------------------------------------------------------------------------------------------
 	    #region Variables

@@ -10,7 +10,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System;
 using System.Windows.Input;
-using CYRINO.Health.Core.Modules.Workouts.Services.Interaces;
 using CYRINO.Health.Core.Commands;
 using CYRINO.Health.Core.Modules.Workouts.ViewModels.Exercises.Details;
 

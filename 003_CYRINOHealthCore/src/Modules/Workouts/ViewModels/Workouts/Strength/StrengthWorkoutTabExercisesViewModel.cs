@@ -5,7 +5,6 @@ using CYRINO.Health.Core.Modules.Workouts.ViewModels.Workouts.Messages;
 using CYRINO.Health.Core.Services.Interfaces;
 using CYRINO.Health.Core.ViewModels;
 using CYRINO.Health.Core.ViewModels.Interfaces;
-using Mvvm.Cross.Core.Wrappers;
 using MvvmCross.Core.ViewModels;
 using MvvmCross.Plugins.Messenger;
 

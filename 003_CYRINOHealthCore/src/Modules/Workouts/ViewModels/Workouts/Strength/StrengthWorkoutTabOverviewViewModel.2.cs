@@ -9,7 +9,6 @@ using MvvmCross.Core.ViewModels;
 using MvvmCross.Plugins.Messenger;
 using System.Collections.Generic;
 using System.Linq;
-using CYRINO.Health.Core.Modules.Workouts.Services.Interaces;
 
 namespace CYRINO.Health.Core.Modules.Workouts.ViewModels.Workouts.Strength
 {

@@ -4,7 +4,6 @@ using CYRINO.Health.Core.Enums;
 using CYRINO.Health.Core.Extensions;
 using CYRINO.Health.Core.Modules.Workouts.Models;
 using CYRINO.Health.Core.Modules.Workouts.Services.Entities.Db;
-using CYRINO.Health.Core.Modules.Workouts.Services.Interaces;
 using CYRINO.Health.Core.ViewModels;
 using MvvmCross.Core.ViewModels;
 using MvvmCross.Plugins.Messenger;
@@ -22,7 +21,7 @@ namespace CYRINO.Health.Core.Modules.Workouts.ViewModels.Workouts.Strength
     /// to go to, or with null when the user leaves.
     /// </summary>
     [BottomNavigation(TabBarType.Training)]
-    public class StrengthWorkoutTrackingExercisesViewModel : AlbevanViewModelResult<StrengthWorkoutTrackingExercisesViewModel.Parameters,  StrengthWorkoutTrackingExercisesViewModel.Results>
+    public partial class StrengthWorkoutTrackingExercisesViewModel : AlbevanViewModelResult<StrengthWorkoutTrackingExercisesViewModel.Parameters,  StrengthWorkoutTrackingExercisesViewModel.Results>
 	{
 	    // ------------------------------------------------------------------------------------------------------------
 	    #region Variables

@@ -5,7 +5,6 @@ using CYRINO.Health.Core.Modules.Workouts.Services.Entities.Db;
 using CYRINO.Health.Core.Modules.Workouts.ViewModels.Exercises;
 using CYRINO.Health.Core.Modules.Workouts.ViewModels.Workouts.Messages;
 using CYRINO.Health.Core.Resources;
-using CYRINO.Health.Core.Resources.Converters;
 using CYRINO.Health.Core.Services.Interfaces;
 using CYRINO.Health.Core.ViewModels;
 using CYRINO.Health.Core.ViewModels.Interfaces;
@@ -16,9 +15,8 @@ namespace CYRINO.Health.Core.Modules.Workouts.ViewModels.Workouts.Strength
     /// <summary>
     /// Tracking exercise list holding the warning and disclaimer texts and their styles.
     /// </summary>
-    public class StrengthWorkoutTrackingExercisesViewModel : AlbevanViewModel, IDataSourceViewModel
+    public partial class StrengthWorkoutTrackingExercisesViewModel : IDataSourceViewModel
     {
-        public List<StrengthWorkoutExerciseItemModel> ExercisesItems { get; private set; } = new List<StrengthWorkoutExerciseItemModel>();
         public string HeaderText { get; private set; } = "";
         public string Link { get; private set; } = "";
 

@@ -77,7 +77,7 @@ namespace CYRINO.Health.Core.Modules.Workouts.ViewModels.ZoneProfiles.Edit
                 return;
             }
 
-            if (await AlertDialogService.ShowConfirmationDialog(title: null, message: AppRes.Strings.ConfirmProfileDelete, okText: AppRes.Strings.Yes, cancelText: AppRes.Strings.Cancel))
+            if (await AlertDialogService.ShowConfirmationDialog(title: null, message: AppRes.Strings.ConfirmProfileDelete, okButtonName: AppRes.Strings.Yes, cancelButtonName: AppRes.Strings.Cancel))
             {
                 // Deletes only after the user confirms; the deleted message goes out before the
                 // general update message, and the screen closes last.

@@ -12,7 +12,6 @@ using CYRINO.Health.Core.Modules.Programs.Models;
 using CYRINO.Health.Core.Modules.Programs.Models.Abstractions;
 using CYRINO.Health.Core.Modules.Programs.Models.NavigationModels;
 using CYRINO.Health.Core.Modules.Programs.ViewModels.Interrupters;
-using CYRINO.Health.Core.Modules.Programs.ViewModels.Modals;
 using CYRINO.Health.Core.Modules.Programs.ViewModels.ProgramDetails;
 using CYRINO.Health.Core.Modules.Programs.ViewModels.Program.Overview.Tabs.Session.Items;
 using CYRINO.Health.Core.Modules.Programs.ViewModels.Resources;
@@ -22,13 +21,10 @@ using CYRINO.Health.Core.Models.Dto;
 using CYRINO.Health.Core.Resources;
 using CYRINO.Health.Core.Services.Interfaces;
 using CYRINO.Health.Core.ViewModels;
-using CYRINO.Health.Core.ViewModels.Params;
 using MvvmCross.Plugins.Messenger;
 using CYRINO.Health.Core.Interfaces;
-using CYRINO.Health.Core.Modules.Programs.ViewModels.Contracts;
 using CYRINO.Mobile.Logging;
 using MvvmCross.Core.ViewModels;
-using CYRINO.Health.Core.ViewModels.Abstractions;
 using CYRINO.ProgramService.Dto;
 using CYRINO.Mobile.Util;
 using CYRINO.Health.Core.Modules.Programs.ViewModels.Program.Recap;
@@ -174,7 +170,7 @@ namespace CYRINO.Health.Core.Modules.Programs.ViewModels.Program.Overview.Abstra
 
                     // If the program has no recap content, sessionContentModel is null and the
                     // group search looks for a null id, so Body can end up null.
-                    SessionContentModel sessionContentModel = OverviewModel.StatusDetails.Program.FindProgramSessionContent(ContentType.Recap).FirstOrDefault();
+                    SessionContentModel sessionContentModel = OverviewModel.StatusDetails.Program.FindProgramSessionContent(ContentType.CompleteProgram).FirstOrDefault();
                     SessionGroupModel sessionGroupModel = OverviewModel.Program.SessionGroups.FirstOrDefault(x => x.SessionGroupId == sessionContentModel?.SessionGroupId);
 
                     ProgramCongratulationViewModel.ProgramCongratulationParams programCongratulationModalParams = new ProgramCongratulationViewModel.ProgramCongratulationParams

@@ -6,7 +6,6 @@ using CYRINO.Health.Core.Modules.Programs.Models;
 using CYRINO.Health.Core.Modules.Programs.Models.Abstractions;
 using CYRINO.Health.Core.Modules.Programs.ViewModels.Program.Recap.Tabs.Materials;
 using CYRINO.Health.Core.Modules.Programs.ViewModels.Program.Recap.Tabs.Materials.Items;
-using CYRINO.Health.Core.Modules.Programs.ViewModels.Program.Tasks;
 using CYRINO.Health.Core.Modules.Programs.ViewModels.WeekDetails.Abstractions;
 using CYRINO.ProgramService.Dto;
 using System;
@@ -30,7 +29,7 @@ namespace CYRINO.Health.Core.Modules.Programs.ViewModels.Program.Recap.Factories
             viewModel.ContentName = content.ContentName;
             viewModel.Model = content;
 
-            // Text, Html, Video, WebUrl, GroupFitnessVideo and QuizMulti also copy the title; the
+            // Text, Html, Video, WebUrl, GroupFitnessVideo and Survey also copy the title; the
             // others keep the default title.
             switch (content.ContentType)
             {
@@ -67,7 +66,7 @@ namespace CYRINO.Health.Core.Modules.Programs.ViewModels.Program.Recap.Factories
                     viewModel.Title = content.Title;
 
                     break;
-                case ContentType.WorkoutPlan:
+                case ContentType.Workout:
                     viewModel.OpenBehaviour = new DefaultOpenWorkoutBehaviour();
                     break;
                 case ContentType.Exercise:
@@ -77,7 +76,7 @@ namespace CYRINO.Health.Core.Modules.Programs.ViewModels.Program.Recap.Factories
                     viewModel.OpenBehaviour = new DefaultOpenGroupFitnessVideoBehaviour();
                     viewModel.Title = content.Title;
                     break;
-                case ContentType.QuizMulti:
+                case ContentType.Survey:
                     // Quiz content opens with the text behaviour.
                     viewModel.OpenBehaviour = new DefaultOpenTextBehaviour();
                     viewModel.Title = content.Title;

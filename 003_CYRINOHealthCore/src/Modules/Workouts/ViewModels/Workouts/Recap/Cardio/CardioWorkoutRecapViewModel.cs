@@ -11,13 +11,11 @@ using CYRINO.Health.Core.Enums;
 using CYRINO.Health.Core.Resources;
 using CYRINO.Health.Core.Interfaces;
 using CYRINO.Health.Core.Extensions;
-using CYRINO.Health.Core.Utils.Logger;
 using CYRINO.Health.Core.Modules.Workouts.Models.LTConnect;
 using CYRINO.Health.Core.Modules.Workouts.ViewModels.Workouts.History;
 using CYRINO.Health.Core.Modules.Workouts.ViewModels.Workouts.Messages;
-using CYRINO.Health.Core.Modules.Workouts.ViewModels.Workouts.UpdateName;
 using CYRINO.Health.Core.Modules.Workouts.ViewModels.Workouts.CardioWorkout;
-using CYRINO.Health.Core.Modules.Workouts.ViewModels.Workouts.CardioWorkout.CardioWorkoutWithoutHRViewModel;
+using static CYRINO.Health.Core.Modules.Workouts.ViewModels.Workouts.CardioWorkout.CardioWorkoutWithoutHRViewModel;
 
 namespace CYRINO.Health.Core.Modules.Workouts.ViewModels.Workouts.Recap.Cardio
 {

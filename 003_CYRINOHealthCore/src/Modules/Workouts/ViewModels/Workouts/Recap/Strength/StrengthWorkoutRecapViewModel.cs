@@ -8,7 +8,6 @@ using CYRINO.Health.Core.Modules.Workouts.ViewModels.Workouts.Messages;
 using CYRINO.Health.Core.Modules.Workouts.ViewModels.Workouts.Rate;
 using CYRINO.Health.Core.Resources;
 using CYRINO.Health.Core.Services;
-using CYRINO.Health.Core.Services.Entities.Api;
 using CYRINO.Health.Core.ViewModels;
 using MvvmCross.Core.ViewModels;
 using System;

@@ -5,9 +5,7 @@ using CYRINO.Health.Core.Modules.Workouts.ViewModels.ZoneProfiles.Wizard.Utiliti
 using CYRINO.Health.Core.Modules.Workouts.ViewModels.ZoneProfiles.Shared;
 using MvvmCross.Core.ViewModels;
 using CYRINO.Health.Core.Resources;
-using CYRINO.Health.Core.Components.Modal;
 using CYRINO.Health.Core.Modules.Workouts.Models.LTConnect;
-using CYRINO.Health.Core.Resources.Colors;
 
 namespace CYRINO.Health.Core.Modules.Workouts.ViewModels.ZoneProfiles.Wizard.EnterAT
 {

@@ -1,18 +1,12 @@
 using System.Windows.Input;
 using CYRINO.Health.Core.Commands;
 using CYRINO.Health.Core.ViewModels;
-using CYRINO.Health.Core.Modules.Exercise.ViewModels.Assessment;
-using CYRINO.Health.Core.Modules.Exercise.Models;
 using CYRINO.Health.Core.Modules.Workouts.ViewModels.ZoneProfiles.Wizard.Utilities;
 using CYRINO.Health.Core.Modules.Workouts.ViewModels.ZoneProfiles.Shared;
 using CYRINO.Health.Core.Modules.Workouts.Models.LTConnect;
 using MvvmCross.Core.ViewModels;
 using CYRINO.Health.Core.Resources;
-using CYRINO.Health.Core.Components.Modal;
 using CYRINO.Health.Core.Enums;
-using CYRINO.Health.Core.Services.Modularity;
-using CYRINO.Health.Core.Resources.Colors;
-using CYRINO.Health.Core.Services.Localization;
 
 namespace CYRINO.Health.Core.Modules.Workouts.ViewModels.ZoneProfiles.Wizard.EnterAge
 {

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.Windows.Input;
 using System.Linq;
 using CYRINO.Health.Core.Resources;
-using CYRINO.Health.Core.Components.Modal;
 using CYRINO.Health.Core.Modules.Workouts.Models.LTConnect;
 using CYRINO.Health.Core.Enums;
 using System.Threading.Tasks;

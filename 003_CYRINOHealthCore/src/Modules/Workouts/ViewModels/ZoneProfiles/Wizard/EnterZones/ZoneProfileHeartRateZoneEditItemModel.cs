@@ -3,7 +3,6 @@ using System.Windows.Input;
 using CYRINO.Health.Core.Commands;
 using MvvmCross.Core.ViewModels;
 using CYRINO.Health.Core.Resources;
-using CYRINO.Health.Core.Resources.Colors;
 
 namespace CYRINO.Health.Core.Modules.Workouts.ViewModels.ZoneProfiles.Wizard.EnterZones
 {

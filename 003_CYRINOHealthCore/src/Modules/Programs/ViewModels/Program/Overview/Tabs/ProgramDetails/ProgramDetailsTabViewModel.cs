@@ -6,11 +6,9 @@ using CYRINO.Health.Core.Modules.Programs.Models.Abstractions;
 using CYRINO.Health.Core.Modules.Programs.ViewModels.Program.Overview.Abstractions;
 using CYRINO.Health.Core.Modules.Programs.ViewModels.ProgramDetails;
 using CYRINO.Health.Core.Resources;
-using CYRINO.Health.Core.Resources.AppRes;
 using CYRINO.ProgramService.Dto;
 using CYRINO.Health.Core.Helpers;
 using CYRINO.Health.Core.Extensions;
-using CYRINO.Health.Core.Resources.AppRes.LocalizationColors;
 
 namespace CYRINO.Health.Core.Modules.Programs.ViewModels.Program.Overview.Tabs.ProgramDetails
 {
@@ -66,9 +64,9 @@ namespace CYRINO.Health.Core.Modules.Programs.ViewModels.Program.Overview.Tabs.P
         public string ButtonText { get; } = AppRes.Strings.End;
         /// <summary>
         /// Evaluated on every read: the End button shows only when the program has at least one
-        /// session content of type ExpectationsCompleteProgram.
+        /// session content of type CompleteProgram.
         /// </summary>
-        public bool ButtonVisible => StatusInfo.Program.FindProgramSessionContent(ContentType.ExpectationsCompleteProgram).Any();
+        public bool ButtonVisible => StatusInfo.Program.FindProgramSessionContent(ContentType.CompleteProgram).Any();
 
         public XColor ScreenBackgroundColor { get; } = AppRes.ColorGuide.White;
 

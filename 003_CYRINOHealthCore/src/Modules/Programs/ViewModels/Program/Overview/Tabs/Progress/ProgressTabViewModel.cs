@@ -71,7 +71,7 @@ namespace CYRINO.Health.Core.Modules.Programs.ViewModels.Program.Overview.Tabs.P
             IsRefreshing = false;
         }, 
             () => !IsRefreshing,
-            allowsMultipleExecutions: false);
+            allowConcurrentExecutions: false);
 
         public virtual ICommand SelectItemCommand
         {
@@ -97,7 +97,7 @@ namespace CYRINO.Health.Core.Modules.Programs.ViewModels.Program.Overview.Tabs.P
             
             switch (model.WorkoutType)
             {
-                case Enums.WorkoutType.Cardio:
+                case Core.Enums.WorkoutType.Cardio:
                     {
                         await NavigationService.Navigate<CardioWorkoutRecapViewModel, BaseWorkoutRecapViewModel.WorkoutParametrs>(
                             new BaseWorkoutRecapViewModel.WorkoutParametrs
@@ -109,7 +109,7 @@ namespace CYRINO.Health.Core.Modules.Programs.ViewModels.Program.Overview.Tabs.P
                             });
                         break;
                     }
-                case Enums.WorkoutType.WithoutHR:
+                case Core.Enums.WorkoutType.WithoutHR:
                     {
                         await NavigationService.Navigate<CardioWorkoutWithoutHRRecapViewModel, BaseWorkoutRecapViewModel.WorkoutParametrs>(
                             new BaseWorkoutRecapViewModel.WorkoutParametrs

@@ -5,7 +5,6 @@ using CYRINO.Health.Core.Modules.Programs.Models;
 using CYRINO.Health.Core.Modules.Programs.ViewModels.Program.Overview.Abstractions;
 using CYRINO.Health.Core.Modules.Programs.ViewModels.Program.Overview.Tabs.Session.Items;
 using CYRINO.Health.Core.Resources;
-using CYRINO.Health.Core.Resources.AppRes;
 
 namespace CYRINO.Health.Core.Modules.Programs.ViewModels.Program.Overview.Tabs.Session
 {

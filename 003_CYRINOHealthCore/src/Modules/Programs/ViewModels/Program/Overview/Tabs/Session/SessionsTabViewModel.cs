@@ -9,7 +9,6 @@ using CYRINO.Health.Core.Modules.Programs.Models.Abstractions;
 using CYRINO.Health.Core.Modules.Programs.ViewModels.Program.Overview.Abstractions;
 using CYRINO.Health.Core.Modules.Programs.ViewModels.Program.Overview.Tabs.Session.Items;
 using CYRINO.Health.Core.Resources;
-using CYRINO.Health.Core.Resources.AppRes;
 using CYRINO.Health.Core.ViewModels;
 using CYRINO.Health.Core.ViewModels.Dialogs;
 

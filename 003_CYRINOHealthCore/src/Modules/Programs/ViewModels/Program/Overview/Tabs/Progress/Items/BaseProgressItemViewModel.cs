@@ -1,9 +1,6 @@
 using System;
-using CYRINO.Health.Core.Modules.Programs.Commands;
 using CYRINO.Health.Core.Modules.Programs.Models;
 using CYRINO.Health.Core.Resources;
-using CYRINO.Health.Core.Resources.AppRes;
-using CYRINO.Health.Core.Resources.AppRes.LocalizationColors;
 using CYRINO.Health.Core.ViewModels;
 
 namespace CYRINO.Health.Core.Modules.Programs.ViewModels.Program.Overview.Tabs.Progress.Items

@@ -4,10 +4,7 @@ using CYRINO.Health.Core.Helpers;
 using CYRINO.Health.Core.Modules.Programs.Models;
 using CYRINO.Health.Core.Modules.Programs.Models.NavigationModels;
 using CYRINO.Health.Core.Resources;
-using CYRINO.Health.Core.Resources.AppRes;
-using CYRINO.Health.Core.Resources.AppRes.LocalizationColors;
 using CYRINO.Health.Core.ViewModels;
-using CYRINO.Health.Core.Modules.Nudges.ViewModels;
 
 namespace CYRINO.Health.Core.Modules.Programs.ViewModels.Program.Overview.Tabs.Progress.Items
 {

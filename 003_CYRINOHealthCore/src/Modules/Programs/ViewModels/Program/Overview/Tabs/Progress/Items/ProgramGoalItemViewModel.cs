@@ -7,8 +7,6 @@ using CYRINO.Health.Core.Modules.Programs.Services.Entities.Db.Statuses;
 using CYRINO.Health.Core.Modules.Programs.ViewModels.Goals;
 using CYRINO.Health.Core.Modules.Programs.ViewModels.ContactCoach;
 using CYRINO.Health.Core.Resources;
-using CYRINO.Health.Core.Resources.AppRes;
-using CYRINO.Health.Core.Resources.AppRes.LocalizationColors;
 
 namespace CYRINO.Health.Core.Modules.Programs.ViewModels.Program.Overview.Tabs.Progress.Items
 {

@@ -1,6 +1,4 @@
 using CYRINO.Health.Core.Resources;
-using CYRINO.Health.Core.Resources.AppRes;
-using CYRINO.Health.Core.Resources.AppRes.LocalizationColors;
 
 namespace CYRINO.Health.Core.Modules.Programs.ViewModels.Program.Overview.Tabs.Progress.Items
 {

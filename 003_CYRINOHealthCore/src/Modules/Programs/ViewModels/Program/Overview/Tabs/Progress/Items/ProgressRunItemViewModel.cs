@@ -3,7 +3,6 @@ using System.Globalization;
 using CYRINO.Health.Core.Enums;
 using CYRINO.Health.Core.Resources;
 using CYRINO.Health.Core.Services.Workout;
-using CYRINO.Health.Logic.Workout;
 
 namespace CYRINO.Health.Core.Modules.Programs.ViewModels.Program.Overview.Tabs.Progress.Items
 {

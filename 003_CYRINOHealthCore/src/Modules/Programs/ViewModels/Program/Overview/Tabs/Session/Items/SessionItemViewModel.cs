@@ -4,8 +4,6 @@ using CYRINO.Health.Core.Modules.Programs.Interfaces;
 using CYRINO.Health.Core.Modules.Programs.Models;
 using CYRINO.Health.Core.Modules.Programs.ViewModels.Program.Overview.Abstractions;
 using CYRINO.Health.Core.Resources;
-using CYRINO.Health.Core.Resources.AppRes;
-using CYRINO.Health.Core.Resources.AppRes.LocalizationColors;
 
 namespace CYRINO.Health.Core.Modules.Programs.ViewModels.Program.Overview.Tabs.Session.Items
 {

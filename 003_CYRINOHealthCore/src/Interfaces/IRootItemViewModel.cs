@@ -1,0 +1,9 @@
+namespace CYRINO.Health.Core.Interfaces
+{
+    /// <summary>
+    /// Marks a screen that is the root of a bottom bar tab.
+    /// </summary>
+    public interface IRootItemViewModel
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace CYRINO.Health.Core.Modules.Login.ViewModels
+{
+    /// <summary>
+    /// The login help screen.
+    /// </summary>
+    public interface ILoginHelpViewModel
+    {
+    }
+}

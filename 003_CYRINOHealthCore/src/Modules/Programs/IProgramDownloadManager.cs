@@ -1,0 +1,9 @@
+namespace CYRINO.Health.Core.Modules.Programs
+{
+    /// <summary>
+    /// Registered in Setup; ProgramDownloadManager implements it and adds no members.
+    /// </summary>
+    public interface IProgramDownloadManager
+    {
+    }
+}

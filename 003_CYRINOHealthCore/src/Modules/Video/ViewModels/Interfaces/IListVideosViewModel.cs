@@ -1,0 +1,9 @@
+namespace CYRINO.Health.Core.Modules.Video.ViewModels.Interfaces
+{
+    /// <summary>
+    /// A screen that lists videos.
+    /// </summary>
+    public interface IListVideosViewModel
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace CYRINO.Health.Core.Services.Workout
+{
+    /// <summary>
+    /// A finished strength workout result, with its rating and note.
+    /// </summary>
+    public interface IStrengthWorkoutResult : IWorkoutResult, IRated
+    {
+    }
+}

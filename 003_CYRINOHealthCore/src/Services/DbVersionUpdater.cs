@@ -1,0 +1,21 @@
+using CYRINO.Health.Core.Entity.DB;
+using MvvmCross.Platform;
+
+namespace CYRINO.Health.Core.Services
+{
+    /// <summary>
+    /// Brings the database schema up to date before any service uses it.
+    /// </summary>
+    public static class DbVersionUpdater
+    {
+        /// <summary>
+        /// The version table is made first, so each update step can read and stamp the stored
+        /// version; the registered IUpdater then runs the steps.
+        /// </summary>
+        public static bool RunVersionUpdate(DbWorker dbWorker)
+        {
+            dbWorker.CreateTable<DBVersion>();
+            return Mvx.Resolve<IUpdater>().ExecuteUpdate(dbWorker);
+        }
+    }
+}

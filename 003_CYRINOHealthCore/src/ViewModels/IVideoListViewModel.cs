@@ -1,0 +1,9 @@
+namespace CYRINO.Health.Core.ViewModels
+{
+    /// <summary>
+    /// A screen that lists videos a member can open.
+    /// </summary>
+    public interface IVideoListViewModel
+    {
+    }
+}
