@@ -117,7 +117,7 @@ namespace SQLiteNetExtensions.Extensions
                 }
 
                 loaded[id] = rows[i];
-                if (recursive && relationship.Has(CascadeOperation.CascadeRead))
+                if (recursive)
                 {
                     LoadAll(connection, rows[i], true, true, loaded);
                 }

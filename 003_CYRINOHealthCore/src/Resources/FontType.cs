@@ -13,6 +13,22 @@ namespace CYRINO.Health.Core.Resources
 		RobotoSlab_Light,
 		RobotoSlab_Regular,
 		RobotoSlab_Thin,
-		System_Medium
+		System_Medium,
+		Regular,
+		Light,
+		Bold,
+		Italic,
+		Black,
+		Medium,
+		Thin,
+		MediumItalic,
+		BoldItalic,
+		Museo300,
+		Museo700,
+		NEVIS,
+		GraphikMedium,
+		HelveticaNeueRegular,
+		Primary,
+		Secondary
 	}
 }

@@ -19,10 +19,11 @@ namespace CYRINO.Health.Core.Resources
         }
 
         /// <summary>
-        /// A copy, so changing it leaves the original as it was.
+        /// A copy, so changing it leaves the original as it was. A null colour (a style without
+        /// that colour) copies as transparent, as it is drawn.
         /// </summary>
         public XColor(XColor color)
-            : this(color.Red, color.Green, color.Blue, color.Alpha)
+            : this(color?.Red ?? 0, color?.Green ?? 0, color?.Blue ?? 0, color?.Alpha ?? 0)
         {
         }
     }

@@ -98,9 +98,9 @@ namespace CYRINO.Health.Core.Services
                 {
                     case TaskCanceledException taskCanceledException:
                         // The cancellation is treated as the caller's only if either token was
-                        // cancelled; otherwise it is taken as a timeout and reported as the
-                        // service being unavailable.
-                        response.Status = taskCanceledException.CancellationToken.IsCancellationRequested || token.IsCancellationRequested ? 
+                        // cancelled and it is no timeout (which carries a TimeoutException);
+                        // otherwise it is reported as the service being unavailable.
+                        response.Status = !(taskCanceledException.InnerException is TimeoutException) && (taskCanceledException.CancellationToken.IsCancellationRequested || token.IsCancellationRequested) ? 
                             NetworkStatus.RequestCanceled : NetworkStatus.ServiceUnavailable;
                         break;
                     // This case must stay after TaskCanceledException, which derives from it.

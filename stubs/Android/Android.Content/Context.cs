@@ -33,6 +33,7 @@ namespace Android.Content
         }
 
         public virtual void StartActivity(Intent intent) => Android.App.ActivityThread.Start(intent, null, -1);
+        public void StartActivity(Type type) => StartActivity(new Intent(this, type));
         public ComponentName StartService(Intent service) { Android.App.Service.Start(service); return new ComponentName(this, service.Component); }
         public bool StopService(Intent service) => Android.App.Service.Stop(service.Component, false);
         public bool BindService(Intent service, IServiceConnection conn, Bind flags) { Android.App.Service.Bind(service, conn, flags); return true; }

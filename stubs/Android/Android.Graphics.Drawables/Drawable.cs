@@ -16,6 +16,7 @@ namespace Android.Graphics.Drawables
         public void SetAlpha(int alpha) => Alpha = alpha;
         public Rect Bounds { get; set; } = new Rect();
         public void SetBounds(int left, int top, int right, int bottom) => Bounds = new Rect(left, top, right, bottom);
+        public virtual void Draw(Canvas canvas) { }
     }
 
     public class ColorDrawable : Drawable

@@ -69,7 +69,7 @@ namespace Android.Support.V4.Widget
         public SwipeRefreshLayout(Context context, IAttributeSet attrs) : base(context, attrs) { }
         protected SwipeRefreshLayout(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
-        public bool Refreshing { get; set; }
+        public virtual bool Refreshing { get; set; }
         public event EventHandler Refresh;
         public void SetColorSchemeColors(params int[] colors) { }
 

@@ -3,6 +3,7 @@
 // its adapter and listeners; item views are made only when a caller asks the adapter for them.
 using System;
 using System.Collections.Generic;
+using System.Runtime.CompilerServices;
 using Android.Content;
 using Android.Graphics;
 using Android.Runtime;
@@ -33,6 +34,10 @@ namespace Android.Support.V7.Widget
         public void RemoveOnScrollListener(OnScrollListener listener) => scrollListeners.Remove(listener);
         public virtual void ScrollToPosition(int position) { }
         public ViewHolder FindViewHolderForAdapterPosition(int position) => null;
+        public const int NoPosition = -1;
+        // The holder each item view was bound with.
+        static readonly ConditionalWeakTable<View, ViewHolder> holders = new ConditionalWeakTable<View, ViewHolder>();
+        public int GetChildAdapterPosition(View child) => child != null && holders.TryGetValue(child, out var holder) ? holder.AdapterPosition : NoPosition;
         public virtual void SmoothScrollToPosition(int position) { }
 
         public virtual Adapter GetAdapter() => adapter;
@@ -84,6 +89,8 @@ namespace Android.Support.V7.Widget
                 holder.AdapterPosition = holder.LayoutPosition = position;
                 holder.ItemViewType = GetItemViewType(position);
                 OnBindViewHolder(holder, position);
+                if (holder.ItemView != null)
+                    holders.AddOrUpdate(holder.ItemView, holder);
                 return holder;
             }
         }
@@ -119,6 +126,7 @@ namespace Android.Support.V7.Widget
         public abstract class ItemDecoration : Java.Lang.Object
         {
             public virtual void GetItemOffsets(Rect outRect, View view, RecyclerView parent, State state) { }
+            public virtual void OnDraw(Canvas c, RecyclerView parent, State state) { }
         }
 
         public abstract class ItemAnimator : Java.Lang.Object

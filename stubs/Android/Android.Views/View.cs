@@ -35,9 +35,10 @@ namespace Android.Views
         public virtual bool Focusable { get; set; }
         public virtual float Alpha { get; set; } = 1;
         public Java.Lang.Object Tag { get; set; }
-        public ViewGroup.LayoutParams LayoutParameters { get; set; }
+        public virtual ViewGroup.LayoutParams LayoutParameters { get; set; }
         public IViewParent Parent { get; internal set; }
         public bool IsAttachedToWindow { get; private set; }
+        public bool IsInEditMode => false;
         public bool IsShown => Visibility == ViewStates.Visible && (Parent == null || (Parent as View)?.IsShown != false);
         public bool HasFocus { get; private set; }
         public Android.Content.Res.Resources Resources => Context.Resources;
@@ -272,6 +273,8 @@ namespace Android.Views
 
         protected virtual void OnAttachedToWindow() { }
         protected virtual void OnDetachedFromWindow() { }
+        public virtual void OnStartTemporaryDetach() { }
+        public virtual void OnFinishTemporaryDetach() { }
         protected internal virtual void OnFinishInflate() { }
 
         public interface IOnClickListener : IJavaObject

@@ -120,7 +120,14 @@ namespace Android.Webkit
         public void RemoveSessionCookie() { }
     }
 
-    public sealed class CookieSyncManager : Java.Lang.Object
+    public abstract class WebSyncManager : Java.Lang.Object
+    {
+        public void StartSync() { }
+        public void StopSync() { }
+        public void Sync() { }
+    }
+
+    public sealed class CookieSyncManager : WebSyncManager
     {
         public static CookieSyncManager CreateInstance(Context context) => new CookieSyncManager();
     }

@@ -34,6 +34,8 @@ namespace Android.Widget
         public event EventHandler<AfterTextChangedEventArgs> AfterTextChanged;
         public event EventHandler<EditorActionEventArgs> EditorAction;
 
+        public PaintFlags PaintFlags { get; set; }
+
         public virtual Java.Lang.ICharSequence TextFormatted
         {
             get => text;

@@ -16,6 +16,7 @@ namespace Android.Widget
         public static Toast MakeText(Context context, int resId, ToastLength duration) => new Toast(context.GetString(resId));
         public static Toast MakeText(Context context, Java.Lang.ICharSequence text, ToastLength duration) => new Toast(text?.ToString());
 
+        public Android.Views.View View { get; set; }
         public void SetGravity(Android.Views.GravityFlags gravity, int xOffset, int yOffset) { }
         public void Show() => Log.Info("Toast", text);
         public void Cancel() { }

@@ -1,5 +1,7 @@
 // Stands in for Java.Lang.Class and Java.Lang.ICharSequence.
 using System;
+using System.Collections;
+using System.Collections.Generic;
 
 namespace Java.Lang
 {
@@ -12,8 +14,11 @@ namespace Java.Lang
         public Reflect.Field GetDeclaredField(string name) => throw new NoSuchFieldException(name);
     }
 
-    public interface ICharSequence : Android.Runtime.IJavaObject
+    // Its chars, as the text's ToString() gives them.
+    public interface ICharSequence : Android.Runtime.IJavaObject, IEnumerable<char>
     {
         int Length();
+        IEnumerator<char> IEnumerable<char>.GetEnumerator() => ToString().GetEnumerator();
+        IEnumerator IEnumerable.GetEnumerator() => ToString().GetEnumerator();
     }
 }

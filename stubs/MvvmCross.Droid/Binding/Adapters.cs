@@ -1,7 +1,7 @@
 // Stands in for MvvmCross.Binding.Droid.Views.IMvxAdapter, MvxAdapter, IMvxAdapterWithChangedEvent and
 // MvxAdapterWithChangedEvent: a list adapter over a bindable ItemsSource (followed while it is an
-// INotifyCollectionChanged); each row is an MvxListItemView of the item template whose data context
-// is the item, reused for a row of the same template.
+// INotifyCollectionChanged); each row is an MvxListItemView holding the item template, whose data
+// context is the item, reused for a row of the same template.
 using System;
 using System.Collections;
 using System.Collections.Specialized;
@@ -145,6 +145,7 @@ namespace MvvmCross.Binding.Droid.Views
             else
             {
                 view = CreateBindableView(dataContext, parent, templateId);
+                (view as ViewGroup)?.AddView(view.Content);
             }
 
             return (View)view;

@@ -1,6 +1,7 @@
 // Stands in for MvvmCross.Binding.Droid.Views.IMvxListItemView and MvxListItemView: the view of one
-// list item, a frame holding its template inflated through its own binding context, whose data
-// context is the item.
+// list item, a frame for its template inflated through its own binding context, whose data
+// context is the item. The frame does not hold the inflated Content itself: a list adapter puts it
+// in the frame, a pager adapter puts it in the pager.
 using Android.Content;
 using Android.Views;
 using Android.Widget;
@@ -25,7 +26,6 @@ namespace MvvmCross.Binding.Droid.Views
             TemplateId = templateId;
             BindingContext = new MvxAndroidBindingContext(context, layoutInflaterHolder, dataContext);
             Content = this.BindingInflate(templateId, parent, false);
-            AddView(Content);
         }
 
         public IMvxBindingContext BindingContext { get; set; }

@@ -34,71 +34,29 @@ namespace MvvmCross.Droid.Support.V4
 namespace MvvmCross.Droid.Support.V7.AppCompat
 {
     /// <summary>
-    /// Stands on its own: the Android stand-in has no ActionBarDrawerToggle yet, so this toggle
-    /// listens to the drawer itself and does what the app asks of the toggle (the up button opens
-    /// and closes the drawer while the indicator is on).
+    /// The drawer toggle that also tells of the drawer opening and closing through events.
     /// </summary>
-    public class MvxActionBarDrawerToggle : Java.Lang.Object, DrawerLayout.IDrawerListener
+    public class MvxActionBarDrawerToggle : Android.Support.V7.App.ActionBarDrawerToggle
     {
-        private readonly DrawerLayout _drawerLayout;
-
         public MvxActionBarDrawerToggle(Activity activity, DrawerLayout drawerLayout, int openDrawerContentDescRes, int closeDrawerContentDescRes)
+            : base(activity, drawerLayout, openDrawerContentDescRes, closeDrawerContentDescRes)
         {
-            _drawerLayout = drawerLayout;
         }
 
         public event EventHandler<ActionBarDrawerEventArgs> DrawerOpened;
 
         public event EventHandler<ActionBarDrawerEventArgs> DrawerClosed;
 
-        public bool DrawerIndicatorEnabled { get; set; } = true;
-
-        public void SyncState()
+        public override void OnDrawerOpened(View drawerView)
         {
-        }
-
-        public void OnConfigurationChanged(Configuration newConfig)
-        {
-        }
-
-        /// <summary>
-        /// The up button toggles the drawer while the indicator is shown.
-        /// </summary>
-        public bool OnOptionsItemSelected(IMenuItem item)
-        {
-            if (item == null || item.ItemId != Android.Resource.Id.Home || !DrawerIndicatorEnabled)
-            {
-                return false;
-            }
-
-            if (_drawerLayout.IsDrawerOpen((int)GravityFlags.Start))
-            {
-                _drawerLayout.CloseDrawer((int)GravityFlags.Start);
-            }
-            else
-            {
-                _drawerLayout.OpenDrawer((int)GravityFlags.Start);
-            }
-
-            return true;
-        }
-
-        public void OnDrawerOpened(View drawerView)
-        {
+            base.OnDrawerOpened(drawerView);
             DrawerOpened?.Invoke(this, new ActionBarDrawerEventArgs(drawerView));
         }
 
-        public void OnDrawerClosed(View drawerView)
+        public override void OnDrawerClosed(View drawerView)
         {
+            base.OnDrawerClosed(drawerView);
             DrawerClosed?.Invoke(this, new ActionBarDrawerEventArgs(drawerView));
-        }
-
-        public void OnDrawerSlide(View drawerView, float slideOffset)
-        {
-        }
-
-        public void OnDrawerStateChanged(int newState)
-        {
         }
     }
 

@@ -1,4 +1,4 @@
-// Stands in for MvvmCross.Platform.Core.MvxDelegateExtensionMethods: raising a value event.
+// Stands in for MvvmCross.Platform.Core.MvxDelegateExtensionMethods: raising an event, with or without a value.
 using System;
 
 namespace MvvmCross.Platform.Core
@@ -11,6 +11,14 @@ namespace MvvmCross.Platform.Core
         public static void Raise<T>(this EventHandler<MvxValueEventArgs<T>> eventHandler, object sender, T value)
         {
             eventHandler?.Invoke(sender, new MvxValueEventArgs<T>(value));
+        }
+
+        /// <summary>
+        /// Raises the event, when it has handlers, with empty event args.
+        /// </summary>
+        public static void Raise(this EventHandler eventHandler, object sender)
+        {
+            eventHandler?.Invoke(sender, EventArgs.Empty);
         }
     }
 }
