@@ -62,6 +62,7 @@ using Android.Content.PM;
 using Android.Content;
 using IServiceConnection = Android.Content.IServiceConnection;
 using Environment = System.Environment;
+using ILocationService = CYRINO.Health.Core.Services.Interfaces.ILocationService;
 using AnalyticsCsharp = CYRINO.Mobile.Util.Analytics;
 using Analytics = CYRINO.Mobile.Analytics.AppCenter;
 using Android.Gms.Common;
@@ -201,7 +202,7 @@ namespace CYRINO.Health.Droid
 				Mvx.RegisterType<IWorkoutStartedService, Core.Modules.Workouts.WorkoutStartedService>();
 				// A cache that holds nothing, so each request for a view model builds a new
 				// instance.
-				Mvx.RegisterSingleton<IMvxMultipleViewModelCache>(new NoCacheMvxMultipleViewModelCache());
+				Mvx.RegisterSingleton<IMvxMultipleViewModelCache>(new Views.NoCacheMvxMultipleViewModelCache());
 
 				// Speech is built on first resolve, and that same instance is returned afterwards.
 				Mvx.LazyConstructAndRegisterSingleton<ITextToSpeechSynthesizer, Speech>();
@@ -270,7 +271,7 @@ namespace CYRINO.Health.Droid
 								loginService));
 
 				Mvx.RegisterSingleton<IGoalService>(
-						new GoalService(new GoalDbService(newDbWorker), new GoalApiService(Mvx.Resolve<IWebWorker>()),
+						new Core.Modules.Goals.Services.GoalService(new GoalDbService(newDbWorker), new GoalApiService(Mvx.Resolve<IWebWorker>()),
 								loginService, Mvx.Resolve<ISettingsService>()));
 
 				// Explicitly register Local Message db data manager and api data manager.

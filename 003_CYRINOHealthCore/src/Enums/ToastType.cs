@@ -8,6 +8,9 @@ namespace CYRINO.Health.Core.Enums
 		Default,
         NoInternet,
         Close,
-        CoachSchedule
+        CoachSchedule,
+        Custom,
+        Information,
+        TextToSpeech
 	}
 }

@@ -19,7 +19,23 @@ namespace CYRINO.Health.Core.Enums
         ManualEntry,
         WithHRTracking,
         WithoutHRTracking,
-        CardioStrength
+        CardioStrength,
+        // Equipment kinds the subtype icons know.
+        AirBag,
+        Barbell,
+        BodyBar,
+        BodyMasterball,
+        Calisthenics,
+        Circuit,
+        CoreDevices,
+        CoreStability,
+        Dumbbell,
+        Kettlebell,
+        Plyometric,
+        Powerball,
+        Sandbag,
+        Stretching,
+        StriationsBand
 	}
 
     /// <summary>

@@ -10,7 +10,9 @@ namespace CYRINO.Health.Core.Enums
         Interval,
         Peak,
         Custom,
-        Relax
+        Relax,
+        Varied,
+        Cardio
 	}
 
     /// <summary>
@@ -23,7 +25,8 @@ namespace CYRINO.Health.Core.Enums
         Second,
         Third,
         Fourth,
-        Fifth
+        Fifth,
+        Fitness
     }
 
 

@@ -17,5 +17,11 @@ namespace CYRINO.Health.Core.Enums
         Walking = 11,
         Rowing = 15,
         Undefined = 255,
+        Cardio,
+        Triathlon,
+        Climbing,
+        Functional,
+        Hiit,
+        Strength,
 	}
 }

@@ -8,7 +8,7 @@ namespace CYRINO.Health.Droid.Bootstrap
     /// Pairs the Location loader with the Fused Droid Plugin type, so the fused implementation is
     /// the one registered.
     /// </summary>
-    public class LocationPluginBootstrap : MvxLoaderPluginBootstrapAction<PluginLoader, Plugin>
+    public class LocationPluginBootstrap : MvxLoaderPluginBootstrapAction<PluginLoader, MvvmCross.Plugins.Location.Fused.Droid.Plugin>
     {
     }
 }

@@ -19,7 +19,6 @@ using CYRINO.Health.Droid.Views.Main;
 using CYRINO.Health.Droid.Views.Main.Dialogs;
 using CYRINO.Health.Droid.Views.Main.ViewTransitionAbstractions;
 using CYRINO.Health.Droid.Views.RootNavigation;
-using CYRINO.Health.Droid.Views.SplashAndLoginNavigation;
 using MvvmCross.Core.ViewModels;
 using MvvmCross.Core.Views;
 using MvvmCross.Droid.Support.V7.AppCompat;

@@ -42,9 +42,9 @@ namespace CYRINO.Health.Droid.Infrastructure
         {
 	        if (!((LocationManager)context.GetSystemService(Context.LocationService))
 		        .IsProviderEnabled(LocationManager.GpsProvider))
-                return GpsStatus.Off;
+                return GpsStatus.Disabled;
 
-            return GpsStatus.On;
+            return GpsStatus.Enabled;
         }
 	}
 }

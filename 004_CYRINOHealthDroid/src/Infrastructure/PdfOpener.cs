@@ -2,7 +2,7 @@ using Android.App;
 using Android.Content;
 using CYRINO.Health.Core.Enums;
 using CYRINO.Health.Core.Interfaces;
-using CYRINO.Health.Core.Resources.AppRes;
+using static CYRINO.Health.Core.Resources.AppRes;
 using CYRINO.Health.Core.Services.Interfaces;
 using CYRINO.Health.Droid.Infrastructure.Helpers;
 using MvvmCross.Platform.Droid.Platform;
@@ -60,18 +60,18 @@ namespace CYRINO.Health.Droid.Infrastructure
 
                     if (list == null || list.Count == 0)
                     {
-                        return PdfStatusResult.MissingPdfReader;
+                        return PdfStatusResult.NoPdfReader;
                     }
 
                     activity.StartActivity(intent);
                 }
 
-                return PdfStatusResult.Success;
+                return PdfStatusResult.OK;
             }
             catch (ActivityNotFoundException e)
             {
                 Logger.Debug(e.Message, LogLevel.DEBUG);
-                return PdfStatusResult.MissingPdfReader;
+                return PdfStatusResult.NoPdfReader;
             }
             catch (Exception e)
             {

@@ -13,6 +13,7 @@ using MvvmCross.Platform;
 using MvvmCross.Platform.Droid.Platform;
 using Plugin.Permissions;
 using Plugin.Permissions.Abstractions;
+using Permission = Plugin.Permissions.Abstractions.Permission;
 
 namespace CYRINO.Health.Droid.Services
 {

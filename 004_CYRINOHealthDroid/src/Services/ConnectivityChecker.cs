@@ -14,7 +14,7 @@ namespace CYRINO.Health.Droid.Services
         public Task<NetworkStatus> CheckInternetConnectionStatusAsync()
         {
             var status = CrossConnectivity.Current.IsConnected ?
-                NetworkStatus.Reachable :
+                NetworkStatus.Success :
                 NetworkStatus.NotReachable;
             return Task.FromResult(status);
         }

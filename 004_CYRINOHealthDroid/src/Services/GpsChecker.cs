@@ -3,7 +3,7 @@ using Android.Content;
 using Android.Locations;
 using CYRINO.Health.Core.Enums;
 using CYRINO.Health.Core.Interfaces;
-using CYRINO.Health.Core.Resources.AppRes;
+using static CYRINO.Health.Core.Resources.AppRes;
 using Android.Support.V7.App;
 using MvvmCross.Platform;
 using MvvmCross.Platform.Droid.Platform;
@@ -67,8 +67,8 @@ namespace CYRINO.Health.Droid.Services
         }
 
         /// <summary>
-        /// Reading this may show the system permission prompt. It returns Unavailable until the
-        /// user grants access. Off is returned without asking when both providers are disabled.
+        /// Reading this may show the system permission prompt. It returns Denied until the
+        /// user grants access. SwitchedOff is returned without asking when both providers are disabled.
         /// </summary>
         public LocationServiceState Status
         {
@@ -76,7 +76,7 @@ namespace CYRINO.Health.Droid.Services
             {
                 if (!GpsEnabled)
                 {
-                    return LocationServiceState.Off;
+                    return LocationServiceState.SwitchedOff;
                 }
 
                 var checker = new SelfPermissionChecker();
@@ -86,7 +86,7 @@ namespace CYRINO.Health.Droid.Services
                     Android.Manifest.Permission.AccessFineLocation
                 };
                 var isPermissionGranted = checker.CheckAndRequestSelfPermission(permissions, (int)PermissionType.LocationService);
-                return isPermissionGranted ? LocationServiceState.AlwaysAuthorized : LocationServiceState.Unavailable;
+                return isPermissionGranted ? LocationServiceState.Authorized : LocationServiceState.Denied;
             }
         }
         /// <summary>
@@ -96,7 +96,7 @@ namespace CYRINO.Health.Droid.Services
         public LocationServiceState CheckStatus(System.Action authorizeHandler = null, System.Action cancelHandler = null)
         {
             // Both handlers are ignored. Only provider state is checked, not permissions.
-            return GpsEnabled ? LocationServiceState.AlwaysAuthorized : LocationServiceState.Unavailable;
+            return GpsEnabled ? LocationServiceState.Authorized : LocationServiceState.SwitchedOff;
         }
         
         protected override void Dispose(bool disposing)

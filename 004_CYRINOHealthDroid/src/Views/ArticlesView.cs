@@ -6,6 +6,7 @@ using CYRINO.Health.Core.Modules.Main.ViewModels.Home;
 using Android.Support.Design.Widget;
 using CYRINO.Health.Droid.Infrastructure;
 using CYRINO.Health.Droid.Infrastructure.Helpers;
+using BottomBarHelper = CYRINO.Health.Droid.Infrastructure.Helpers.BottomBarHelper;
 using CYRINO.Health.Droid.Views.Main.Abstractions;
 
 namespace CYRINO.Health.Droid.Views

@@ -16,7 +16,6 @@ using CYRINO.Health.Droid.Views.Training;
 using MvvmCross.Binding.BindingContext;
 using MvvmCross.Binding.Bindings.Target;
 using MvvmCross.Binding.Droid.BindingContext;
-using MvvmCross.Binding.Droid.Platform;
 using MvvmCross.Droid.Platform;
 using MvvmCross.Droid.Support.V7.RecyclerView;
 using MvvmCross.Platform.Converters;

@@ -6,11 +6,12 @@ using Android.Views;
 using CYRINO.Health.Droid.CustomUI.Controls;
 using CYRINO.Health.Droid.CustomUI.Controls.TextView;
 using CYRINO.Health.Droid.Views.Main.Dialogs;
-using static CYRINO.Health.Core.Modules.Login.ViewModels.RedirectToFitnessViewModel;
+using CYRINO.Health.Core.Modules.Login.ViewModels.RedirectToFitnessViewModel;
 
 namespace CYRINO.Health.Droid.Views
 {
     [MvxDialogFragmentX]
+    [MvvmCross.Core.ViewModels.MvxViewFor(typeof(RedirectToFitnessAppInterrupterViewModel))]
     public class RedirectToFitnessAppInterrupterView : BaseInterrupterDialogView
     {
         private ButtonX _leftBtn;

@@ -1,9 +1,7 @@
 using Android.App;
 using Android.Content.PM;
 using Android.OS;
-using CYRINO.Core.UI.Mvx.V7.AppCompat.Views;
 using CYRINO.Health.Core.Modules.Login.ViewModels;
-using CYRINO.Health.Droid.Resources;
 using MvvmCross.Droid.Support.V7.AppCompat;
 using MvvmCross.Platform;
 

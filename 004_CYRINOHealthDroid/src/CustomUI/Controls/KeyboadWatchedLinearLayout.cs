@@ -27,4 +27,11 @@ namespace CYRINO.Health.Droid.CustomUI.Controls
     /// </summary>
     [Preserve]
     public delegate void ScreenChangedEventHandler(object sender, ScreenChangedEventArgs e);
+
+    /// <summary>
+    /// Carries no data; the event tells only that the screen changed.
+    /// </summary>
+    public class ScreenChangedEventArgs : System.EventArgs
+    {
+    }
 }

@@ -1,6 +1,5 @@
 using Android.Content;
 using Android.Runtime;
-using Android.Support.V4.Util;
 using Android.Support.V4.View;
 using Android.Util;
 using Android.Views;

@@ -7,6 +7,7 @@ using Android.Views;
 using Android.Views.InputMethods;
 using CYRINO.Health.Core.Resources;
 using CYRINO.Health.Droid.CustomUI.Helpers;
+using CYRINO.Health.Droid.Infrastructure.Extensions;
 using CYRINO.Health.Droid.Infrastructure.Helpers;
 using System;
 using System.Collections.Generic;

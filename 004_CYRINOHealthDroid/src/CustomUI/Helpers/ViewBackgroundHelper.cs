@@ -22,7 +22,7 @@ namespace CYRINO.Health.Droid.CustomUI.Helpers
         /// Below API 21 needRipple is ignored and the plain state drawable is used. Disposing
         /// releases only the managed peer; the view keeps its reference to the Java drawable.
         /// </summary>
-        public static void SetupBackground(this View view, XStyle style, float[] radiiDp, bool needRipple = false)
+        public static void SetupBackground(this View view, XStyle style, float[] radiiDp = null, bool needRipple = false)
         {
             var radii = GetRadii(style, radiiDp);
             using (var background = needRipple && IsMaterialAvailable

@@ -2,7 +2,6 @@ using Android.Content.Res;
 using Android.Graphics.Drawables;
 using Android.OS;
 using Android.Support.V4.Content;
-using Android.Support.V7.Content.Res;
 using Android.Util;
 using Android.Views;
 using CYRINO.Health.Core.Resources;

@@ -1,8 +1,8 @@
 using System;
 using System.Timers;
-using Core = CYRINO.Health.Core.Interfaces;
 namespace CYRINO.Health.Droid.Infrastructure.Helpers
 {
+    using Core = CYRINO.Health.Core.Interfaces;
     
     /// <summary>
     /// Wraps System.Timers.Timer so that the shared ITimer interface gets its own Elapsed event

@@ -32,7 +32,7 @@ namespace CYRINO.Health.Droid.Infrastructure.Helpers
         /// <summary>
         /// For example, 16 dp at density 2.0 gives 32 pixels.
         /// </summary>
-        public static float DpToPixels(Resources resources, float dp)
+        public static float DpToPixels(this Resources resources, float dp)
         {
             return TypedValue.ApplyDimension(ComplexUnitType.Dip, dp, resources.DisplayMetrics);
         }

@@ -1,8 +1,6 @@
 using Android.Graphics;
 using Android.Widget;
 using CYRINO.Health.Core.Resources;
-using CYRINO.Health.Droid.Infrastructure.Services.Implementation;
-using CYRINO.Mobile.Helpers;
 
 
 namespace CYRINO.Health.Droid.Infrastructure.Helpers

@@ -4,7 +4,6 @@ using Android.Runtime;
 using Android.Views;
 using CYRINO.Health.Core.Extensions;
 using CYRINO.Health.Core.Resources;
-using CYRINO.Health.Droid.Renderers;
 
 namespace CYRINO.Health.Droid.Infrastructure.Helpers
 {

@@ -13,7 +13,7 @@ using InputMethodManager = Android.Views.InputMethods.InputMethodManager;
 
 namespace CYRINO.Health.Droid.Infrastructure.Helpers
 {
-    public class UIHelper
+    public static class UIHelper
     {
         public static AlertDialog.Builder GetAlertBuilder(Context context) => GetAlertBuilder(context, null);
 
@@ -98,7 +98,7 @@ namespace CYRINO.Health.Droid.Infrastructure.Helpers
             inputMethodManager.HideSoftInputFromWindow(view.WindowToken, HideSoftInputFlags.NotAlways);
         }
 
-        public static void HideKeyboard(View view)
+        public static void HideKeyboard(this View view)
         {
             if (view == null)
             {

@@ -54,7 +54,7 @@ namespace CYRINO.Health.Droid.Views.Coach
 
             this.CreateBinding(this)
                 .For(v => v.CurrentIndex)
-                .To(vm => vm.CurrentIndex)
+                .To<CoachingOverviewViewModel>(vm => vm.CurrentIndex)
                 .Apply();
         }
 
@@ -66,7 +66,7 @@ namespace CYRINO.Health.Droid.Views.Coach
         {
             this.AnimateCloseIconOut();
             await System.Threading.Tasks.Task.Delay(AnimationDuration);
-            this.ViewModel.DismissButtonCommand.Execute();
+            this.ViewModel.DismissButtonCommand.Execute(null);
         }
 
         private void AnimateCloseIconOut()

@@ -11,10 +11,7 @@ using CYRINO.Health.Core.Modules.Main.ViewModels.Home;
 using CYRINO.Health.Core.ViewModels;
 using CYRINO.Health.Droid.CustomUI.Controls.EditText;
 using CYRINO.Health.Droid.Infrastructure;
-using CYRINO.Health.Droid.Infrastructure.Behaviour;
 using CYRINO.Health.Droid.Infrastructure.Helpers;
-using CYRINO.Health.Droid.Infrastructure.Keyboard;
-using CYRINO.Health.Droid.Infrastructure.Navigation;
 using CYRINO.Health.Droid.Views.Main.Abstractions;
 
 namespace CYRINO.Health.Droid.Views.Coach

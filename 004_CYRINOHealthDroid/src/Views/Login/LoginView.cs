@@ -10,7 +10,6 @@ using MvvmCross.Core.ViewModels;
 using System;
 using Android.Views;
 using CYRINO.Health.Core.Resources;
-using CYRINO.Health.Droid.CustomUI.Controls.EditText.TextInputEditText;
 using CYRINO.Mobile.Logging;
 using CYRINO.Mobile.Util;
 using Logger = CYRINO.Mobile.Util.Logger;
@@ -59,7 +58,7 @@ namespace CYRINO.Health.Droid.Views.Login
 
             // When no sign-in is running, back clears navigation and closes every activity in the
             // task, which leaves the app.
-            ViewModel.NavigationService.ResetStack();
+            ViewModel.NavigationService.ResetStack(null);
             FinishAffinity();
         }
     }

@@ -5,7 +5,6 @@ using CYRINO.Health.Core;
 using CYRINO.Health.Core.Extensions;
 using CYRINO.Health.Core.Helpers;
 using CYRINO.Health.Core.Message;
-using CYRINO.Health.Core.Modules.Programs.Helpers;
 using CYRINO.Health.Core.ViewModels;
 using CYRINO.Health.Core.ViewModels.Interrupters;
 using CYRINO.Health.Droid.CustomUI.Controls.EditText;

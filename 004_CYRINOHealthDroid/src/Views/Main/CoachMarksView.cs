@@ -9,7 +9,6 @@ using CYRINO.Health.Core.ViewModels;
 using CYRINO.Health.Droid.Infrastructure;
 using CYRINO.Health.Droid.Infrastructure.Helpers;
 using CYRINO.Health.Droid.Views.Main.Dialogs;
-using MvvmCross.Binding.Extensions;
 using MvvmCross.Platform;
 using MvvmCross.Platform.IoC;
 using MvvmCross.Platform.Platform;

@@ -8,7 +8,6 @@ using CYRINO.Health.Core.Modules.Main.ViewModels.Home;
 using CYRINO.Health.Core.Modules.Programs.ViewModels.Goals.Behaviour;
 using CYRINO.Health.Droid.Infrastructure;
 using CYRINO.Health.Droid.Views.Main.Abstractions;
-using CYRINO.Health.Droid.Views.Main.Controls;
 using CYRINO.Health.Droid.Views.Programs.Adapters;
 using MvvmCross.Binding.Droid.Views;
 using MvvmCross.Droid.Support.V4;

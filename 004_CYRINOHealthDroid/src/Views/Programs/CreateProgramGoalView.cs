@@ -10,7 +10,6 @@ using CYRINO.Health.Core.ViewModels;
 using CYRINO.Health.Droid.Infrastructure;
 using CYRINO.Health.Droid.Views.Main;
 using CYRINO.Health.Droid.Views.Main.Abstractions;
-using CYRINO.Health.Droid.Views.Main.Controls;
 using MvvmCross.Binding.Droid.Views;
 using MvvmCross.Platform.Droid.Platform;
 using MvvmCross.Platform.Platform;

@@ -6,7 +6,6 @@ using CYRINO.Health.Core.Modules.Main.ViewModels.Home;
 using CYRINO.Health.Core.Modules.Programs.ViewModels.WeekDetails.DailyTasks;
 using CYRINO.Health.Droid.Infrastructure;
 using CYRINO.Health.Droid.Views.Main.Abstractions;
-using CYRINO.Health.Droid.Views.Programs.ItemTemplateSelectors;
 using MvvmCross.Binding.Droid.Views;
 using MvvmCross.Droid.Support.V4;
 

@@ -17,6 +17,7 @@ using CYRINO.Health.Droid.CustomUI.Controls.ImageView;
 using CYRINO.Health.Droid.Infrastructure;
 using CYRINO.Health.Droid.Infrastructure.Converters;
 using CYRINO.Health.Droid.Infrastructure.Helpers;
+using BottomBarHelper = CYRINO.Health.Droid.Infrastructure.Helpers.BottomBarHelper;
 using CYRINO.Health.Droid.Views.Main.Abstractions;
 using CYRINO.Mobile.Util;
 using MvvmCross.Binding.BindingContext;
@@ -239,12 +240,12 @@ namespace CYRINO.Health.Droid.Views.Programs
 		{
 			switch(ViewModel.CurrentUserState)
 			{
-				case Core.Modules.Programs.Enums.ProgramStatus.NotRegistered:
-				case Core.Modules.Programs.Enums.ProgramStatus.Registered:
-				case Core.Modules.Programs.Enums.ProgramStatus.Changed:
+				case Core.Modules.Programs.Enums.ProgramStatus.Free:
+				case Core.Modules.Programs.Enums.ProgramStatus.Purchased:
+				case Core.Modules.Programs.Enums.ProgramStatus.Enrolled:
 				{
 					StopPlaybackAndRestoreOrientation();
-					ViewModel.StartProgramCommand.Execute();
+					ViewModel.StartProgramCommand.Execute(null);
 					return;
 				}
 			}

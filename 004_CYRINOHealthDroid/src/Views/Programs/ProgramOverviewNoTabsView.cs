@@ -22,7 +22,7 @@ namespace CYRINO.Health.Droid.Views.Programs
 		public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
 		{
 			var view = base.OnCreateView(inflater, container, savedInstanceState);
-			RecyclerView = view.FindViewById<CustomUI.Controls.MvxRecyclerViewX>(Resource.Id.rvProgramItems);
+			RecyclerView = view.FindViewById<Droid.CustomUI.Controls.MvxRecyclerViewX>(Resource.Id.rvProgramItems);
 			RecyclerView.SetLayoutManager(new Android.Support.V7.Widget.LinearLayoutManager(Activity));
 			// The adapter shares the fragment's binding context so rows bind against the same view
 			// model.

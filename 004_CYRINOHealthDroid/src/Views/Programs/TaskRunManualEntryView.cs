@@ -11,7 +11,6 @@ using CYRINO.Health.Core.Modules.Programs.ViewModels.WeekDetails.DailyTasks.Task
 using CYRINO.Health.Core.Modules.Workouts.ViewModels.Workouts.CardioWorkout;
 using CYRINO.Health.Core.Modules.Main.ViewModels.Home;
 using CYRINO.Health.Core.ViewModels.ListItems;
-using CYRINO.Health.Droid.Adapters.Listeners;
 using CYRINO.Health.Droid.Infrastructure;
 using CYRINO.Health.Droid.Views.Main.Abstractions;
 using CYRINO.Health.Droid.Views.Main.Dialogs;
@@ -19,7 +18,6 @@ using CYRINO.Health.Droid.Views.Training;
 using MvvmCross.Binding.BindingContext;
 using MvvmCross.Binding.Droid.BindingContext;
 using MvvmCross.Droid.Support.V7.RecyclerView;
-using MvvmCross.Localization;
 using MvvmCross.Platform.Droid.Platform;
 using System;
 using System.Threading.Tasks;
@@ -69,7 +67,7 @@ namespace CYRINO.Health.Droid.Views.Programs
         {
             if (item.ItemId == Resource.Id.save_menu_item)
             {
-                ViewModel.SaveCommand?.Execute();
+                ViewModel.SaveCommand?.Execute(null);
                 return true;
             }
             return base.OnOptionsItemSelected(item);

@@ -8,7 +8,6 @@ using Android.Preferences;
 using Android.Support.Design.Widget;
 using Android.Support.V4.App;
 using Android.Support.V4.Hardware.Fingerprint;
-using Android.Support.V4.OS;
 using Android.Views;
 using Android.Widget;
 using Java.Lang;

@@ -9,7 +9,6 @@ using CYRINO.Health.Core.Modules.QASettings.ViewModels;
 using CYRINO.Health.Core.ViewModels.ListItems;
 using CYRINO.Health.Droid.Infrastructure;
 using CYRINO.Health.Droid.Views.Main.Abstractions;
-using CYRINO.Health.Droid.Views.Main.Controls;
 using MvvmCross.Binding.Droid.Views;
 using MvvmCross.Droid.Support.V4;
 using MvvmCross.Platform.Droid.Platform;

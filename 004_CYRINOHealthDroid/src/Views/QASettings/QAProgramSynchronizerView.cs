@@ -8,7 +8,6 @@ using CYRINO.Health.Core.Modules.QASettings.ViewModels;
 using CYRINO.Health.Droid.Infrastructure;
 using CYRINO.Health.Droid.Infrastructure.Helpers;
 using CYRINO.Health.Droid.Views.Main.Abstractions;
-using CYRINO.Health.Droid.Views.Main.Controls;
 using MvvmCross.Binding.Droid.Views;
 using MvvmCross.Droid.Support.V4;
 

@@ -9,7 +9,6 @@ using CYRINO.Health.Droid.CustomUI.Controls;
 using CYRINO.Health.Droid.Infrastructure;
 using CYRINO.Health.Droid.Views.Main.Abstractions;
 using CYRINO.Health.Droid.Views.Main.Adapters;
-using CYRINO.Health.Droid.Views.Main.Controls;
 using CYRINO.Health.Droid.Views.QASettings.ItemTemplateSelectors;
 using MvvmCross.Binding.Droid.Views;
 using MvvmCross.Droid.Support.V4;

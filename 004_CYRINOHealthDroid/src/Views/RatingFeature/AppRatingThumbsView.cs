@@ -107,7 +107,7 @@ namespace CYRINO.Health.Droid.Views.RatingFeature
             // If no IWebOpener is registered the result is still recorded, but nothing opens.
             if (Mvx.TryResolve<IWebOpener>(out var webOpener))
             {
-                webOpener?.OpenWebPage(WebAppResolverType.ApplicationFeedback, false);
+                webOpener?.OpenWebPage(WebAppResolverType.Feedback, false);
             }
         }
 

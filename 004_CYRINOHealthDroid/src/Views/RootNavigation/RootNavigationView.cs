@@ -14,7 +14,6 @@ using Android.Support.V7.Widget;
 using Android.Views;
 using Android.Widget;
 using CYRINO.Health.Core.Commands;
-using CYRINO.Health.Core.CustomUI.Controls.BottomBar;
 using CYRINO.Health.Core.Enums;
 using CYRINO.Health.Core.Extensions;
 using CYRINO.Health.Core.Modules.Main.ViewModels;

@@ -3,7 +3,6 @@ using Android.Content;
 using Android.OS;
 using CYRINO.Health.Core;
 using CYRINO.Health.Core.Modules.Main.ViewModels.StartScreen;
-using CYRINO.Health.Core.Resources.Declaration;
 using CYRINO.Health.Droid.CustomUI.Controls;
 using CYRINO.Health.Droid.CustomUI.Controls.ViewPagerIndicator;
 using CYRINO.Health.Droid.Infrastructure;

@@ -13,8 +13,8 @@ using Math = Java.Lang.Math;
 namespace CYRINO.Health.Droid.Views.Training
 {
     /// <summary>
-    /// Recycler adapter that slides in and fades in the header and caption of awaiting-training and
-    /// daily entries each time they are bound.
+    /// Recycler adapter that slides in and fades in the header and caption of average speed and
+    /// average pace entries each time they are bound.
     /// </summary>
     public class TaskManualEntryRecyclerAdapter : MvxRecyclerAdapterX
     {
@@ -33,7 +33,7 @@ namespace CYRINO.Health.Droid.Views.Training
 
             // The null-conditional check means items of any other view model type, or null items,
             // are bound without animation.
-            if (model?.Type == TaskRunManualEntryType.AwaitingTraining || model?.Type == TaskRunManualEntryType.Daily)
+            if (model?.Type == TaskRunManualEntryType.AverageSpeed || model?.Type == TaskRunManualEntryType.AveragePace)
             {
                 SetAnimation(holder.ItemView);
             }

@@ -5,7 +5,6 @@ using Android.Views;
 using CYRINO.Health.Core.Modules.Video.ViewModels.History;
 using CYRINO.Health.Droid.Views.Main.Abstractions;
 using MvvmCross.Binding.Droid.BindingContext;
-using CYRINO.Health.Droid.Resources.Layout.Includes;
 using CYRINO.Health.Droid.Infrastructure;
 
 namespace CYRINO.Health.Droid.Views.Video

@@ -20,6 +20,7 @@ using CYRINO.Health.Core;
 using CYRINO.Health.Core.Enums;
 using CYRINO.Health.Core.Helpers;
 using CYRINO.Health.Core.Modules.Main.ViewModels.Home;
+using CYRINO.Health.Core.Modules.Video.ViewModels;
 using CYRINO.Health.Core.Modules.Video.ViewModels.Details;
 using CYRINO.Health.Core.Resources.Strings;
 using CYRINO.Health.Core.ViewModels;
@@ -31,7 +32,6 @@ using CYRINO.Health.Droid.Infrastructure.Utilities;
 using CYRINO.Health.Droid.Views.Main.Abstractions;
 using CYRINO.Health.Droid.Views.Video.Callbacks;
 using CYRINO.Health.Droid.Views.Video.Listeners;
-using CYRINO.Mobile.DevExtreme;
 using CYRINO.Mobile.Util;
 using MvvmCross.Binding.BindingContext;
 using MvvmCross.Core.ViewModels;
@@ -150,7 +150,7 @@ namespace CYRINO.Health.Droid.Views.Video
                     // so a failure within eight seconds resets the started flag and shows a toast.
                     TimerUtil.DoJob(async () => {
                         var checkConnectionResult = await ViewModel.CheckConnection();
-                        if (checkConnectionResult != NetworkStatus.Connected) {
+                        if (checkConnectionResult != NetworkStatus.Success) {
                             ViewModel.VideoStarted = false;
 
                             Activity.RunOnUiThread(() => Toast.MakeText(Activity, "Please, check your internet connection.", ToastLength.Short).Show());
@@ -460,7 +460,7 @@ namespace CYRINO.Health.Droid.Views.Video
             // closes.
             if (IsVideoAlreadyStarted)
             {
-                ViewModel.EndWorkoutCommand.Execute();
+                ViewModel.EndWorkoutCommand.Execute(null);
             }
             else
             {
@@ -504,7 +504,7 @@ namespace CYRINO.Health.Droid.Views.Video
 
         private void StopPlayingAndGoOnPreviousScreen()
         {
-            ViewModel.CloseCommand.Execute();
+            ViewModel.CloseCommand.Execute(null);
         }
 
         /// <summary>

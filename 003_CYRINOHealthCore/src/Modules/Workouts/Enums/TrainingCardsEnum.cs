@@ -29,5 +29,11 @@ namespace CYRINO.Health.Core.Modules.Workouts.Enums
         VideoHistory,
 
         ClassVideos,
+        FindWorkout,
+        WorkoutVideos,
+        MyWorkouts,
+        ViewAllVideos,
+        ZoneCardioWorkouts,
+        Plans,
     }
 }

@@ -30,6 +30,11 @@ namespace CYRINO.Health.Droid.CustomUI.Controls.Calendar
 		protected virtual Dictionary<DayOfWeek, string> WeekTitles { get; set; }
 		List<DateTime> _availableDates;
 
+		public MaterialCalendarViewX(Context context, IAttributeSet attrs) : base(context, attrs)
+		{
+			Init();
+		}
+
 		void Init()
 		{
 			SetupDefault();

@@ -7,8 +7,6 @@ using Android.Views;
 using CYRINO.Health.Core.Modules.Coach.ViewModels.CoachScheduler;
 using CYRINO.Health.Core.ViewModels;
 using CYRINO.Health.Droid.Infrastructure;
-using CYRINO.Health.Droid.Infrastructure.Behaviour;
-using CYRINO.Health.Droid.Infrastructure.Navigation;
 using CYRINO.Health.Droid.Views.Coach.CoachScheduler.Adapter;
 using CYRINO.Health.Droid.Views.Main.Abstractions;
 

@@ -41,7 +41,7 @@ namespace CYRINO.Health.Droid.Views.Main.Abstractions
             }
             catch (Exception ex)
             {
-                ex.TraceMessage().Error();
+                Logger.Error(ex.TraceMessage());
             }
         }
 

@@ -18,6 +18,7 @@ using CYRINO.Health.Core.Modules.Workouts.Services;
 using CYRINO.Health.Core.Modules.Workouts.ViewModels.Workouts.CardioWorkout;
 using CYRINO.Health.Droid.CustomUI.Controls;
 using CYRINO.Health.Droid.Infrastructure;
+using Helpers = CYRINO.Health.Droid.Infrastructure.Helpers;
 using CYRINO.Health.Droid.Views.Main.Abstractions;
 using CYRINO.Health.Droid.Views.Main.Adapters;
 using CYRINO.Health.Droid.Views.Training.Workouts.Services;
@@ -36,7 +37,7 @@ namespace CYRINO.Health.Droid.Views.Main.Home
 	/// Home fragment hosted in the root navigation page container; the bottom bar is always shown
 	/// while it is visible.
 	/// </summary>
-	[MvxFragmentX(typeof(RootNavigationViewModel), Resource.Id.page_container, true, animationEnter: Resource.Animation.slide_in_left, animationExit: Resource.Animation.slide_out_right, animationPopEnter: Resource.Animation.slide_in_left, animationPopExit: Resource.Animation.slide_out_right)]
+	[MvxFragmentX(typeof(RootNavigationViewModel), Resource.Id.page_container, true, enterAnimation: Resource.Animation.slide_in_left, exitAnimation: Resource.Animation.slide_out_right, popEnterAnimation: Resource.Animation.slide_in_left, popExitAnimation: Resource.Animation.slide_out_right)]
 	[Register("lt.app.health.droid.views.HomeView")]
 	[MvxViewFor(typeof(HomeViewModel))]
 	public class HomeView : BaseDrawerNavigationFragment<HomeViewModel>, AdapterView.IOnItemClickListener
@@ -116,10 +117,10 @@ namespace CYRINO.Health.Droid.Views.Main.Home
 			
 			switch (HomeLandingRecyclerAdapter.CoachingDropdownSource[command])
 			{
-				case HomeLandingRecyclerAdapter.CoachingDropdownItem.Reschedule:
+				case HomeLandingRecyclerAdapter.RescheduleDropdownItem:
 					ViewModel.RescheduleConsultationCommand.Execute(coachingReschedule.Registration);
 					break;
-				case HomeLandingRecyclerAdapter.CoachingDropdownItem.Cancel:
+				case HomeLandingRecyclerAdapter.CancelCallDropdownItem:
 					ViewModel.CancelCallCommand.Execute(coachingReschedule.Registration);
 					break;
 			}

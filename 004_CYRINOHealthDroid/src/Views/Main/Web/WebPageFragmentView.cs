@@ -25,7 +25,7 @@ namespace CYRINO.Health.Droid.Views.Main.Web
     [MvxViewFor(typeof(WebPageFragmentViewModel))]
     public class WebPageFragmentView : BaseWebPageFragmentView<WebPageFragmentViewModel>
     {
-        protected override int? HomeIconId { get; } = Resource.Drawable.ic_arrow_back;
+        protected override int? HomeIconId { get; set; } = Resource.Drawable.ic_arrow_back;
 
         protected override void OnDrawerSet(INavigationActivity activity)
         {

@@ -7,7 +7,6 @@ using Android.Support.V7.Widget;
 using Android.Transitions;
 using Android.Views;
 using CYRINO.Health.Core.Modules.Programs.ViewModels.Measures.Abstractions;
-using CYRINO.Health.Core.Modules.Programs.ViewModels.Program.Abstractions;
 using CYRINO.Health.Core.Modules.Programs.ViewModels.Program.Overview.Abstractions;
 using CYRINO.Health.Core.Modules.Programs.ViewModels.WeekDetails.Abstractions;
 using CYRINO.Health.Core.ViewModels;
@@ -79,7 +78,7 @@ namespace CYRINO.Health.Droid.Views.Programs.Abstractions
                     // The command is posted to the focused view's queue so it runs after the menu
                     // event finishes; this needs a focused view.
                     Activity.CurrentFocus.Post(() =>
-                    ViewModel.ContactCoachCommand.Execute());
+                    ViewModel.ContactCoachCommand.Execute(null));
                     return true;
             }
 

@@ -1,14 +1,10 @@
 using Android.Support.V7.Widget;
 using Android.Widget;
-using CYRINO.Health.Core.Modules.Programs.Common.Navigation.Groups;
-using CYRINO.Health.Core.Modules.Programs.Common.Navigation.Interfaces;
 using CYRINO.Health.Core.Modules.Programs.ViewModels.Program.Recap.Tabs.Materials.Items;
-using CYRINO.Health.Droid.Infrastructure.Controls;
 using CYRINO.Health.Droid.Infrastructure.Helpers;
 using CYRINO.Health.Droid.Views.Adapters;
 using MvvmCross.Binding.Droid.BindingContext;
 using MvvmCross.Droid.Support.V7.RecyclerView;
-using MvvmCross.Droid.Shared.Attributes;
 
 namespace CYRINO.Health.Droid.Views.Programs.Adapters
 {

@@ -4,7 +4,6 @@ using Android.Views;
 using CYRINO.Health.Core.Modules.Programs.ViewModels.Program.Recap.Tabs.Materials;
 using CYRINO.Health.Core.Modules.Programs.ViewModels.Program.Recap.Tabs.Results;
 using CYRINO.Health.Droid.CustomUI.Controls;
-using CYRINO.Health.Droid.Infrastructure.Controls;
 using CYRINO.Health.Droid.Views.Adapters;
 using CYRINO.Health.Droid.Views.Programs.ItemTemplateSelector;
 using MvvmCross.Binding.Droid.BindingContext;

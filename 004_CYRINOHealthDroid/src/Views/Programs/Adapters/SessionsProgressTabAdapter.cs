@@ -3,12 +3,9 @@ using Android.Support.V7.Widget;
 using Android.Views;
 using CYRINO.Health.Core.Modules.Programs.ViewModels.Program.Overview.Tabs.Session;
 using CYRINO.Health.Droid.CustomUI.Controls;
-using CYRINO.Health.Droid.Infrastructure.Controls;
 using CYRINO.Health.Droid.Views.Adapters;
 using MvvmCross.Binding.Droid.BindingContext;
 using CYRINO.Health.Core.Modules.Programs.ViewModels.Program.Overview.Tabs;
-using CYRINO.Health.Core.Analytics.Abstractions;
-using CYRINO.Health.Core.Infrastructure.Constants.Analytics;
 using CYRINO.Health.Core.Modules.Programs.ViewModels.Program.Overview.Tabs.Progress;
 using CYRINO.Health.Core.Modules.Programs.ViewModels.Program.Overview.Tabs.ProgramDetails;
 

@@ -14,9 +14,9 @@ namespace CYRINO.Health.Droid.Views.Programs.Adapters
         {
             switch (value)
             {
-                case BehaviorGoalStatus.NotCompleted:
+                case BehaviorGoalStatus.Failed:
                     return Resource.Drawable.ic_entry_icon_fail;
-                case BehaviorGoalStatus.Success:
+                case BehaviorGoalStatus.Completed:
                     return Resource.Drawable.ic_check_success;
                 default:
                     // Any other status returns 0, meaning no drawable.

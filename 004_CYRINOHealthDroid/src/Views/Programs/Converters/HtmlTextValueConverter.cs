@@ -20,7 +20,7 @@ namespace CYRINO.Health.Droid.Views.Programs.Converters
             }
 
             // Newlines become br tags because HTML parsing would otherwise fold them into spaces.
-            string text = value.Replace(Environment.NewLine, "<br>");
+            string text = value.Replace(System.Environment.NewLine, "<br>");
 
             // Before API 24 only the single-argument FromHtml exists; from 24 on, legacy mode
             // keeps the same result.

@@ -25,7 +25,7 @@ namespace CYRINO.Health.Droid.Views.Programs.Interrupters
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
         {
             View root = base.OnCreateView(inflater, container, savedInstanceState);
-            var image = root.FindViewById<CustomUI.Controls.ImageView.ImageViewX>(Resource.Id.interrupterImage);
+            var image = root.FindViewById<Droid.CustomUI.Controls.ImageView.ImageViewX>(Resource.Id.interrupterImage);
 
             // Above Lollipop the inflated drawable is started directly as an animatable; on
             // Lollipop and below the image is reset from the view model's path.

@@ -26,7 +26,7 @@ namespace CYRINO.Health.Droid.Views.Programs.Interrupters
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
         {
             View root = base.OnCreateView(inflater, container, savedInstanceState);
-            var image = root.FindViewById<CustomUI.Controls.ImageView.ImageViewX>(Resource.Id.interrupterImage);
+            var image = root.FindViewById<Droid.CustomUI.Controls.ImageView.ImageViewX>(Resource.Id.interrupterImage);
             
             // Newer platforms start the layout's drawable directly; Lollipop and older rebuild it
             // from the image path.

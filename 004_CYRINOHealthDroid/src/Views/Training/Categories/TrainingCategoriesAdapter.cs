@@ -19,7 +19,7 @@ using MvvmCross.Droid.Support.V7.RecyclerView;
 namespace CYRINO.Health.Droid.Views.Training.Categories
 {
     /// <summary>
-    /// Training home cards: non-Base cards use the compact layout, Base cards use the extended one
+    /// Training home cards: cards without image use the compact layout, cards with image use the extended one
     /// with shared-element transitions.
     /// </summary>
     public class TrainingCategoriesAdapter : MvxRecyclerAdapterX
@@ -42,7 +42,7 @@ namespace CYRINO.Health.Droid.Views.Training.Categories
 
             if (item != null)
             {
-                if (item.Style != TrainingCardStyle.Base)
+                if (item.Style != TrainingCardStyle.WithImage)
                 {
                     return 0;
                 }

@@ -24,7 +24,7 @@ namespace CYRINO.Health.Droid.Views.Training.Categories
     /// <summary>
     /// Shown inside the root navigation content frame.
     /// </summary>
-    [MvxFragmentX(inFragment: typeof(RootNavigationViewModel), resId: Resource.Id.content_frame, doRemove: true)]
+    [MvxFragmentX(typeof(RootNavigationViewModel), Resource.Id.content_frame, true)]
     [Register("lt.app.health.droid.views.TrainingCategoriesView")]
     public class TrainingCategoriesView : BaseDrawerNavigationFragment<TrainingCategoriesViewModel>, IAnimatedFragmentTransitionView
     {

@@ -6,6 +6,7 @@ using Android.OS;
 using Android.Runtime;
 using Android.Support.V7.Media;
 using CYRINO.Health.Droid.CustomUI.Controls.Chromecast;
+using CYRINO.Health.Core.Modules.Video.ViewModels;
 using CYRINO.Health.Core.Modules.Video.ViewModels.Details;
 using CYRINO.Health.Droid.CustomUI.Controls;
 using CYRINO.Health.Droid.Views.Video.Listeners;

@@ -1,6 +1,5 @@
 using Android.Content;
 using Android.Views;
-using CYRINO.Health.Core.Modules.Workouts.ViewModels.Workouts.Browse.Train;
 using CYRINO.Health.Droid.Views.Training.Workouts.Views.Workouts.Browse;
 using MvvmCross.Binding.Droid.BindingContext;
 using MvvmCross.Binding.Droid.Views;

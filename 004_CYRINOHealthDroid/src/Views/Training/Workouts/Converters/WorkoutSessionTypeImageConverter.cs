@@ -17,7 +17,7 @@ namespace CYRINO.Health.Droid.Views.Training.Workouts.Converters
             bool isBackground = bool.Parse(parameter.ToString());
             switch (value)
             {
-                case WorkoutSessionType.Bike:
+                case WorkoutSessionType.Cycling:
                     return isBackground ? Resource.Drawable.workout_31_bike_background : Resource.Drawable.workout_31_bike;
                 case WorkoutSessionType.Elliptical:
                     return isBackground ? Resource.Drawable.workout_31_elliptical_background : Resource.Drawable.workout_31_elliptical;
@@ -33,11 +33,11 @@ namespace CYRINO.Health.Droid.Views.Training.Workouts.Converters
                     return isBackground ? Resource.Drawable.workout_31_functional_background : Resource.Drawable.workout_31_functional;
                 case WorkoutSessionType.Hiit:
                     return isBackground ? Resource.Drawable.workout_31_hiit_background : Resource.Drawable.workout_31_hiit;
-                case WorkoutSessionType.Run:
+                case WorkoutSessionType.Running:
                     return isBackground ? Resource.Drawable.workout_31_run_background : Resource.Drawable.workout_31_run;
                 case WorkoutSessionType.Strength:
                     return isBackground ? Resource.Drawable.workout_31_strength_background : Resource.Drawable.workout_31_strength;
-                case WorkoutSessionType.Walk:
+                case WorkoutSessionType.Walking:
                     return isBackground ? Resource.Drawable.workout_31_walk_background : Resource.Drawable.workout_31_walk;
                 // Unknown session types fall back to the cardio images.
                 default:

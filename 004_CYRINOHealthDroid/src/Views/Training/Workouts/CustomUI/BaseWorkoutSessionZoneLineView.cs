@@ -160,7 +160,7 @@ namespace CYRINO.Health.Droid.Views.Training.Workouts.CustomUI
                     var offset = canvas.Height / 2;
 
                     // free workout without limitation
-                    if (_exercise.Type == Core.Enums.WorkoutExerciseType.FreeFlow)
+                    if (_exercise.Type == Core.Enums.WorkoutExerciseType.Freeflow)
                     {
                         _segmentPaint.Color = Color.Gray;
                         // Stripes are 8 px apart. The loop starts at -offset and runs to
@@ -183,7 +183,7 @@ namespace CYRINO.Health.Droid.Views.Training.Workouts.CustomUI
                     {
                         // draw zone segment
                         var intervalExDuration = exDurationSec + interval.Duration;
-                        _segmentPaint.Color = interval.ZoneType.GetZoneColor().ToAndroidColor();
+                        _segmentPaint.Color = ((int)interval.ZoneType).GetZoneColor().ToAndroidColor();
                         _segmentPaint.AntiAlias = true;
                         // This is the x of the interval's cumulative end. Each segment is inset by
                         // space/2 on both sides, which leaves a gap of width space between

@@ -92,7 +92,7 @@ namespace CYRINO.Health.Droid.Views.Training.Workouts.CustomUI
                 var zone = Profile.Zones.FirstOrDefault(z => z.Bottom <= _heartRate && z.Top >= _heartRate);
                 if (zone != null)
                 {
-                    _color = zone.Type.GetZoneColor().ToAndroidColor();
+                    _color = ((int)zone.Type).GetZoneColor().ToAndroidColor();
                 }
                 else
                 {
@@ -100,7 +100,7 @@ namespace CYRINO.Health.Droid.Views.Training.Workouts.CustomUI
                     // colour. A rate below every zone stays gray.
                     if (Profile.Zones.Any(z => z.Top < _heartRate))
                     {
-                        _color = ZoneType.Fitness.GetZoneColor().ToAndroidColor();
+                        _color = ((int)ZoneType.Fitness).GetZoneColor().ToAndroidColor();
                     }
                     else
                     {

@@ -317,7 +317,7 @@ namespace CYRINO.Health.Droid.Views.Training.Workouts.CustomUI
                     this._arcPaint.StrokeWidth = this._targetZoneStrokeWidth;
                 }
 
-                this._arcPaint.Color = zone.Type.GetZoneColor().ToAndroidColor();
+                this._arcPaint.Color = ((int)zone.Type).GetZoneColor().ToAndroidColor();
 
                 // Zones with zero angle are skipped, but the counter still advances to stay
                 // aligned with _zoneAngels.
@@ -374,7 +374,7 @@ namespace CYRINO.Health.Droid.Views.Training.Workouts.CustomUI
             // rate still shows a sliver.
             var curValue = Math.Min(Math.Max(this._hrArcValue, this._bottomValue), this._topValue);
             // The colour uses the unclamped value, so it can differ from where the arc ends.
-            this._curValueArcPaint.Color = _profile.GetZoneType(_hrArcValue).GetZoneColor().ToAndroidColor();
+            this._curValueArcPaint.Color = ((int)_profile.GetZoneType(_hrArcValue)).GetZoneColor().ToAndroidColor();
                 
             // Custom sweep angle for current value.
             var curValueSweepAngle = (curValue - this._bottomValue)*this._angleCoeff;

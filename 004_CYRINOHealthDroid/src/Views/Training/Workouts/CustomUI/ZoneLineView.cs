@@ -92,8 +92,8 @@ namespace CYRINO.Health.Droid.Views.Training.Workouts.CustomUI
             {
                 Intervals = new System.Collections.Generic.List<ZoneIntervalModel>()
                 {
-                    new ZoneIntervalModel() { ZoneType = ZoneType.Zone1, Duration = 30 },
-                    new ZoneIntervalModel() { ZoneType = ZoneType.Zone2, Duration = 30 },
+                    new ZoneIntervalModel() { ZoneType = ZoneType.First, Duration = 30 },
+                    new ZoneIntervalModel() { ZoneType = ZoneType.Second, Duration = 30 },
                 },
             };
         }

@@ -182,7 +182,7 @@ namespace CYRINO.Health.Droid.Views.Training.Workouts.Helpers
                 Logger.Debug("BluetoothLEManager: Scanning Stopped");
 
                 // Clearing this flag ends the watchdog loop early, so a scan stopped here never
-                // reports ConnectionFailed on timeout.
+                // reports NotFound on timeout.
                 _needToStopScanning = false;
                 _isScanning = false;
 
@@ -227,7 +227,7 @@ namespace CYRINO.Health.Droid.Views.Training.Workouts.Helpers
             }
             else
             {
-                _gattCallback.NotifyListenerOnChangedDeviceStatus(device, DeviceStatus.ConnectionFailed);
+                _gattCallback.NotifyListenerOnChangedDeviceStatus(device, DeviceStatus.NotFound);
             }
         }
 
@@ -266,15 +266,15 @@ namespace CYRINO.Health.Droid.Views.Training.Workouts.Helpers
             }
             else
             {
-                // A disabled or missing adapter is reported at once as ConnectionFailed, without a
+                // A disabled or missing adapter is reported at once as NotFound, without a
                 // scan.
-                _gattCallback.NotifyListenerOnChangedDeviceStatus(device, DeviceStatus.ConnectionFailed);
+                _gattCallback.NotifyListenerOnChangedDeviceStatus(device, DeviceStatus.NotFound);
             }
         }
 
         /// <summary>
         /// Sets _manualDisconnect before calling Disconnect so the Disconnected callback reports
-        /// DeviceDisconnected, not ConnectionFailed. The pair is cleared whatever the outcome, so a
+        /// DisconnectedManual, not NotFound. The pair is cleared whatever the outcome, so a
         /// second call does nothing.
         /// </summary>
         public void DisconnectDevice()
@@ -302,7 +302,7 @@ namespace CYRINO.Health.Droid.Views.Training.Workouts.Helpers
                 if (_eventsListener != null)
                 {
                     DeviceModel device = ToDevice(_connectedDevice.Key);
-                    device.Status = DeviceStatus.NotConnected;
+                    device.Status = DeviceStatus.Disconnected;
                     _eventsListener.OnDeviceStatusChanged(device);
                 }
             }
@@ -405,7 +405,7 @@ namespace CYRINO.Health.Droid.Views.Training.Workouts.Helpers
                     {
                         if (_connectedDevice.Key == null || !BleHelper.IsSameDevices(_connectedDevice.Key, _deviceToConnect))
                         {
-                            _deviceToConnect.Status = DeviceStatus.ConnectionFailed;
+                            _deviceToConnect.Status = DeviceStatus.NotFound;
                             _eventsListener.OnDeviceStatusChanged(_deviceToConnect);
                         }
                     }
@@ -484,7 +484,7 @@ namespace CYRINO.Health.Droid.Views.Training.Workouts.Helpers
 
                             _parent._deviceToConnect = null;
 
-                            NotifyListenerOnChangedDeviceStatus(ToDevice(gatt.Device), DeviceStatus.DeviceDisconnected);
+                            NotifyListenerOnChangedDeviceStatus(ToDevice(gatt.Device), DeviceStatus.DisconnectedManual);
                         }
                         else if (_parent._deviceToConnect != null)
                         {
@@ -492,13 +492,13 @@ namespace CYRINO.Health.Droid.Views.Training.Workouts.Helpers
 
                             _parent._deviceToConnect = null;
 
-                            NotifyListenerOnChangedDeviceStatus(ToDevice(gatt.Device), DeviceStatus.ConnectionFailed);
+                            NotifyListenerOnChangedDeviceStatus(ToDevice(gatt.Device), DeviceStatus.NotFound);
                         }
                         else
                         {
                             Logger.Debug("device disconnected");
 
-                            NotifyListenerOnChangedDeviceStatus(ToDevice(gatt.Device), DeviceStatus.NotConnected);
+                            NotifyListenerOnChangedDeviceStatus(ToDevice(gatt.Device), DeviceStatus.Disconnected);
                         }
 
                         _parent._manualDisconnect = false;
@@ -584,10 +584,10 @@ namespace CYRINO.Health.Droid.Views.Training.Workouts.Helpers
                 else
                 {
                     Logger.Warn(string.Format("BluetoothLEManager: UNSUPPORTED DEVICE! Heart Rate Services was not found on {0}", gatt.Device.Name));
-                    // A device without heart rate is disconnected before NotSupportedDevice is
+                    // A device without heart rate is disconnected before NotSupported is
                     // sent, so it is not kept as connected.
                     _parent.DisconnectDevice();
-                    NotifyListenerOnChangedDeviceStatus(ToDevice(gatt.Device), DeviceStatus.NotSupportedDevice);
+                    NotifyListenerOnChangedDeviceStatus(ToDevice(gatt.Device), DeviceStatus.NotSupported);
                 }
             }
 
@@ -613,7 +613,7 @@ namespace CYRINO.Health.Droid.Views.Training.Workouts.Helpers
                     {
                         _parent._eventsListener.OnHeartRateUpdateRecived(new HeartRateData
                         {
-                            Rate = heartRateValue + 1,
+                            Rate = heartRateValue,
                         });
                     }
                 }

@@ -23,7 +23,6 @@ using CYRINO.Health.Core.Modules.Workouts.Models.LTConnect;
 using CYRINO.Health.Core.Modules.Workouts.Services;
 using CYRINO.Health.Core.Modules.Workouts.Services.Entities.Db;
 using CYRINO.Health.Core.Modules.Workouts.ViewModels.Workouts.CardioWorkout;
-using CYRINO.Health.Core.Points;
 using CYRINO.Health.Droid.Views.Training.Workouts.Helpers;
 using CYRINO.Mobile.Util;
 using MvvmCross.Platform;
@@ -64,7 +63,7 @@ namespace CYRINO.Health.Droid.Views.Training.Workouts.Services
         public override void OnCreate()
         {
             // Setup common
-            if(AppSettings.AppConfiguration == Configurations.Default)
+            if(AppSettings.AppConfiguration == Configurations.Prod)
             {
                 // The common logic is chosen by app configuration; any other configuration uses
                 // the mock so QA builds can run without real hardware.

@@ -8,6 +8,7 @@ using CYRINO.Health.Core.ViewModels;
 using CYRINO.Health.Core.Modules.Main.ViewModels.Home;
 using CYRINO.Health.Droid.Views.Main.Abstractions;
 using MvvmCross.Core.ViewModels;
+using MvvmCross.Binding.BindingContext;
 using Android.OS;
 using Android.Views;
 using Android.Gms.Cast;
@@ -130,7 +131,7 @@ namespace CYRINO.Health.Droid.Views.Training.Workouts.Views
             {
                 // Playback needs the network; offline, only an alert is shown and the layout and
                 // orientation stay unchanged.
-                if (await this.ViewModel.CheckConnection() == NetworkStatus.Online)
+                if (await this.ViewModel.CheckConnection() == NetworkStatus.Success)
                 {
                     // Rotation is unlocked only while a video plays; BackToPortraitMode and OnStop
                     // lock it back to portrait.

@@ -1,6 +1,5 @@
 using System;
 using Android.OS;
-using Android.Support.Constraint;
 using Android.Support.V7.Widget;
 using Android.Support.V7.Widget.Helper;
 using Android.Views;
@@ -10,20 +9,16 @@ using CYRINO.Health.Core.Modules.Main.ViewModels.Home;
 using CYRINO.Health.Core.Modules.Workouts.Enums;
 using CYRINO.Health.Core.Modules.Workouts.ViewModels.Exercises;
 using CYRINO.Health.Core.ViewModels;
-using CYRINO.Health.Droid.Adapters;
 using CYRINO.Health.Droid.CustomUI.Controls;
 using CYRINO.Health.Droid.CustomUI.Controls.EditText;
 using CYRINO.Health.Droid.Infrastructure;
 using CYRINO.Health.Droid.Infrastructure.Extensions;
 using CYRINO.Health.Droid.Infrastructure.Helpers;
-using CYRINO.Health.Droid.Infrastructure.Helpers.ItemTouhHelper;
-using CYRINO.Health.Droid.Infrastructure.Navigation.Enums;
-using CYRINO.Health.Droid.Infrastructure.Presenters;
 using CYRINO.Health.Droid.Views.Main.Abstractions;
 using CYRINO.Health.Droid.Views.Training.Workouts.Helpers;
 using MvvmCross.Platform.Converters;
-using MvvmCross.Platform.UI;
 using static Android.Views.View;
+using static Android.Views.ViewTreeObserver;
 
 namespace CYRINO.Health.Droid.Views.Training.Workouts.Views
 {

@@ -1,7 +1,6 @@
 using Android.App;
 using Android.Content.PM;
 using CYRINO.Health.Core.Modules.Main.ViewModels.Home;
-using CYRINO.Health.Droid.Infrastructure.Navigation.Enums;
 using CYRINO.Health.Droid.Views.Main;
 using CYRINO.Health.Droid.Views.Main.Abstractions;
 

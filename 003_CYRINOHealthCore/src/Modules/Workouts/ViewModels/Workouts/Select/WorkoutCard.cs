@@ -12,6 +12,10 @@ namespace CYRINO.Health.Core.Modules.Workouts.ViewModels.Workouts.Select
 
         Favorites,
 
-        History
+        History,
+        FindTemplates,
+        CreateWorkout,
+        Browse,
+        MyWorkouts
     }
 }

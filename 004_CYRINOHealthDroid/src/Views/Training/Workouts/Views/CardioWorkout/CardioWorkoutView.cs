@@ -145,7 +145,7 @@ namespace CYRINO.Health.Droid.Views.Training.Workouts.Views.CardioWorkout
             {
                 LocationServiceState locationServiceState = gPSChecker.Status;
                 if (ViewModel.IsTrackRouteOn
-                    && locationServiceState != LocationServiceState.Enabled)
+                    && locationServiceState != LocationServiceState.Authorized)
                 {
                     gPSChecker.ShowLocationDialog(ViewModel, true);
                 }
@@ -158,7 +158,7 @@ namespace CYRINO.Health.Droid.Views.Training.Workouts.Views.CardioWorkout
             // progress is not run again.
             if (!ViewModel.ShowBlockingLoader)
             {
-                ViewModel?.FavoriteCommand?.Execute();
+                ViewModel?.FavoriteCommand?.Execute(null);
             }
         }
 
@@ -170,7 +170,7 @@ namespace CYRINO.Health.Droid.Views.Training.Workouts.Views.CardioWorkout
             // Pairing external devices is gated on location permission.
             if (CheckAndRequestForLocationPermissions(DEVICE_REQUEST_CODE, null, DeclinedRationaleMessage))
             {
-                ViewModel?.ExternalDevicesCommand.Execute();
+                ViewModel?.ExternalDevicesCommand.Execute(null);
             }
         }
 
@@ -178,21 +178,21 @@ namespace CYRINO.Health.Droid.Views.Training.Workouts.Views.CardioWorkout
         {
             await Animations.DelayCommandInOrderMaterialAnimationToPlay(sender);
 
-            ViewModel?.SelectZoneProfileCommand?.Execute();
+            ViewModel?.SelectZoneProfileCommand?.Execute(null);
         }
 
         async void LlGeneralSettings_Click(object sender, EventArgs e)
         {
             await Animations.DelayCommandInOrderMaterialAnimationToPlay(sender);
 
-            ViewModel?.GeneralSettingsCommand?.Execute();
+            ViewModel?.GeneralSettingsCommand?.Execute(null);
         }
 
         async void RlActivityType_Click(object sender, EventArgs e)
         {
             await Animations.DelayCommandInOrderMaterialAnimationToPlay(sender);
 
-            ViewModel?.SelectActivityCommand?.Execute();
+            ViewModel?.SelectActivityCommand?.Execute(null);
         }
 
         async void BtnStartWorkout_Click(object sender, EventArgs e)
@@ -204,12 +204,12 @@ namespace CYRINO.Health.Droid.Views.Training.Workouts.Views.CardioWorkout
                 // When location services are off at start, route tracking is switched off, so the
                 // workout still starts without a route.
                 if (ViewModel.IsTrackRouteOn
-                    && Mvx.Resolve<IGPSChecker>().Status != LocationServiceState.Enabled)
+                    && Mvx.Resolve<IGPSChecker>().Status != LocationServiceState.Authorized)
                 {
                     ViewModel.IsTrackRouteOn = false;
                 }
 
-                ViewModel?.StartWorkoutCommand?.Execute();
+                ViewModel?.StartWorkoutCommand?.Execute(null);
             }
         }
 

@@ -68,7 +68,7 @@ namespace CYRINO.Health.Droid.Views.Training.Workouts.Views.CardioWorkout
                 IGPSChecker gPSChecker = Mvx.Resolve<IGPSChecker>();
                 LocationServiceState locationServiceState = gPSChecker.Status;
                 if (ViewModel.IsTrackRouteOn
-                    && locationServiceState != LocationServiceState.Enabled)
+                    && locationServiceState != LocationServiceState.Authorized)
                 {
                     gPSChecker.ShowLocationDialog(ViewModel, true);
                 }
@@ -131,7 +131,7 @@ namespace CYRINO.Health.Droid.Views.Training.Workouts.Views.CardioWorkout
                     IGPSChecker gPSChecker = Mvx.Resolve<IGPSChecker>();
                     LocationServiceState locationServiceState = gPSChecker.Status;
                     if (ViewModel.IsTrackRouteOn
-                        && locationServiceState != LocationServiceState.Enabled)
+                        && locationServiceState != LocationServiceState.Authorized)
                     {
                         gPSChecker.ShowLocationDialog(ViewModel, true);
                     }
@@ -157,7 +157,7 @@ namespace CYRINO.Health.Droid.Views.Training.Workouts.Views.CardioWorkout
         {
             if (!ViewModel.ShowBlockingLoader)
             {
-                ViewModel?.FavoriteCommand?.Execute();
+                ViewModel?.FavoriteCommand?.Execute(null);
             }
         }
 
@@ -173,7 +173,7 @@ namespace CYRINO.Health.Droid.Views.Training.Workouts.Views.CardioWorkout
                 // the workout is not started.
                 if (locationManager.IsProviderEnabled(LocationManager.GpsProvider))
                 {
-                    ViewModel?.StartWorkoutCommand?.Execute();
+                    ViewModel?.StartWorkoutCommand?.Execute(null);
                 }
                 else
                 {

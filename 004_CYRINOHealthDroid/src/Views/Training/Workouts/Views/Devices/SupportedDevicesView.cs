@@ -10,7 +10,7 @@ namespace CYRINO.Health.Droid.Views.Training.Workouts.Views.Devices
     /// <summary>
     /// Opened as a root fragment of the home tab, sliding up on enter and down on exit.
     /// </summary>
-    [MvxFragmentX(typeof(RootNavigationViewModel), Resource.Id.navigation_home, isRootFragment: true,
+    [MvxFragmentX(typeof(RootNavigationViewModel), Resource.Id.navigation_home, addToBackStack: true,
             enterAnimation: Resource.Animation.design_fragment_slide_in_up, exitAnimation: Resource.Animation.design_fragment_slide_out_down,
             popEnterAnimation: Resource.Animation.design_fragment_slide_in_up, popExitAnimation: Resource.Animation.design_fragment_slide_out_down
         )]

@@ -16,7 +16,7 @@ using MvvmCross.Droid.Support.V7.RecyclerView;
 
 namespace CYRINO.Health.Droid.Views.Training.Workouts.Views.Exercises
 {
-	[MvxFragmentX(typeof(RootNavigationViewModel), Resource.Id.navigation_home, isRootFragment: true,
+	[MvxFragmentX(typeof(RootNavigationViewModel), Resource.Id.navigation_home, addToBackStack: true,
 		enterAnimation: Resource.Animation.design_fragment_slide_in_up, exitAnimation: Resource.Animation.design_fragment_slide_out_down,
 		popEnterAnimation: Resource.Animation.design_fragment_slide_in_up, popExitAnimation: Resource.Animation.design_fragment_slide_out_down
 	)]
@@ -51,7 +51,7 @@ namespace CYRINO.Health.Droid.Views.Training.Workouts.Views.Exercises
 
 			// The adapter shares this fragment's binding context, so its rows bind against the
 			// same view model.
-			recyclerView.Adapter = new Adapters.CustomFilterAdapter((MvvmCross.Binding.Droid.BindingContext.IMvxAndroidBindingContext)BindingContext);
+			recyclerView.Adapter = new Droid.Views.Adapters.CustomFilterAdapter((MvvmCross.Binding.Droid.BindingContext.IMvxAndroidBindingContext)BindingContext);
 
 			_countLabel = view.FindViewById<TextView>(Resource.Id.fragment_exercise_assigned_count);
 
@@ -95,7 +95,7 @@ namespace CYRINO.Health.Droid.Views.Training.Workouts.Views.Exercises
 		{
 			// Waits 100 ms before running the apply command.
 			await Task.Delay(100);
-			ViewModel.ApplyFilterCommand.Execute();
+			ViewModel.ApplyFilterCommand.Execute(null);
 		}
 	}
 }

@@ -10,7 +10,6 @@ using CYRINO.Health.Core.Modules.Workouts.ViewModels.Workouts.Strength;
 using CYRINO.Health.Core.Resources;
 using CYRINO.Health.Droid.CustomUI.Controls;
 using CYRINO.Health.Droid.Infrastructure;
-using CYRINO.Health.Droid.Main.Abstractions;
 using CYRINO.Health.Droid.Views.Main.Abstractions;
 using CYRINO.Health.Droid.Views.Training.Workouts.Helpers;
 using CYRINO.Health.Droid.Views.Training.Workouts.Views.Workouts.Strength;
@@ -122,7 +121,7 @@ namespace CYRINO.Health.Droid.Views.Training.Workouts.Views.Workouts
 		{
 			// The command waits until the button's press animation has played.
 			await Animations.DelayCommandInOrderMaterialAnimationToPlay(sender);
-			ViewModel?.StartWorkoutCommand?.Execute();
+			ViewModel?.StartWorkoutCommand?.Execute(null);
 		}
 
 		protected void FavoriteButton_Click()
@@ -131,7 +130,7 @@ namespace CYRINO.Health.Droid.Views.Training.Workouts.Views.Workouts
 			// toggled before it is known.
 			if (ViewModel.IsInitialDataLoading) return;
 
-			ViewModel.Favorite.Execute();
+			ViewModel.Favorite.Execute(null);
 		}
 	}
 }

@@ -3,7 +3,6 @@ using Android.Gms.Cast;
 using Android.Gms.Common;
 using Android.Gms.Common.Apis;
 using Android.Runtime;
-using Android.Support.V4.Media;
 using Android.Support.V7.Media;
 using CYRINO.Health.Core.Modules.Workouts.ViewModels.Exercises.Details;
 using CYRINO.Health.Droid.CustomUI.Controls;

@@ -1,7 +1,6 @@
 using Android.Content;
 using Android.Runtime;
 using Android.Views;
-using CYRINO.Health.Core.Modules.Workouts.Resources;
 using MvvmCross.Binding.Droid.BindingContext;
 using MvvmCross.Droid.Support.V7.RecyclerView;
 using MvvmCross.Platform;

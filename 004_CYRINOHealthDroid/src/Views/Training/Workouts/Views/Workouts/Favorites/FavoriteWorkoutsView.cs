@@ -262,7 +262,7 @@ namespace CYRINO.Health.Droid.Views.Training.Workouts.Views.Workouts.Favorites
             // A 1 dp divider, converted to pixels for the item decoration.
             var dividerHeightPx = DimensionHelper.DpToPixels(1);
 
-            var rvItemDecoration = new CustomUI.Controls.DividerItemDecoration(colorDrawable, false, true, (int) dividerHeightPx);
+            var rvItemDecoration = new Droid.CustomUI.Controls.DividerItemDecoration(colorDrawable, false, true, (int) dividerHeightPx);
 
             _rvFavoriteWorkouts.AddItemDecoration(rvItemDecoration);
             _rvFavoriteWorkouts.Adapter = new FavoriteWorkoutsRecyclerAdapter(BindingContext);

@@ -14,8 +14,6 @@ using CYRINO.Health.Core.Resources;
 using CYRINO.Health.Droid.Infrastructure;
 using CYRINO.Health.Droid.Infrastructure.Extensions;
 using CYRINO.Health.Droid.Infrastructure.Helpers;
-using CYRINO.Health.Droid.Infrastructure.Renderers;
-using CYRINO.Health.Droid.Resources;
 using CYRINO.Health.Droid.Views.Main.Abstractions;
 using CYRINO.Health.Droid.Views.Training.Workouts.Helpers;
 using MvvmCross.Binding.BindingContext;

@@ -107,18 +107,18 @@ namespace CYRINO.Health.Droid.Views.Training.Workouts.Views.Workouts.Recap
             {
                 // Commands are posted so they run after the menu selection has been handled, not
                 // inside the callback.
-                View.Post(() => ViewModel.FavoriteCommand.Execute());
+                View.Post(() => ViewModel.FavoriteCommand.Execute(null));
                 return true;
             }
 
             if (item.ItemId == Resource.Id.rootLayoutRepeat)
             {
-                View.Post(() => ViewModel.RepeatCommand.Execute());
+                View.Post(() => ViewModel.RepeatCommand.Execute(null));
                 return true;
             }
             if (item.ItemId == Resource.Id.rootLayoutHistory)
             {
-                View.Post(() => ViewModel.HistoryCommand.Execute());
+                View.Post(() => ViewModel.HistoryCommand.Execute(null));
                 return true;
             }
 
@@ -315,11 +315,11 @@ namespace CYRINO.Health.Droid.Views.Training.Workouts.Views.Workouts.Recap
         private void UpdateMap()
         {
             _map.Clear();
-            var zoneType = ZoneType.Zone1;
+            var zoneType = ZoneType.First;
 
             var polylineOptions = new PolylineOptions();
 
-            polylineOptions.InvokeColor(zoneType.GetZoneColor().ToAndroidColor());
+            polylineOptions.InvokeColor(((int)zoneType).GetZoneColor().ToAndroidColor());
             polylineOptions.InvokeWidth(GetPolyLineWidth());
 
 
@@ -351,7 +351,7 @@ namespace CYRINO.Health.Droid.Views.Training.Workouts.Views.Workouts.Recap
                         }
 
                         polylineOptions = new PolylineOptions();
-                        polylineOptions.InvokeColor(newZoneType.GetZoneColor().ToAndroidColor());
+                        polylineOptions.InvokeColor(((int)newZoneType).GetZoneColor().ToAndroidColor());
                         polylineOptions.InvokeWidth(GetPolyLineWidth());
                         if (lastEndPoint != null)
                         {

@@ -6,8 +6,6 @@ using Android.Support.V4.View;
 using Android.Views;
 using Android.Widget;
 using CYRINO.Health.Core.Modules.Workouts.ViewModels.Workouts.Strength;
-using CYRINO.Health.Core.Modules.Workouts.ViewModels.Workouts.Strength.Equipment;
-using CYRINO.Health.Core.Modules.Workouts.ViewModels.Workouts.Strength.Exercises;
 using CYRINO.Health.Droid.Views.Adapters;
 using CYRINO.Health.Droid.Views.Training.Workouts.Views.Workouts.Strength.Equipment;
 using CYRINO.Health.Droid.Views.Training.Workouts.Views.Workouts.Strength.Exercises;

@@ -3,6 +3,7 @@ using Android.Views;
 using Android.Widget;
 using CYRINO.Health.Core.Modules.Workouts.ViewModels.Workouts.Strength;
 using CYRINO.Health.Droid.Views.Training.Workouts.Helpers;
+using MvvmCross.Binding.BindingContext;
 using MvvmCross.Binding.Droid.BindingContext;
 using MvvmCross.Binding.Droid.Views;
 using System.Linq.Expressions;

@@ -6,13 +6,10 @@ using CYRINO.Health.Core.Modules.Main.ViewModels.Home;
 using CYRINO.Health.Core.Modules.Workouts.ViewModels.Workouts.Strength;
 using CYRINO.Health.Core.Resources;
 using CYRINO.Health.Droid.Infrastructure;
-using CYRINO.Health.Droid.Main.Abstractions;
 using CYRINO.Health.Droid.Views.Adapters;
 using CYRINO.Health.Droid.Views.Main.Abstractions;
 using CYRINO.Health.Droid.Views.Training.Workouts.Helpers;
 using CYRINO.Health.Droid.Views.Training.Workouts.Views.Workouts.Strength.Exercises;
-using CYRINO.Health.ProgramService.Dto;
-using CYRINO.Health.ProgramService.Dto.Strength.WorkoutTracking;
 using MvvmCross.Binding.BindingContext;
 using MvvmCross.Binding.Droid.BindingContext;
 using MvvmCross.Binding.Droid.Views;
@@ -76,7 +73,7 @@ namespace CYRINO.Health.Droid.Views.Training.Workouts.Views.Workouts.Strength
 			// run twice.
 			if (ViewModel.ShowBlockingLoader) return;
 
-			ViewModel.ContinueWorkout.Execute();
+			ViewModel.ContinueWorkout.Execute(null);
 		}
 	}
 }

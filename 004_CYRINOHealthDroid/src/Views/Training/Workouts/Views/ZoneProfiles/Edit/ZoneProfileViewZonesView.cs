@@ -1,16 +1,13 @@
 using CYRINO.Health.Core.Modules.Main.ViewModels.Home;
-using CYRINO.Health.Core.Modules.Workouts.ViewModels.Workouts.Strength.ChooseEquipment;
 using CYRINO.Health.Droid.CustomUI.Controls.TextView;
 using CYRINO.Health.Droid.Infrastructure;
 using CYRINO.Health.Droid.Infrastructure.Helpers;
 using CYRINO.Health.Droid.Views.Main.Abstractions;
 using MvvmCross.Binding.Droid.BindingContext;
-using MvvmCross.Droid.Shared.Attributes;
 using System.Linq.Expressions;
 using Android.Views;
+using Android.Runtime;
 using Android.Widget;
-using MvvmCross.Platform.Droid.Shared.Attributes;
-using CYRINO.Health.Core.Modules.Main.ViewModels.Login;
 using MvvmCross.Platform.WeakSubscription;
 using MvvmCross.Binding.BindingContext;
 using CYRINO.Health.Droid.Views.Training.Workouts.Views.ZoneProfiles.Shared;

@@ -10,13 +10,11 @@ using CYRINO.Health.Droid.CustomUI.Controls.EditText;
 using CYRINO.Health.Droid.CustomUI.Controls.TextView;
 using CYRINO.Health.Droid.Infrastructure;
 using CYRINO.Health.Droid.Infrastructure.Helpers;
-using CYRINO.Health.Droid.Infrastructure.Navigation.Enums;
-using CYRINO.Health.Droid.Infrastructure.Presenters;
 using CYRINO.Health.Droid.Views.Main.Abstractions;
 using CYRINO.Health.Droid.Views.Training.Workouts.Helpers;
 using static Android.Views.View;
+using CYRINO.Health.Core.Resources;
 using static Android.Widget.TextView;
-using CYRINO.Health.Core.Resources.AppRes;
 using CYRINO.Health.Droid.CustomUI.Controls;
 using MvvmCross.Platform.WeakSubscription;
 

@@ -6,13 +6,11 @@ using CYRINO.Health.Core.ViewModels;
 using CYRINO.Health.Droid.CustomUI;
 using CYRINO.Health.Droid.CustomUI.Controls;
 using CYRINO.Health.Droid.Infrastructure;
-using CYRINO.Health.Droid.Infrastructure.Navigation.Enums;
-using CYRINO.Health.Droid.Infrastructure.Presenters;
 using CYRINO.Health.Droid.Views.Main.Abstractions;
 using CYRINO.Health.Droid.Views.Training.Workouts.Helpers;
 using System;
+using CYRINO.Health.Core.Resources;
 using CYRINO.Health.Core.Modules.Main.ViewModels.Home;
-using CYRINO.Health.Core.Resources.AppRes;
 
 namespace CYRINO.Health.Droid.Views.Training.Workouts.Views.ZoneProfiles.Wizard
 {
@@ -32,16 +30,16 @@ namespace CYRINO.Health.Droid.Views.Training.Workouts.Views.ZoneProfiles.Wizard
 
         private void Init(View view)
         {
-            view.FindViewById<CustomUI.Controls.TextView.TextViewX>(Resource.Id.tv_toolbar_title).Text = AppRes.Strings.DoYouKnowYourHeartZones;
+            view.FindViewById<Droid.CustomUI.Controls.TextView.TextViewX>(Resource.Id.tv_toolbar_title).Text = AppRes.Strings.DoYouKnowYourHeartZones;
 
             // Head
             var rlReadyToEnter = view.FindViewById<RelativeLayout>(Resource.Id.rl_ready_to_enter);
-            view.FindViewById<CustomUI.Controls.TextView.TextViewX>(Resource.Id.tv_ready_to_enter).Text = AppRes.Strings.YesReadyToEnter;
+            view.FindViewById<Droid.CustomUI.Controls.TextView.TextViewX>(Resource.Id.tv_ready_to_enter).Text = AppRes.Strings.YesReadyToEnter;
             rlReadyToEnter.Click += RlReadyToEnter_Click;
 
             // Body
             var rlGuideMe = view.FindViewById<RelativeLayout>(Resource.Id.rl_guide_me);
-            view.FindViewById<CustomUI.Controls.TextView.TextViewX>(Resource.Id.tv_guide_me).Text = AppRes.Strings.GuideMe;
+            view.FindViewById<Droid.CustomUI.Controls.TextView.TextViewX>(Resource.Id.tv_guide_me).Text = AppRes.Strings.GuideMe;
             rlGuideMe.Click += RlGuideMe_Click;
         }
 

@@ -16,8 +16,8 @@ namespace CYRINO.Health.Droid.Views.Training.Workouts.Views.ZoneProfiles.Wizard
     /// Shown in the root content frame with fade animations and kept off the back stack, so Back is
     /// handled by the base fragment rather than by popping this step.
     /// </summary>
-    [MvxFragmentX(typeof(RootNavigationViewModel), Resource.Id.ContentFrame, true, Resource.Animation.abc_fade_in, Resource.Animation.abc_fade_out, Resource.Animation.abc_fade_in,
-        Resource.Animation.abc_fade_out, addToBackStack: false)]
+    [MvxFragmentX(typeof(RootNavigationViewModel), Resource.Id.ContentFrame, false, Resource.Animation.abc_fade_in, Resource.Animation.abc_fade_out, Resource.Animation.abc_fade_in,
+        Resource.Animation.abc_fade_out)]
     [Register("lt.workout.droid.views.zoneprofiles.wizard.ZoneProfileWizardStepTwoView")]
     public class ZoneProfileWizardStepTwoView : BaseBackNavigationFragment<ZoneProfileWizardStepTwoViewModel>
     {

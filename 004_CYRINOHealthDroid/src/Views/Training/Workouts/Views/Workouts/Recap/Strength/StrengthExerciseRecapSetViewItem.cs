@@ -17,13 +17,13 @@ namespace CYRINO.Health.Droid.Views.Training.Workouts.Views.Workouts.Recap.Stren
 		{
 			View root = bindingContext.BindingInflate(Resource.Layout.strength_workout_recap_set_view_item, this);
 
-			root.FindViewById<CustomUI.Controls.TextView.TextViewX>(Resource.Id.tvExerciseSet).Text = model.Set;
-			root.FindViewById<CustomUI.Controls.TextView.TextViewX>(Resource.Id.tvExerciseRepsTitle).Text = CYRINO.Health.Core.Resources.AppRes.Strings.StrengthWorkoutRecapReps;
+			root.FindViewById<Droid.CustomUI.Controls.TextView.TextViewX>(Resource.Id.tvExerciseSet).Text = model.Set;
+			root.FindViewById<Droid.CustomUI.Controls.TextView.TextViewX>(Resource.Id.tvExerciseRepsTitle).Text = CYRINO.Health.Core.Resources.AppRes.Strings.StrengthWorkoutRecapReps;
 			// Reps and weight are plain numbers shown with ToString() in the current culture; no
 			// unit is added to the value itself.
-			root.FindViewById<CustomUI.Controls.TextView.TextViewX>(Resource.Id.tvExerciseReps).Text = model.RepsCount.ToString();
-			root.FindViewById<CustomUI.Controls.TextView.TextViewX>(Resource.Id.tvExerciseLbsTitle).Text = CYRINO.Health.Core.Resources.AppRes.Strings.StrengthWorkoutRecapLbs;
-			root.FindViewById<CustomUI.Controls.TextView.TextViewX>(Resource.Id.tvExerciseLbs).Text = model.LbsCount.ToString();
+			root.FindViewById<Droid.CustomUI.Controls.TextView.TextViewX>(Resource.Id.tvExerciseReps).Text = model.RepsCount.ToString();
+			root.FindViewById<Droid.CustomUI.Controls.TextView.TextViewX>(Resource.Id.tvExerciseLbsTitle).Text = CYRINO.Health.Core.Resources.AppRes.Strings.StrengthWorkoutRecapLbs;
+			root.FindViewById<Droid.CustomUI.Controls.TextView.TextViewX>(Resource.Id.tvExerciseLbs).Text = model.LbsCount.ToString();
 		}
 	}
 }

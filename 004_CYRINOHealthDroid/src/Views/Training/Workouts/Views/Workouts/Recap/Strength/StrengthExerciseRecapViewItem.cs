@@ -15,7 +15,7 @@ namespace CYRINO.Health.Droid.Views.Training.Workouts.Views.Workouts.Recap.Stren
 		{
 			View root = bindingContext.BindingInflate(Resource.Layout.strength_workout_recap_view_item, this);
 
-			root.FindViewById<CustomUI.Controls.TextView.TextViewX>(Resource.Id.tvExerciseTitle).Text = model.ExerciseName;
+			root.FindViewById<Droid.CustomUI.Controls.TextView.TextViewX>(Resource.Id.tvExerciseTitle).Text = model.ExerciseName;
 
 			LinearLayout llSets = root.FindViewById<LinearLayout>(Resource.Id.llSets);
 			// With no sets the row container is hidden, so the card shows only the exercise name

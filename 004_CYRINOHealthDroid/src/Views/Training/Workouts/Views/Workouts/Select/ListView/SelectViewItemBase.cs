@@ -11,7 +11,6 @@ using Android.Content.Res;
 using Android.Graphics;
 using Android.OS;
 using Android.Views;
-using Android.Views.Accessibility;
 using Android.Widget;
 
 using MvvmCross.Binding.BindingContext;
@@ -46,7 +45,7 @@ namespace CYRINO.Health.Droid.Views.Training.Workouts.Views.Workouts.Select.List
             // navigation starts.
             await Animations.DelayCommandInOrderMaterialAnimationToPlay(animateView);
 
-            Model?.CardCommand?.Execute();
+            Model?.CardCommand?.Execute(null);
 
             // Prevent multiple clicks
             await Task.Delay(800);

@@ -1,7 +1,6 @@
 using Android.Content;
 using Android.Graphics;
 using Android.OS;
-using Android.Support.V7.Graphics.Drawable;
 using Android.Support.V7.Widget;
 using Android.Views;
 using Android.Widget;

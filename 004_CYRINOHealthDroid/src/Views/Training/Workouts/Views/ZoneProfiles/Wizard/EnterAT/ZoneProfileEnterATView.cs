@@ -15,9 +15,9 @@ using CYRINO.Health.Droid.CustomUI.Controls.EditText;
 
 namespace CYRINO.Health.Droid.Views.Training.Workouts.Views.ZoneProfiles.Wizard.EnterAT
 {
-    [MvxFragmentX(typeof(RootNavigationViewModel), Resource.Id.ContentFrame, true,
+    [MvxFragmentX(typeof(RootNavigationViewModel), Resource.Id.ContentFrame, false,
                               Resource.Animation.abc_fade_in, Resource.Animation.abc_fade_out,
-                              Resource.Animation.abc_fade_in, Resource.Animation.abc_fade_out, addToBackStack: false)]
+                              Resource.Animation.abc_fade_in, Resource.Animation.abc_fade_out)]
     [Register("lt.workout.droid.views.zoneprofiles.wizard.enterat.ZoneProfileEnterATView")]
     public class ZoneProfileEnterATView : BaseBackNavigationFragment<ZoneProfileEnterATViewModel>
     {

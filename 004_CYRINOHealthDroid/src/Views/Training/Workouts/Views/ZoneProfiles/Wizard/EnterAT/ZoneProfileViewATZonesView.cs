@@ -18,9 +18,9 @@ namespace CYRINO.Health.Droid.Views.Training.Workouts.Views.ZoneProfiles.Wizard.
     /// Review screen for the zones computed from the threshold; kept off the back stack like the
     /// other steps.
     /// </summary>
-    [MvxFragmentX(typeof(RootNavigationViewModel), Resource.Id.ContentFrame, true,
+    [MvxFragmentX(typeof(RootNavigationViewModel), Resource.Id.ContentFrame, false,
                                   Resource.Animation.abc_fade_in, Resource.Animation.abc_fade_out,
-                                  Resource.Animation.abc_fade_in, Resource.Animation.abc_fade_out, addToBackStack: false)]
+                                  Resource.Animation.abc_fade_in, Resource.Animation.abc_fade_out)]
     [Register("lt.workout.droid.views.zoneprofiles.wizard.enterat.ZoneProfileViewATZonesView")]
     public class ZoneProfileViewATZonesView : BaseBackNavigationFragment<ZoneProfileViewATZonesViewModel>
     {

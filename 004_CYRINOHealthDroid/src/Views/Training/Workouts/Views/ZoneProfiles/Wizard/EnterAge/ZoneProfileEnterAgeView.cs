@@ -2,6 +2,7 @@ using System;
 using Android.App;
 using Android.OS;
 using Android.Views;
+using Android.Runtime;
 using Android.Widget;
 using CYRINO.Health.Core.Modules.Main.ViewModels.Home;
 using CYRINO.Health.Core.Modules.Workouts.ViewModels.ZoneProfiles.Wizard.EnterAge;

@@ -1,5 +1,6 @@
 using System;
 using Android.Views;
+using Android.Runtime;
 using Android.Widget;
 using CYRINO.Health.Core.Modules.Main.ViewModels.Home;
 using CYRINO.Health.Core.Modules.Workouts.ViewModels.ZoneProfiles.Wizard.EnterAge;

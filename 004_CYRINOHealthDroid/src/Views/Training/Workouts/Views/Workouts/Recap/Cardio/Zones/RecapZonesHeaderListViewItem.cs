@@ -13,11 +13,11 @@ namespace CYRINO.Health.Droid.Views.Training.Workouts.Views.Workouts.Recap.Cardi
 		public RecapZonesHeaderListViewItem(Context context, IMvxLayoutInflaterHolder layoutInflater, object dataContext, ViewGroup parent, int templateId) : base(context, layoutInflater, dataContext, parent, templateId)
 		{
 
-			Content.FindViewById<CustomUI.Controls.TextView.TextViewX>(Resource.Id.tvZoneTitle).Text = AppRes.Strings.Zone;
-			Content.FindViewById<CustomUI.Controls.TextView.TextViewX>(Resource.Id.tvZoneBPM).Text = AppRes.Strings.Range;
-			Content.FindViewById<CustomUI.Controls.TextView.TextViewX>(Resource.Id.tvZoneTotalTime).Text = AppRes.Strings.TotalTime;
+			Content.FindViewById<Droid.CustomUI.Controls.TextView.TextViewX>(Resource.Id.tvZoneTitle).Text = AppRes.Strings.Zone;
+			Content.FindViewById<Droid.CustomUI.Controls.TextView.TextViewX>(Resource.Id.tvZoneBPM).Text = AppRes.Strings.Range;
+			Content.FindViewById<Droid.CustomUI.Controls.TextView.TextViewX>(Resource.Id.tvZoneTotalTime).Text = AppRes.Strings.TotalTime;
 			// The percentage column always uses a literal "%" and is not localized.
-			Content.FindViewById<CustomUI.Controls.TextView.TextViewX>(Resource.Id.tvZonePercentage).Text = "%";
+			Content.FindViewById<Droid.CustomUI.Controls.TextView.TextViewX>(Resource.Id.tvZonePercentage).Text = "%";
 		}
 	}
 }
