@@ -19,6 +19,9 @@ namespace Android.Bluetooth
 
     public enum GattFormat { Uint8 = 17, Uint16 = 18, Uint32 = 20 }
 
+    [Flags]
+    public enum GattPermission { Read = 1, Write = 16 }
+
     public sealed class BluetoothAdapter : Java.Lang.Object
     {
         BluetoothAdapter() { }
@@ -79,10 +82,27 @@ namespace Android.Bluetooth
 
     public sealed class BluetoothGattCharacteristic : Java.Lang.Object
     {
-        BluetoothGattCharacteristic() { }
+        byte[] _value = new byte[0];
+        public BluetoothGattCharacteristic(Java.Util.UUID uuid, GattProperty properties, GattPermission permissions)
+        {
+            Uuid = uuid;
+            Properties = properties;
+        }
         public Java.Util.UUID Uuid { get; }
         public GattProperty Properties { get; }
-        public Java.Lang.Integer GetIntValue(GattFormat formatType, int offset) => null;
+        public bool SetValue(byte[] value) { _value = value; return true; }
+
+        // Little-endian, the format's low four bits giving the byte count; null past the end.
+        public Java.Lang.Integer GetIntValue(GattFormat formatType, int offset)
+        {
+            var size = (int)formatType & 0xF;
+            if (offset + size > _value.Length)
+                return null;
+            var result = 0;
+            for (var i = size - 1; i >= 0; i--)
+                result = (result << 8) | _value[offset + i];
+            return new Java.Lang.Integer(result);
+        }
         public BluetoothGattDescriptor GetDescriptor(Java.Util.UUID uuid) => null;
     }
 

@@ -175,7 +175,7 @@ namespace Android.Support.V4.App
         {
             if (f.State < Fragment.Created && target >= Fragment.Created)
             {
-                f.OnAttach(activity);
+                f.OnAttach((Android.Content.Context)activity);
                 f.OnAttach((Android.App.Activity)activity);
                 f.OnCreate(null);
                 f.State = Fragment.Created;
