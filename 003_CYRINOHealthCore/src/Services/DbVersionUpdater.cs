@@ -10,11 +10,13 @@ namespace CYRINO.Health.Core.Services
     {
         /// <summary>
         /// The version table is made first, so each update step can read and stamp the stored
-        /// version; the registered IUpdater then runs the steps.
+        /// version, and the settings table, which update 33 reads and a new database lacks; the
+        /// registered IUpdater then runs the steps.
         /// </summary>
         public static bool RunVersionUpdate(DbWorker dbWorker)
         {
             dbWorker.CreateTable<DBVersion>();
+            dbWorker.CreateTable<DBSetting>();
             return Mvx.Resolve<IUpdater>().ExecuteUpdate(dbWorker);
         }
     }

@@ -100,7 +100,8 @@ namespace AndroidHost
         void Launch()
         {
             Host.DataFolder = dataFolder;
-            Directory.CreateDirectory(dataFolder);
+            // The app's personal folder (SpecialFolder.Personal) is its files folder, as on Android.
+            Environment.SetEnvironmentVariable("XDG_DOCUMENTS_DIR", Directory.CreateDirectory(Path.Combine(dataFolder, "files")).FullName);
             var folder = Path.Combine(AppContext.BaseDirectory, "App");
             Host.AssetsFolder = Path.Combine(folder, "Assets");
             Host.ResourcesFolder = Path.Combine(folder, "Resources");

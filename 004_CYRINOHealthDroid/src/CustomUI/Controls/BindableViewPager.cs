@@ -20,6 +20,8 @@ namespace CYRINO.Health.Droid.CustomUI.Controls
 
         public BindableViewPager(Context context, IAttributeSet attrs) : base(context, attrs)
         {
+            // A pager from a layout has its adapter at once (views may set their own later).
+            Adapter = new MvxBindablePagerAdapter(context);
             base.PageSelected += (sender, args) => PageSelected?.Execute(args.Position);
         }
 

@@ -1,5 +1,5 @@
 // Stands in for MvvmCross.Binding.ExtensionMethods.MvxEnumerableExtensions: Count, ElementAt and
-// GetPosition on a non-generic IEnumerable (lists are indexed directly).
+// GetPosition on a non-generic IEnumerable (lists are indexed directly; a source not bound yet counts 0).
 using System;
 using System.Collections;
 
@@ -9,6 +9,11 @@ namespace MvvmCross.Binding.ExtensionMethods
     {
         public static int Count(this IEnumerable source)
         {
+            if (source == null)
+            {
+                return 0;
+            }
+
             if (source is ICollection collection)
             {
                 return collection.Count;
