@@ -288,7 +288,7 @@ namespace Backend
         public string WorkoutName(int workoutId, string type)
         {
             var catalog = type != null && type.StartsWith("strength", StringComparison.OrdinalIgnoreCase) ? Workouts
-                : ZoneWorkouts.SelectMany(z => z["workouts"].AsArray()).Concat(ZoneWorkouts);
+                : ZoneWorkouts.SelectMany(z => z["workouts"].AsArray()).Concat(ZoneWorkouts).Concat(Workouts);
             var named = catalog.FirstOrDefault(w => (int)w["id"] == workoutId);
             return named?["name"]?.ToString() ?? type;
         }
