@@ -18,6 +18,8 @@ namespace Android.Runtime
 
         // Resource ids by kind ("layout", "id", "string", ...) and number, filled from the app's Resource class.
         public static readonly Dictionary<string, Dictionary<int, string>> ResourceNames = new Dictionary<string, Dictionary<int, string>>();
+        // The same by kind and name: several names may share one number.
+        static readonly Dictionary<string, int> ResourceIds = new Dictionary<string, int>();
 
         static Host() => RegisterResources(typeof(Android.Resource));
 
@@ -40,7 +42,10 @@ namespace Android.Runtime
                 foreach (var field in kind.GetFields())
                 {
                     if (field.FieldType == typeof(int) && field.IsStatic)
+                    {
                         names[(int)field.GetValue(null)] = field.Name;
+                        ResourceIds[kind.Name.ToLowerInvariant() + "/" + field.Name] = (int)field.GetValue(null);
+                    }
                 }
             }
         }
@@ -50,11 +55,7 @@ namespace Android.Runtime
 
         public static int ResourceId(string kind, string name)
         {
-            if (ResourceNames.TryGetValue(kind, out var names))
-                foreach (var pair in names)
-                    if (pair.Value == name)
-                        return pair.Key;
-            return 0;
+            return ResourceIds.TryGetValue(kind + "/" + name, out var id) ? id : 0;
         }
     }
 }
