@@ -188,12 +188,15 @@ namespace Android.Animation
             var property = target.GetType().GetProperty(name, BindingFlags.Public | BindingFlags.Instance);
             if (property != null && property.CanWrite)
             {
-                property.SetValue(target, Convert.ChangeType(raw, property.PropertyType));
+                property.SetValue(target, To(raw, property.PropertyType));
                 return;
             }
             var setter = target.GetType().GetMethods().FirstOrDefault(m => m.Name == "Set" + name && m.GetParameters().Length == 1);
-            setter?.Invoke(target, new[] { Convert.ChangeType(raw, setter.GetParameters()[0].ParameterType) });
+            setter?.Invoke(target, new[] { To(raw, setter.GetParameters()[0].ParameterType) });
         }
+
+        // A colour animated by OfArgb is an int, set where the view takes a Color.
+        static object To(object raw, Type type) => raw is int argb && type == typeof(Android.Graphics.Color) ? new Android.Graphics.Color(argb) : Convert.ChangeType(raw, type);
     }
 
     public sealed class AnimatorSet : Animator

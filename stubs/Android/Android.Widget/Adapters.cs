@@ -150,6 +150,29 @@ namespace Android.Widget
         protected GridView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
         public int NumColumns { get; set; }
+
+        // The grid holds one view per item of the adapter set; a tap on an item's view is the item's click
+        // when the adapter has that item enabled.
+        public override IListAdapter Adapter
+        {
+            get => base.Adapter;
+            set
+            {
+                base.Adapter = value;
+                RemoveAllViews();
+                for (var i = 0; i < (value?.Count ?? 0); i++)
+                {
+                    var position = i;
+                    var view = value.GetView(position, null, this);
+                    view.Click += (s, e) =>
+                    {
+                        if ((value as BaseAdapter)?.IsEnabled(position) != false)
+                            PerformItemClick(view, position, value.GetItemId(position));
+                    };
+                    AddView(view);
+                }
+            }
+        }
     }
 
     public class ListPopupWindow : Java.Lang.Object

@@ -102,6 +102,8 @@ namespace AndroidHost
             Host.DataFolder = dataFolder;
             // The app's personal folder (SpecialFolder.Personal) is its files folder, as on Android.
             Environment.SetEnvironmentVariable("XDG_DOCUMENTS_DIR", Directory.CreateDirectory(Path.Combine(dataFolder, "files")).FullName);
+            // The device's gallery (SpecialFolder.MyPictures) is the data folder's Pictures folder.
+            Environment.SetEnvironmentVariable("XDG_PICTURES_DIR", Directory.CreateDirectory(Path.Combine(dataFolder, "Pictures")).FullName);
             var folder = Path.Combine(AppContext.BaseDirectory, "App");
             Host.AssetsFolder = Path.Combine(folder, "Assets");
             Host.ResourcesFolder = Path.Combine(folder, "Resources");
@@ -249,15 +251,23 @@ namespace AndroidHost
         }
 
         // Clicks the shown view whose id has this name (in the dialog on top, else the top activity),
-        // else the options menu item (or the up button, "home") with that id.
+        // else the options menu item (or the up button, "home") with that id. "tap IdName text" picks the
+        // view showing that text; a view that takes no click passes the tap to the nearest parent that does.
         string Tap(string name)
         {
+            var (id, text) = Split(name);
             var activity = ActivityThread.Top;
-            var views = Screen.Tree(Screen.TopWindow()).Where(v => v.Id != 0 && string.Equals(Host.ResourceName("id", v.Id), name, StringComparison.OrdinalIgnoreCase)).ToList();
+            var views = Screen.Tree(Screen.TopWindow()).Where(v => v.Id != 0 && string.Equals(Host.ResourceName("id", v.Id), id, StringComparison.OrdinalIgnoreCase)
+                && (text == null || (v as Android.Widget.TextView)?.Text == text)).ToList();
             var view = views.FirstOrDefault(v => v.IsShown) ?? views.FirstOrDefault();
+            if (view != null && (!view.IsShown || !view.Enabled))
+                return !view.IsShown ? $"{name} is not shown" : $"{name} is not enabled";
+            for (var v = view; v != null; v = v.Parent as View)
+                if (v.PerformClick())
+                    return null;
             if (view != null)
-                return !view.IsShown ? $"{name} is not shown" : !view.Enabled ? $"{name} is not enabled" : view.PerformClick() ? null : $"{name} does nothing on a tap";
-            var ids = Host.ResourceNames.TryGetValue("id", out var names) ? names.Where(n => string.Equals(n.Value, name, StringComparison.OrdinalIgnoreCase)).Select(n => n.Key) : Enumerable.Empty<int>();
+                return $"{name} does nothing on a tap";
+            var ids = Host.ResourceNames.TryGetValue("id", out var names) ? names.Where(n => string.Equals(n.Value, id, StringComparison.OrdinalIgnoreCase)).Select(n => n.Key) : Enumerable.Empty<int>();
             return activity != null && ids.Any(activity.PerformOptionsItem) ? null : $"no view or menu item {name} took the tap";
         }
 

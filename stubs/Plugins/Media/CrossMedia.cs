@@ -1,7 +1,9 @@
-// Stands in for Plugin.Media (CrossMedia and its abstractions): the device has no camera and no gallery,
-// so taking or picking a photo gives nothing, as when the user cancels.
+// Stands in for Plugin.Media (CrossMedia and its abstractions): the device has no camera, so taking a photo
+// gives nothing, as when the user cancels; its gallery is the Pictures folder (SpecialFolder.MyPictures), and
+// picking gives a copy of its newest file (nothing when it holds none).
 using System;
 using System.IO;
+using System.Linq;
 using System.Threading.Tasks;
 using Plugin.Media.Abstractions;
 
@@ -42,7 +44,12 @@ namespace Plugin.Media
 
         class NoMedia : IMedia
         {
-            public Task<MediaFile> PickPhotoAsync(PickMediaOptions options = null) => Task.FromResult<MediaFile>(null);
+            public Task<MediaFile> PickPhotoAsync(PickMediaOptions options = null)
+            {
+                var gallery = new DirectoryInfo(Environment.GetFolderPath(Environment.SpecialFolder.MyPictures));
+                var newest = gallery.Exists ? gallery.GetFiles().OrderByDescending(f => f.LastWriteTimeUtc).FirstOrDefault() : null;
+                return Task.FromResult(newest == null ? null : new MediaFile(newest.CopyTo(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + newest.Extension)).FullName));
+            }
             public Task<MediaFile> TakePhotoAsync(StoreCameraMediaOptions options) => Task.FromResult<MediaFile>(null);
         }
     }

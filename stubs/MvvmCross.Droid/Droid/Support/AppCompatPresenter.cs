@@ -196,7 +196,7 @@ namespace MvvmCross.Droid.Support.V7.AppCompat
 
         protected virtual bool CloseFragment(IMvxViewModel viewModel)
         {
-            var (manager, fragment) = AllFragments(CurrentFragmentManager)
+            var (manager, fragment) = AllFragments(CurrentFragmentManager).Concat(BackStackFragments(CurrentFragmentManager))
                 .LastOrDefault(f => f.Fragment is IMvxView view && ReferenceEquals(view.ViewModel, viewModel));
             if (fragment == null)
             {
@@ -254,6 +254,14 @@ namespace MvvmCross.Droid.Support.V7.AppCompat
                     yield return child;
                 }
             }
+        }
+
+        /// <summary>
+        /// The fragments a manager's back stack entries name (a fragment replaced by a later entry is no longer added).
+        /// </summary>
+        private static IEnumerable<(FragmentManager Manager, Fragment Fragment)> BackStackFragments(FragmentManager manager)
+        {
+            return Enumerable.Range(0, manager?.BackStackEntryCount ?? 0).Select(i => (manager, manager.FindFragmentByTag(manager.GetBackStackEntryAt(i).Name)));
         }
 
         private static bool Shows(Activity activity, Type viewModelType)
