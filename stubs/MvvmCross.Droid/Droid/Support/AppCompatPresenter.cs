@@ -117,6 +117,8 @@ namespace MvvmCross.Droid.Support.V7.AppCompat
 
         protected virtual void ShowFragment(Type view, MvxFragmentPresentationAttribute attribute, MvxViewModelRequest request)
         {
+            // The fragment is the attribute's view: a presenter's own replace hands the view model type here.
+            view = attribute.ViewType ?? view;
             var hostType = attribute.ActivityHostViewModelType;
             if (hostType != null && !Shows(CurrentActivity, hostType))
             {
@@ -198,6 +200,14 @@ namespace MvvmCross.Droid.Support.V7.AppCompat
         {
             var (manager, fragment) = AllFragments(CurrentFragmentManager)
                 .LastOrDefault(f => f.Fragment is IMvxView view && ReferenceEquals(view.ViewModel, viewModel));
+            // One covered by a later fragment is on the back stack only, found by its entry's name.
+            if (fragment == null && CurrentFragmentManager != null)
+            {
+                manager = CurrentFragmentManager;
+                fragment = Enumerable.Range(0, manager.BackStackEntryCount).Select(i => manager.FindFragmentByTag(manager.GetBackStackEntryAt(i).Name))
+                    .LastOrDefault(f => f is IMvxView view && ReferenceEquals(view.ViewModel, viewModel));
+            }
+
             if (fragment == null)
             {
                 return false;
