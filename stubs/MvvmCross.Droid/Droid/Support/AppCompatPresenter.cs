@@ -117,6 +117,8 @@ namespace MvvmCross.Droid.Support.V7.AppCompat
 
         protected virtual void ShowFragment(Type view, MvxFragmentPresentationAttribute attribute, MvxViewModelRequest request)
         {
+            // The fragment is the attribute's view: a presenter's own replace hands the view model type here.
+            view = attribute.ViewType ?? view;
             var hostType = attribute.ActivityHostViewModelType;
             if (hostType != null && !Shows(CurrentActivity, hostType))
             {
