@@ -359,7 +359,7 @@ app.MapGet("/registration/attendee/{memberId}", (HttpContext c, string memberId)
 {
     var from = Store.Date(c.Request.Query["start"]) ?? DateTimeOffset.MinValue;
     var to = Store.Date(c.Request.Query["end"]) ?? DateTimeOffset.MaxValue;
-    return Json(store.Registrations.Where(r => r.AttendeeId == memberId && r.Slot.Start >= from && r.Slot.Start <= to).Select(store.Wire).ToList());
+    return Json(store.Registrations.Where(r => r.AttendeeId == memberId && r.Status != Store.Cancelled && r.Slot.Start >= from && r.Slot.Start <= to).Select(store.Wire).ToList());
 }));
 app.MapGet("/registration/{eventId}/attendees", (HttpContext c, string eventId) => Signed(c, m =>
     Json(store.Registrations.Where(r => r.Slot.Id == eventId && r.Status != Store.Cancelled).Select(store.Wire).ToList())));

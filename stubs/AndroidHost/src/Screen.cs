@@ -85,7 +85,7 @@ namespace AndroidHost
             if (views.Count == 0)
                 text.AppendLine("(no activity: the app has closed)");
             foreach (var (kind, view, viewModel) in views)
-                text.AppendLine($"{kind}: {view.GetType().Name}" + (viewModel != null ? $"  {viewModel.GetType().Name}" : "") + (view is Dialog ? $"  \"{view}\"" : ""));
+                text.AppendLine($"{kind}: {view.GetType().Name}" + (viewModel != null ? $"  {viewModel.GetType().Name}" : "") + (view is Dialog ? $"  \"{view}\"" : (view as DialogFragment)?.Dialog?.ToString() is { Length: > 0 } said ? $"  \"{said}\"" : ""));
             var taps = Tree(TopWindow()).Where(v => v.IsShown && v.Enabled && (v.Clickable || ClickEvent.GetValue(v) != null))
                 .Select(v => (name: Host.ResourceName("id", v.Id), text: (v as TextView)?.Text)).Where(v => v.name != null)
                 .Select(v => v.name + (string.IsNullOrEmpty(v.text) ? "" : $" \"{Cut(v.text, 30)}\"")).Distinct().ToList();

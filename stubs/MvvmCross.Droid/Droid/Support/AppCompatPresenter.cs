@@ -200,6 +200,14 @@ namespace MvvmCross.Droid.Support.V7.AppCompat
                 .LastOrDefault(f => f.Fragment is IMvxView view && ReferenceEquals(view.ViewModel, viewModel));
             if (fragment == null)
             {
+                // A fragment that a later back stack entry replaced is found by its entry's name.
+                manager = CurrentFragmentManager;
+                fragment = Enumerable.Range(0, manager?.BackStackEntryCount ?? 0).Select(i => manager.FindFragmentByTag(manager.GetBackStackEntryAt(i).Name))
+                    .LastOrDefault(f => f is IMvxView view && ReferenceEquals(view.ViewModel, viewModel));
+            }
+
+            if (fragment == null)
+            {
                 return false;
             }
 
