@@ -138,12 +138,13 @@ namespace Android.Support.V4.App
                 activity?.InvalidateOptionsMenu();
         }
 
-        internal void Remove(Fragment fragment)
+        // A fragment that a back stack entry removes keeps its instance (view destroyed, not the fragment).
+        internal void Remove(Fragment fragment, bool inBackStack = false)
         {
             if (!added.Remove(fragment))
                 return;
             fragment.IsRemoving = true;
-            Move(fragment, Fragment.Initializing);
+            Move(fragment, inBackStack ? Fragment.Created : Fragment.Initializing);
             fragment.IsAdded = false;
             if (fragment.HasOptionsMenu)
                 activity?.InvalidateOptionsMenu();
@@ -325,7 +326,7 @@ namespace Android.Support.V4.App
                         foreach (var old in manager.InContainer(container))
                         {
                             done.Add(('d', old, old.ContainerId, old.Tag));
-                            manager.Remove(old);
+                            manager.Remove(old, AddedToBackStack);
                         }
                         done.Add(('a', fragment, container, tag));
                         manager.Add(fragment, container, tag);
@@ -336,7 +337,7 @@ namespace Android.Support.V4.App
                         break;
                     case 'd':
                         done.Add((op, fragment, fragment.ContainerId, fragment.Tag));
-                        manager.Remove(fragment);
+                        manager.Remove(fragment, AddedToBackStack);
                         break;
                     default:
                         done.Add((op, fragment, container, tag));

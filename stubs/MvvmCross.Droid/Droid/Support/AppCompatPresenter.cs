@@ -9,8 +9,8 @@
 //   another activity than the host is on top, the host activity is started first and the fragment
 //   follows once that activity is created;
 // - a dialog fragment is shown on the top activity's fragment manager.
-// Closing a view model finishes its activity, or pops its fragment from the back stack (removes or
-// dismisses it when not there).
+// Closing a view model finishes its activity, or pops its fragment (shown, or replaced and kept by a
+// back stack entry) from the back stack (removes or dismisses it when not there).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -117,6 +117,8 @@ namespace MvvmCross.Droid.Support.V7.AppCompat
 
         protected virtual void ShowFragment(Type view, MvxFragmentPresentationAttribute attribute, MvxViewModelRequest request)
         {
+            // As in MvvmCross, the fragment made is the attribute's view type, whatever type the caller passed.
+            view = attribute.ViewType ?? view;
             var hostType = attribute.ActivityHostViewModelType;
             if (hostType != null && !Shows(CurrentActivity, hostType))
             {
@@ -196,7 +198,7 @@ namespace MvvmCross.Droid.Support.V7.AppCompat
 
         protected virtual bool CloseFragment(IMvxViewModel viewModel)
         {
-            var (manager, fragment) = AllFragments(CurrentFragmentManager)
+            var (manager, fragment) = AllFragments(CurrentFragmentManager).Concat(BackStackFragments(CurrentFragmentManager))
                 .LastOrDefault(f => f.Fragment is IMvxView view && ReferenceEquals(view.ViewModel, viewModel));
             if (fragment == null)
             {
@@ -234,6 +236,15 @@ namespace MvvmCross.Droid.Support.V7.AppCompat
             }
 
             return fragment;
+        }
+
+        /// <summary>
+        /// The fragments that the back stack entries of a manager name, shown or replaced; with their manager.
+        /// </summary>
+        private static IEnumerable<(FragmentManager Manager, Fragment Fragment)> BackStackFragments(FragmentManager manager)
+        {
+            return Enumerable.Range(0, manager?.BackStackEntryCount ?? 0)
+                .Select(i => (manager, manager.FindFragmentByTag(manager.GetBackStackEntryAt(i).Name)));
         }
 
         /// <summary>

@@ -13,10 +13,10 @@ using CYRINO.Health.Droid.CustomUI.Controls.TextView;
 namespace CYRINO.Health.Droid.Views.Training.Workouts.Views.ZoneProfiles.Wizard
 {
     /// <summary>
-    /// Shown in the root content frame with fade animations and kept off the back stack, so Back is
-    /// handled by the base fragment rather than by popping this step.
+    /// Shown in the root content frame with fade animations and put on the back stack, so the
+    /// navigation service's close (Back through the base fragment) finds this step.
     /// </summary>
-    [MvxFragmentX(typeof(RootNavigationViewModel), Resource.Id.ContentFrame, false, Resource.Animation.abc_fade_in, Resource.Animation.abc_fade_out, Resource.Animation.abc_fade_in,
+    [MvxFragmentX(typeof(RootNavigationViewModel), Resource.Id.ContentFrame, true, Resource.Animation.abc_fade_in, Resource.Animation.abc_fade_out, Resource.Animation.abc_fade_in,
         Resource.Animation.abc_fade_out)]
     [Register("lt.workout.droid.views.zoneprofiles.wizard.ZoneProfileWizardStepTwoView")]
     public class ZoneProfileWizardStepTwoView : BaseBackNavigationFragment<ZoneProfileWizardStepTwoViewModel>

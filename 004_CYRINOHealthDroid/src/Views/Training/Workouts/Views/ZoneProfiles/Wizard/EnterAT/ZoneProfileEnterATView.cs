@@ -15,7 +15,7 @@ using CYRINO.Health.Droid.CustomUI.Controls.EditText;
 
 namespace CYRINO.Health.Droid.Views.Training.Workouts.Views.ZoneProfiles.Wizard.EnterAT
 {
-    [MvxFragmentX(typeof(RootNavigationViewModel), Resource.Id.ContentFrame, false,
+    [MvxFragmentX(typeof(RootNavigationViewModel), Resource.Id.ContentFrame, true,
                               Resource.Animation.abc_fade_in, Resource.Animation.abc_fade_out,
                               Resource.Animation.abc_fade_in, Resource.Animation.abc_fade_out)]
     [Register("lt.workout.droid.views.zoneprofiles.wizard.enterat.ZoneProfileEnterATView")]

@@ -15,10 +15,10 @@ using CYRINO.Health.Droid.CustomUI.Controls.TextView;
 namespace CYRINO.Health.Droid.Views.Training.Workouts.Views.ZoneProfiles.Wizard.EnterAT
 {
     /// <summary>
-    /// Review screen for the zones computed from the threshold; kept off the back stack like the
-    /// other steps.
+    /// Review screen for the zones computed from the threshold; on the back stack like the other
+    /// steps.
     /// </summary>
-    [MvxFragmentX(typeof(RootNavigationViewModel), Resource.Id.ContentFrame, false,
+    [MvxFragmentX(typeof(RootNavigationViewModel), Resource.Id.ContentFrame, true,
                                   Resource.Animation.abc_fade_in, Resource.Animation.abc_fade_out,
                                   Resource.Animation.abc_fade_in, Resource.Animation.abc_fade_out)]
     [Register("lt.workout.droid.views.zoneprofiles.wizard.enterat.ZoneProfileViewATZonesView")]

@@ -16,9 +16,9 @@ using CYRINO.Health.Droid.CustomUI.Controls;
 namespace CYRINO.Health.Droid.Views.Training.Workouts.Views.ZoneProfiles.Wizard.EnterZones
 {
     /// <summary>
-    /// Kept off the back stack like the other wizard steps; Back goes through BackCommand.
+    /// On the back stack like the other wizard steps; Back goes through BackCommand.
     /// </summary>
-    [MvxFragmentX(typeof(RootNavigationViewModel), Resource.Id.ContentFrame, false, Resource.Animation.abc_fade_in, Resource.Animation.abc_fade_out, Resource.Animation.abc_fade_in,
+    [MvxFragmentX(typeof(RootNavigationViewModel), Resource.Id.ContentFrame, true, Resource.Animation.abc_fade_in, Resource.Animation.abc_fade_out, Resource.Animation.abc_fade_in,
           Resource.Animation.abc_fade_out)]
     [Register("lt.workout.droid.views.zoneprofiles.wizard.enterzones.ZoneProfileEnterZonesView")]
     public class ZoneProfileEnterZonesView : BaseBackNavigationFragment<ZoneProfileEnterZonesViewModel>

@@ -1,0 +1,105 @@
+// Jobs 23 to 25 run from the start: heart-rate zone profiles, heart-rate devices, videos.
+using System;
+using System.Linq;
+using Xunit;
+
+namespace App.Tests
+{
+    [Collection("App")]
+    public class JobsGTests
+    {
+        private static readonly string[] Login = { "do GetStartedCommand", "do IAgreeCommand", "set UserName alex", "set Password Passw0rd!", "do LoginCommand" };
+        private static readonly string[] CardioWorkout = { "do BottomNavigateCommand Training", "do OpenCardioCommand", "do ItemClickCommand Items[1]", "do WorkoutSelectedCommand Workouts[0]" };
+        private readonly AppFixture _app;
+
+        public JobsGTests(AppFixture app)
+        {
+            _app = app;
+        }
+
+        /// <summary>The screen after the last command that starts with this text.</summary>
+        private static string After(string[] screens, string command) => screens.Last(s => s.StartsWith(command + "\n"));
+
+        [Fact]
+        public void ZoneProfileWizard_GoesBackAStep_RefusesAgeZero_SavesByAge_AndTheProfileIsSelected()
+        {
+            var screens = _app.Run(_app.NewDataFolder(), Login.Concat(CardioWorkout).Concat(new[]
+            {
+                "do SelectZoneProfileCommand", "do CreateProfileCommand", "do GuideMeCommand", "do GuideMeCommand", "back",
+                "do GuideMeCommand", "set EnteredAge 0", "do IsBeginnerCommand", "set EnteredAge 40", "do NextCommand", "do NextCommand",
+                "set Name Age Forty", "do FinishCommand", "in Profiles[1]", "do SelectCommand"
+            }).ToArray());
+            Assert.Contains("fragment: ZoneProfileWizardStepTwoView", After(screens, "back"));
+            Assert.Contains("CanProceed = False", After(screens, "do IsBeginnerCommand"));
+            Assert.Contains("CanProceed = True", After(screens, "set EnteredAge 40"));
+            Assert.Contains("fragment: ZoneProfileSaveView", After(screens, "set Name Age Forty"));
+            var overview = After(screens, "do FinishCommand");
+            Assert.Contains("fragment: ZoneProfilesOverviewView", overview);
+            Assert.DoesNotContain("fragment: ZoneProfileSaveView", overview);
+            Assert.Contains("[1] ZoneProfileSelectItemModel { Name=\"Age Forty\"", overview);
+            var workout = After(screens, "do SelectCommand");
+            Assert.Contains("fragment: CardioWorkoutView", workout);
+            Assert.Contains("ZoneName=\"Age Forty\", IsSelected=True", workout);
+        }
+
+        [Fact]
+        public void DevicePairing_AsksForBluetooth_ListsTheQaMonitor_AndDisconnectsItOnATap()
+        {
+            string[] screens;
+            Environment.SetEnvironmentVariable("CYRINO_APP_CONFIGURATION", "QA");
+            try
+            {
+                screens = _app.Run(_app.NewDataFolder(), Login.Concat(new[]
+                {
+                    "do ViewSettingsCommand", "do QASettingsCommand", "in SettingsItems[20]", "do ClickCommand",
+                    "in SettingsItems[0]", "set Value True", "up"
+                }).Concat(CardioWorkout).Concat(new[]
+                {
+                    "do ExternalDevicesCommand", "tap Button2", "tap workouts_pair_device_scan", "tap Button2",
+                    "do RefreshCommand", "in AllDevices[0]", "do Select", "up", "tap workouts_pair_device_supported_devices"
+                }).ToArray());
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("CYRINO_APP_CONFIGURATION", null);
+            }
+
+            Assert.Contains("ExternalDevicePaired = True", After(screens, "do WorkoutSelectedCommand Workouts[0]"));
+            Assert.Contains("Enable Bluetooth to pair an external device.", After(screens, "do ExternalDevicesCommand"));
+            Assert.Contains("Enable Bluetooth to pair an external device.", After(screens, "tap workouts_pair_device_scan"));
+            var scan = After(screens, "do RefreshCommand");
+            Assert.Contains("AllDevices [1]", scan);
+            Assert.Contains("DeviceStatus=Connected", scan);
+            Assert.Contains("DeviceStatus = Disconnecting", After(screens, "do Select"));
+            Assert.Contains("fragment: SupportedDevicesView", After(screens, "tap workouts_pair_device_supported_devices"));
+        }
+
+        [Fact]
+        public void Videos_FilteredByDifficulty_WatchedRatedAndRecapped_AreInTheHistory()
+        {
+            var screens = _app.Run(_app.NewDataFolder(), Login.Concat(new[]
+            {
+                "do BottomNavigateCommand Training", "do ClassVideosCommand", "do ItemClickCommand Items[1]", "do FilterCommand",
+                "do FiltersItemSelectedCommand Filters[2]", "do FiltersItemSelectedCommand Filters[3]", "do ApplyFilterCommand",
+                "in Source[0]", "do OpenVideoCommand", "set CurrentActiveTabIndex 1", "do StartWorkoutCommand", "do EndWorkoutCommand",
+                "tap Button1", "set Rating 4", "set Comment Fun class", "do ContinueButtonCommand", "tap action_view_history"
+            }).ToArray());
+            Assert.Contains("AllVideosText = \"Cardio (2)\"", After(screens, "do ItemClickCommand Items[1]"));
+            Assert.Contains("Header = \"Videos (1)\"", After(screens, "do FiltersItemSelectedCommand Filters[3]"));
+            var filtered = After(screens, "do ApplyFilterCommand");
+            Assert.Contains("AllVideosText = \"Cardio (1)\"", filtered);
+            Assert.Contains("Title=\"Cardio dance 20\"", filtered);
+            var video = After(screens, "set CurrentActiveTabIndex 1");
+            Assert.Contains("fragment: WorkoutVideoView", video);
+            Assert.Contains("IsNoEquipment=True", video);
+            Assert.Contains("END & SAVE WORKOUT", After(screens, "do EndWorkoutCommand"));
+            var recap = After(screens, "do ContinueButtonCommand");
+            Assert.Contains("fragment: VideoRecapView", recap);
+            Assert.Contains("RateValue = 4", recap);
+            Assert.Contains("WorkoutNotes = \"Fun class\"", recap);
+            var history = After(screens, "tap action_view_history");
+            Assert.Contains("fragment: VideoHistoryView", history);
+            Assert.Contains("Title=\"Cardio dance 20\"", history);
+        }
+    }
+}
