@@ -64,7 +64,9 @@ app.MapGet("/coach/coaching/coachingstatusinfo", (HttpContext c) => Signed(c, m 
 var prog = app.MapGroup("/prog-api");
 prog.MapGet("/program", () => Public(() => Json(store.Programs.Where(p => p.Status == ProgramStates.Active))));
 prog.MapGet("/program/{programId:guid}", (Guid programId) => Public(() => store.Program(programId) is { } p ? Json(p) : Results.NotFound()));
-prog.MapGet("/program/party/{partyId:int}", (HttpContext c, int partyId) => Party(c, partyId, m => Json(store.Programs.Where(p => p.Status == ProgramStates.Active)
+// A member also gets the archived programs they took (the app shows those read-only).
+prog.MapGet("/program/party/{partyId:int}", (HttpContext c, int partyId) => Party(c, partyId, m => Json(store.Programs.Where(p => p.Status == ProgramStates.Active
+    || p.Status == ProgramStates.Archived && m.ProgramStatuses.Any(s => s.ProgramId == p.ProgramId))
     .Select(p => store.ProgramWithStatuses(p, m.ProgramStatuses.Where(s => s.ProgramId == p.ProgramId).Select(s => store.Refresh(m, s)))).ToList())));
 var user = prog.MapGroup("/user/{partyId:int}");
 var status = user.MapGroup("/program/{programId:guid}/status");

@@ -287,7 +287,8 @@ namespace Android.Support.V4.App
         public FragmentTransaction SetCustomAnimations(int enter, int exit, int popEnter, int popExit) => this;
         public FragmentTransaction SetTransition(int transit) => this;
         public FragmentTransaction SetReorderingAllowed(bool reorderingAllowed) => this;
-        public FragmentTransaction AddSharedElement(View sharedElement, string name) => this;
+        public FragmentTransaction AddSharedElement(View sharedElement, string name) { hasSharedElements = true; return this; }
+        bool hasSharedElements;
 
         FragmentTransaction Op(char op, Fragment fragment, int container, string tag)
         {
@@ -344,6 +345,9 @@ namespace Android.Support.V4.App
                         break;
                 }
             }
+            if (hasSharedElements)
+                foreach (var fragment in done.Where(o => o.op == 'a').Select(o => o.fragment).ToList())
+                    (fragment.SharedElementEnterTransition as Android.Transitions.Transition)?.Run();
         }
 
         internal void Undo()

@@ -33,7 +33,8 @@ namespace Android.Support.V7.Widget
         public void AddOnScrollListener(OnScrollListener listener) => scrollListeners.Add(listener);
         public void RemoveOnScrollListener(OnScrollListener listener) => scrollListeners.Remove(listener);
         public virtual void ScrollToPosition(int position) { }
-        public ViewHolder FindViewHolderForAdapterPosition(int position) => null;
+        // Nothing is drawn, so every item counts as laid out: its holder is made when asked for.
+        public ViewHolder FindViewHolderForAdapterPosition(int position) => adapter != null && position >= 0 && position < adapter.ItemCount ? adapter.CreateAndBind(this, position) : null;
         public const int NoPosition = -1;
         // The holder each item view was bound with.
         static readonly ConditionalWeakTable<View, ViewHolder> holders = new ConditionalWeakTable<View, ViewHolder>();

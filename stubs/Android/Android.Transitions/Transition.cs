@@ -1,5 +1,6 @@
 // Stands in for Android.Transitions and Android.Support.Transitions: transitions are kept on the fragment;
-// nothing animates, so a delayed transition changes nothing.
+// nothing animates, so a delayed transition changes nothing and a shared element enter transition starts and
+// ends as soon as its fragment transaction is done.
 using Android.Runtime;
 using Android.Views;
 
@@ -9,9 +10,20 @@ namespace Android.Transitions
 
     public abstract class Transition : Java.Lang.Object
     {
+        readonly System.Collections.Generic.List<ITransitionListener> listeners = new System.Collections.Generic.List<ITransitionListener>();
+
         public virtual Transition SetDuration(long duration) => this;
-        public virtual Transition AddListener(ITransitionListener listener) => this;
-        public virtual Transition RemoveListener(ITransitionListener listener) => this;
+        public virtual Transition AddListener(ITransitionListener listener) { listeners.Add(listener); return this; }
+        public virtual Transition RemoveListener(ITransitionListener listener) { listeners.Remove(listener); return this; }
+
+        // Nothing animates: a transition that runs starts and ends at once.
+        internal void Run()
+        {
+            foreach (var listener in listeners.ToArray())
+                listener.OnTransitionStart(this);
+            foreach (var listener in listeners.ToArray())
+                listener.OnTransitionEnd(this);
+        }
         public virtual Transition SetInterpolator(Android.Animation.ITimeInterpolator interpolator) => this;
 
         public interface ITransitionListener : IJavaObject

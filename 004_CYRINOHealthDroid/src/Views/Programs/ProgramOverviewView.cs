@@ -32,6 +32,7 @@ namespace CYRINO.Health.Droid.Views.Programs
 
             _pager = _view.FindViewById<BindableViewPager>(Resource.Id.pager);
             _pager.Adapter = new SessionsProgressTabAdapter(Activity, BindingContext);
+            _pager.ItemsSource = ViewModel.Tabs;
             _tabsView = _view.FindViewById<TabLayout>(Resource.Id.tabs);
             // Binding the tabs after the adapter is set lets the tab strip build its titles from
             // the pager's pages.
@@ -53,12 +54,12 @@ namespace CYRINO.Health.Droid.Views.Programs
             // Either lookup can yield null when the current page or the item's holder is not laid
             // out, such as when the item is scrolled off screen; the base view then supplies the
             // transition target.
-            var recyclerView = _pager.Adapter.ItemViews[ViewModel.CurrentIndex]?.FindViewById<MvxRecyclerViewX>(Resource.Id.sessionsRecycler);
+            var recyclerView = _pager.Adapter.ItemViews[ViewModel.CurrentIndex]?.FindViewById<MvxRecyclerViewX>(Resource.Id.sessions_list_recycler_view);
             var view = recyclerView?.FindViewHolderForAdapterPosition(position)?.ItemView;
 
             if (view != null)
             {
-                return view.FindViewById(Resource.Id.sessionImageView);
+                return view.FindViewById(Resource.Id.session_name_label);
             }
             return base.GetViewForTransition(position);
         }

@@ -200,7 +200,11 @@ namespace MvvmCross.Droid.Support.V7.AppCompat
                 .LastOrDefault(f => f.Fragment is IMvxView view && ReferenceEquals(view.ViewModel, viewModel));
             if (fragment == null)
             {
-                return false;
+                // A fragment replaced by a later one is no longer shown but is still on the back
+                // stack: closing it pops the stack back to before it.
+                var entry = Enumerable.Range(0, CurrentFragmentManager?.BackStackEntryCount ?? 0).Select(i => CurrentFragmentManager.GetBackStackEntryAt(i).Name)
+                    .LastOrDefault(name => CurrentFragmentManager.FindFragmentByTag(name) is IMvxView view && ReferenceEquals(view.ViewModel, viewModel));
+                return entry != null && CurrentFragmentManager.PopBackStackImmediate(entry, FragmentManager.PopBackStackInclusive);
             }
 
             var onBackStack = Enumerable.Range(0, manager.BackStackEntryCount).Any(i => manager.GetBackStackEntryAt(i).Name == fragment.Tag);

@@ -140,7 +140,8 @@ namespace MvvmCross.Droid.Support.V7.RecyclerView
 
         public override int GetItemViewType(int position)
         {
-            return ItemTemplateSelector.GetItemViewType(GetItem(position));
+            // Without a selector (the layout's item template is not read) every item has view type 0.
+            return ItemTemplateSelector?.GetItemViewType(GetItem(position)) ?? 0;
         }
 
         public override Android.Support.V7.Widget.RecyclerView.ViewHolder OnCreateViewHolder(ViewGroup parent, int viewType)

@@ -240,7 +240,13 @@ namespace CYRINO.Health.Core.ViewModels.Extensions.Openers {
         static async Task PushToAproppriateOverview(this IBaseViewModel viewModel,
             IUserProgramStatusDetailsModel statusDetailsModel, bool animated) {
             (ProgramsNavigationParameter parameter, MvvmCross.Core.ViewModels.MvxBundle parameters) = GetParameters(statusDetailsModel.ProgramId, statusDetailsModel.UserProgramStatusId, animated);
-            await viewModel.NavigationService.Navigate<ProgramOverviewViewModel, ProgramsNavigationParameter>(parameter, parameters);
+
+            // Programs without a progress overview get the overview screen with no tabs.
+            if (statusDetailsModel.Program.HasProgressOverview) {
+                await viewModel.NavigationService.Navigate<ProgramOverviewViewModel, ProgramsNavigationParameter>(parameter, parameters);
+            } else {
+                await viewModel.NavigationService.Navigate<ProgramOverviewNoTabsViewModel, ProgramsNavigationParameter>(parameter, parameters);
+            }
         }
 
         static async Task PushToAproppriateRecap(this IBaseViewModel viewModel,

@@ -35,6 +35,7 @@ namespace CYRINO.Health.Droid.Views.Programs.Adapters
                 var recyclerView = view.FindViewById<MvxRecyclerViewX>(Resource.Id.sessions_list_recycler_view);
                 recyclerView.SetLayoutManager(new LinearLayoutManager(Context));
                 recyclerView.Adapter = new SessionItemsAdapter(BindingContext);
+                recyclerView.ItemsSource = ((SessionsTabViewModel)source).Items;
             }
             else if (source is CollectionTabViewModel)
             {

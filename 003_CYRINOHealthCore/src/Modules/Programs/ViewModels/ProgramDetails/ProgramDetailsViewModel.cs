@@ -266,7 +266,15 @@ namespace CYRINO.Health.Core.Modules.Programs.ViewModels.ProgramDetails
             // The bundle carries a false flag that the overview screen reads on arrival.
             bundle.Write(new Wrap<bool>(false));
             var parameter = new ProgramsNavigationParameter(statusDetailsModel.ProgramId, statusDetailsModel.UserProgramStatusId);
-            NavigationService.Replace<ProgramDetailsViewModel, ProgramOverviewViewModel, ProgramsNavigationParameter>(parameter, bundle);
+            // The overview screen is chosen by whether the program has a progress overview.
+            if(statusDetailsModel.Program.HasProgressOverview)
+            {
+                NavigationService.Replace<ProgramDetailsViewModel, ProgramOverviewViewModel, ProgramsNavigationParameter>(parameter, bundle);
+            }
+            else
+            {
+                NavigationService.Replace<ProgramDetailsViewModel, ProgramOverviewNoTabsViewModel, ProgramsNavigationParameter>(parameter, bundle);
+            }
         }
 
         private void PushToAproppriateRecap(IUserProgramStatusDetailsModel statusDetailsModel)

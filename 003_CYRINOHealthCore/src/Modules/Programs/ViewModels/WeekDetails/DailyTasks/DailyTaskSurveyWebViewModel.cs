@@ -40,15 +40,15 @@ namespace CYRINO.Health.Core.Modules.Programs.ViewModels.WeekDetails.DailyTasks
 
         public override Task Initialize()
         {
-            // The base Initialize is started first and its task is returned at the end, so the
-            // setup below runs while that task may still be pending.
-            var initTask = base.Initialize();
-
             UserProgramStatusId = Parameter.UserProgramStatusId;
             // This appends to the parameter's Url. If Initialize runs twice on the same parameter,
             // the partyId query is added twice, and a URL that already has a query string ends up
             // with two question marks.
             Parameter.Url += "?partyId=" + MembershipService.CurrentMember.PartyId;
+
+            // The base Initialize copies the parameter's Url for the page, so it runs once the
+            // partyId is added; its task is returned at the end.
+            var initTask = base.Initialize();
 
             DisplayTitle = Parameter.Title;
             AnalyticsTitle = Parameter.Title;
