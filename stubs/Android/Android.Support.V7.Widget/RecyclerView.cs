@@ -17,9 +17,10 @@ namespace Android.Support.V7.Widget
         readonly List<OnScrollListener> scrollListeners = new List<OnScrollListener>();
         Adapter adapter;
 
-        public RecyclerView(Context context) : base(context) { }
-        public RecyclerView(Context context, IAttributeSet attrs) : base(context, attrs) { }
-        public RecyclerView(Context context, IAttributeSet attrs, int defStyle) : base(context, attrs) { }
+        // A list takes focus in touch mode, as on Android.
+        public RecyclerView(Context context) : base(context) { FocusableInTouchMode = true; }
+        public RecyclerView(Context context, IAttributeSet attrs) : base(context, attrs) { FocusableInTouchMode = true; }
+        public RecyclerView(Context context, IAttributeSet attrs, int defStyle) : base(context, attrs) { FocusableInTouchMode = true; }
         protected RecyclerView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
         public LayoutManager GetLayoutManager() => layoutManager;

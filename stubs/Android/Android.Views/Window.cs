@@ -1,5 +1,6 @@
 // Stands in for Android.Views.Window and IWindowManager: the activity's decor view, whose content frame
 // (Android.Resource.Id.Content) holds the content view; flags and modes are kept, not applied.
+using System;
 using Android.App;
 using Android.Content;
 using Android.Widget;
@@ -49,16 +50,17 @@ namespace Android.Views
         public WindowManagerFlags Flags { get; private set; }
         public SoftInput SoftInputMode { get; private set; }
         public IWindowManager WindowManager { get; } = new DefaultWindowManager();
-        public View CurrentFocus => Focused(decor);
+        // With no view focused, Android gives the focus to the first view focusable in touch mode.
+        public View CurrentFocus => Focused(decor, v => v.HasFocus) ?? Focused(decor, v => v.FocusableInTouchMode && v.RequestFocus());
 
-        static View Focused(View view)
+        static View Focused(View view, Func<View, bool> test)
         {
-            if (view.HasFocus)
+            if (test(view))
                 return view;
             if (view is ViewGroup group)
                 for (var i = 0; i < group.ChildCount; i++)
                 {
-                    var found = Focused(group.GetChildAt(i));
+                    var found = Focused(group.GetChildAt(i), test);
                     if (found != null)
                         return found;
                 }
