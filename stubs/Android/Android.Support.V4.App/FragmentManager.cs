@@ -138,12 +138,13 @@ namespace Android.Support.V4.App
                 activity?.InvalidateOptionsMenu();
         }
 
-        internal void Remove(Fragment fragment)
+        // A fragment removed by a transaction that goes on the back stack keeps its instance state (Created).
+        internal void Remove(Fragment fragment, bool toBackStack = false)
         {
             if (!added.Remove(fragment))
                 return;
             fragment.IsRemoving = true;
-            Move(fragment, Fragment.Initializing);
+            Move(fragment, toBackStack ? Fragment.Created : Fragment.Initializing);
             fragment.IsAdded = false;
             if (fragment.HasOptionsMenu)
                 activity?.InvalidateOptionsMenu();
@@ -325,7 +326,7 @@ namespace Android.Support.V4.App
                         foreach (var old in manager.InContainer(container))
                         {
                             done.Add(('d', old, old.ContainerId, old.Tag));
-                            manager.Remove(old);
+                            manager.Remove(old, AddedToBackStack);
                         }
                         done.Add(('a', fragment, container, tag));
                         manager.Add(fragment, container, tag);
@@ -336,7 +337,7 @@ namespace Android.Support.V4.App
                         break;
                     case 'd':
                         done.Add((op, fragment, fragment.ContainerId, fragment.Tag));
-                        manager.Remove(fragment);
+                        manager.Remove(fragment, AddedToBackStack);
                         break;
                     default:
                         done.Add((op, fragment, container, tag));

@@ -196,8 +196,11 @@ namespace MvvmCross.Droid.Support.V7.AppCompat
 
         protected virtual bool CloseFragment(IMvxViewModel viewModel)
         {
-            var (manager, fragment) = AllFragments(CurrentFragmentManager)
-                .LastOrDefault(f => f.Fragment is IMvxView view && ReferenceEquals(view.ViewModel, viewModel));
+            // A fragment replaced on the back stack is no longer added, but it is still there to close.
+            var back = CurrentFragmentManager;
+            var (manager, fragment) = AllFragments(back)
+                .Concat(Enumerable.Range(0, back?.BackStackEntryCount ?? 0).Select(i => (back, back.FindFragmentByTag(back.GetBackStackEntryAt(i).Name))))
+                .LastOrDefault(f => f.Item2 is IMvxView view && ReferenceEquals(view.ViewModel, viewModel));
             if (fragment == null)
             {
                 return false;

@@ -63,6 +63,12 @@ namespace MvvmCross.Binding.BindingContext
                 return;
             }
 
+            // Without For, a view binds its default property: a text view its Text.
+            if (_description.TargetName == null && Array.Exists(_target.GetType().GetProperties(), p => p.Name == "Text"))
+            {
+                _description.TargetName = "Text";
+            }
+
             if (_description.TargetName == null)
             {
                 throw new MvxException($"Binding on {typeof(TTarget).Name} names no target property: call For");
