@@ -38,7 +38,7 @@ namespace Android.Animation
             IsRunning = true;
             AnimationStart?.Invoke(this, EventArgs.Empty);
             foreach (var l in listeners.ToArray()) l.OnAnimationStart(this);
-            Handler.Main.PostDelayed(() => { if (IsRunning) End(); }, 0);
+            Handler.Main.PostDelayed(() => { if (IsRunning) End(); }, StartDelay);
         }
 
         public virtual void End()
@@ -203,6 +203,8 @@ namespace Android.Animation
 
         public override long Duration => duration;
         public override Animator SetDuration(long value) { duration = value; return this; }
+        // The set ends after the latest start delay among its animations.
+        public override long StartDelay { get => animators.Select(a => a.StartDelay).Append(base.StartDelay).Max(); set => base.StartDelay = value; }
         public void PlayTogether(params Animator[] items) => animators.AddRange(items);
         public Builder Play(Animator anim) { animators.Add(anim); return new Builder(this); }
 

@@ -54,10 +54,10 @@ namespace Android.App
         public virtual bool OnCreateOptionsMenu(IMenu menu) => true;
         public virtual bool OnPrepareOptionsMenu(IMenu menu) => true;
         public virtual bool OnOptionsItemSelected(IMenuItem item) => false;
+        // As on Android, the menu is made again on the next turn of the main loop.
         public virtual void InvalidateOptionsMenu()
         {
-            if (OptionsMenu != null)
-                CreateOptionsMenu();
+            Handler.Main.Post(() => { if (OptionsMenu != null) CreateOptionsMenu(); });
         }
 
         // The options menu the system made after the first resume; the host lists and selects its items.

@@ -15,6 +15,7 @@ namespace CYRINO.Health.Core.Modules.Login.Services
         /// </summary>
         List<DBMessage> ReadSavedMessages(int? partyId = null);
         void DeleteMessage(int id);
+        void MarkMessageAsViewed(int id);
         int GetUnreadCount(int? partyId = null);
         /// <summary>
         /// Fetches new messages from the server for the party id.

@@ -62,6 +62,15 @@ namespace CYRINO.Health.Core.Modules.Login.Services
             _dbService.MarkMessageAsDeleted(id);
         }
 
+        /// <summary>
+        /// Marks a message read and announces the new unread count of the current member.
+        /// </summary>
+        public void MarkMessageAsViewed(int id)
+        {
+            _dbService.MarkMessageAsViewed(id);
+            NotifyMessagesUpdated(_membershipService.CurrentMember.PartyId);
+        }
+
         public int GetUnreadCount(int? partyId = null)
         {
             return ReadSavedMessages(partyId)?.Count(m => !m.Viewed) ?? 0;

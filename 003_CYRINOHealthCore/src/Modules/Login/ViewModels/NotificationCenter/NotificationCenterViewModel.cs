@@ -196,6 +196,7 @@ namespace CYRINO.Health.Core.Modules.Login.ViewModels.NotificationCenter
                     }
                     else
                     {
+                        _localMessageService.MarkMessageAsViewed(message.MessageId);
                         // Redirect runs without being awaited so the tap returns at once; the
                         // blocking loader and CancelRedirect handle the wait.
                         TaskHelper.RunNotAwaited(message.Redirect());

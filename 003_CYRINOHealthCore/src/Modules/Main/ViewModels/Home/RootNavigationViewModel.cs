@@ -142,6 +142,7 @@ namespace CYRINO.Health.Core.Modules.Main.ViewModels.Home
             base.ScreenAppeared();
 
             UpdateProfilePhotoFromDisk();
+            TaskHelper.RunNotAwaited(Mvx.Resolve<IUpdateService>().Request());
         }
 
         /// <summary>
