@@ -101,7 +101,7 @@ namespace App.Tests
         }
 
         /// <summary>A stubs/ program's build output (the test project builds it through a ProjectReference).</summary>
-        private static string Program(string name)
+        internal static string Program(string name)
         {
             var folder = new DirectoryInfo(AppContext.BaseDirectory);
             while (folder != null && !File.Exists(Path.Combine(folder.FullName, "CYRINOHealth.sln")))

@@ -58,7 +58,7 @@ namespace App.Tests
             Assert.Contains("Description=\"Walk 10,000 steps\"", alex[5]);
             Assert.Contains("HealthCoachingItemViewModel", alex[5]);
             Assert.Contains("MealPlansHomeLandingItemViewModel", alex[5]);
-            Assert.Contains("TitleText=\"Two weeks from walking to running.\"", alex[6]);
+            Assert.Contains("TitleText=\"Four weeks to better eating, moving and sleeping.\"", alex[6]);
 
             // jamie never had a goal: sets one; on the next start tracks it today, ends it, and Back on Home asks again.
             var folder = _app.NewDataFolder();

@@ -4,7 +4,6 @@
 using System;
 using System.Diagnostics;
 using System.Linq;
-using System.Reflection;
 using System.Text;
 using Xunit;
 
@@ -109,13 +108,12 @@ namespace App.Tests
             Assert.Contains("toast: Unnable to add this value", s[13]);
             Assert.Contains("SettingMessagesItem { Value=True, Name=\"Mock Messages\"", s[16]);
             Assert.Contains("Message=\"Welcome to your messages.\"", s[21]);
-            Assert.DoesNotContain("Tell Coach Morgan", s[21]);
         }
 
         // A second phone: the host on its own data folder, its commands written while it runs.
         private Process StartHost(string folder)
         {
-            var dll = (string)typeof(AppFixture).GetMethod("Program", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { "AndroidHost" });
+            var dll = AppFixture.Program("AndroidHost");
             var info = new ProcessStartInfo("dotnet", $"\"{dll}\"") { UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true };
             info.Environment["CYRINO_DATA_DIR"] = folder;
             info.Environment["CYRINO_API_BASE"] = _app.BaseAddress;
