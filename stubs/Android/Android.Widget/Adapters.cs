@@ -141,6 +141,35 @@ namespace Android.Widget
         protected ListView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
         public int DividerHeight { get; set; }
+
+        // The list holds one view per item of its adapter, made again each time the adapter's data set changes.
+        public override IListAdapter Adapter
+        {
+            get => base.Adapter;
+            set
+            {
+                base.Adapter?.UnregisterDataSetObserver(observer);
+                base.Adapter = value;
+                value?.RegisterDataSetObserver(observer ??= new Refill(this));
+                observer?.OnChanged();
+            }
+        }
+
+        Refill observer;
+
+        sealed class Refill : DataSetObserver
+        {
+            readonly ListView list;
+
+            public Refill(ListView list) => this.list = list;
+
+            public override void OnChanged()
+            {
+                list.RemoveAllViews();
+                for (var i = 0; i < (list.Adapter?.Count ?? 0); i++)
+                    list.AddView(list.Adapter.GetView(i, null, list));
+            }
+        }
     }
 
     public class GridView : AbsListView
