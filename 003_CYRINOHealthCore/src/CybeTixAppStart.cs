@@ -159,6 +159,9 @@ namespace CYRINO.Health.Core
                 _navigationService.Navigate<HomeViewModel>();
             else
                 _navigationService.Navigate<TabBarViewModel>();
+            // Once per app launch that reaches home: the rating service counts the launch and may show its request.
+            if (Mvx.TryResolve(out IRequestRatingService requestRatingService))
+                requestRatingService.TryShowRequestReview();
         }
 
         public void NeedToLogin()

@@ -2,8 +2,9 @@
 // SynchronizationContext Android gives it) it fills the application context (data folder, the app's assets,
 // resources, manifest and Resource ids), launches the app's [Activity(MainLauncher = true)] and runs what
 // the app posts. Send hands it one command, waits until the app is quiet and returns the screen (Screen.cs).
-// Commands: set Property value | do Command [argument] | in List[2] | up | tap IdName | back | quit;
-// an empty line just shows the screen. An argument List[2] is item 2 of a list property.
+// Commands: set Property value | do Command [argument] | in List[2] | up | tap IdName | back | launch | quit;
+// an empty line just shows the screen. launch taps the app's icon: after the app has closed, Android starts its
+// launcher activity again in the same process. An argument List[2] is item 2 of a list property.
 using System;
 using System.Collections;
 using System.Collections.Concurrent;
@@ -33,6 +34,7 @@ namespace AndroidHost
         readonly ConcurrentQueue<string> notes = new ConcurrentQueue<string>();
         readonly Screen screen = new Screen();
         Thread thread;
+        Type launcher;
         bool quit;
 
         public AppHost(Assembly app, string dataFolder)
@@ -113,7 +115,7 @@ namespace AndroidHost
             var resource = types.FirstOrDefault(t => t.Name == "Resource" && !t.IsNested);
             if (resource != null)
                 Host.RegisterResources(resource);
-            ActivityThread.Launch(types.Single(t => t.GetCustomAttribute<ActivityAttribute>()?.MainLauncher == true));
+            ActivityThread.Launch(launcher = types.Single(t => t.GetCustomAttribute<ActivityAttribute>()?.MainLauncher == true));
         }
 
         // Runs the main loop until the app is quiet: no HTTP request in flight and, for QuietMillis, no
@@ -206,11 +208,16 @@ namespace AndroidHost
                 case "back":
                     ActivityThread.PressBack();
                     return null;
+                case "launch":
+                    if (ActivityThread.Top != null)
+                        return "the app is open already";
+                    ActivityThread.Launch(launcher);
+                    return null;
                 case "quit":
                     quit = true;
                     return "bye";
                 default:
-                    return "commands: set Property value | do Command [argument] | in List[2] | up | tap IdName | back | quit";
+                    return "commands: set Property value | do Command [argument] | in List[2] | up | tap IdName | back | launch | quit";
             }
         }
 
@@ -295,7 +302,7 @@ namespace AndroidHost
             public override SynchronizationContext CreateCopy() => this;
         }
 
-        // Passes the log on to stderr and keeps the toasts (Log tag Toast) for the next screen.
+        // Passes the log on to stderr and keeps the toasts and snackbars (Log tags Toast, Snackbar) for the next screen.
         sealed class ToastCatcher : TextWriter
         {
             readonly TextWriter inner;
@@ -314,6 +321,8 @@ namespace AndroidHost
             {
                 if (value != null && value.StartsWith("I/Toast: "))
                     notes.Enqueue("toast: " + value.Substring(9));
+                else if (value != null && value.StartsWith("I/Snackbar: "))
+                    notes.Enqueue("snackbar: " + value.Substring(12));
                 inner.WriteLine(value);
             }
         }

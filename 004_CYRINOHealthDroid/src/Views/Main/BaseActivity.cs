@@ -66,6 +66,7 @@ namespace CYRINO.Health.Droid.Views.Main
         protected override void OnResume()
         {
             base.OnResume();
+            CrossCurrentActivity.Current.Activity = this;
             // Split out so subclasses can change what happens on resume without overriding
             // OnResume.
             OnResumeCalled();

@@ -304,6 +304,7 @@ namespace CYRINO.Health.Droid.Views.RootNavigation
         {
             if (IsExitConfirmed)
             {
+                navService.ResetStack(null);
                 FinishAffinity();
             }
             else

@@ -1,0 +1,52 @@
+// Job 29 run from the start: the rating request that each app launch to home may show, reached the QA way
+// (Dev configuration: the mock rating service with a newer build and no minimum launches), then postponed.
+using System;
+using System.Linq;
+using Xunit;
+
+namespace App.Tests
+{
+    [Collection("App")]
+    public class JobsITests
+    {
+        private static readonly string[] Login = { "do GetStartedCommand", "do IAgreeCommand", "set UserName alex", "set Password Passw0rd!", "do LoginCommand" };
+        private readonly AppFixture _app;
+
+        public JobsITests(AppFixture app)
+        {
+            _app = app;
+        }
+
+        [Fact]
+        public void QaRatingMock_ShowsTheRequestOnTheNextLaunch_RemindLaterKeepsItAwayOnTheLaunchAfter()
+        {
+            string[] s;
+            Environment.SetEnvironmentVariable("CYRINO_APP_CONFIGURATION", "Dev");
+            try
+            {
+                s = _app.Run(_app.NewDataFolder(), Login.Concat(new[]
+                {
+                    "do ViewSettingsCommand", "do QASettingsCommand", "in SettingsItems[23]", "do ClickCommand",
+                    "tap f_qa_request_rating_reset_feature_btn", "set IsEnabled true", "tap f_qa_request_rating_btn_plus_minor_version",
+                    "set MinLaunches 0", "back", "back", "back", "back", "back", "launch",
+                    "tap f_app_rating_thumbs_thumb_up_img", "tap RemindButton", "back", "back", "launch"
+                }).ToArray());
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("CYRINO_APP_CONFIGURATION", null);
+            }
+
+            Assert.DoesNotContain("snackbar:", s[10]);
+            Assert.Contains("snackbar: Request Rating was reset to initial params.", s[11]);
+            Assert.Contains("MockAppVersion = 2", s[12]);
+            Assert.Contains("(no activity: the app has closed)", s[18]);
+            Assert.Contains("activity: AppRatingThumbsView", s[19]);
+            Assert.Contains("activity: AppRatingChooseActionView", s[20]);
+            Assert.Contains("fragment: HomeView  HomeViewModel", s[21]);
+            Assert.Contains("(no activity: the app has closed)", s[23]);
+            Assert.Contains("fragment: HomeView  HomeViewModel", s[24]);
+            Assert.DoesNotContain("AppRatingThumbsView", s[24]);
+        }
+    }
+}
