@@ -1,7 +1,8 @@
 // Jobs 11 to 13 run from the start as alex: the programs list, details and starting a program; the
 // program overview with its tabs; week details and its daily tasks. The tests share one backend, so
-// each works whether Run Ready (first in alex's list) is still purchased or already started.
+// each works whether Run Ready is still purchased or already started.
 using System.Linq;
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace App.Tests
@@ -18,14 +19,22 @@ namespace App.Tests
         }
 
         // Screen i of the result is the one after command i of the list (the login's five commands first).
-        private string[] RunAsAlex(params string[] commands) => _app.Run(_app.NewDataFolder(), Login.Concat(commands).ToArray());
+        // alex's list puts the programs with the latest activity first, and other tests add activity, so a
+        // command names a program by the end of its status id ({11} Healthy Habits, {12} Run Ready, {13} Sleep
+        // Reset started, {14} Sleep Reset expired), found in the list as it stands before the run.
+        private string[] RunAsAlex(params string[] commands)
+        {
+            var list = _app.Run(_app.NewDataFolder(), Login.Concat(new[] { "do OpenProgramsListCommand", "in Sections[0]" }).ToArray())[7];
+            string Item(Match id) => list.Split('\n').Select(l => l.Trim()).First(l => l.Contains("] ProgramViewModel {") && l.Contains("-0000000100" + id.Groups[1].Value + ",")).Split(']')[0].TrimStart('[');
+            return _app.Run(_app.NewDataFolder(), Login.Concat(commands.Select(c => Regex.Replace(c, @"\{(\d\d)\}", Item))).ToArray());
+        }
 
         [Fact]
         public void Job11_ProgramsListDetailsAndStart_EnrolledIsRefused_ExpiredAsksForEnrollment()
         {
-            var s = RunAsAlex("do OpenProgramsListCommand", "in Sections[0]", "do OpenProgramCommand Programs[1]", "up", "tap btnStart", "tap Button1",
-                "in Sections[0]", "do OpenProgramCommand Programs[3]", "up", "do EnrollCommand", "do ButtonCommand", "back",
-                "in Sections[0]", "do OpenProgramCommand Programs[0]", "up", "tap btnStart", "up");
+            var s = RunAsAlex("do OpenProgramsListCommand", "in Sections[0]", "do OpenProgramCommand Programs[{11}]", "up", "tap btnStart", "tap Button1",
+                "in Sections[0]", "do OpenProgramCommand Programs[{14}]", "up", "do EnrollCommand", "do ButtonCommand", "back",
+                "in Sections[0]", "do OpenProgramCommand Programs[{12}]", "up", "tap btnStart", "up");
             Assert.Contains("Programs [4]", s[7]);
             Assert.Contains("fragment: ProgramDetailsView  ProgramDetailsViewModel", s[8]);
             Assert.Contains("SubheaderDuration = \"4 weeks - Enrolled\"", s[8]);
@@ -40,9 +49,9 @@ namespace App.Tests
         [Fact]
         public void Job12_OverviewTabsOfAStartedProgram_AndTheOverviewWithoutTabs()
         {
-            var s = RunAsAlex("do OpenProgramsListCommand", "in Sections[0]", "do OpenProgramCommand Programs[0]", "up", "tap btnStart", "up",
+            var s = RunAsAlex("do OpenProgramsListCommand", "in Sections[0]", "do OpenProgramCommand Programs[{12}]", "up", "tap btnStart", "up",
                 "in Tabs[0]", "up", "in Tabs[1]", "do SelectItemCommand Items[0]", "up", "in Tabs[2]", "up", "back",
-                "in Sections[0]", "do OpenProgramCommand Programs[2]");
+                "in Sections[0]", "do OpenProgramCommand Programs[{13}]");
             Assert.Contains("in Tabs[0]: SessionsTabViewModel", s[12]);
             Assert.Contains("Items [3]", s[12]);
             Assert.Contains("Theme=\"Finish line\"", s[12]);
@@ -59,7 +68,7 @@ namespace App.Tests
         [Fact]
         public void Job13_WeekTasksVideoSurveyMeasurementRun_VotesAndCheers_WeekCongratulation_ReadOnlyWeek()
         {
-            var s = RunAsAlex("do OpenProgramsListCommand", "in Sections[0]", "do OpenProgramCommand Programs[0]", "up", "tap btnStart", "up",
+            var s = RunAsAlex("do OpenProgramsListCommand", "in Sections[0]", "do OpenProgramCommand Programs[{12}]", "up", "tap btnStart", "up",
                 "in Tabs[0]", "do OpenWeekDetailsCommand Items[1]",
                 "do ClickOnTaskCommand Tasks[1]", "back", "in Tasks[1]", "in DialogModel", "do YesCommand", "up", "up", "do ButtonCommand",
                 "do ClickOnTaskCommand Tasks[3]", "back", "tap Button1", "do ButtonCommand",
@@ -68,7 +77,7 @@ namespace App.Tests
                 "do ClickOnTaskCommand Tasks[2]", "do ManualEntryCommand", "in Source[1]", "set DistanceMiles 0", "up",
                 "in Source[2]", "set Duration 00:32:00", "up", "in Source[1]", "set DistanceMiles 3.1", "up",
                 "tap save_menu_item", "set Rating 4", "do ContinueButtonCommand", "do ButtonCommand", "do ButtonCommand",
-                "back", "in Sections[0]", "do OpenProgramCommand Programs[2]", "do OpenWeekDetailsCommand Items[0]");
+                "back", "in Sections[0]", "do OpenProgramCommand Programs[{13}]", "do OpenWeekDetailsCommand Items[0]");
             Assert.Contains("fragment: WeekDetailsView  WeekDetailsViewModel", s[13]);
             Assert.Contains("WeeklyProgress = \"0/4 complete\"", s[13]);
             Assert.Contains("activity: DailyTaskVideoView  DailyTaskVideoViewModel", s[14]);
