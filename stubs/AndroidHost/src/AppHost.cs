@@ -118,15 +118,15 @@ namespace AndroidHost
             ActivityThread.Launch(launcher = types.Single(t => t.GetCustomAttribute<ActivityAttribute>()?.MainLauncher == true));
         }
 
-        // Runs the main loop until the app is quiet: no HTTP request in flight and, for QuietMillis, no
-        // message run or due (or until MaxSettleMillis have passed).
+        // Runs the main loop until the app is quiet: no HTTP request in flight, no work waiting for a pool
+        // thread and, for QuietMillis, no message run or due (or until MaxSettleMillis have passed).
         void Settle()
         {
             var start = Environment.TickCount64;
             var quietSince = start;
             while (Environment.TickCount64 - start < MaxSettleMillis)
             {
-                if (Guard(() => Looper.MainLooper.RunPending()) != "0" || requests > 0)
+                if (Guard(() => Looper.MainLooper.RunPending()) != "0" || requests > 0 || ThreadPool.PendingWorkItemCount > 0)
                     quietSince = Environment.TickCount64;
                 else if (Environment.TickCount64 - quietSince >= QuietMillis)
                 {
