@@ -42,12 +42,18 @@ namespace App.Tests
             return folder;
         }
 
+        /// <summary>The five commands that log a seed member in from the first start.</summary>
+        public static string[] Login(string userName) =>
+            new[] { "do GetStartedCommand", "do IAgreeCommand", "set UserName " + userName, "set Password Passw0rd!", "do LoginCommand" };
+
         /// <summary>Starts the app on the data folder and sends the commands; returns the screen shown
         /// at the start, then the screen after each command.</summary>
-        public string[] Run(string dataFolder, params string[] commands)
+        public string[] Run(string dataFolder, params string[] commands) => RunIn(null, dataFolder, commands);
+
+        /// <summary>Run, in the app configuration given (Prod, QA, Dev; null is the default).</summary>
+        public string[] RunIn(string configuration, string dataFolder, params string[] commands)
         {
-            var env = new Dictionary<string, string> { ["CYRINO_DATA_DIR"] = dataFolder, ["CYRINO_API_BASE"] = BaseAddress };
-            using (var host = Start(Program("AndroidHost"), "", env))
+            using (var host = StartApp(dataFolder, configuration))
             {
                 foreach (var command in commands)
                 {
@@ -64,6 +70,18 @@ namespace App.Tests
                 // The host prints the first screen, then "> command" and the screen after it.
                 return output.Result.Split("\n> ").Select(s => s.Trim()).ToArray();
             }
+        }
+
+        /// <summary>The app started on the data folder, its commands written while it runs.</summary>
+        public Process StartApp(string dataFolder, string configuration = null)
+        {
+            var env = new Dictionary<string, string> { ["CYRINO_DATA_DIR"] = dataFolder, ["CYRINO_API_BASE"] = BaseAddress };
+            if (configuration != null)
+            {
+                env["CYRINO_APP_CONFIGURATION"] = configuration;
+            }
+
+            return Start(Program("AndroidHost"), "", env);
         }
 
         public void Dispose()
@@ -101,7 +119,7 @@ namespace App.Tests
         }
 
         /// <summary>A stubs/ program's build output (the test project builds it through a ProjectReference).</summary>
-        internal static string Program(string name)
+        private static string Program(string name)
         {
             var folder = new DirectoryInfo(AppContext.BaseDirectory);
             while (folder != null && !File.Exists(Path.Combine(folder.FullName, "CYRINOHealth.sln")))

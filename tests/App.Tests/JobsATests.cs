@@ -16,8 +16,7 @@ namespace App.Tests
         }
 
         private static string[] Login(string userName, params string[] then) =>
-            new[] { "do GetStartedCommand", "do IAgreeCommand", "set UserName " + userName, "set Password Passw0rd!", "do LoginCommand" }
-                .Concat(then).ToArray();
+            AppFixture.Login(userName).Concat(then).ToArray();
 
         [Fact]
         public void Job4_LoginHelpOpensRecoveryPagesAndAsksBeforeCalling_CreateAccountOpensTheSignUpPage()

@@ -9,7 +9,7 @@ namespace App.Tests
     [Collection("App")]
     public class JobsBTests
     {
-        private static readonly string[] Login = { "do GetStartedCommand", "do IAgreeCommand", "set UserName alex", "set Password Passw0rd!", "do LoginCommand" };
+        private static readonly string[] Login = AppFixture.Login("alex");
         private readonly AppFixture _app;
 
         public JobsBTests(AppFixture app)

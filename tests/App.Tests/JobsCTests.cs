@@ -10,7 +10,7 @@ namespace App.Tests
     [Collection("App")]
     public class JobsCTests
     {
-        private static readonly string[] Login = { "do GetStartedCommand", "do IAgreeCommand", "set UserName alex", "set Password Passw0rd!", "do LoginCommand" };
+        private static readonly string[] Login = AppFixture.Login("alex");
         private readonly AppFixture _app;
 
         public JobsCTests(AppFixture app)

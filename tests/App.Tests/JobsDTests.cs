@@ -19,8 +19,8 @@ namespace App.Tests
         /// screen [6] is the program overview.</summary>
         private string[] RunInProgram(int program, params string[] commands)
         {
-            var login = new[] { "do GetStartedCommand", "do IAgreeCommand", "set UserName jamie", "set Password Passw0rd!", "do LoginCommand",
-                "do NegativeButtonCommand", "do OpenProgramsListCommand", "in Sections[0]", $"do OpenProgramCommand Programs[{program}]" };
+            var login = AppFixture.Login("jamie").Concat(new[]
+                { "do NegativeButtonCommand", "do OpenProgramsListCommand", "in Sections[0]", $"do OpenProgramCommand Programs[{program}]" });
             var screens = _app.Run(_app.NewDataFolder(), login.Concat(commands).ToArray());
             Assert.Contains("fragment: ProgramOverviewView  ProgramOverviewViewModel", screens[9]);
             return screens.Skip(9).ToArray();

@@ -10,7 +10,7 @@ namespace App.Tests
     [Collection("App")]
     public class JobsFTests
     {
-        private static readonly string[] Login = { "do GetStartedCommand", "do IAgreeCommand", "set UserName alex", "set Password Passw0rd!", "do LoginCommand" };
+        private static readonly string[] Login = AppFixture.Login("alex");
         private readonly AppFixture _app;
 
         public JobsFTests(AppFixture app)
@@ -56,16 +56,7 @@ namespace App.Tests
                 "do WorkoutSelectedCommand Workouts[2]", "do StartWorkoutCommand"
             };
             var end = new[] { "do RateWorkout", "tap Button1", "set Rating 4", "do ContinueButtonCommand" };
-            string[] s;
-            Environment.SetEnvironmentVariable("CYRINO_APP_CONFIGURATION", "Dev");
-            try
-            {
-                s = Run(_app.NewDataFolder(), qa.Concat(Enumerable.Repeat("", 16)).Concat(end).ToArray());
-            }
-            finally
-            {
-                Environment.SetEnvironmentVariable("CYRINO_APP_CONFIGURATION", null);
-            }
+            var s = _app.RunIn("Dev", _app.NewDataFolder(), Login.Concat(qa).Concat(Enumerable.Repeat("", 16)).Concat(end).ToArray());
 
             Assert.Contains("fragment: QASettingsCardioView", s[9]);
             Assert.Contains("SelectedZoneProfileName = \"MockProfile\"", s[25]);

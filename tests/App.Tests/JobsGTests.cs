@@ -8,7 +8,7 @@ namespace App.Tests
     [Collection("App")]
     public class JobsGTests
     {
-        private static readonly string[] Login = { "do GetStartedCommand", "do IAgreeCommand", "set UserName alex", "set Password Passw0rd!", "do LoginCommand" };
+        private static readonly string[] Login = AppFixture.Login("alex");
         private static readonly string[] CardioWorkout = { "do BottomNavigateCommand Training", "do OpenCardioCommand", "do ItemClickCommand Items[1]", "do WorkoutSelectedCommand Workouts[0]" };
         private readonly AppFixture _app;
 
@@ -45,24 +45,15 @@ namespace App.Tests
         [Fact]
         public void DevicePairing_AsksForBluetooth_ListsTheQaMonitor_AndDisconnectsItOnATap()
         {
-            string[] screens;
-            Environment.SetEnvironmentVariable("CYRINO_APP_CONFIGURATION", "QA");
-            try
+            var screens = _app.RunIn("QA", _app.NewDataFolder(), Login.Concat(new[]
             {
-                screens = _app.Run(_app.NewDataFolder(), Login.Concat(new[]
-                {
-                    "do ViewSettingsCommand", "do QASettingsCommand", "in SettingsItems[20]", "do ClickCommand",
-                    "in SettingsItems[0]", "set Value True", "up"
-                }).Concat(CardioWorkout).Concat(new[]
-                {
-                    "do ExternalDevicesCommand", "tap Button2", "tap workouts_pair_device_scan", "tap Button2",
-                    "do RefreshCommand", "in AllDevices[0]", "do Select", "up", "tap workouts_pair_device_supported_devices"
-                }).ToArray());
-            }
-            finally
+                "do ViewSettingsCommand", "do QASettingsCommand", "in SettingsItems[20]", "do ClickCommand",
+                "in SettingsItems[0]", "set Value True", "up"
+            }).Concat(CardioWorkout).Concat(new[]
             {
-                Environment.SetEnvironmentVariable("CYRINO_APP_CONFIGURATION", null);
-            }
+                "do ExternalDevicesCommand", "tap Button2", "tap workouts_pair_device_scan", "tap Button2",
+                "do RefreshCommand", "in AllDevices[0]", "do Select", "up", "tap workouts_pair_device_supported_devices"
+            }).ToArray());
 
             Assert.Contains("ExternalDevicePaired = True", After(screens, "do WorkoutSelectedCommand Workouts[0]"));
             Assert.Contains("Enable Bluetooth to pair an external device.", After(screens, "do ExternalDevicesCommand"));

@@ -12,7 +12,7 @@ namespace App.Tests
     [Collection("App")]
     public class JobsHTests
     {
-        private static readonly string[] Login = { "do GetStartedCommand", "do IAgreeCommand", "set UserName robin", "set Password Passw0rd!", "do LoginCommand" };
+        private static readonly string[] Login = AppFixture.Login("robin");
         private static readonly string[] Up = { "up", "up", "in CurrentModel" };
         private readonly AppFixture _app;
 
@@ -51,7 +51,7 @@ namespace App.Tests
         {
             var toSlots = Login.Concat(new[] { "do ItemClickCommand Source[1]", "do DismissButtonCommand", "do ScheduleConsultationCommand", "in Schedules[0]" });
             var (otherPhone, book) = (_app.NewDataFolder(), "do TimeSlotClickCommand TimeSlots[0]");
-            using (var phone = StartHost(_app.NewDataFolder()))
+            using (var phone = _app.StartApp(_app.NewDataFolder()))
             {
                 foreach (var command in toSlots)
                 {
@@ -85,21 +85,12 @@ namespace App.Tests
         [Fact]
         public void QaSettingsInDev_ChartRefusesText_MockMessagesSwitchFillsTheInbox()
         {
-            string[] s;
-            Environment.SetEnvironmentVariable("CYRINO_APP_CONFIGURATION", "Dev");
-            try
+            var s = _app.RunIn("Dev", _app.NewDataFolder(), Login.Concat(new[]
             {
-                s = _app.Run(_app.NewDataFolder(), Login.Concat(new[]
-                {
-                    "do ViewSettingsCommand", "do QASettingsCommand", "in SettingsItems[15]", "do ClickCommand", "set Value 7.5", "do AddCommand",
-                    "set Value abc", "do AddCommand", "back", "in SettingsItems[7]", "set Value true", "up", "back", "back",
-                    "do ViewMessagesCommand", "do ReloadCommand"
-                }).ToArray());
-            }
-            finally
-            {
-                Environment.SetEnvironmentVariable("CYRINO_APP_CONFIGURATION", null);
-            }
+                "do ViewSettingsCommand", "do QASettingsCommand", "in SettingsItems[15]", "do ClickCommand", "set Value 7.5", "do AddCommand",
+                "set Value abc", "do AddCommand", "back", "in SettingsItems[7]", "set Value true", "up", "back", "back",
+                "do ViewMessagesCommand", "do ReloadCommand"
+            }).ToArray());
 
             Assert.Contains("fragment: QASettingsMainPageView  QASettingsMainPageViewModel", s[7]);
             Assert.Contains("SettingsItems [24]", s[7]);
@@ -108,19 +99,6 @@ namespace App.Tests
             Assert.Contains("toast: Unnable to add this value", s[13]);
             Assert.Contains("SettingMessagesItem { Value=True, Name=\"Mock Messages\"", s[16]);
             Assert.Contains("Message=\"Welcome to your messages.\"", s[21]);
-        }
-
-        // A second phone: the host on its own data folder, its commands written while it runs.
-        private Process StartHost(string folder)
-        {
-            var dll = AppFixture.Program("AndroidHost");
-            var info = new ProcessStartInfo("dotnet", $"\"{dll}\"") { UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true };
-            info.Environment["CYRINO_DATA_DIR"] = folder;
-            info.Environment["CYRINO_API_BASE"] = _app.BaseAddress;
-            var process = Process.Start(info);
-            process.ErrorDataReceived += (o, e) => { };
-            process.BeginErrorReadLine();
-            return process;
         }
 
         private static string ReadUntil(Process process, string start)

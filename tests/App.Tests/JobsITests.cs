@@ -9,7 +9,7 @@ namespace App.Tests
     [Collection("App")]
     public class JobsITests
     {
-        private static readonly string[] Login = { "do GetStartedCommand", "do IAgreeCommand", "set UserName alex", "set Password Passw0rd!", "do LoginCommand" };
+        private static readonly string[] Login = AppFixture.Login("alex");
         private readonly AppFixture _app;
 
         public JobsITests(AppFixture app)
@@ -20,22 +20,13 @@ namespace App.Tests
         [Fact]
         public void QaRatingMock_ShowsTheRequestOnTheNextLaunch_RemindLaterKeepsItAwayOnTheLaunchAfter()
         {
-            string[] s;
-            Environment.SetEnvironmentVariable("CYRINO_APP_CONFIGURATION", "Dev");
-            try
+            var s = _app.RunIn("Dev", _app.NewDataFolder(), Login.Concat(new[]
             {
-                s = _app.Run(_app.NewDataFolder(), Login.Concat(new[]
-                {
-                    "do ViewSettingsCommand", "do QASettingsCommand", "in SettingsItems[23]", "do ClickCommand",
-                    "tap f_qa_request_rating_reset_feature_btn", "set IsEnabled true", "tap f_qa_request_rating_btn_plus_minor_version",
-                    "set MinLaunches 0", "back", "back", "back", "back", "back", "launch",
-                    "tap f_app_rating_thumbs_thumb_up_img", "tap RemindButton", "back", "back", "launch"
-                }).ToArray());
-            }
-            finally
-            {
-                Environment.SetEnvironmentVariable("CYRINO_APP_CONFIGURATION", null);
-            }
+                "do ViewSettingsCommand", "do QASettingsCommand", "in SettingsItems[23]", "do ClickCommand",
+                "tap f_qa_request_rating_reset_feature_btn", "set IsEnabled true", "tap f_qa_request_rating_btn_plus_minor_version",
+                "set MinLaunches 0", "back", "back", "back", "back", "back", "launch",
+                "tap f_app_rating_thumbs_thumb_up_img", "tap RemindButton", "back", "back", "launch"
+            }).ToArray());
 
             Assert.DoesNotContain("snackbar:", s[10]);
             Assert.Contains("snackbar: Request Rating was reset to initial params.", s[11]);

@@ -7,7 +7,7 @@ namespace App.Tests
     [Collection("App")]
     public class JobsJTests
     {
-        private static readonly string[] Login = { "do GetStartedCommand", "do IAgreeCommand", "set UserName alex", "set Password Passw0rd!", "do LoginCommand" };
+        private static readonly string[] Login = AppFixture.Login("alex");
         private static readonly string[] CardioWorkout = { "do BottomNavigateCommand Training", "do OpenCardioCommand", "do ItemClickCommand Items[1]", "do WorkoutSelectedCommand Workouts[0]" };
         private readonly AppFixture _app;
 

@@ -19,14 +19,16 @@ namespace Core.Tests
         public class B : AlbevanViewModel { }
         public class C : AlbevanViewModel { }
         public class R : AlbevanViewModelResult<bool> { }
+        public class Profile : AlbevanViewModel { }
 
         /// <summary>
-        /// Plays the platform: records what the app asks of MvvmCross and reports the screens shown.
+        /// Plays the platform: records what the app asks of MvvmCross (closes and presentation changes), reports
+        /// the screens shown, and loads a view model by its type.
         /// </summary>
-        class Platform : IMvxNavigationService, INavigationStackProvider
+        class Platform : IMvxNavigationService, INavigationStackProvider, IMvxViewModelLoader
         {
             public readonly List<IMvxViewModel> Shown = new List<IMvxViewModel>();
-            public readonly List<object> Closed = new List<object>();
+            public readonly List<object> Asked = new List<object>();
 
             public Task<Stack<IMvxViewModel>> GetCurrentPhysicalNavigationStackAsync() => Task.FromResult(new Stack<IMvxViewModel>(Shown));
 
@@ -38,9 +40,13 @@ namespace Core.Tests
             public Task Navigate<TViewModel>(IMvxBundle presentationBundle = null) where TViewModel : IMvxViewModel => Task.CompletedTask;
             public Task Navigate<TViewModel, TParameter>(TParameter param, IMvxBundle presentationBundle = null) where TViewModel : IMvxViewModel<TParameter> => Task.CompletedTask;
             public Task<TResult> Navigate<TViewModel, TParameter, TResult>(TParameter param, IMvxBundle presentationBundle = null, CancellationToken cancellationToken = default) where TViewModel : IMvxViewModel<TParameter, TResult> => Task.FromResult(default(TResult));
-            public Task<bool> Close(IMvxViewModel viewModel) { Closed.Add(viewModel); return Task.FromResult(true); }
-            public Task<bool> Close<TResult>(IMvxViewModelResult<TResult> viewModel, TResult result) { Closed.Add(result); return Task.FromResult(true); }
-            public Task<bool> ChangePresentation(MvxPresentationHint hint) => Task.FromResult(true);
+            public Task<bool> Close(IMvxViewModel viewModel) { Asked.Add(viewModel); return Task.FromResult(true); }
+            public Task<bool> Close<TResult>(IMvxViewModelResult<TResult> viewModel, TResult result) { Asked.Add(result); return Task.FromResult(true); }
+            public Task<bool> ChangePresentation(MvxPresentationHint hint) { Asked.Add(hint); return Task.FromResult(true); }
+
+            public IMvxViewModel LoadViewModel(MvxViewModelRequest request, IMvxBundle savedState) => (IMvxViewModel)Activator.CreateInstance(request.ViewModelType);
+            public IMvxViewModel LoadViewModel<TParameter>(MvxViewModelRequest request, TParameter param, IMvxBundle savedState) => LoadViewModel(request, savedState);
+            public IMvxViewModel ReloadViewModel(IMvxViewModel viewModel, MvxViewModelRequest request, IMvxBundle savedState) => viewModel;
         }
 
         [Fact]
@@ -62,7 +68,7 @@ namespace Core.Tests
             platform.Shown.AddRange(new IMvxViewModel[] { a, b, new C() });
             await service.Close(typeof(B));
             Assert.Equal(new[] { typeof(A) }, service.GetNavigationStack());
-            Assert.Same(b, platform.Closed.Single());
+            Assert.Same(b, platform.Asked.Single());
         }
 
         [Fact]
@@ -75,8 +81,39 @@ namespace Core.Tests
 
             await service.Navigate<R, AlbevanViewModelParameter, bool>(new AlbevanViewModelParameter());
             Assert.True(await service.Close(new R(), true));
-            Assert.Equal(new object[] { true }, platform.Closed);
+            Assert.Equal(new object[] { true }, platform.Asked);
             Assert.Equal(new[] { typeof(A) }, service.GetNavigationStack());
+        }
+
+        [Fact]
+        public async Task ReplaceSwapsInTheNewScreen_OrClosesTheScreensAboveItWhenItIsBelow()
+        {
+            // Job 9 rests on Replace. A > B > C: the screen above A is swapped for a new Profile.
+            var platform = new Platform();
+            var service = new AlbevanNavigationService(platform, platform, platform);
+            service.ResetStack(new A());
+            await service.Navigate<B>();
+            await service.Navigate<C>();
+            var b = new B();
+            platform.Shown.AddRange(new IMvxViewModel[] { new A(), b, new C() });
+            await service.Replace<B, Profile>();
+            var hint = Assert.IsType<ReplacePresentationHint>(platform.Asked.Single());
+            Assert.Same(b, hint.ViewModelToReplace);
+            Assert.IsType<Profile>(hint.ViewModelRequest.ViewModelInstance);
+            Assert.Equal(new[] { typeof(Profile), typeof(A) }, service.GetNavigationStack());
+
+            // A > Profile > B > C: Profile stays, the screen just above it is closed.
+            platform = new Platform();
+            service = new AlbevanNavigationService(platform, platform, platform);
+            service.ResetStack(new A());
+            await service.Navigate<Profile>();
+            await service.Navigate<B>();
+            await service.Navigate<C>();
+            b = new B();
+            platform.Shown.AddRange(new IMvxViewModel[] { new A(), new Profile(), b, new C() });
+            await service.Replace<B, Profile>();
+            Assert.Same(b, platform.Asked.Single());
+            Assert.Equal(new[] { typeof(Profile), typeof(A) }, service.GetNavigationStack());
         }
     }
 }
