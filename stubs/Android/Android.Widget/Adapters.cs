@@ -131,6 +131,18 @@ namespace Android.Widget
         public int FirstVisiblePosition => 0;
         public void SmoothScrollToPosition(int position) { }
         public void SetSelection(int position) { }
+
+        // Makes the views again, one per item of the adapter, each handed to onRow with its position first.
+        protected void FillRows(Action<View, int> onRow = null)
+        {
+            RemoveAllViews();
+            for (var i = 0; i < (Adapter?.Count ?? 0); i++)
+            {
+                var view = Adapter.GetView(i, null, this);
+                onRow?.Invoke(view, i);
+                AddView(view);
+            }
+        }
     }
 
     public class ListView : AbsListView
@@ -163,12 +175,7 @@ namespace Android.Widget
 
             public Refill(ListView list) => this.list = list;
 
-            public override void OnChanged()
-            {
-                list.RemoveAllViews();
-                for (var i = 0; i < (list.Adapter?.Count ?? 0); i++)
-                    list.AddView(list.Adapter.GetView(i, null, list));
-            }
+            public override void OnChanged() => list.FillRows();
         }
     }
 
@@ -188,18 +195,11 @@ namespace Android.Widget
             set
             {
                 base.Adapter = value;
-                RemoveAllViews();
-                for (var i = 0; i < (value?.Count ?? 0); i++)
+                FillRows((view, position) => view.Click += (s, e) =>
                 {
-                    var position = i;
-                    var view = value.GetView(position, null, this);
-                    view.Click += (s, e) =>
-                    {
-                        if ((value as BaseAdapter)?.IsEnabled(position) != false)
-                            PerformItemClick(view, position, value.GetItemId(position));
-                    };
-                    AddView(view);
-                }
+                    if ((value as BaseAdapter)?.IsEnabled(position) != false)
+                        PerformItemClick(view, position, value.GetItemId(position));
+                });
             }
         }
     }
