@@ -31,6 +31,7 @@ namespace App.Tests
             Assert.Contains("dialog: ActivityTypeMvxDialogView  ActivityTypeViewModel", s[9]);
             Assert.Contains("SelectedActivity = Running", s[11]);
             Assert.Contains("fragment: CardioTrackingWithoutHRView  CardioTrackingWithoutHRViewModel", s[12]);
+            Assert.Contains("notification: FitZone: Workout Started", s[12]);
             Assert.DoesNotContain("TimeString = \"00:00:00\"", s[14]);
             Assert.Contains("END & SAVE WORKOUT", s[15]);
             Assert.Contains("dialog: RateWorkoutView  RateWorkoutViewModel", s[16]);

@@ -30,8 +30,14 @@ namespace Android.App
         public virtual bool OnUnbind(Intent intent) => false;
         public virtual void OnDestroy() { }
 
-        public void StartForeground(int id, Notification notification) => Log.Info("Service", $"{GetType().Name} in the foreground: {notification}");
-        public void StopForeground(bool removeNotification) { }
+        // A foreground service shows its notification until it leaves the foreground.
+        int foregroundId;
+        public void StartForeground(int id, Notification notification) => new NotificationManager().Notify(foregroundId = id, notification);
+        public void StopForeground(bool removeNotification)
+        {
+            if (removeNotification)
+                new NotificationManager().Cancel(foregroundId);
+        }
         public void StopSelf() => Handler.Main.Post(() => Stop(GetType(), true));
 
         static Service Get(Type type, bool create)

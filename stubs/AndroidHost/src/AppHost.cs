@@ -118,15 +118,15 @@ namespace AndroidHost
             ActivityThread.Launch(launcher = types.Single(t => t.GetCustomAttribute<ActivityAttribute>()?.MainLauncher == true));
         }
 
-        // Runs the main loop until the app is quiet: no HTTP request in flight, no work waiting for a pool
-        // thread and, for QuietMillis, no message run or due (or until MaxSettleMillis have passed).
+        // Runs the main loop until the app is quiet: no HTTP request in flight, no work waiting for or running on a
+        // pool thread and, for QuietMillis, no message run or due (or until MaxSettleMillis have passed).
         void Settle()
         {
             var start = Environment.TickCount64;
             var quietSince = start;
             while (Environment.TickCount64 - start < MaxSettleMillis)
             {
-                if (Guard(() => Looper.MainLooper.RunPending()) != "0" || requests > 0 || ThreadPool.PendingWorkItemCount > 0)
+                if (Guard(() => Looper.MainLooper.RunPending()) != "0" || requests > 0 || ThreadPool.PendingWorkItemCount > 0 || BusyPoolThreads() > 0)
                     quietSince = Environment.TickCount64;
                 else if (Environment.TickCount64 - quietSince >= QuietMillis)
                 {
@@ -136,6 +136,14 @@ namespace AndroidHost
                 }
                 Thread.Sleep(10);
             }
+        }
+
+        // Pool threads running work (a database call, a parse) that has not yet posted to the main thread.
+        static int BusyPoolThreads()
+        {
+            ThreadPool.GetMaxThreads(out var max, out _);
+            ThreadPool.GetAvailableThreads(out var available, out _);
+            return max - available;
         }
 
         // HTTP requests in flight, counted through System.Net.Http's activities.
@@ -302,7 +310,8 @@ namespace AndroidHost
             public override SynchronizationContext CreateCopy() => this;
         }
 
-        // Passes the log on to stderr and keeps the toasts and snackbars (Log tags Toast, Snackbar) for the next screen.
+        // Passes the log on to stderr and keeps the toasts, snackbars and posted notifications (Log tags Toast, Snackbar,
+        // Notification) for the next screen.
         sealed class ToastCatcher : TextWriter
         {
             readonly TextWriter inner;
@@ -323,6 +332,8 @@ namespace AndroidHost
                     notes.Enqueue("toast: " + value.Substring(9));
                 else if (value != null && value.StartsWith("I/Snackbar: "))
                     notes.Enqueue("snackbar: " + value.Substring(12));
+                else if (value != null && value.StartsWith("I/Notification: "))
+                    notes.Enqueue("notification: " + value.Substring(16));
                 inner.WriteLine(value);
             }
         }
