@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
 using CYRINO.Health.Core.DbUpdate;
 using CYRINO.Health.Core.Entity.DB;
 using CYRINO.Health.Core.Services;
@@ -26,6 +28,14 @@ namespace Core.Tests
             [PrimaryKey, AutoIncrement] public int Id { get; set; }
             [ForeignKey(typeof(Owner))] public int OwnerId { get; set; }
             public string Name { get; set; }
+        }
+
+        /// <summary>A row whose name is read while its insert runs: the test holds it there, inside the transaction.</summary>
+        public class Held
+        {
+            public static readonly ManualResetEventSlim Inside = new ManualResetEventSlim(), Release = new ManualResetEventSlim();
+            [PrimaryKey] public int Id { get; set; }
+            public string Name { get { Inside.Set(); Release.Wait(); return "held"; } set { } }
         }
 
         class Step : UpdateBase
@@ -58,6 +68,25 @@ namespace Core.Tests
 
             db.DeleteAll<Owner>(o => o.Id == 2);
             Assert.Null(reopened.Find<Owner>(2));
+        }
+
+        [Fact]
+        public void DbWorkerWritesWaitForATransactionOpenOnAnotherThread()
+        {
+            var db = new DbWorker(DbFile("d.sqlite"));
+            db.CreateTable<Held>();
+            db.CreateTable<Item>();
+            var transaction = Task.Run(() => db.CreateTransaction().Insert(new Held { Id = 1 }).Commit());
+            Held.Inside.Wait();
+
+            var write = Task.Run(() => db.InsertOrReplaceAll(new[] { new Item { Name = "x" } }));
+            Assert.False(write.Wait(300));
+            Held.Release.Set();
+            Task.WaitAll(transaction, write);
+
+            Assert.False(db.Connection.IsInTransaction);
+            Assert.Equal(1, db.Count<Held>(h => true));
+            Assert.Equal(1, db.Count<Item>(i => true));
         }
 
         [Fact]

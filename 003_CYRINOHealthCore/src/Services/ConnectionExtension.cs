@@ -7,9 +7,9 @@ namespace CYRINO.Health.Core.Services
     {
         public static void InsertOrReplaceAll<T>(this SQLiteConnection connection, IEnumerable<T> objects, object lockObject)
         {
-            // The lock is only taken outside a transaction and when a lock object is given; inside
-            // an open transaction the caller already controls the connection.
-            if(!connection.IsInTransaction && lockObject != null)
+            // The lock is taken whenever a lock object is given, so a transaction open on another
+            // thread is waited for; the same thread may take it again inside its own transaction.
+            if(lockObject != null)
                 lock (lockObject){
                     InsertOrReplaceAll(connection, objects);
                 }
