@@ -42,9 +42,9 @@ namespace App.Tests
             return folder;
         }
 
-        /// <summary>The five commands that log a seed member in from the first start.</summary>
-        public static string[] Login(string userName) =>
-            new[] { "do GetStartedCommand", "do IAgreeCommand", "set UserName " + userName, "set Password Passw0rd!", "do LoginCommand" };
+        /// <summary>The five commands that log a seed member in from the first start, then the commands given.</summary>
+        public static string[] Login(string userName, params string[] then) =>
+            new[] { "do GetStartedCommand", "do IAgreeCommand", "set UserName " + userName, "set Password Passw0rd!", "do LoginCommand" }.Concat(then).ToArray();
 
         /// <summary>Starts the app on the data folder and sends the commands; returns the screen shown
         /// at the start, then the screen after each command.</summary>

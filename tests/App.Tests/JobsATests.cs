@@ -15,9 +15,6 @@ namespace App.Tests
             _app = app;
         }
 
-        private static string[] Login(string userName, params string[] then) =>
-            AppFixture.Login(userName).Concat(then).ToArray();
-
         [Fact]
         public void Job4_LoginHelpOpensRecoveryPagesAndAsksBeforeCalling_CreateAccountOpensTheSignUpPage()
         {
@@ -37,7 +34,7 @@ namespace App.Tests
         public void Job5_SignOutFromHomeAsksFirst_SignOutFromSettings_NextStartShowsLogin()
         {
             var folder = _app.NewDataFolder();
-            var screens = _app.Run(folder, Login("alex", "tap signOutMenuItem", "tap Button2", "tap signOutMenuItem", "tap Button1",
+            var screens = _app.Run(folder, AppFixture.Login("alex", "tap signOutMenuItem", "tap Button2", "tap signOutMenuItem", "tap Button1",
                 "set UserName alex", "set Password Passw0rd!", "do LoginCommand", "do ViewSettingsCommand", "do ViewLogoutCommand"));
             Assert.Contains("taps: Button1 \"LOG OUT\", Button2 \"CANCEL\"", screens[6]);
             Assert.Contains("fragment: HomeView  HomeViewModel", screens[7]);
@@ -52,7 +49,7 @@ namespace App.Tests
         [Fact]
         public void Job6_HomeShowsGoalsProgramsAndLandingItems_NoGoalsEver_ThenActive_ThenEndedGoals()
         {
-            var alex = _app.Run(_app.NewDataFolder(), Login("alex", "in Source[0]"));
+            var alex = _app.Run(_app.NewDataFolder(), AppFixture.Login("alex", "in Source[0]"));
             Assert.Contains("fragment: HomeActiveGoalsFragment  ActiveGoalsViewModel", alex[5]);
             Assert.Contains("Description=\"Walk 10,000 steps\"", alex[5]);
             Assert.Contains("HealthCoachingItemViewModel", alex[5]);
@@ -61,7 +58,7 @@ namespace App.Tests
 
             // jamie never had a goal: sets one; on the next start tracks it today, ends it, and Back on Home asks again.
             var folder = _app.NewDataFolder();
-            var first = _app.Run(folder, Login("jamie", "tap btn_left", "do GoToGoalCategoryCommand",
+            var first = _app.Run(folder, AppFixture.Login("jamie", "tap btn_left", "do GoToGoalCategoryCommand",
                 "do ItemClickCommand CardItems[1]", "do ItemClickCommand CardItems[2]"));
             Assert.Contains("fragment: HomeNoGoalsEverFragment  NoGoalsEverViewModel", first[6]);
             Assert.Contains("dialog: GoalSetConfirmationView", first[9]);
@@ -84,7 +81,7 @@ namespace App.Tests
         public void Job7_MessagesAreListed_ReadingOneLowersTheUnreadCount_EditModeOnlySelects()
         {
             var folder = _app.NewDataFolder();
-            var screens = _app.Run(folder, Login("alex", "do ViewMessagesCommand", "do ClickCommand Messages[3]",
+            var screens = _app.Run(folder, AppFixture.Login("alex", "do ViewMessagesCommand", "do ClickCommand Messages[3]",
                 "tap edit_button", "do ClickCommand Messages[2]", "back"));
             Assert.Contains("MessageCount = 4", screens[5]);
             Assert.Contains("Messages [4]", screens[6]);
