@@ -314,6 +314,7 @@ namespace AndroidHost
         // Notification) for the next screen.
         sealed class ToastCatcher : TextWriter
         {
+            static readonly string[] Shown = { "Toast", "Snackbar", "Notification" };
             readonly TextWriter inner;
             readonly ConcurrentQueue<string> notes;
 
@@ -328,12 +329,9 @@ namespace AndroidHost
 
             public override void WriteLine(string value)
             {
-                if (value != null && value.StartsWith("I/Toast: "))
-                    notes.Enqueue("toast: " + value.Substring(9));
-                else if (value != null && value.StartsWith("I/Snackbar: "))
-                    notes.Enqueue("snackbar: " + value.Substring(12));
-                else if (value != null && value.StartsWith("I/Notification: "))
-                    notes.Enqueue("notification: " + value.Substring(16));
+                var tag = value == null ? null : Shown.FirstOrDefault(t => value.StartsWith($"I/{t}: "));
+                if (tag != null)
+                    notes.Enqueue($"{tag.ToLowerInvariant()}: {value.Substring(tag.Length + 4)}");
                 inner.WriteLine(value);
             }
         }
