@@ -76,17 +76,25 @@ namespace Core.Tests
             var db = new DbWorker(DbFile("d.sqlite"));
             db.CreateTable<Held>();
             db.CreateTable<Item>();
+            db.CreateTable<Owner>();
             var transaction = Task.Run(() => db.CreateTransaction().Insert(new Held { Id = 1 }).Commit());
             Held.Inside.Wait();
 
-            var write = Task.Run(() => db.InsertOrReplaceAll(new[] { new Item { Name = "x" } }));
-            Assert.False(write.Wait(300));
+            var writes = new[]
+            {
+                Task.Run(() => db.InsertOrReplaceAll(new[] { new Item { Name = "x" } })),
+                Task.Run(() => db.InsertOrReplaceWithChildren(new Owner { Id = 1, Items = new List<Item> { new Item { Name = "y" } } })),
+                Task.Run(() => db.InsertOrReplaceAllWithChildren(new[] { new Owner { Id = 2 } })),
+                Task.Run(() => db.UpdateWithChildren(new Owner { Id = 3 })),
+            };
+            Assert.False(Task.WhenAny(writes).Wait(300));
             Held.Release.Set();
-            Task.WaitAll(transaction, write);
+            Task.WaitAll(writes.Append(transaction).ToArray());
 
             Assert.False(db.Connection.IsInTransaction);
             Assert.Equal(1, db.Count<Held>(h => true));
-            Assert.Equal(1, db.Count<Item>(i => true));
+            Assert.Equal(2, db.Count<Item>(i => true));
+            Assert.Equal(2, db.Count<Owner>(o => true));
         }
 
         [Fact]

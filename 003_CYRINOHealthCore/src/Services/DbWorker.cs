@@ -188,7 +188,9 @@ namespace CYRINO.Health.Core.Services
 
         public virtual void InsertOrReplaceWithChildren<T>(T element, bool recursive = false)
         {
-            ExecWithRetries(() => Connection.InsertOrReplaceWithChildren(element, recursive));
+            // The WithChildren writes open transactions on the shared connection too, so they take
+            // the transaction lock as Commit and InsertOrReplaceAll do.
+            ExecWithRetries(() => { lock (_transactionLockObject) Connection.InsertOrReplaceWithChildren(element, recursive); });
         }
 
         public virtual void InsertOrReplaceAll<T>(IEnumerable<T> elements)
@@ -200,7 +202,7 @@ namespace CYRINO.Health.Core.Services
 
         public virtual void InsertOrReplaceAllWithChildren<T>(IEnumerable<T> elements, bool recursive = false)
         {
-            ExecWithRetries(() => Connection.InsertOrReplaceAllWithChildren(elements, recursive));
+            ExecWithRetries(() => { lock (_transactionLockObject) Connection.InsertOrReplaceAllWithChildren(elements, recursive); });
         }
 
         public virtual void Update<T>(T data)
@@ -210,7 +212,7 @@ namespace CYRINO.Health.Core.Services
 
         public void UpdateWithChildren<T>(T data)
         {
-            ExecWithRetries(() => Connection.UpdateWithChildren(data));
+            ExecWithRetries(() => { lock (_transactionLockObject) Connection.UpdateWithChildren(data); });
         }
 
         public virtual void UpdateAll<T>(List<T> data, bool runInTransaction)
