@@ -1,11 +1,16 @@
 using System.Linq;
+using System.Threading;
 using System.Threading.Tasks;
 using CYRINO.Health.Core.Models.Dto;
+using CYRINO.Health.Core.Modules.Programs.Interfaces;
+using CYRINO.Health.Core.Modules.Programs.Models;
+using CYRINO.Health.Core.Modules.Programs.ViewModels.Program.Overview.Tabs.Progress.Items;
 using CYRINO.Health.Core.Modules.Programs.ViewModels.Goals.Behaviour;
 using CYRINO.Health.Core.Modules.Programs.ViewModels.Interrupters;
 using CYRINO.Health.Core.Modules.Programs.ViewModels.WeekDetails;
 using CYRINO.Health.Core.Modules.Programs.ViewModels.WeekDetails.DailyTasks;
 using CYRINO.Health.Core.Modules.Programs.ViewModels.WeekDetails.TaskListItems;
+using CYRINO.ProgramService.Dto;
 using MvvmCross.Core.ViewModels;
 using Xunit;
 
@@ -48,6 +53,25 @@ namespace Core.Programs.Tests
                 Assert.True(goalTask.IsDailyTaskCompleted);
                 Assert.Equal("Behavior goal set", goalTask.TaskName);
                 Assert.Equal("1/2 complete", week.WeeklyProgress);
+            }
+        }
+
+        [Fact]
+        public async Task ASetWeekGoalStaysOnTheProgressTabOnceTheSyncedStatusIsReadBack()
+        {
+            using (var world = new ProgramWorld())
+            {
+                world.Program.FeatureToggle.HasSessionGroupGoals = true;
+                await world.Db.FullUpdateDbProgramAsync(world.Program, CancellationToken.None);
+                var week = world.WeekNo(2);
+                world.StatusManager.AddUserSessionGroupGoal(week.SessionGroupId, "Walk daily", week.SessionGroupGoalSets.Single().SessionGroupGoalSetId,
+                    week.Sessions.Single().SessionContent.Single(c => c.ContentType == ContentType.SetSessionGroupGoal).SessionContentId);
+
+                // What the synchronizer hands over once the status is sent.
+                ((IOnUserProgramContentStatusChangedListener)world.StatusManager).OnStatusSyncronizationFinished(world.Db.GetUserProgramStatusWithChildren(world.Status.UserProgramStatusId));
+
+                var items = await new OverviewModel(world.StatusManager).GetProgressListingAsync(CancellationToken.None);
+                Assert.Equal("Walk daily", items.OfType<ProgressWeekItemViewModel>().Single().GoalText);
             }
         }
     }

@@ -563,7 +563,8 @@ namespace CYRINO.Health.Core.Modules.Programs.Services
 
         public DBUserProgramStatus GetUserProgramStatusWithChildren(Guid userProgramStatusId)
         {
-            return DbWorker.FindWithChildren<DBUserProgramStatus>(userProgramStatusId);
+            // Recursive, so the goals come with their history, which the overview reads.
+            return DbWorker.FindWithChildren<DBUserProgramStatus>(userProgramStatusId, true);
         }
 
         public DBUserProgramStatus GetUserProgramStatus(Guid userProgramStatusId)
