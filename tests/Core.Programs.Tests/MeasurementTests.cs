@@ -1,6 +1,11 @@
+using System;
 using System.Linq;
+using System.Threading.Tasks;
+using CYRINO.Health.Core.Interfaces;
 using CYRINO.Health.Core.Modules.Programs.Extensions;
 using CYRINO.Health.Core.Modules.Programs.ViewModels.Measures.Validators;
+using CYRINO.Health.Core.Modules.Programs.ViewModels.WeekDetails.DailyTasks;
+using CYRINO.Health.Core.ViewModels.Interfaces;
 using CYRINO.ProgramService.Dto;
 using Xunit;
 
@@ -42,6 +47,22 @@ namespace Core.Programs.Tests
                 var measures = world.StatusManager.GetStatusDetails().UserMeasures;
                 Assert.Equal(180m, measures.Single(m => m.MeasurementType == MeasurementType.Weight).MeasureValue);
                 Assert.Equal(34m, measures.Single(m => m.MeasurementType == MeasurementType.Waist).MeasureValue);
+            }
+        }
+
+        [Fact]
+        public async Task AMeasurementTaskPrefillsTheLatestValueOfEachType()
+        {
+            using (var world = new ProgramWorld())
+            {
+                world.Status.UserMeasures.Add(new UserMeasure { UserMeasureId = Guid.NewGuid(), MeasurementType = MeasurementType.Weight, MeasureValue = 190, MeasureDate = DateTime.UtcNow.AddDays(-7), Active = true });
+                world.Db.SaveProgramStatus(world.Status);
+                world.StatusManager.SaveMeasure(MeasurementType.Weight, "180");
+
+                var task = new DailyTaskMeasurementViewModel(world.Manager, Fake.Of<IWebOpener>(), Fake.Of<IReachability>());
+                task.Prepare(new DailyTaskNavigationParameter { UserProgramStatusId = world.Status.UserProgramStatusId });
+                await task.Initialize();
+                Assert.Equal(180m, task.GetLastEachTypeMeasures().Single().MeasureValue);
             }
         }
     }

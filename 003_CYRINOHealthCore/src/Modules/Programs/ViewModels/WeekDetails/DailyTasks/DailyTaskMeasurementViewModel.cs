@@ -122,9 +122,8 @@ namespace CYRINO.Health.Core.Modules.Programs.ViewModels.WeekDetails.DailyTasks
             var tempResult = new System.Collections.Generic.List<CYRINO.Health.Core.Modules.Programs.Services.Entities.Db.DBUserMeasure> (tempGrouped.Count);
             foreach (var tempItem in tempGrouped)
             {
-                // Takes the first measure of each group in source order, so this is the latest
-                // only if UserMeasures is already ordered newest first.
-                tempResult.Add(tempItem.First());
+                // Takes the latest measure of each group by its date, whatever the stored order.
+                tempResult.Add(tempItem.OrderByDescending(x => x.MeasureDate).First());
             }
             return tempResult;
         }
