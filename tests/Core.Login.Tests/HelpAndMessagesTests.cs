@@ -8,6 +8,7 @@ using CYRINO.Health.Core.Entity.Net;
 using CYRINO.Health.Core.Enums;
 using CYRINO.Health.Core.Interfaces;
 using CYRINO.Health.Core.Messages;
+using CYRINO.Health.Core.Modules.Login.MvxMessages;
 using CYRINO.Health.Core.Modules.Login.Services;
 using CYRINO.Health.Core.Modules.Login.Services.Entities.Db;
 using CYRINO.Health.Core.Modules.Login.ViewModels.NotificationCenter;
@@ -93,14 +94,17 @@ namespace Core.Login.Tests
         [Fact]
         public async Task DeletingAsksFirst_CancelKeepsTheMessage_RemoveTakesItFromTheStore()
         {
-            var login = Recorder.Of<ILoginService>((m, a) => m.Name == "get_CurrentMember" ? _member : null);
+            var login = Recorder.Of<ILoginService>((m, a) => m.Name == "get_CurrentMember" || m.Name == nameof(ILoginService.GetUser) ? _member : null);
             MvxSimpleIoCContainer.Initialize();
             Mvx.RegisterSingleton(login);
             Mvx.RegisterSingleton(_alerts);
             var db = new LocalMessageDbService(TestDb.Create());
             db.SaveNewMessages(new[] { "Welcome", "New video" }.Select((title, i) => new DBMessage(7, title, title, DateTime.UtcNow.AddDays(i - 3),
                 DateTime.UtcNow.AddDays(30), MessageRedirectType.None, null, "AdHoc", false, false) { MessageId = i + 1 }).ToList());
-            var service = new LocalMessageService(db, login, null, new MvxMessengerHub());
+            var hub = new MvxMessengerHub();
+            var unread = -1;
+            var token = hub.Subscribe<LocalNotificationMessage>(m => unread = m.Count);
+            var service = new LocalMessageService(db, login, null, hub);
             var center = new NotificationCenterViewModel(login, service);
             await center.Initialize();
             _answers.Enqueue(false);
@@ -115,6 +119,8 @@ namespace Core.Login.Tests
             Assert.Equal("New video", center.Messages.Single().Title);
             Assert.False(center.IsEditMode);
             Assert.Equal("New video", service.ReadSavedMessages().Single().Title);
+            Assert.Equal(1, unread);
+            GC.KeepAlive(token);
         }
     }
 }

@@ -83,7 +83,12 @@ namespace Core.Login.Tests
 
     public static class TestDb
     {
-        /// <summary>A database worker on a new SQLite file.</summary>
-        public static DbWorker Create() => new DbWorker(Path.Combine(Path.GetTempPath(), "h8-" + Guid.NewGuid() + ".db"));
+        /// <summary>A database worker on a new SQLite file, deleted when the test run ends.</summary>
+        public static DbWorker Create()
+        {
+            var path = Path.Combine(Path.GetTempPath(), "h8-" + Guid.NewGuid() + ".db");
+            AppDomain.CurrentDomain.ProcessExit += (sender, args) => File.Delete(path);
+            return new DbWorker(path);
+        }
     }
 }

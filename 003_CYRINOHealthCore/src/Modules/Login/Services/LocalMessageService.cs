@@ -57,9 +57,13 @@ namespace CYRINO.Health.Core.Modules.Login.Services
             return _dbService.GetMessages(Convert.ToInt32(member.MembershipId));
         }
 
+        /// <summary>
+        /// Marks a message deleted and announces the new unread count of the current member.
+        /// </summary>
         public void DeleteMessage(int id)
         {
             _dbService.MarkMessageAsDeleted(id);
+            NotifyMessagesUpdated(_membershipService.CurrentMember.PartyId);
         }
 
         /// <summary>
