@@ -11,7 +11,6 @@ using CYRINO.Health.Core.Modules.Login.ViewModels.RedirectToFitnessViewModel;
 namespace CYRINO.Health.Droid.Views
 {
     [MvxDialogFragmentX]
-    [MvvmCross.Core.ViewModels.MvxViewFor(typeof(RedirectToFitnessAppInterrupterViewModel))]
     public class RedirectToFitnessAppInterrupterView : BaseInterrupterDialogView
     {
         private ButtonX _leftBtn;

@@ -776,7 +776,7 @@ namespace CYRINO.Health.Core.Modules.Programs
 
             if (ProgramHasRunTasks(program) && (TrainingDataStateInfo.NotLoaded == _workoutService.DataStateInfo))
             {
-                // Training data is fetched only while the workout service reports NoInit; a failed
+                // Training data is fetched only while the workout service reports NotLoaded; a failed
                 // fetch fails the whole preparation.
                 result = result && await _workoutService.FetchTrainingDataAsync();
             }
