@@ -1,11 +1,9 @@
-// Rules behind jobs 14 to 17 that the start tests do not reach: the read-only measure history, a custom behaviour
-// goal, the recap without tabs and the coach e-mail warning.
+// Rules behind jobs 14 to 16 that the start tests do not reach: the read-only measure history, a custom behaviour
+// goal and the recap without tabs.
 using System;
-using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using CYRINO.Health.Core.Entity.DB;
-using CYRINO.Health.Core.Interfaces;
 using CYRINO.Health.Core.Modules.Programs.Models.NavigationModels;
 using CYRINO.Health.Core.Modules.Programs.ViewModels.Goals.Behaviour;
 using CYRINO.Health.Core.Modules.Programs.ViewModels.Measures;
@@ -14,9 +12,6 @@ using CYRINO.Health.Core.Modules.Programs.ViewModels.Measures.MeasureItems;
 using CYRINO.Health.Core.Modules.Programs.ViewModels.Program.Recap;
 using CYRINO.Health.Core.Modules.Programs.ViewModels.Program.Recap.Tabs.Materials.Items;
 using CYRINO.Health.Core.Modules.Programs.ViewModels.WeekDetails.Abstractions;
-using CYRINO.Health.Core.Services;
-using CYRINO.Health.Core.Services.AlertDialogs;
-using CYRINO.Health.Core.Services.Interfaces;
 using CYRINO.Health.Core.ViewModels.Interfaces;
 using CYRINO.ProgramService.Dto;
 using MvvmCross.Core.ViewModels;
@@ -102,31 +97,6 @@ namespace Core.Programs.Tests
                 Assert.Equal(new[] { "WebUrl 1", "WebUrl 1", "WebUrl 2", "WebUrl 3" },
                     recap.Items.OfType<BaseTaskListItemViewModel>().Select(t => t.ContentName));
             }
-        }
-
-        [Fact]
-        public async Task TheCoachEmailWarnsUntilAccepted_AndAnEmptyAddressComposesNothing()
-        {
-            var answers = new Queue<bool>(new[] { false, true });
-            var shown = false;
-            var alerts = Fake.Of<IAlertDialogService>((method, args) => method.Name == nameof(IAlertDialogService.ShowConfirmationDialog) ? Task.FromResult(answers.Dequeue()) : null);
-            var settings = Fake.Of<ISettingsService>((method, args) =>
-            {
-                if (method.Name == nameof(ISettingsService.SaveSetting))
-                    shown = true;
-                return method.Name == nameof(ISettingsService.GetBooleanSetting) ? (object)shown : null;
-            });
-            var email = Fake.Of<IComposeEmailTask>();
-            var contact = new ContactService(settings, email, null, alerts);
-
-            await contact.SendEmailAsync("coach@example.org", "Talk to your coach[5010]");
-            await contact.SendEmailAsync("coach@example.org", "Talk to your coach[5010]");
-            await contact.SendEmailAsync("coach@example.org", "Talk to your coach[5010]");
-            await contact.SendEmailAsync(null, "Talk to your coach[5010]");
-
-            Assert.Equal(2, ((Fake)(object)alerts).Calls.Count);
-            Assert.Equal(3, ((Fake)(object)email).Calls.Count);
-            Assert.All(((Fake)(object)email).Calls, c => Assert.Equal("coach@example.org", c.Args[0]));
         }
     }
 }

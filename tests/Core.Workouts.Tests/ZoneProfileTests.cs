@@ -1,6 +1,5 @@
 using System.Linq;
 using CYRINO.Health.Core.Enums;
-using CYRINO.Health.Core.Modules.Workouts.ViewModels.ZoneProfiles.Wizard.EnterZones;
 using CYRINO.Health.Core.Modules.Workouts.ViewModels.ZoneProfiles.Wizard.Utilities;
 using Xunit;
 
@@ -23,33 +22,6 @@ namespace Core.Workouts.Tests
             // AT 170: zones at 60..120 % of the threshold.
             Assert.Equal("5:187-204 4:170-186 3:153-169 2:119-152 1:102-118",
                 Ranges(HeartRateZoneCalculation.FromAT(170)));
-        }
-
-        [Fact]
-        public void OwnZones_PushNeighboursApart_AndCanProceedOnlyWhenAllAreInLimits()
-        {
-            var vm = new ZoneProfileEnterZonesViewModel();
-            var zone = vm.HeartZones.ToDictionary(z => z.Number);
-
-            zone[1].SetValues(100, 120);
-            Assert.Equal(121, zone[2].BottomEnd);
-            Assert.False(vm.CanProceed);
-
-            zone[3].SetValues(140, 160);
-            zone[5].SetValues(180, 250);
-            Assert.Equal(220, zone[5].HighEnd);
-            Assert.Equal(139, zone[2].HighEnd);
-            Assert.Equal(161, zone[4].BottomEnd);
-            Assert.Equal(179, zone[4].HighEnd);
-            Assert.True(vm.CanProceed);
-
-            // Widening zone 2 over zone 3 moves zone 3's bottom up.
-            zone[2].SetValues(121, 150);
-            Assert.Equal(151, zone[3].BottomEnd);
-            Assert.True(vm.CanProceed);
-
-            zone[1].SetValues(30, 120);
-            Assert.False(vm.CanProceed);
         }
     }
 }

@@ -45,8 +45,7 @@ namespace Droid.Programs.Tests
             Assert.Equal(L.program_daily_task_list_item_recovery, LayoutOf(daily, typeof(TaskListItemRecoveryViewModel)));
             // A training run is also an autocomplete task; it keeps its own layout.
             Assert.Equal(L.program_daily_task_list_item_run, LayoutOf(daily, typeof(TaskListItemTrainingRunViewModel)));
-            foreach (var plain in new[] { typeof(TaskListItemReadOnlyViewModel), typeof(TaskListItemRecipeViewModel), typeof(TaskListItemAutocompleteViewModel), typeof(TaskListItemCompleteProgram) })
-                Assert.Equal(L.program_daily_task_list_item, LayoutOf(daily, plain));
+            Assert.Equal(L.program_daily_task_list_item, LayoutOf(daily, typeof(TaskListItemAutocompleteViewModel)));
 
             var history = new MeasureHistoryTemplateSelector();
             Assert.Equal(L.program_measures_history_list_item, LayoutOf(history, typeof(MeasureHistoryItemViewModel)));

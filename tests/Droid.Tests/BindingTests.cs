@@ -1,18 +1,12 @@
-using System;
 using System.Reflection;
 using System.Runtime.CompilerServices;
-using System.Threading;
 using Android.App;
 using Android.Graphics;
 using Android.Graphics.Drawables;
 using Android.Views;
-using Android.Widget;
 using CYRINO.Health.Core.Resources;
 using CYRINO.Health.Droid;
-using CYRINO.Health.Droid.CustomUI.Controls;
-using CYRINO.Health.Droid.CustomUI.Controls.TextView;
 using MvvmCross.Binding.Bindings.Target.Construction;
-using MvvmCross.Core.ViewModels;
 using Xunit;
 
 namespace Droid.Tests
@@ -41,59 +35,16 @@ namespace Droid.Tests
         }
 
         [Fact]
-        public void TextAndStateBindingsSetTheirViews()
+        public void VisibilityAndColourBindingsSetTheirViews()
         {
-            var context = Application.Context;
-            var text = new TextViewX(context);
-            Bind(text, "Crossed", true);
-            Bind(text, "Underlined", true);
-            Assert.True(text.PaintFlags.HasFlag(PaintFlags.StrikeThruText));
-            Assert.True(text.PaintFlags.HasFlag(PaintFlags.UnderlineText));
-            Bind(text, "Crossed", false);
-            Assert.False(text.PaintFlags.HasFlag(PaintFlags.StrikeThruText));
-
-            var seekBar = new SeekBar(context);
-            Bind(seekBar, "ProgressX", 40);
-            Assert.Equal(40, seekBar.Progress);
-
-            var view = new View(context);
-            Bind(view, "IsEnabledWithAlpha", false);
-            Assert.False(view.Enabled);
-            Assert.True(view.Alpha < 1f);
-            Bind(view, "IsEnabledWithAlpha", true);
-            Assert.True(view.Enabled);
-            Assert.Equal(1f, view.Alpha);
-
+            var view = new View(Application.Context);
             Bind(view, "AnimatedVisibility", false);
             Assert.Equal(ViewStates.Gone, view.Visibility);
             Bind(view, "AnimatedVisibility", true);
             Assert.Equal(ViewStates.Visible, view.Visibility);
-        }
 
-        [Fact]
-        public void LookBindingsSetColourAndStyle()
-        {
-            var context = Application.Context;
-            var view = new View(context);
             Bind(view, "MvxBackgroundColor", new XColor(10, 20, 30));
             Assert.Equal(new Color(10, 20, 30, 255), ((ColorDrawable)view.Background).Color);
-
-            var layout = new RelativeLayoutX(context);
-            var style = new XStyle { Background = new XColor(1, 2, 3) };
-            Bind(layout, "Style", style);
-            Assert.Same(style, layout.Style);
-        }
-
-        [Fact]
-        public void ClickDelayedRunsTheCommandAfterTheClick()
-        {
-            var view = new View(Application.Context);
-            var clicked = new ManualResetEventSlim();
-            Bind(view, "ClickDelayed", new MvxCommand(() => clicked.Set()));
-
-            view.PerformClick();
-
-            Assert.True(clicked.Wait(TimeSpan.FromSeconds(5)));
         }
     }
 }

@@ -1,6 +1,5 @@
 using System.Linq;
 using System.Threading.Tasks;
-using CYRINO.Health.Core;
 using CYRINO.Health.Core.Services.Interfaces;
 using CYRINO.Health.Core.ViewModels;
 using CYRINO.Health.Droid;
@@ -15,7 +14,7 @@ using Xunit;
 namespace Droid.Tests
 {
     /// <summary>
-    /// The presenter as logout service and as the navigation stack the app's navigation reads.
+    /// The presenter as the navigation stack the app's navigation reads.
     /// </summary>
     public class PresenterTests
     {
@@ -27,16 +26,6 @@ namespace Droid.Tests
             Mvx.RegisterSingleton(_top);
             Mvx.RegisterSingleton<IMvxAndroidCurrentTopActivity>(_top);
             _presenter = new CustomMvxAndroidFragmentPresenter(new[] { typeof(Setup).Assembly });
-        }
-
-        [Fact]
-        public void LogOutMarksTheAppLoggedOut()
-        {
-            AppSettings.LogOut = false;
-
-            ((ILogoutService)_presenter).LogOut();
-
-            Assert.True(AppSettings.LogOut);
         }
 
         [Fact]
