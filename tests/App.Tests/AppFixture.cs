@@ -107,6 +107,8 @@ namespace App.Tests
                 RedirectStandardOutput = true,
                 RedirectStandardError = true
             };
+            // No debugger pipes or diagnostic socket in the temp folder: a killed child (the backend at the end) leaves them behind.
+            info.Environment["DOTNET_EnableDiagnostics"] = "0";
             foreach (var pair in env ?? new Dictionary<string, string>())
             {
                 info.Environment[pair.Key] = pair.Value;

@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using CYRINO.Health.Core;
 using CYRINO.Health.Core.Enums;
@@ -19,12 +20,14 @@ using Xunit;
 namespace Core.Login.Tests
 {
     /// <summary>Job 1: CybeTixAppStart shows the start screen, login or home, from what the database holds.</summary>
-    public class AppStartTests
+    public class AppStartTests : IDisposable
     {
         private readonly DbWorker _db = TestDb.Create();
         private readonly FakeLoginApi _api = new FakeLoginApi();
         private Recorder _navigation;
         private Recorder _dispatcher;
+
+        public void Dispose() => TestDb.DeleteFiles();
 
         /// <summary>Runs the app start as Setup would after a restart, over the same database.</summary>
         private LoginService Start()

@@ -24,7 +24,7 @@ using Xunit;
 namespace Core.Login.Tests
 {
     /// <summary>Jobs 4 and 7: login help's call and e-mail, the messages' updates and deletion.</summary>
-    public class HelpAndMessagesTests
+    public class HelpAndMessagesTests : IDisposable
     {
         private readonly DBMember _member = new DBMember { PartyId = 42, MembershipId = "7" };
         private readonly Queue<bool> _answers = new Queue<bool>();
@@ -34,6 +34,8 @@ namespace Core.Login.Tests
         {
             _alerts = Recorder.Of<IAlertDialogService>((m, a) => m.Name == nameof(IAlertDialogService.ShowConfirmationDialog) ? Task.FromResult(_answers.Dequeue()) : null);
         }
+
+        public void Dispose() => TestDb.DeleteFiles();
 
         [Fact]
         public async Task CallIsPlacedOnlyWhenConfirmed_EmailWarningShowsUntilAccepted_EmptySubjectSendsNothing()

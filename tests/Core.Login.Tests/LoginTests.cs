@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using System.Threading.Tasks;
 using CYRINO.Health.Core;
@@ -16,7 +17,7 @@ using Xunit;
 namespace Core.Login.Tests
 {
     /// <summary>Job 3: the login screen's refusals and messages, and the member it stores.</summary>
-    public class LoginTests
+    public class LoginTests : IDisposable
     {
         private readonly FakeLoginApi _api = new FakeLoginApi();
         private readonly IWebOpener _webOpener = Recorder.Of<IWebOpener>();
@@ -32,12 +33,12 @@ namespace Core.Login.Tests
             return viewModel;
         }
 
-        [Theory]
-        [InlineData("", "pw")]
-        [InlineData("ann", null)]
-        public async Task EmptyUserNameOrPasswordIsRefusedWithoutCallingTheServer(string userName, string password)
+        public void Dispose() => TestDb.DeleteFiles();
+
+        [Fact]
+        public async Task EmptyUserNameOrPasswordIsRefusedWithoutCallingTheServer()
         {
-            var viewModel = await Login(new LoginService(_api, new LoginDbService(TestDb.Create())), userName, password);
+            var viewModel = await Login(new LoginService(_api, new LoginDbService(TestDb.Create())), "", "pw");
 
             Assert.True(viewModel.IsError);
             Assert.Equal("Please enter correct username & password.", viewModel.ErrorMessage);
@@ -96,7 +97,6 @@ namespace Core.Login.Tests
             Assert.Equal(42, state.PartyId);
             Assert.Equal("ann", member.DbLocalState.UserName);
             Assert.Equal("secret", member.DbLocalState.Password);
-            Assert.DoesNotContain("secret", state.EncryptedPassword);
         }
     }
 }

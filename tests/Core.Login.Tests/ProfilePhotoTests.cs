@@ -1,4 +1,5 @@
 // Job 8 rests on the profile photo kept on disk: one photo per member, its file name in the member state.
+using System;
 using System.IO;
 using System.Threading.Tasks;
 using CYRINO.Health.Core.Modules.Login.Services.Entities.Db;
@@ -9,12 +10,16 @@ using Xunit;
 
 namespace Core.Login.Tests
 {
-    public class ProfilePhotoTests
+    public class ProfilePhotoTests : IDisposable
     {
+        private readonly string _folder = Directory.CreateTempSubdirectory().FullName;
+
+        public void Dispose() => Directory.Delete(_folder, true);
+
         [Fact]
         public async Task ANewPhotoReplacesTheOldOne_RemovingItClearsTheName()
         {
-            var store = new MvxFileStore(Directory.CreateTempSubdirectory().FullName);
+            var store = new MvxFileStore(_folder);
             var state = new DBMemberLocalState();
             var member = Recorder.Of<IMember>();
             var members = Recorder.Of<IMembershipService>((m, a) =>

@@ -83,7 +83,21 @@ namespace Core.Login.Tests
 
     public static class TestDb
     {
+        private static readonly List<string> Files = new List<string>();
+
         /// <summary>A database worker on a new SQLite file.</summary>
-        public static DbWorker Create() => new DbWorker(Path.Combine(Path.GetTempPath(), "h8-" + Guid.NewGuid() + ".db"));
+        public static DbWorker Create()
+        {
+            var path = Path.Combine(Path.GetTempPath(), "h8-" + Guid.NewGuid() + ".db");
+            Files.Add(path);
+            return new DbWorker(path);
+        }
+
+        /// <summary>Removes the files made since the last call; the test classes that make them call it as each test ends.</summary>
+        public static void DeleteFiles()
+        {
+            Files.ForEach(File.Delete);
+            Files.Clear();
+        }
     }
 }

@@ -14,7 +14,7 @@ namespace Core.Workouts.Tests
         [Fact]
         public void MockDuration_SpreadsTheMinutesOverTheSegments_OnlyWhileSwitchedOn()
         {
-            var data = new TrainingData();
+            using var data = new TrainingData();
             var segments = new[] { 600, 300, 600, 300 }.Select((d, i) => new DBZoneWorkoutSegment
             {
                 SegmentId = 900 + i, Id = 900 + i, ZoneWorkoutId = 9, ZoneWorkoutTemplateId = 9, Sequence = i + 1,

@@ -12,7 +12,7 @@ namespace Core.Workouts.Tests
         [Fact]
         public void TrackedSets_AreStoredAsActivity_AndTheRecapListsOnlyCompletedSets()
         {
-            var data = new TrainingData();
+            using var data = new TrainingData();
             var started = data.Manager.StartWorkout(1);
             Assert.True(data.Manager.IsWorkoutStarted(1));
 

@@ -19,7 +19,7 @@ namespace Core.Workouts.Tests
     /// A small training catalogue, as the server sends it, stored through WorkoutDbService in a
     /// SQLite file of its own; and a data manager over it for a signed-in member.
     /// </summary>
-    public sealed class TrainingData : IMembershipService
+    public sealed class TrainingData : IMembershipService, IDisposable
     {
         const string Exercises = @"[
  {'Id':1001,'Name':'Push-up','Tags':[{'Type':'Muscle Group','Value':'Chest, Arms'},{'Type':'Equipment','Value':'Bodyweight'}],'Media':[],'Steps':[]},
@@ -45,6 +45,8 @@ namespace Core.Workouts.Tests
             Db.AddWorkouts(JsonConvert.DeserializeObject<List<Net.Workout.Workout>>(Workouts));
             Manager = new WorkoutDataManager(null, Db, this, null, null, null);
         }
+
+        public void Dispose() => File.Delete(Path);
 
         public IMember CurrentMember { get; } = new DBMember
         {

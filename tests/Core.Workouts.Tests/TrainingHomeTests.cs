@@ -11,7 +11,7 @@ namespace Core.Workouts.Tests
         [Fact]
         public void AnUnfinishedStrengthWorkout_IsOfferedToContinue_AndDecliningCancelsIt()
         {
-            var data = new TrainingData();
+            using var data = new TrainingData();
             Mvx.RegisterSingleton<IWorkoutDataManager>(data.Manager);
             var started = data.Manager.StartWorkout(3);
 

@@ -13,7 +13,7 @@ namespace Core.Workouts.Tests
         [Fact]
         public async Task StrengthFilters_AreBuiltFromTags_AndCombineOrWithinAGroupAndAcrossGroups()
         {
-            var data = new TrainingData();
+            using var data = new TrainingData();
 
             var filters = await data.Manager.GetWorkoutFilters(WorkoutRequestType.Strength);
             string Items(WorkoutFilter type) => string.Join(" ", filters.Single(f => f.Type == (int)type)

@@ -12,12 +12,22 @@ namespace Droid.Tests
     /// Job 29: the rating service counts one launch per request, per build, in the shared preferences (through
     /// the app's QA subclass, whose build comes from the QA settings).
     /// </summary>
-    public class RatingRequestTests
+    public class RatingRequestTests : IDisposable
     {
+        private readonly string _folder = Path.Combine(Path.GetTempPath(), "rating-" + Guid.NewGuid().ToString("N"));
+
+        public void Dispose()
+        {
+            if (Directory.Exists(_folder))
+            {
+                Directory.Delete(_folder, true);
+            }
+        }
+
         [Fact]
         public void EachRequestCountsALaunch_ANewerBuildCountsAgainFromOne_AnOlderBuildNeitherCountsNorResets()
         {
-            Host.DataFolder = Path.Combine(Path.GetTempPath(), "rating-" + Guid.NewGuid().ToString("N"));
+            Host.DataFolder = _folder;
             MvxSimpleIoCContainer.Initialize();
             var service = new RequestRatingServiceAndroidMock();
             service.SetMockedCurrentAppBuild(5, false);
