@@ -1,6 +1,6 @@
 // Stands in for MvvmCross.Binding.Droid.BindingContext: IMvxAndroidBindingContext and
-// MvxAndroidBindingContext (a binding context that inflates layouts for its owner; the layouts carry
-// no bindings, the views bind in code), MvxAndroidBindingContextHelpers.Current (the context
+// MvxAndroidBindingContext (a binding context that inflates layouts for its owner and binds the
+// views they make by their MvxBind attributes), MvxAndroidBindingContextHelpers.Current (the context
 // inflating right now, for views the inflater makes that want their owner's context) and the
 // BindingInflate extensions; and for MvvmCross.Binding.Droid.Views.IMvxLayoutInflaterHolder and
 // MvxSimpleLayoutInflaterHolder, which give a binding context its inflater.
@@ -9,6 +9,7 @@ using System.Collections.Generic;
 using Android.Content;
 using Android.Views;
 using MvvmCross.Binding.BindingContext;
+using MvvmCross.Binding.Droid.Binders;
 using MvvmCross.Binding.Droid.Views;
 
 namespace MvvmCross.Binding.Droid.BindingContext
@@ -41,12 +42,18 @@ namespace MvvmCross.Binding.Droid.BindingContext
         }
 
         /// <summary>
-        /// The holder's inflater, else the context's; views made meanwhile find this context through
+        /// The holder's inflater, else the context's, given the factory that binds each view it makes;
+        /// views made meanwhile find this context (to bind in) through
         /// MvxAndroidBindingContextHelpers.Current.
         /// </summary>
         public virtual View BindingInflate(int resourceId, ViewGroup viewGroup, bool attachToRoot)
         {
             var inflater = LayoutInflaterHolder?.LayoutInflater ?? LayoutInflater.From(_droidContext);
+            if (!(inflater.Factory2 is MvxBindingLayoutInflaterFactory))
+            {
+                inflater.Factory2 = new MvxBindingLayoutInflaterFactory(inflater);
+            }
+
             using (MvxAndroidBindingContextHelpers.Push(this))
             {
                 return inflater.Inflate(resourceId, viewGroup, attachToRoot);

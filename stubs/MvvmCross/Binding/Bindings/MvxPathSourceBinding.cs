@@ -29,7 +29,7 @@ namespace MvvmCross.Binding.Bindings
         public event EventHandler Changed;
 
         /// <summary>
-        /// False when an object along the path is null or lacks the property.
+        /// False when an object along the path is null, lacks the property or its getter throws.
         /// </summary>
         public bool TryGetValue(out object value)
         {
@@ -37,13 +37,20 @@ namespace MvvmCross.Binding.Bindings
             foreach (var step in _steps)
             {
                 var property = value == null ? null : FindProperty(value.GetType(), step);
+                try
+                {
+                    value = property?.GetValue(value);
+                }
+                catch (TargetInvocationException)
+                {
+                    property = null;
+                }
+
                 if (property == null)
                 {
                     value = null;
                     return false;
                 }
-
-                value = property.GetValue(value);
             }
 
             return _source != null;
@@ -72,14 +79,15 @@ namespace MvvmCross.Binding.Bindings
         private void Listen()
         {
             object current = _source;
-            foreach (var step in _steps)
+            for (var i = 0; i < _steps.Length; i++)
             {
                 if (current is INotifyPropertyChanged notifying)
                 {
-                    _subscriptions.Add(new MvxNamedNotifyPropertyChangedEventSubscription<object>(notifying, step, OnStepChanged));
+                    _subscriptions.Add(new MvxNamedNotifyPropertyChangedEventSubscription<object>(notifying, _steps[i], OnStepChanged));
                 }
 
-                var property = current == null ? null : FindProperty(current.GetType(), step);
+                // The last step's value is only read by TryGetValue, whose read may fail.
+                var property = current == null || i == _steps.Length - 1 ? null : FindProperty(current.GetType(), _steps[i]);
                 current = property?.GetValue(current);
             }
         }

@@ -1,6 +1,7 @@
 // Stands in for MvvmCross.Binding.Bindings.Target.Construction.IMvxTargetBindingFactoryRegistry, its
 // RegisterCustomBindingFactory extension and the registry itself: custom target bindings by name for
-// a target type (and the types derived from it); any other name binds the target's property of that name.
+// a target type (and the types derived from it); any other name binds the target's property of that name,
+// or its EventHandler event of that name to a command.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -61,9 +62,14 @@ namespace MvvmCross.Binding.Bindings.Target.Construction
             }
 
             var property = MvxPathSourceBinding.FindProperty(targetType, targetName);
+            var targetEvent = targetType.GetEvent(targetName);
             if (property != null && property.CanWrite)
             {
                 binding = new MvxPropertyInfoTargetBinding(target, property);
+            }
+            else if (targetEvent?.EventHandlerType == typeof(EventHandler))
+            {
+                binding = new MvxEventHandlerEventInfoTargetBinding(target, targetEvent);
             }
 
             return binding != null;
