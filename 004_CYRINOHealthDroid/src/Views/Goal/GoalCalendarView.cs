@@ -43,8 +43,6 @@ namespace CYRINO.Health.Droid.Views.Goal
             _monthPager = rootView.FindViewById<BindableViewPager>(Resource.Id.monthPager);
             _monthAdapter = new GoalCalendarMonthPageAdapter(Context, (IMvxAndroidBindingContext)BindingContext);
             _monthAdapter.DayClick += _monthAdapter_DayClick;
-            _monthAdapter.ItemTemplateId = Resource.Layout.goalcalendar_monthpager_pageitem;
-            _monthAdapter.ItemsSource = ViewModel.Items;
             _monthPager.Adapter = _monthAdapter;
             // Keeps up to five month pages on each side alive, so paging nearby months does not
             // rebuild their day grids.

@@ -32,7 +32,6 @@ namespace CYRINO.Health.Droid.Views.Programs
 
             _pager = _view.FindViewById<BindableViewPager>(Resource.Id.pager);
             _pager.Adapter = new SessionsProgressTabAdapter(Activity, BindingContext);
-            _pager.ItemsSource = ViewModel.Tabs;
             _tabsView = _view.FindViewById<TabLayout>(Resource.Id.tabs);
             // Binding the tabs after the adapter is set lets the tab strip build its titles from
             // the pager's pages.

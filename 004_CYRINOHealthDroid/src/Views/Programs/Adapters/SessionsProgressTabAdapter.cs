@@ -35,7 +35,6 @@ namespace CYRINO.Health.Droid.Views.Programs.Adapters
                 var recyclerView = view.FindViewById<MvxRecyclerViewX>(Resource.Id.sessions_list_recycler_view);
                 recyclerView.SetLayoutManager(new LinearLayoutManager(Context));
                 recyclerView.Adapter = new SessionItemsAdapter(BindingContext);
-                recyclerView.ItemsSource = ((SessionsTabViewModel)source).Items;
             }
             else if (source is CollectionTabViewModel)
             {

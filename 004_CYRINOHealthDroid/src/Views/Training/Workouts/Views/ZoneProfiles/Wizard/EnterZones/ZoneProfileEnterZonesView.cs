@@ -44,7 +44,6 @@ namespace CYRINO.Health.Droid.Views.Training.Workouts.Views.ZoneProfiles.Wizard.
             // The adapter picks a layout per row position, so the list has to use this adapter and
             // not a default MvxAdapter.
             listView.Adapter = new EnterProfileZonesListViewAdapter(Context, BindingContext);
-            listView.ItemsSource = ViewModel.Items;
         }
 
         /// <summary>
