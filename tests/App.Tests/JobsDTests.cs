@@ -30,8 +30,8 @@ namespace App.Tests
         public void ACustomBehaviourGoalIsSetFromTheWeekTask_AfterACancelAndATooLongText()
         {
             var s = RunInProgram(0, "in Tabs[0]", "do OpenWeekDetailsCommand Items[0]", "do ClickOnTaskCommand Tasks[4]", "do SelectCommand Items[0]", "tap Button2",
-                "do SelectCommand Items[2]", "set GoalText Walk to work every day and take the stairs at the office every time",
-                "set GoalText Walk to work three days this week", "do SaveCommand", "tap Button1", "do ButtonCommand", "back", "in Tabs[0]", "do OpenWeekDetailsCommand Items[0]");
+                "do SelectCommand Items[2]", "tap save_goal_button", "set GoalText Walk to work every day and take the stairs at the office every time",
+                "set GoalText Walk to work three days this week", "tap save_goal_button", "tap Button1", "do ButtonCommand", "back", "in Tabs[0]", "do OpenWeekDetailsCommand Items[0]");
             Assert.Contains("fragment: BehaviourGoalSelectionView  BehaviorGoalSelectionViewModel", s[3]);
             Assert.Contains("ReasonText=\"Movement after meals helps digestion\"", s[3]);
             Assert.Contains("ReasonText=\"Hydration keeps energy up\"", s[3]);
@@ -40,14 +40,15 @@ namespace App.Tests
             Assert.Contains("fragment: BehaviourGoalSelectionView", s[5]);
             Assert.DoesNotContain("dialog:", s[5]);
             Assert.Contains("fragment: CreateBehaviourGoalView  CreateBehaviorGoalViewModel", s[6]);
-            Assert.Contains("IsSaveButtonActive = False", s[7]);
-            Assert.Contains("IsSaveButtonActive = True", s[8]);
-            Assert.Contains("fragment: WeekDetailsView  WeekDetailsViewModel", s[10]);
-            Assert.Contains("dialog: GoalSetConfirmationView  GoalSetConfirmationViewModel", s[10]);
-            Assert.Contains("Text = \"Walk to work three days this week\"", s[10]);
-            Assert.DoesNotContain("CreateBehaviourGoalView", s[10]);
-            Assert.Contains("WeeklyProgress = \"1/6 complete\"", s[14]);
-            Assert.Contains("TaskListItemSetWeekGoalViewModel { IsDailyTaskCompleted=True", s[14]);
+            Assert.Contains("save_goal_button is not enabled\nactivity: RootNavigationView  RootNavigationViewModel\nfragment: CreateBehaviourGoalView", s[7]);
+            Assert.Contains("IsSaveButtonActive = False", s[8]);
+            Assert.Contains("IsSaveButtonActive = True", s[9]);
+            Assert.Contains("fragment: WeekDetailsView  WeekDetailsViewModel", s[11]);
+            Assert.Contains("dialog: GoalSetConfirmationView  GoalSetConfirmationViewModel", s[11]);
+            Assert.Contains("Text = \"Walk to work three days this week\"", s[11]);
+            Assert.DoesNotContain("CreateBehaviourGoalView", s[11]);
+            Assert.Contains("WeeklyProgress = \"1/6 complete\"", s[15]);
+            Assert.Contains("TaskListItemSetWeekGoalViewModel { IsDailyTaskCompleted=True", s[15]);
         }
 
         [Fact]

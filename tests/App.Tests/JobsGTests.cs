@@ -27,12 +27,14 @@ namespace App.Tests
             var screens = _app.Run(_app.NewDataFolder(), Login.Concat(CardioWorkout).Concat(new[]
             {
                 "do SelectZoneProfileCommand", "do CreateProfileCommand", "do GuideMeCommand", "do GuideMeCommand", "back",
-                "do GuideMeCommand", "set EnteredAge 0", "do IsBeginnerCommand", "set EnteredAge 40", "do NextCommand", "do NextCommand",
-                "set Name Age Forty", "do FinishCommand", "in Profiles[1]", "do SelectCommand"
+                "do GuideMeCommand", "set EnteredAge 0", "do IsBeginnerCommand", "tap btnNext", "set EnteredAge 40", "do NextCommand", "do NextCommand",
+                "tap btn_finish", "set Name Age Forty", "do FinishCommand", "in Profiles[1]", "do SelectCommand"
             }).ToArray());
             Assert.Contains("fragment: ZoneProfileWizardStepTwoView", After(screens, "back"));
             Assert.Contains("CanProceed = False", After(screens, "do IsBeginnerCommand"));
+            Assert.Contains("btnNext is not enabled\nactivity: RootNavigationView  RootNavigationViewModel\nfragment: ZoneProfileEnterAgeView", After(screens, "tap btnNext"));
             Assert.Contains("CanProceed = True", After(screens, "set EnteredAge 40"));
+            Assert.Contains("btn_finish is not enabled\nactivity: RootNavigationView  RootNavigationViewModel\nfragment: ZoneProfileSaveView", After(screens, "tap btn_finish"));
             Assert.Contains("fragment: ZoneProfileSaveView", After(screens, "set Name Age Forty"));
             var overview = After(screens, "do FinishCommand");
             Assert.Contains("fragment: ZoneProfilesOverviewView", overview);
@@ -48,7 +50,7 @@ namespace App.Tests
         {
             var screens = _app.Run(_app.NewDataFolder(), Login.Concat(CardioWorkout).Concat(new[]
             {
-                "do SelectZoneProfileCommand", "do CreateProfileCommand", "do ReadyToEnterCommand", "tap btnEnter", "tap btnHide",
+                "do SelectZoneProfileCommand", "do CreateProfileCommand", "do ReadyToEnterCommand", "tap btnEnter", "tap btnHide", "tap btnNext",
                 "tap btnEnter", "tap ibNext", "tap ibNext", "tap ibNext", "tap ibNext", "tap btnHide", "tap btnNext",
                 "set Name My Own", "do FinishCommand", "in Profiles[1]", "do SelectCommand",
                 "do SelectZoneProfileCommand", "in Profiles[1]", "do ViewCommand"
@@ -58,6 +60,7 @@ namespace App.Tests
             Assert.Contains("Number=5, HighEnd=170, BottomEnd=161", hidden[0]);
             Assert.Contains("Number=4, HighEnd=160, BottomEnd=0", hidden[0]);
             Assert.Contains("CanProceed = False", hidden[0]);
+            Assert.Contains("btnNext is not enabled\nactivity: RootNavigationView  RootNavigationViewModel\nfragment: ZoneProfileEnterZonesView", screens.First(s => s.StartsWith("tap btnNext\n")));
             // The arrows walk down to zone 1, each zone entered under the one above it.
             Assert.Contains("Number=1, HighEnd=154, BottomEnd=153", hidden[1]);
             Assert.Contains("CanProceed = True", hidden[1]);
