@@ -1,7 +1,8 @@
 // Stands in for MvvmCross.Binding.Droid.Views.IMvxAdapter, MvxAdapter, IMvxAdapterWithChangedEvent and
 // MvxAdapterWithChangedEvent: a list adapter over a bindable ItemsSource (followed while it is an
 // INotifyCollectionChanged); each row is an MvxListItemView holding the item template, whose data
-// context is the item, reused for a row of the same template.
+// context is the item, reused for a row of the same template; without a template a row is a text
+// view showing the item.
 using System;
 using System.Collections;
 using System.Collections.Specialized;
@@ -137,6 +138,11 @@ namespace MvvmCross.Binding.Droid.Views
 
         protected virtual View GetBindableView(View convertView, object dataContext, ViewGroup parent, int templateId)
         {
+            if (templateId == 0)
+            {
+                return new TextView(Context) { Text = dataContext?.ToString() };
+            }
+
             var view = convertView as IMvxListItemView;
             if (view != null && view.TemplateId == templateId)
             {
