@@ -8,6 +8,7 @@ using Android.OS;
 using Android.Runtime;
 using Android.Util;
 using Android.Views;
+using Android.Widget;
 
 namespace Android.Support.V4.App
 {
@@ -40,8 +41,13 @@ namespace Android.Support.V4.App
 
         public FragmentTransaction BeginTransaction() => new FragmentTransaction(this);
 
+        // By container id (a fragment shown, else one a back stack entry keeps); a frame that holds the
+        // frames fragments go into answers with the fragment shown last in any of them.
         public Fragment FindFragmentById(int id) =>
-            added.LastOrDefault(f => f.Id == id) ?? backStack.SelectMany(t => t.Fragments).LastOrDefault(f => f.Id == id);
+            added.LastOrDefault(f => f.Id == id) ?? backStack.SelectMany(t => t.Fragments).LastOrDefault(f => f.Id == id)
+            ?? added.LastOrDefault(f => Within(f.View?.Parent as View, id));
+
+        static bool Within(View view, int id) => view != null && (view.Id == id || Within(view.Parent as View, id));
 
         public Fragment FindFragmentByTag(string tag) =>
             added.LastOrDefault(f => f.Tag == tag) ?? backStack.SelectMany(t => t.Fragments).LastOrDefault(f => f.Tag == tag);
@@ -162,7 +168,16 @@ namespace Android.Support.V4.App
                 activity?.InvalidateOptionsMenu();
         }
 
-        internal IEnumerable<Fragment> InContainer(int containerId) => added.Where(f => f.ContainerId == containerId).ToList();
+        // What a replace into the container takes out: the fragments in it and, where frames stand stacked
+        // in one frame (one place on the screen under several ids), those in the frames beside it.
+        internal IEnumerable<Fragment> InContainer(int containerId)
+        {
+            var place = Container(containerId)?.Parent as FrameLayout;
+            return added.Where(f => f.ContainerId == containerId || place != null && f.View?.Parent is FrameLayout frame && frame.Parent == place).ToList();
+        }
+
+        ViewGroup Container(int containerId) =>
+            containerId == 0 ? null : (parent == null ? activity.FindViewById(containerId) : parent.View?.FindViewById(containerId)) as ViewGroup;
 
         // Moves every added fragment to the state of the activity or parent fragment.
         internal void MoveToState(int newState)
@@ -184,7 +199,7 @@ namespace Android.Support.V4.App
             if (f.State < Fragment.ActivityCreated && target >= Fragment.ActivityCreated)
             {
                 f.BeforeCreateView();
-                var container = f.ContainerId == 0 ? null : (parent == null ? activity.FindViewById(f.ContainerId) : parent.View?.FindViewById(f.ContainerId)) as ViewGroup;
+                var container = Container(f.ContainerId);
                 if (f.ContainerId != 0 && container == null)
                     throw new InvalidOperationException($"No view found for id 0x{f.ContainerId:x} ({Host.ResourceName("id", f.ContainerId)}) for fragment {f.GetType().Name}");
                 f.View = f.OnCreateView(LayoutInflater.From(activity), container, null);

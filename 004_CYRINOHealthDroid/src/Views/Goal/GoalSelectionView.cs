@@ -6,7 +6,7 @@ using CYRINO.Health.Droid.Views.Main.Abstractions;
 namespace CYRINO.Health.Droid.Views.Goal
 {
     [MvxFragmentX(typeof(Core.Modules.Main.ViewModels.Home.RootNavigationViewModel),
-        Resource.Id.mainContent, true,
+        Resource.Id.container, true,
         Resource.Animation.fragment_slide_left_enter,
         Resource.Animation.fragment_slide_left_exit,
         Resource.Animation.fragment_slide_left_enter,
