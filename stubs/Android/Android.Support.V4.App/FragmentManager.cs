@@ -23,7 +23,6 @@ namespace Android.Support.V4.App
         readonly List<Fragment> added = new List<Fragment>();
         readonly List<FragmentTransaction> backStack = new List<FragmentTransaction>();
         readonly List<Action> pending = new List<Action>();
-        readonly List<IOnBackStackChangedListener> listeners = new List<IOnBackStackChangedListener>();
         int state;
 
         internal FragmentManager(FragmentActivity activity, Fragment parent)
@@ -51,10 +50,6 @@ namespace Android.Support.V4.App
 
         public Fragment FindFragmentByTag(string tag) =>
             added.LastOrDefault(f => f.Tag == tag) ?? backStack.SelectMany(t => t.Fragments).LastOrDefault(f => f.Tag == tag);
-
-        public void AddOnBackStackChangedListener(IOnBackStackChangedListener listener) => listeners.Add(listener);
-        public void RemoveOnBackStackChangedListener(IOnBackStackChangedListener listener) => listeners.Remove(listener);
-        public event EventHandler BackStackChanged;
 
         internal void Enqueue(Action work)
         {
@@ -108,7 +103,6 @@ namespace Android.Support.V4.App
                 backStack.RemoveAt(backStack.Count - 1);
                 transaction.Undo();
             }
-            BackStackChangedNow();
             return true;
         }
 
@@ -116,17 +110,7 @@ namespace Android.Support.V4.App
         {
             transaction.Do();
             if (transaction.AddedToBackStack)
-            {
                 backStack.Add(transaction);
-                BackStackChangedNow();
-            }
-        }
-
-        void BackStackChangedNow()
-        {
-            foreach (var listener in listeners.ToArray())
-                listener.OnBackStackChanged();
-            BackStackChanged?.Invoke(this, EventArgs.Empty);
         }
 
         internal void Add(Fragment fragment, int containerId, string tag, int minimumState = 0)
@@ -263,11 +247,6 @@ namespace Android.Support.V4.App
             return fragment.View;
         }
 
-        public interface IOnBackStackChangedListener : IJavaObject
-        {
-            void OnBackStackChanged();
-        }
-
         public interface IBackStackEntry : IJavaObject
         {
             string Name { get; }
@@ -302,7 +281,6 @@ namespace Android.Support.V4.App
         public FragmentTransaction SetCustomAnimations(int enter, int exit) => this;
         public FragmentTransaction SetCustomAnimations(int enter, int exit, int popEnter, int popExit) => this;
         public FragmentTransaction SetTransition(int transit) => this;
-        public FragmentTransaction SetReorderingAllowed(bool reorderingAllowed) => this;
         public FragmentTransaction AddSharedElement(View sharedElement, string name) { hasSharedElements = true; return this; }
         bool hasSharedElements;
 
@@ -323,8 +301,6 @@ namespace Android.Support.V4.App
             manager.Enqueue(() => manager.Commit(this));
             return Id;
         }
-
-        public void CommitNow() => CommitNowAllowingStateLoss();
 
         public void CommitNowAllowingStateLoss()
         {
