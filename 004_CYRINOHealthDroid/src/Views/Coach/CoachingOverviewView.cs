@@ -66,7 +66,7 @@ namespace CYRINO.Health.Droid.Views.Coach
         {
             this.AnimateCloseIconOut();
             await System.Threading.Tasks.Task.Delay(AnimationDuration);
-            this.ViewModel.DismissButtonCommand.Execute(null);
+            this.ViewModel.DismissButtonCommand.Execute();
         }
 
         private void AnimateCloseIconOut()

@@ -245,7 +245,7 @@ namespace CYRINO.Health.Droid.Views.Programs
 				case Core.Modules.Programs.Enums.ProgramStatus.Enrolled:
 				{
 					StopPlaybackAndRestoreOrientation();
-					ViewModel.StartProgramCommand.Execute(null);
+					ViewModel.StartProgramCommand.Execute();
 					return;
 				}
 			}

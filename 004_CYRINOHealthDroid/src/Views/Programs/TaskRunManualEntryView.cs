@@ -67,7 +67,7 @@ namespace CYRINO.Health.Droid.Views.Programs
         {
             if (item.ItemId == Resource.Id.save_menu_item)
             {
-                ViewModel.SaveCommand?.Execute(null);
+                ViewModel.SaveCommand?.Execute();
                 return true;
             }
             return base.OnOptionsItemSelected(item);

@@ -31,7 +31,7 @@ namespace CYRINO.Health.Droid.Views.Video
         {
             if (item.ItemId == Resource.Id.action_filter)
             {
-                ViewModel.FilterCommand.Execute(null);
+                ViewModel.FilterCommand.Execute();
 
                 return true;
             }

@@ -32,13 +32,13 @@ namespace CYRINO.Health.Droid.Views.Video
         {
             if (item.ItemId == Resource.Id.action_repeat)
             {
-                ViewModel.RepeatCommand.Execute(null);
+                ViewModel.RepeatCommand.Execute();
 
                 return true;
             }
             if (item.ItemId == Resource.Id.action_view_history)
             {
-                ViewModel.ViewHistoryCommand.Execute(null);
+                ViewModel.ViewHistoryCommand.Execute();
 
                 return true;
             }
@@ -46,7 +46,7 @@ namespace CYRINO.Health.Droid.Views.Video
             // the base fragment's default back handling.
             if (item.ItemId == Android.Resource.Id.Home)
             {
-                ViewModel.OnBackPressedCommand.Execute(null);
+                ViewModel.OnBackPressedCommand.Execute();
 
                 return true;
             }

@@ -460,7 +460,7 @@ namespace CYRINO.Health.Droid.Views.Video
             // closes.
             if (IsVideoAlreadyStarted)
             {
-                ViewModel.EndWorkoutCommand.Execute(null);
+                ViewModel.EndWorkoutCommand.Execute();
             }
             else
             {
@@ -504,7 +504,7 @@ namespace CYRINO.Health.Droid.Views.Video
 
         private void StopPlayingAndGoOnPreviousScreen()
         {
-            ViewModel.CloseCommand.Execute(null);
+            ViewModel.CloseCommand.Execute();
         }
 
         /// <summary>

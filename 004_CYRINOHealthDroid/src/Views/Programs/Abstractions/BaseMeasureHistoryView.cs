@@ -38,8 +38,8 @@ namespace CYRINO.Health.Droid.Views.Programs.Abstractions
             {
                 // Menu entry shows info; the keyboard is hidden through the focused view, which
                 // must exist for this call.
-                ViewModel.ShowInfoCommand.Execute(null);
-                UIHelper.HideKeyboard(CurrentFocus);
+                ViewModel.ShowInfoCommand.Execute();
+                CurrentFocus.HideKeyboard();
                 return true;
             }
 
@@ -52,7 +52,7 @@ namespace CYRINO.Health.Droid.Views.Programs.Abstractions
         public override void OnBackPressed()
         {
             ViewModel.OnBackPressed();
-            UIHelper.HideKeyboard(CurrentFocus);
+            CurrentFocus.HideKeyboard();
         }
     }
 }

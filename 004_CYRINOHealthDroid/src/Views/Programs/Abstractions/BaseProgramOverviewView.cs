@@ -78,7 +78,7 @@ namespace CYRINO.Health.Droid.Views.Programs.Abstractions
                     // The command is posted to the focused view's queue so it runs after the menu
                     // event finishes; this needs a focused view.
                     Activity.CurrentFocus.Post(() =>
-                    ViewModel.ContactCoachCommand.Execute(null));
+                    ViewModel.ContactCoachCommand.Execute());
                     return true;
             }
 

@@ -50,7 +50,7 @@ namespace CYRINO.Health.Droid.Views.Training.Workouts.Views
             // The command is deferred until the material touch feedback on the tapped cell has
             // played.
             await Helpers.Animations.DelayCommandInOrderMaterialAnimationToPlay(sender);
-            this.ViewModel?.ShowFrequencies?.Execute(null);
+            this.ViewModel?.ShowFrequencies?.Execute();
             // If the command throws, the flag stays set and both cells ignore taps from then on.
             _cellInAnimation = false;
         }
@@ -64,7 +64,7 @@ namespace CYRINO.Health.Droid.Views.Training.Workouts.Views
 
             _cellInAnimation = true;
             await Helpers.Animations.DelayCommandInOrderMaterialAnimationToPlay(sender);
-            this.ViewModel?.ShowTypes?.Execute(null);
+            this.ViewModel?.ShowTypes?.Execute();
             _cellInAnimation = false;
         }
     }

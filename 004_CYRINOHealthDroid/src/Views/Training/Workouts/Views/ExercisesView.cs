@@ -47,7 +47,7 @@ namespace CYRINO.Health.Droid.Views.Training.Workouts.Views
             //To play the button animation 
             await Task.Delay(100);
 
-            this.ViewModel.FilterCommand.Execute(null);
+            this.ViewModel.FilterCommand.Execute();
         }
 
         public override void OnDestroyView()

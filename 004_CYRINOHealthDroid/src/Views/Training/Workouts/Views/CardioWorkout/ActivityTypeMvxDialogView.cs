@@ -29,9 +29,9 @@ namespace CYRINO.Health.Droid.Views.Training.Workouts.Views.CardioWorkout
             // when the builder is set up.
             var viewModel = ViewModel;
             builder.SetPositiveButton(Core.Modules.Workouts.ViewModels.Workouts.CardioWorkout.ActivityTypeRecource.PositiveText,
-                (sender, args) => { viewModel.SaveCommand.Execute(null); });
+                (sender, args) => { viewModel.SaveCommand.Execute(); });
             builder.SetNegativeButton(Core.Modules.Workouts.ViewModels.Workouts.CardioWorkout.ActivityTypeRecource.NegativeText,
-                (sender, args) => { viewModel.CancelCommand.Execute(null); });
+                (sender, args) => { viewModel.CancelCommand.Execute(); });
             builder.SetTitle(Core.Modules.Workouts.ViewModels.Workouts.CardioWorkout.ActivityTypeRecource.Title);
 
             return builder;

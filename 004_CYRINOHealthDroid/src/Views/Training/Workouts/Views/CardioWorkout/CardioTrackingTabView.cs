@@ -107,7 +107,7 @@ namespace CYRINO.Health.Droid.Views.Training.Workouts.Views.CardioWorkout
             // Null is checked here, but the next condition reads ViewModel without a check.
             if (ViewModel != null)
             {
-                ViewModel.RunInForegroundModeCommand.Execute(null);
+                ViewModel.RunInForegroundModeCommand.Execute();
             }
             if (ViewModel.ShouldKeepScreenOn)
             {
@@ -121,7 +121,7 @@ namespace CYRINO.Health.Droid.Views.Training.Workouts.Views.CardioWorkout
             Activity.Window.ClearFlags(WindowManagerFlags.KeepScreenOn);
             if (ViewModel != null)
             {
-                ViewModel.RunInBackgroundModeCommand.Execute(null);
+                ViewModel.RunInBackgroundModeCommand.Execute();
             }
         }
 
@@ -145,7 +145,7 @@ namespace CYRINO.Health.Droid.Views.Training.Workouts.Views.CardioWorkout
 
         protected void OnSettingsClick()
         {
-            ViewModel.ShowSettings.Execute(null);
+            ViewModel.ShowSettings.Execute();
         }
     }
 }

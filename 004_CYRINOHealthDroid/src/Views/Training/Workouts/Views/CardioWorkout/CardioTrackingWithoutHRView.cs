@@ -114,7 +114,7 @@ namespace CYRINO.Health.Droid.Views.Training.Workouts.Views.CardioWorkout
             Activity.Window.ClearFlags(WindowManagerFlags.KeepScreenOn);
             if (ViewModel != null)
             {
-                ViewModel.RunInBackgroundModeCommand.Execute(null);
+                ViewModel.RunInBackgroundModeCommand.Execute();
             }
         }
 

@@ -158,7 +158,7 @@ namespace CYRINO.Health.Droid.Views.Training.Workouts.Views.CardioWorkout
             // progress is not run again.
             if (!ViewModel.ShowBlockingLoader)
             {
-                ViewModel?.FavoriteCommand?.Execute(null);
+                ViewModel?.FavoriteCommand?.Execute();
             }
         }
 
@@ -170,7 +170,7 @@ namespace CYRINO.Health.Droid.Views.Training.Workouts.Views.CardioWorkout
             // Pairing external devices is gated on location permission.
             if (CheckAndRequestForLocationPermissions(DEVICE_REQUEST_CODE, null, DeclinedRationaleMessage))
             {
-                ViewModel?.ExternalDevicesCommand.Execute(null);
+                ViewModel?.ExternalDevicesCommand.Execute();
             }
         }
 
@@ -178,21 +178,21 @@ namespace CYRINO.Health.Droid.Views.Training.Workouts.Views.CardioWorkout
         {
             await Animations.DelayCommandInOrderMaterialAnimationToPlay(sender);
 
-            ViewModel?.SelectZoneProfileCommand?.Execute(null);
+            ViewModel?.SelectZoneProfileCommand?.Execute();
         }
 
         async void LlGeneralSettings_Click(object sender, EventArgs e)
         {
             await Animations.DelayCommandInOrderMaterialAnimationToPlay(sender);
 
-            ViewModel?.GeneralSettingsCommand?.Execute(null);
+            ViewModel?.GeneralSettingsCommand?.Execute();
         }
 
         async void RlActivityType_Click(object sender, EventArgs e)
         {
             await Animations.DelayCommandInOrderMaterialAnimationToPlay(sender);
 
-            ViewModel?.SelectActivityCommand?.Execute(null);
+            ViewModel?.SelectActivityCommand?.Execute();
         }
 
         async void BtnStartWorkout_Click(object sender, EventArgs e)
@@ -209,7 +209,7 @@ namespace CYRINO.Health.Droid.Views.Training.Workouts.Views.CardioWorkout
                     ViewModel.IsTrackRouteOn = false;
                 }
 
-                ViewModel?.StartWorkoutCommand?.Execute(null);
+                ViewModel?.StartWorkoutCommand?.Execute();
             }
         }
 

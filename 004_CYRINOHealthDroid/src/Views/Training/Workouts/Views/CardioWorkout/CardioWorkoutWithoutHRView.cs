@@ -157,7 +157,7 @@ namespace CYRINO.Health.Droid.Views.Training.Workouts.Views.CardioWorkout
         {
             if (!ViewModel.ShowBlockingLoader)
             {
-                ViewModel?.FavoriteCommand?.Execute(null);
+                ViewModel?.FavoriteCommand?.Execute();
             }
         }
 
@@ -173,7 +173,7 @@ namespace CYRINO.Health.Droid.Views.Training.Workouts.Views.CardioWorkout
                 // the workout is not started.
                 if (locationManager.IsProviderEnabled(LocationManager.GpsProvider))
                 {
-                    ViewModel?.StartWorkoutCommand?.Execute(null);
+                    ViewModel?.StartWorkoutCommand?.Execute();
                 }
                 else
                 {

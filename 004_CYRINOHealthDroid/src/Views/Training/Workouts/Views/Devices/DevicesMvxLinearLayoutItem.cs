@@ -28,7 +28,7 @@ namespace CYRINO.Health.Droid.Views.Training.Workouts.Views.Devices
             isBusy = true;
 
             await Animations.DelayCommandInOrderMaterialAnimationToPlay(this);
-            model?.Select?.Execute(null);
+            model?.Select?.Execute();
             // A shorter 300 ms lock than the list rows use, so selecting several devices stays
             // quick.
             await Task.Delay(300);

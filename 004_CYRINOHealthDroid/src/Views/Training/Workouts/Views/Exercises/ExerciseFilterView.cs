@@ -95,7 +95,7 @@ namespace CYRINO.Health.Droid.Views.Training.Workouts.Views.Exercises
 		{
 			// Waits 100 ms before running the apply command.
 			await Task.Delay(100);
-			ViewModel.ApplyFilterCommand.Execute(null);
+			ViewModel.ApplyFilterCommand.Execute();
 		}
 	}
 }

@@ -32,7 +32,7 @@ namespace CYRINO.Health.Droid.Views.Training.Workouts.Views.Exercises
 			inSelection = true;
 
 			await Animations.DelayCommandInOrderMaterialAnimationToPlay(sender);
-			model?.OpenExerciseCommand?.Execute(null);
+			model?.OpenExerciseCommand?.Execute();
 
 			// Keeps the lock 800 ms after opening, so a double tap opens one exercise screen.
 			await Task.Delay(800);

@@ -38,7 +38,7 @@ namespace CYRINO.Health.Droid.Views.Training.Workouts.Views.TrainingHome
             inSelection = true;
             
 			await Animations.DelayCommandInOrderMaterialAnimationToPlay(llContentHolder);
-			model?.CardCommand?.Execute(null);
+			model?.CardCommand?.Execute();
             // Holds the shared lock 800 ms after the command so repeated taps do not run it again.
             await Task.Delay(800);
             inSelection = false;

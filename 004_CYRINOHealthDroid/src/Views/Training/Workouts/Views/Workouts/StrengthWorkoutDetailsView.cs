@@ -121,7 +121,7 @@ namespace CYRINO.Health.Droid.Views.Training.Workouts.Views.Workouts
 		{
 			// The command waits until the button's press animation has played.
 			await Animations.DelayCommandInOrderMaterialAnimationToPlay(sender);
-			ViewModel?.StartWorkoutCommand?.Execute(null);
+			ViewModel?.StartWorkoutCommand?.Execute();
 		}
 
 		protected void FavoriteButton_Click()
@@ -130,7 +130,7 @@ namespace CYRINO.Health.Droid.Views.Training.Workouts.Views.Workouts
 			// toggled before it is known.
 			if (ViewModel.IsInitialDataLoading) return;
 
-			ViewModel.Favorite.Execute(null);
+			ViewModel.Favorite.Execute();
 		}
 	}
 }

@@ -107,18 +107,18 @@ namespace CYRINO.Health.Droid.Views.Training.Workouts.Views.Workouts.Recap
             {
                 // Commands are posted so they run after the menu selection has been handled, not
                 // inside the callback.
-                View.Post(() => ViewModel.FavoriteCommand.Execute(null));
+                View.Post(() => ViewModel.FavoriteCommand.Execute());
                 return true;
             }
 
             if (item.ItemId == Resource.Id.rootLayoutRepeat)
             {
-                View.Post(() => ViewModel.RepeatCommand.Execute(null));
+                View.Post(() => ViewModel.RepeatCommand.Execute());
                 return true;
             }
             if (item.ItemId == Resource.Id.rootLayoutHistory)
             {
-                View.Post(() => ViewModel.HistoryCommand.Execute(null));
+                View.Post(() => ViewModel.HistoryCommand.Execute());
                 return true;
             }
 

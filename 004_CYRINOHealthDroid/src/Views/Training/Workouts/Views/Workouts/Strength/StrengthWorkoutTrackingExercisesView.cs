@@ -73,7 +73,7 @@ namespace CYRINO.Health.Droid.Views.Training.Workouts.Views.Workouts.Strength
 			// run twice.
 			if (ViewModel.ShowBlockingLoader) return;
 
-			ViewModel.ContinueWorkout.Execute(null);
+			ViewModel.ContinueWorkout.Execute();
 		}
 	}
 }

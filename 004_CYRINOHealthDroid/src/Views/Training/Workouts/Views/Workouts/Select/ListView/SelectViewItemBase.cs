@@ -45,7 +45,7 @@ namespace CYRINO.Health.Droid.Views.Training.Workouts.Views.Workouts.Select.List
             // navigation starts.
             await Animations.DelayCommandInOrderMaterialAnimationToPlay(animateView);
 
-            Model?.CardCommand?.Execute(null);
+            Model?.CardCommand?.Execute();
 
             // Prevent multiple clicks
             await Task.Delay(800);
