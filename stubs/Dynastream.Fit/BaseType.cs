@@ -68,7 +68,7 @@ namespace Dynastream.Fit
 
         /// <summary>
         /// Reads a field: numbers as long (double for floats), strings as their bytes without the
-        /// terminator; invalid values read as null.
+        /// terminator; an invalid value reads as null, except in an array, which the file holds whole.
         /// </summary>
         public static List<object> Read(byte[] buf, int pos, int fieldSize, byte type, bool bigEndian)
         {
@@ -98,7 +98,7 @@ namespace Dynastream.Fit
                     raw |= (ulong)buf[p + (bigEndian ? size - 1 - i : i)] << (8 * i);
                 }
                 int shift = 64 - 8 * size;
-                values.Add(raw == Invalid(type, size) ? null
+                values.Add(raw == Invalid(type, size) && fieldSize == size ? null
                     : (type & 0x1F) == 8 ? BitConverter.Int32BitsToSingle((int)raw)
                     : (type & 0x1F) == 9 ? BitConverter.Int64BitsToDouble((long)raw)
                     : Signed(type) ? ((long)(raw << shift) >> shift)

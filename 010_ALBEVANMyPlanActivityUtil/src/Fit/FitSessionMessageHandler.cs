@@ -44,7 +44,7 @@ namespace ALBEVAN.MyPlan.ActivityUtil.Fit
 
             // Requires a "heart-rate" detail created by earlier hr_zone messages. If the key is
             // absent, the indexer throws.
-            if (sessionMesg.GetTimeInHrZone(1) != null)
+            if (sessionMesg.GetTimeInHrZone(0) != null)
             {
                 var hrDetail = (activity.Details["heart-rate"] as HeartRateDetail);
                 if (hrDetail.Zones.Count == 0)
