@@ -44,7 +44,7 @@ namespace Android.Support.V4.App
         // frames fragments go into answers with the fragment shown last in any of them.
         public Fragment FindFragmentById(int id) =>
             added.LastOrDefault(f => f.Id == id) ?? backStack.SelectMany(t => t.Fragments).LastOrDefault(f => f.Id == id)
-            ?? added.LastOrDefault(f => Within(f.View?.Parent as View, id));
+            ?? added.LastOrDefault(f => Within(Container(f.ContainerId), id));
 
         static bool Within(View view, int id) => view != null && (view.Id == id || Within(view.Parent as View, id));
 
@@ -157,7 +157,7 @@ namespace Android.Support.V4.App
         internal IEnumerable<Fragment> InContainer(int containerId)
         {
             var place = Container(containerId)?.Parent as FrameLayout;
-            return added.Where(f => f.ContainerId == containerId || place != null && f.View?.Parent is FrameLayout frame && frame.Parent == place).ToList();
+            return added.Where(f => f.ContainerId == containerId || place != null && Container(f.ContainerId)?.Parent == place).ToList();
         }
 
         ViewGroup Container(int containerId) =>
