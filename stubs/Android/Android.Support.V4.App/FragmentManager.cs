@@ -8,6 +8,7 @@ using Android.OS;
 using Android.Runtime;
 using Android.Util;
 using Android.Views;
+using Android.Widget;
 
 namespace Android.Support.V4.App
 {
@@ -22,7 +23,6 @@ namespace Android.Support.V4.App
         readonly List<Fragment> added = new List<Fragment>();
         readonly List<FragmentTransaction> backStack = new List<FragmentTransaction>();
         readonly List<Action> pending = new List<Action>();
-        readonly List<IOnBackStackChangedListener> listeners = new List<IOnBackStackChangedListener>();
         int state;
 
         internal FragmentManager(FragmentActivity activity, Fragment parent)
@@ -40,15 +40,16 @@ namespace Android.Support.V4.App
 
         public FragmentTransaction BeginTransaction() => new FragmentTransaction(this);
 
+        // By container id (a fragment shown, else one a back stack entry keeps); a frame that holds the
+        // frames fragments go into answers with the fragment shown last in any of them.
         public Fragment FindFragmentById(int id) =>
-            added.LastOrDefault(f => f.Id == id) ?? backStack.SelectMany(t => t.Fragments).LastOrDefault(f => f.Id == id);
+            added.LastOrDefault(f => f.Id == id) ?? backStack.SelectMany(t => t.Fragments).LastOrDefault(f => f.Id == id)
+            ?? added.LastOrDefault(f => Within(Container(f.ContainerId), id));
+
+        static bool Within(View view, int id) => view != null && (view.Id == id || Within(view.Parent as View, id));
 
         public Fragment FindFragmentByTag(string tag) =>
             added.LastOrDefault(f => f.Tag == tag) ?? backStack.SelectMany(t => t.Fragments).LastOrDefault(f => f.Tag == tag);
-
-        public void AddOnBackStackChangedListener(IOnBackStackChangedListener listener) => listeners.Add(listener);
-        public void RemoveOnBackStackChangedListener(IOnBackStackChangedListener listener) => listeners.Remove(listener);
-        public event EventHandler BackStackChanged;
 
         internal void Enqueue(Action work)
         {
@@ -102,7 +103,6 @@ namespace Android.Support.V4.App
                 backStack.RemoveAt(backStack.Count - 1);
                 transaction.Undo();
             }
-            BackStackChangedNow();
             return true;
         }
 
@@ -110,17 +110,7 @@ namespace Android.Support.V4.App
         {
             transaction.Do();
             if (transaction.AddedToBackStack)
-            {
                 backStack.Add(transaction);
-                BackStackChangedNow();
-            }
-        }
-
-        void BackStackChangedNow()
-        {
-            foreach (var listener in listeners.ToArray())
-                listener.OnBackStackChanged();
-            BackStackChanged?.Invoke(this, EventArgs.Empty);
         }
 
         internal void Add(Fragment fragment, int containerId, string tag, int minimumState = 0)
@@ -162,7 +152,16 @@ namespace Android.Support.V4.App
                 activity?.InvalidateOptionsMenu();
         }
 
-        internal IEnumerable<Fragment> InContainer(int containerId) => added.Where(f => f.ContainerId == containerId).ToList();
+        // What a replace into the container takes out: the fragments in it and, where frames stand stacked
+        // in one frame (one place on the screen under several ids), those in the frames beside it.
+        internal IEnumerable<Fragment> InContainer(int containerId)
+        {
+            var place = Container(containerId)?.Parent as FrameLayout;
+            return added.Where(f => f.ContainerId == containerId || place != null && Container(f.ContainerId)?.Parent == place).ToList();
+        }
+
+        ViewGroup Container(int containerId) =>
+            containerId == 0 ? null : (parent == null ? activity.FindViewById(containerId) : parent.View?.FindViewById(containerId)) as ViewGroup;
 
         // Moves every added fragment to the state of the activity or parent fragment.
         internal void MoveToState(int newState)
@@ -184,7 +183,7 @@ namespace Android.Support.V4.App
             if (f.State < Fragment.ActivityCreated && target >= Fragment.ActivityCreated)
             {
                 f.BeforeCreateView();
-                var container = f.ContainerId == 0 ? null : (parent == null ? activity.FindViewById(f.ContainerId) : parent.View?.FindViewById(f.ContainerId)) as ViewGroup;
+                var container = Container(f.ContainerId);
                 if (f.ContainerId != 0 && container == null)
                     throw new InvalidOperationException($"No view found for id 0x{f.ContainerId:x} ({Host.ResourceName("id", f.ContainerId)}) for fragment {f.GetType().Name}");
                 f.View = f.OnCreateView(LayoutInflater.From(activity), container, null);
@@ -248,11 +247,6 @@ namespace Android.Support.V4.App
             return fragment.View;
         }
 
-        public interface IOnBackStackChangedListener : IJavaObject
-        {
-            void OnBackStackChanged();
-        }
-
         public interface IBackStackEntry : IJavaObject
         {
             string Name { get; }
@@ -287,7 +281,6 @@ namespace Android.Support.V4.App
         public FragmentTransaction SetCustomAnimations(int enter, int exit) => this;
         public FragmentTransaction SetCustomAnimations(int enter, int exit, int popEnter, int popExit) => this;
         public FragmentTransaction SetTransition(int transit) => this;
-        public FragmentTransaction SetReorderingAllowed(bool reorderingAllowed) => this;
         public FragmentTransaction AddSharedElement(View sharedElement, string name) { hasSharedElements = true; return this; }
         bool hasSharedElements;
 
@@ -308,8 +301,6 @@ namespace Android.Support.V4.App
             manager.Enqueue(() => manager.Commit(this));
             return Id;
         }
-
-        public void CommitNow() => CommitNowAllowingStateLoss();
 
         public void CommitNowAllowingStateLoss()
         {
