@@ -1,5 +1,5 @@
 // Stands in for the system side of Android that starts and finishes activities: a task of activities
-// whose lifecycles run on the main loop. The host starts the launcher activity and presses back here.
+// whose lifecycles run on the main loop. The host starts the launcher activity and presses back and home here.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -21,9 +21,24 @@ namespace Android.App
 
         internal static void Register(Application.IActivityLifecycleCallbacks callback) => callbacks.Add(callback);
 
-        // Starts an activity of the given type as the launcher does.
-        public static void Launch(Type activityType) =>
-            Start(new Intent(Application.Context, activityType).SetAction(Intent.ActionMain).AddCategory(Intent.CategoryLauncher), null, -1);
+        // The task is in the background: its top activity stopped by the home key.
+        public static bool InBackground => Top?.State == ActivityState.Stopped;
+
+        // Starts an activity of the given type as the launcher does; a task in the background comes to the front.
+        public static void Launch(Type activityType)
+        {
+            if (InBackground)
+                Handler.Main.Post(() => Resume(Top, null));
+            else
+                Start(new Intent(Application.Context, activityType).SetAction(Intent.ActionMain).AddCategory(Intent.CategoryLauncher), null, -1);
+        }
+
+        // The home key: the task goes to the background, its top activity paused and stopped.
+        public static void PressHome()
+        {
+            if (Top != null)
+                Stop(Top);
+        }
 
         // The back key goes to the dialog on top, else to the top activity.
         public static void PressBack()
@@ -39,7 +54,7 @@ namespace Android.App
         {
             if (intent.Component == null || !typeof(Activity).IsAssignableFrom(intent.Component))
             {
-                Log.Info("ActivityThread", "Starting other app: " + intent);
+                Log.Info("Intent", intent.ToString());
                 return;
             }
             intent = new Intent(intent);

@@ -1,7 +1,14 @@
-// Stands in for Android.Bluetooth and Android.Bluetooth.LE: the host has no Bluetooth, so there is no
-// default adapter; the types are there for the code that would run with one.
+// Stands in for Android.Bluetooth and Android.Bluetooth.LE: an adapter that is on, and one heart-rate strap
+// (HeartRateStrap) that the host switches on at a rate ("hr BPM") and off ("hr off"). A strap that is on
+// advertises the heart-rate service to LE scans, takes GATT connections, shows its heart-rate service when
+// they are discovered and, once a link has enabled notifications (locally and in the client configuration
+// descriptor), notifies its rate each second. Switched off, its links drop by timeout. GATT callbacks and
+// scan results come on the main loop.
 using System;
 using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
+using Android.Bluetooth.LE;
 using Android.Content;
 using Android.OS;
 using Android.Runtime;
@@ -24,14 +31,16 @@ namespace Android.Bluetooth
 
     public sealed class BluetoothAdapter : Java.Lang.Object
     {
+        static readonly BluetoothAdapter adapter = new BluetoothAdapter();
+
         BluetoothAdapter() { }
 
-        public static BluetoothAdapter DefaultAdapter => null;
-        public bool IsEnabled => false;
-        public State State => State.Off;
-        public bool Enable() => false;
-        public LE.BluetoothLeScanner BluetoothLeScanner => null;
-        public BluetoothDevice GetRemoteDevice(string address) => null;
+        public static BluetoothAdapter DefaultAdapter => adapter;
+        public bool IsEnabled => true;
+        public State State => State.On;
+        public bool Enable() => true;
+        public LE.BluetoothLeScanner BluetoothLeScanner => LE.BluetoothLeScanner.Instance;
+        public BluetoothDevice GetRemoteDevice(string address) => address == HeartRateStrap.Device.Address ? HeartRateStrap.Device : new BluetoothDevice(null, address);
         public bool StartLeScan(ILeScanCallback callback) => false;
         public void StopLeScan(ILeScanCallback callback) { }
 
@@ -46,24 +55,144 @@ namespace Android.Bluetooth
         public BluetoothAdapter Adapter => null;
     }
 
+    // The strap the host drives: on at a rate, or off.
+    public static class HeartRateStrap
+    {
+        internal static readonly BluetoothDevice Device = new BluetoothDevice("HRM Strap", "C4:7C:8D:6A:31:0E");
+        internal static readonly List<BluetoothGatt> Links = new List<BluetoothGatt>();
+        static Timer beat;
+
+        public static int Rate { get; private set; }
+        public static bool IsOn => Rate > 0;
+
+        // On (advertising, if it was off) and notifying this rate from now on.
+        public static void SetRate(int bpm)
+        {
+            if (bpm <= 0)
+                throw new ArgumentOutOfRangeException(nameof(bpm));
+            var wasOn = IsOn;
+            Rate = bpm;
+            if (wasOn)
+                return;
+            beat = new Timer(_ => Handler.Main.Post(() => Links.ToList().ForEach(l => l.Notify(Rate))), null, 1000, 1000);
+            LE.BluetoothLeScanner.Instance.Advertise();
+        }
+
+        public static void SwitchOff()
+        {
+            Rate = 0;
+            beat?.Dispose();
+            Links.ToList().ForEach(l => l.Lost());
+        }
+    }
+
     public sealed class BluetoothDevice : Java.Lang.Object
     {
-        BluetoothDevice() { }
+        internal BluetoothDevice(string name, string address)
+        {
+            Name = name;
+            Address = address;
+        }
         public string Name { get; }
         public string Address { get; }
-        public BluetoothGatt ConnectGatt(Context context, bool autoConnect, BluetoothGattCallback callback) => null;
+
+        // A link to the strap while it is on; any other attempt fails.
+        public BluetoothGatt ConnectGatt(Context context, bool autoConnect, BluetoothGattCallback callback)
+        {
+            var gatt = new BluetoothGatt(this, callback);
+            gatt.Post(() =>
+            {
+                var reached = this == HeartRateStrap.Device && HeartRateStrap.IsOn;
+                if (reached)
+                    HeartRateStrap.Links.Add(gatt);
+                callback.OnConnectionStateChange(gatt, reached ? GattStatus.Success : GattStatus.Failure, reached ? ProfileState.Connected : ProfileState.Disconnected);
+            });
+            return gatt;
+        }
     }
 
     public sealed class BluetoothGatt : Java.Lang.Object
     {
-        BluetoothGatt() { }
+        static readonly Java.Util.UUID HeartRateService = Java.Util.UUID.FromString("0000180d-0000-1000-8000-00805f9b34fb");
+        static readonly Java.Util.UUID HeartRateMeasurement = Java.Util.UUID.FromString("00002a37-0000-1000-8000-00805f9b34fb");
+        internal static readonly Java.Util.UUID ClientConfiguration = Java.Util.UUID.FromString("00002902-0000-1000-8000-00805f9b34fb");
+        readonly BluetoothGattCallback callback;
+        readonly List<BluetoothGattCharacteristic> notifying = new List<BluetoothGattCharacteristic>();
+        bool closed;
+
+        internal BluetoothGatt(BluetoothDevice device, BluetoothGattCallback callback)
+        {
+            Device = device;
+            this.callback = callback;
+        }
         public BluetoothDevice Device { get; }
         public IList<BluetoothGattService> Services { get; } = new List<BluetoothGattService>();
-        public bool DiscoverServices() => false;
-        public bool SetCharacteristicNotification(BluetoothGattCharacteristic characteristic, bool enable) => false;
-        public bool WriteDescriptor(BluetoothGattDescriptor descriptor) => false;
-        public void Disconnect() { }
-        public void Close() { }
+        bool Connected => HeartRateStrap.Links.Contains(this);
+
+        internal void Post(Action action) => Handler.Main.Post(() => { if (!closed) action(); });
+
+        public bool DiscoverServices()
+        {
+            if (!Connected)
+                return false;
+            Post(() =>
+            {
+                var measurement = new BluetoothGattCharacteristic(HeartRateMeasurement, GattProperty.Notify, GattPermission.Read);
+                measurement.Descriptors.Add(new BluetoothGattDescriptor(ClientConfiguration));
+                Services.Clear();
+                Services.Add(new BluetoothGattService(measurement));
+                callback.OnServicesDiscovered(this, GattStatus.Success);
+            });
+            return true;
+        }
+
+        // On this side: whether the link hands the characteristic's notifications to the callback.
+        public bool SetCharacteristicNotification(BluetoothGattCharacteristic characteristic, bool enable)
+        {
+            notifying.Remove(characteristic);
+            if (enable)
+                notifying.Add(characteristic);
+            return Connected;
+        }
+
+        // The strap keeps the client configuration written to it: 1 0 has it notify.
+        public bool WriteDescriptor(BluetoothGattDescriptor descriptor)
+        {
+            if (!Connected)
+                return false;
+            descriptor.Written = descriptor.Value;
+            return true;
+        }
+
+        public void Disconnect()
+        {
+            if (HeartRateStrap.Links.Remove(this))
+                Post(() => callback.OnConnectionStateChange(this, GattStatus.Success, ProfileState.Disconnected));
+        }
+
+        public void Close()
+        {
+            closed = true;
+            HeartRateStrap.Links.Remove(this);
+        }
+
+        // The strap went out of reach: the link's supervision timeout (status 8) ends it.
+        internal void Lost()
+        {
+            HeartRateStrap.Links.Remove(this);
+            Post(() => callback.OnConnectionStateChange(this, (GattStatus)8, ProfileState.Disconnected));
+        }
+
+        // Flags 0 (the rate in one byte), then the rate.
+        internal void Notify(int rate)
+        {
+            foreach (var characteristic in notifying.Where(c => c.Uuid.Equals(HeartRateMeasurement)
+                && c.GetDescriptor(ClientConfiguration)?.Written?.SequenceEqual(BluetoothGattDescriptor.EnableNotificationValue) == true))
+            {
+                characteristic.SetValue(new byte[] { 0, (byte)rate });
+                callback.OnCharacteristicChanged(this, characteristic);
+            }
+        }
     }
 
     public abstract class BluetoothGattCallback : Java.Lang.Object
@@ -76,8 +205,8 @@ namespace Android.Bluetooth
 
     public sealed class BluetoothGattService : Java.Lang.Object
     {
-        BluetoothGattService() { }
-        public IList<BluetoothGattCharacteristic> Characteristics { get; } = new List<BluetoothGattCharacteristic>();
+        internal BluetoothGattService(params BluetoothGattCharacteristic[] characteristics) { Characteristics = characteristics.ToList(); }
+        public IList<BluetoothGattCharacteristic> Characteristics { get; }
     }
 
     public sealed class BluetoothGattCharacteristic : Java.Lang.Object
@@ -103,15 +232,19 @@ namespace Android.Bluetooth
                 result = (result << 8) | _value[offset + i];
             return new Java.Lang.Integer(result);
         }
-        public BluetoothGattDescriptor GetDescriptor(Java.Util.UUID uuid) => null;
+        internal List<BluetoothGattDescriptor> Descriptors { get; } = new List<BluetoothGattDescriptor>();
+        public BluetoothGattDescriptor GetDescriptor(Java.Util.UUID uuid) => Descriptors.FirstOrDefault(d => d.Uuid.Equals(uuid));
     }
 
     public sealed class BluetoothGattDescriptor : Java.Lang.Object
     {
-        BluetoothGattDescriptor() { }
+        internal BluetoothGattDescriptor(Java.Util.UUID uuid) { Uuid = uuid; }
         public static IList<byte> EnableNotificationValue { get; } = new byte[] { 1, 0 };
         public static IList<byte> DisableNotificationValue { get; } = new byte[] { 0, 0 };
-        public bool SetValue(byte[] value) => false;
+        internal Java.Util.UUID Uuid { get; }
+        internal byte[] Value { get; private set; }
+        internal byte[] Written { get; set; }
+        public bool SetValue(byte[] value) { Value = value; return true; }
     }
 }
 
@@ -123,9 +256,29 @@ namespace Android.Bluetooth.LE
 
     public sealed class BluetoothLeScanner : Java.Lang.Object
     {
+        internal static readonly BluetoothLeScanner Instance = new BluetoothLeScanner();
+        readonly List<ScanCallback> scans = new List<ScanCallback>();
+
         BluetoothLeScanner() { }
-        public void StartScan(ScanCallback callback) { }
-        public void StopScan(ScanCallback callback) { }
+
+        public void StartScan(ScanCallback callback)
+        {
+            if (scans.Contains(callback))
+                return;
+            scans.Add(callback);
+            Advertise(callback);
+        }
+
+        public void StopScan(ScanCallback callback) => scans.Remove(callback);
+
+        internal void Advertise() => scans.ForEach(Advertise);
+
+        // The strap's advertisement reaches a running scan half a second on.
+        void Advertise(ScanCallback callback) => Handler.Main.PostDelayed(() =>
+        {
+            if (scans.Contains(callback) && HeartRateStrap.IsOn)
+                callback.OnScanResult(ScanCallbackType.AllMatches, new ScanResult(HeartRateStrap.Device, -60, new ScanRecord(ParcelUuid.FromString("0000180d-0000-1000-8000-00805f9b34fb"))));
+        }, 500);
     }
 
     public abstract class ScanCallback : Java.Lang.Object
@@ -137,7 +290,12 @@ namespace Android.Bluetooth.LE
 
     public sealed class ScanResult : Java.Lang.Object
     {
-        ScanResult() { }
+        internal ScanResult(BluetoothDevice device, int rssi, ScanRecord record)
+        {
+            Device = device;
+            Rssi = rssi;
+            ScanRecord = record;
+        }
         public BluetoothDevice Device { get; }
         public int Rssi { get; }
         public ScanRecord ScanRecord { get; }
@@ -145,7 +303,7 @@ namespace Android.Bluetooth.LE
 
     public sealed class ScanRecord : Java.Lang.Object
     {
-        ScanRecord() { }
+        internal ScanRecord(params ParcelUuid[] serviceUuids) { ServiceUuids = serviceUuids; }
         public IList<ParcelUuid> ServiceUuids { get; }
     }
 }

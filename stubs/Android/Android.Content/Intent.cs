@@ -75,6 +75,7 @@ namespace Android.Content
         public static Intent CreateChooser(Intent target, string title) => target;
 
         public override string ToString() =>
-            $"Intent {{ {(Action == null ? "" : "act=" + Action + " ")}{(Data == null ? "" : "dat=" + Data + " ")}{(Component == null ? "" : "cmp=" + Component.FullName + " ")}}}";
+            $"Intent {{ {(Action == null ? "" : "act=" + Action + " ")}{(Data == null ? "" : "dat=" + Data + " ")}{(Type == null ? "" : "typ=" + Type + " ")}{(Component == null ? "" : "cmp=" + Component.FullName + " ")}}}"
+            + (Extras == null ? "" : " extras: " + string.Join(", ", System.Linq.Enumerable.Select(Extras.KeySet(), k => k + "=" + (Extras.Get(k) is string[] a ? "[" + string.Join(", ", a) + "]" : Extras.Get(k)))));
     }
 }

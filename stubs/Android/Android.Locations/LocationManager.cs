@@ -1,5 +1,6 @@
-// Stands in for Android.Locations: the host has no GPS and no network location, so no provider is enabled,
-// there is no last known location and no update comes; requests are kept.
+// Stands in for Android.Locations: one GPS receiver, on, whose position the host sets (SetPosition, the host's
+// "gps LAT LON"); each new fix goes to the listeners that requested updates. There is no network location.
+using System;
 using System.Collections.Generic;
 using Android.OS;
 using Android.Runtime;
@@ -31,11 +32,25 @@ namespace Android.Locations
     public class LocationManager : Java.Lang.Object
     {
         public const string GpsProvider = "gps", NetworkProvider = "network", PassiveProvider = "passive";
-        readonly List<ILocationListener> listeners = new List<ILocationListener>();
+        static readonly List<ILocationListener> listeners = new List<ILocationListener>();
+        static Location last;
 
-        public bool IsProviderEnabled(string provider) => false;
-        public Location GetLastKnownLocation(string provider) => null;
-        public void RequestLocationUpdates(string provider, long minTime, float minDistance, ILocationListener listener) => listeners.Add(listener);
+        public bool IsProviderEnabled(string provider) => provider == GpsProvider;
+        public Location GetLastKnownLocation(string provider) => provider == GpsProvider ? last : null;
+        public void RequestLocationUpdates(string provider, long minTime, float minDistance, ILocationListener listener)
+        {
+            if (provider == GpsProvider && !listeners.Contains(listener))
+                listeners.Add(listener);
+        }
         public void RemoveUpdates(ILocationListener listener) => listeners.Remove(listener);
+
+        // The receiver's fix is now here (called on the main thread), taken now; like an emulator's geo fix it
+        // carries no speed.
+        public static void SetPosition(double latitude, double longitude)
+        {
+            last = new Location(GpsProvider) { Latitude = latitude, Longitude = longitude, Accuracy = 5, Time = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() };
+            foreach (var listener in listeners.ToArray())
+                listener.OnLocationChanged(last);
+        }
     }
 }
