@@ -2,15 +2,19 @@
 // SynchronizationContext Android gives it) it fills the application context (data folder, the app's assets,
 // resources, manifest and Resource ids), launches the app's [Activity(MainLauncher = true)] and runs what
 // the app posts. Send hands it one command, waits until the app is quiet and returns the screen (Screen.cs).
-// Commands: set Property value | do Command [argument] | in List[2] | up | tap IdName | back | launch | quit;
-// an empty line just shows the screen. launch taps the app's icon: after the app has closed, Android starts its
-// launcher activity again in the same process. An argument List[2] is item 2 of a list property.
+// Commands: set Property value | do Command [argument] | in List[2] | up | tap IdName | back | home | launch |
+// gps LAT LON | hr BPM | hr off | quit; an empty line just shows the screen. home is the Home button (the app goes
+// to the background); launch taps the app's icon: a task in the background comes back, and after the app has
+// closed Android starts its launcher activity again in the same process. gps and hr drive the stand-in GPS
+// receiver and heart-rate strap, as an emulator's console drives a phone's sensors. An argument List[2] is
+// item 2 of a list property; set hands its value as typed (an empty one as "").
 using System;
 using System.Collections;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -87,7 +91,7 @@ namespace AndroidHost
                     Guard(() => Looper.MainLooper.RunPending());
                     continue;
                 }
-                var result = Guard(() => Execute(next.command?.Trim() ?? ""));
+                var result = Guard(() => Execute(next.command ?? ""));
                 if (result != null)
                     notes.Enqueue(result);
                 Settle();
@@ -178,7 +182,7 @@ namespace AndroidHost
 
         string Execute(string line)
         {
-            var parts = line.Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
+            var parts = line.Trim().Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
             var verb = parts.Length == 0 ? "" : parts[0].ToLowerInvariant();
             var rest = parts.Length > 1 ? parts[1].Trim() : null;
             var (name, value) = Split(rest);
@@ -190,7 +194,8 @@ namespace AndroidHost
                     var property = screen.Targets().Select(t => (t, p: Screen.Property(t, name))).FirstOrDefault(x => x.p?.SetMethod?.IsPublic == true);
                     if (property.p == null)
                         return $"no settable property {name}";
-                    property.p.SetValue(property.t, Convert(Argument(value), property.p.PropertyType));
+                    var typed = Regex.Match(line, @"^\s*\S+\s+\S+ ?(.*)$", RegexOptions.Singleline).Groups[1].Value;
+                    property.p.SetValue(property.t, Convert(Argument(typed), property.p.PropertyType));
                     return null;
                 case "do":
                     var command = Value(name) as ICommand;
@@ -216,16 +221,33 @@ namespace AndroidHost
                 case "back":
                     ActivityThread.PressBack();
                     return null;
+                case "home":
+                    ActivityThread.PressHome();
+                    return null;
                 case "launch":
-                    if (ActivityThread.Top != null)
+                    if (ActivityThread.Top != null && !ActivityThread.InBackground)
                         return "the app is open already";
                     ActivityThread.Launch(launcher);
+                    return null;
+                case "gps":
+                    if (!double.TryParse(name, NumberStyles.Float, CultureInfo.InvariantCulture, out var latitude)
+                        || !double.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out var longitude))
+                        return "gps LAT LON, in degrees";
+                    Android.Locations.LocationManager.SetPosition(latitude, longitude);
+                    return null;
+                case "hr":
+                    if (rest == "off")
+                        Android.Bluetooth.HeartRateStrap.SwitchOff();
+                    else if (int.TryParse(rest, out var bpm) && bpm > 0 && bpm < 256)
+                        Android.Bluetooth.HeartRateStrap.SetRate(bpm);
+                    else
+                        return "hr BPM (1 to 255) | hr off";
                     return null;
                 case "quit":
                     quit = true;
                     return "bye";
                 default:
-                    return "commands: set Property value | do Command [argument] | in List[2] | up | tap IdName | back | launch | quit";
+                    return "commands: set Property value | do Command [argument] | in List[2] | up | tap IdName | back | home | launch | gps LAT LON | hr BPM | hr off | quit";
             }
         }
 
@@ -265,15 +287,19 @@ namespace AndroidHost
             return typeof(object);
         }
 
-        // Clicks the shown view whose id has this name (in the dialog on top, else the top activity),
-        // else the options menu item (or the up button, "home") with that id. "tap IdName text" picks the
-        // view showing that text; a view that takes no click passes the tap to the nearest parent that does.
+        // Clicks the shown view whose id has this name (in the dialog on top, else the top activity), else the
+        // bottom navigation item, else the options menu item (or the up button, "home") with that id. "tap IdName
+        // text" picks the view showing that text, "tap ListId 2" row 2 of a list; a view that takes no click
+        // passes the tap to the nearest parent that does.
         string Tap(string name)
         {
             var (id, text) = Split(name);
             var activity = ActivityThread.Top;
-            var views = Screen.Tree(Screen.TopWindow()).Where(v => v.Id != 0 && string.Equals(Host.ResourceName("id", v.Id), id, StringComparison.OrdinalIgnoreCase)
-                && (text == null || (v as Android.Widget.TextView)?.Text == text)).ToList();
+            var named = Screen.Tree(Screen.TopWindow()).Where(v => v.Id != 0 && string.Equals(Host.ResourceName("id", v.Id), id, StringComparison.OrdinalIgnoreCase)).ToList();
+            var list = named.OfType<Android.Support.V7.Widget.RecyclerView>().FirstOrDefault(v => v.IsShown);
+            if (list != null && int.TryParse(text, out var position))
+                return list.FindViewHolderForAdapterPosition(position)?.ItemView.PerformClick() == true ? null : $"{name}: no row {position} takes a tap";
+            var views = named.Where(v => text == null || (v as Android.Widget.TextView)?.Text == text).ToList();
             var view = views.FirstOrDefault(v => v.IsShown) ?? views.FirstOrDefault();
             if (view != null && (!view.IsShown || !view.Enabled))
                 return !view.IsShown ? $"{name} is not shown" : $"{name} is not enabled";
@@ -282,7 +308,13 @@ namespace AndroidHost
                     return null;
             if (view != null)
                 return $"{name} does nothing on a tap";
-            var ids = Host.ResourceNames.TryGetValue("id", out var names) ? names.Where(n => string.Equals(n.Value, id, StringComparison.OrdinalIgnoreCase)).Select(n => n.Key) : Enumerable.Empty<int>();
+            var ids = Host.ResourceNames.TryGetValue("id", out var names) ? names.Where(n => string.Equals(n.Value, id, StringComparison.OrdinalIgnoreCase)).Select(n => n.Key).ToList() : new List<int>();
+            var bar = Screen.Tree(Screen.TopWindow()).OfType<Android.Support.Design.Widget.BottomNavigationView>().FirstOrDefault(b => b.IsShown && ids.Any(i => b.Menu.FindItem(i) != null));
+            if (bar != null)
+            {
+                bar.SelectItem(ids.First(i => bar.Menu.FindItem(i) != null));
+                return null;
+            }
             return activity != null && ids.Any(activity.PerformOptionsItem) ? null : $"no view or menu item {name} took the tap";
         }
 
@@ -310,11 +342,11 @@ namespace AndroidHost
             public override SynchronizationContext CreateCopy() => this;
         }
 
-        // Passes the log on to stderr and keeps the toasts, snackbars and posted notifications (Log tags Toast, Snackbar,
-        // Notification) for the next screen.
+        // Passes the log on to stderr and keeps the toasts, snackbars, posted notifications and intents started for
+        // other apps (Log tags Toast, Snackbar, Notification, Intent) for the next screen.
         sealed class ToastCatcher : TextWriter
         {
-            static readonly string[] Shown = { "Toast", "Snackbar", "Notification" };
+            static readonly string[] Shown = { "Toast", "Snackbar", "Notification", "Intent" };
             readonly TextWriter inner;
             readonly ConcurrentQueue<string> notes;
 

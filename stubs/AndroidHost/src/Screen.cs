@@ -82,6 +82,8 @@ namespace AndroidHost
             Forget();
             var text = new StringBuilder();
             var views = Views();
+            if (ActivityThread.InBackground)
+                return "(the app is in the background: launch brings it back)";
             if (views.Count == 0)
                 text.AppendLine("(no activity: the app has closed)");
             foreach (var (kind, view, viewModel) in views)
