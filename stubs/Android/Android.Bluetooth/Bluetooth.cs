@@ -1,6 +1,6 @@
 // Stands in for Android.Bluetooth and Android.Bluetooth.LE: an adapter that is on, and one heart-rate strap
 // (HeartRateStrap) that the host switches on at a rate ("hr BPM") and off ("hr off"). A strap that is on
-// advertises the heart-rate service to LE scans, takes GATT connections, shows its heart-rate service when
+// advertises the heart-rate service to LE scans while no link holds it, takes GATT connections, shows its heart-rate service when
 // they are discovered and, once a link has enabled notifications (locally and in the client configuration
 // descriptor), notifies its rate each second. Switched off, its links drop by timeout. GATT callbacks and
 // scan results come on the main loop.
@@ -64,6 +64,7 @@ namespace Android.Bluetooth
 
         public static int Rate { get; private set; }
         public static bool IsOn => Rate > 0;
+        internal static bool Advertising => IsOn && Links.Count == 0;
 
         // On (advertising, if it was off) and notifying this rate from now on.
         public static void SetRate(int bpm)
@@ -166,8 +167,10 @@ namespace Android.Bluetooth
 
         public void Disconnect()
         {
-            if (HeartRateStrap.Links.Remove(this))
-                Post(() => callback.OnConnectionStateChange(this, GattStatus.Success, ProfileState.Disconnected));
+            if (!HeartRateStrap.Links.Remove(this))
+                return;
+            Post(() => callback.OnConnectionStateChange(this, GattStatus.Success, ProfileState.Disconnected));
+            LE.BluetoothLeScanner.Instance.Advertise();
         }
 
         public void Close()
@@ -276,7 +279,7 @@ namespace Android.Bluetooth.LE
         // The strap's advertisement reaches a running scan half a second on.
         void Advertise(ScanCallback callback) => Handler.Main.PostDelayed(() =>
         {
-            if (scans.Contains(callback) && HeartRateStrap.IsOn)
+            if (scans.Contains(callback) && HeartRateStrap.Advertising)
                 callback.OnScanResult(ScanCallbackType.AllMatches, new ScanResult(HeartRateStrap.Device, -60, new ScanRecord(ParcelUuid.FromString("0000180d-0000-1000-8000-00805f9b34fb"))));
         }, 500);
     }
