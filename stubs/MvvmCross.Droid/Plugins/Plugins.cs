@@ -117,7 +117,8 @@ namespace MvvmCross.Plugins.Location.Fused.Droid
         }
     }
 
-    // The host has no location provider: every start reports that the service is unavailable.
+    // The host has no Play services' fused provider (the GPS is LocationManager's, which the cardio route reads):
+    // every start reports that the service is unavailable.
     public class FusedLocationWatcher : IMvxLocationWatcher
     {
         public void Start(MvxLocationOptions options, System.Action<MvxGeoLocation> success, System.Action<MvxLocationError> error)
