@@ -1,5 +1,7 @@
-// Jobs 20 to 22 run from the start: cardio workouts (without a monitor, by manual entry, and with the
-// QA heart-rate mocks through the zones), the workout history, and exercises with their settings.
+// Jobs 20 to 22 run from the start: cardio workouts (outdoors without a monitor, its route from the positions the
+// host's GPS is given; by manual entry; with the heart-rate strap the host drives, through the zones, and the
+// notification of job 29 when the strap drops while the workout runs in the background), the workout history,
+// and exercises with their settings.
 using System;
 using System.Linq;
 using System.Text.RegularExpressions;
@@ -21,56 +23,69 @@ namespace App.Tests
         private string[] Run(string folder, params string[] commands) => _app.Run(folder, Login.Concat(commands).ToArray());
 
         [Fact]
-        public void CardioWithoutMonitor_TrackedRunAndManualEntry_AreRecapped_BackLeavesTheRecap()
+        public void CardioWithoutMonitor_TrackedRunWithItsRouteAndManualEntry_AreRecapped_BackLeavesTheRecap()
         {
             var s = Run(_app.NewDataFolder(), "do BottomNavigateCommand Training", "do OpenCardioCommand", "do ItemClickCommand Items[2]",
-                "do SelectActivityCommand", "do SelectItemCommand Activities[9]", "do SaveCommand", "do StartWorkoutCommand", "", "",
+                "do SelectActivityCommand", "do SelectItemCommand Activities[9]", "do SaveCommand", "do TrackRouteCommand true",
+                "do StartWorkoutCommand", "gps 40.7128 -74.0060", "gps 40.7138 -74.0060", "gps 40.7148 -74.0060", "gps 40.7158 -74.0060",
                 "do RateWorkout", "tap Button1", "set Rating 5", "set Comment felt strong", "do ContinueButtonCommand", "back",
                 "do ItemClickCommand Items[0]", "tap action_save", "in Source[1]", "set DistanceMiles 3", "up", "in Source[2]",
                 "set Duration 00:30:00", "up", "tap action_save", "set Rating 4", "do ContinueButtonCommand");
             Assert.Contains("dialog: ActivityTypeMvxDialogView  ActivityTypeViewModel", s[9]);
             Assert.Contains("SelectedActivity = Running", s[11]);
-            Assert.Contains("fragment: CardioTrackingWithoutHRView  CardioTrackingWithoutHRViewModel", s[12]);
-            Assert.Contains("notification: FitZone: Workout Started", s[12]);
-            Assert.DoesNotContain("TimeString = \"00:00:00\"", s[14]);
-            Assert.Contains("END & SAVE WORKOUT", s[15]);
-            Assert.Contains("dialog: RateWorkoutView  RateWorkoutViewModel", s[16]);
-            Assert.Contains("fragment: CardioWorkoutWithoutHRRecapView", s[19]);
-            Assert.Contains("Notes = \"felt strong\"", s[19]);
-            Assert.Contains("fragment: CardioWorkoutSubtypeListView", s[20]);
-            Assert.Contains("no view or menu item action_save took the tap", s[22]);
-            Assert.Contains("IsSaveButtonEnabled = True", s[28]);
-            Assert.Contains("fragment: CardioWorkoutWithoutHRRecapView", s[31]);
-            Assert.Contains("Value=\"3 mi\"", s[31]);
-            Assert.Contains("Value=\"10:00 min/mi\"", s[31]);
+            Assert.Contains("IsTrackRouteOn = True", s[12]);
+            Assert.Contains("fragment: CardioTrackingWithoutHRView  CardioTrackingWithoutHRViewModel", s[13]);
+            Assert.Contains("notification: FitZone: Workout Started", s[13]);
+            Assert.Contains("Route [4]", s[17]);
+            Assert.Contains("Distance = 333.", s[17]);
+            Assert.DoesNotContain("TimeString = \"00:00:00\"", s[17]);
+            Assert.Contains("END & SAVE WORKOUT", s[18]);
+            Assert.Contains("dialog: RateWorkoutView  RateWorkoutViewModel", s[19]);
+            // The first fix only starts the way: the recap's route and distance are the three after it.
+            var recap = s[22];
+            Assert.Contains("fragment: CardioWorkoutWithoutHRRecapView", recap);
+            Assert.Contains("fragment: CusomMapFragment", recap);
+            Assert.Contains("Notes = \"felt strong\"", recap);
+            Assert.Contains("Route [3]", recap);
+            Assert.Contains("Latitude=40.7158, Longitude=-74.006", recap);
+            Assert.Contains("Title=\"Distance\", Value=\"0.14 mi\"", recap);
+            Assert.Matches(@"Title=""Average Pace"", Value=""\d+:\d\d min/mi""", recap);
+            Assert.Contains("fragment: CardioWorkoutSubtypeListView", s[23]);
+            Assert.Contains("no view or menu item action_save took the tap", s[25]);
+            Assert.Contains("IsSaveButtonEnabled = True", s[31]);
+            Assert.Contains("fragment: CardioWorkoutWithoutHRRecapView", s[34]);
+            Assert.Contains("Value=\"3 mi\"", s[34]);
+            Assert.Contains("Value=\"10:00 min/mi\"", s[34]);
         }
 
         [Fact]
-        public void CardioWithHeartRate_QAMocks_FeedTheMonitorThroughTheZones_IntoTheRecap()
+        public void CardioWithHeartRate_FromThePairedStrap_ThroughTheZones_ADropInTheBackgroundNotifies_TheRecapHasTheZones()
         {
-            var qa = new[]
-            {
-                "do ViewSettingsCommand", "do QASettingsCommand", "in SettingsItems[20]", "do ClickCommand",
-                "in SettingsItems[0]", "set Value True", "up", "in SettingsItems[3]", "set Value True", "up",
-                "in SettingsItems[4]", "set Value 1", "up", "in SettingsItems[5]", "set Value True", "up",
-                "do BottomNavigateCommand Training", "do OpenCardioCommand", "do ItemClickCommand Items[1]",
-                "do WorkoutSelectedCommand Workouts[2]", "do StartWorkoutCommand"
-            };
-            var end = new[] { "do RateWorkout", "tap Button1", "set Rating 4", "do ContinueButtonCommand" };
-            var s = _app.RunIn("Dev", _app.NewDataFolder(), Login.Concat(qa).Concat(Enumerable.Repeat("", 16)).Concat(end).ToArray());
+            var s = Run(_app.NewDataFolder(), "hr 95", "do BottomNavigateCommand Training", "do OpenCardioCommand", "do ItemClickCommand Items[1]",
+                "do WorkoutSelectedCommand Workouts[0]", "do ExternalDevicesCommand", "in AllDevices[0]", "do Select", "do SelectZoneProfileCommand",
+                "in Profiles[0]", "do SelectCommand", "do StartWorkoutCommand", "", "hr 150", "", "home", "hr off", "launch", "hr 140",
+                "in AllDevices[0]", "do Select", "do ResumeWorkout", "", "do RateWorkout", "tap Button1", "set Rating 4", "do ContinueButtonCommand");
 
-            Assert.Contains("fragment: QASettingsCardioView", s[9]);
-            Assert.Contains("SelectedZoneProfileName = \"MockProfile\"", s[25]);
-            Assert.Contains("CanStartWorkout = True", s[25]);
-            Assert.Contains("fragment: CardioTrackingTabView  CardioTrackingTabViewModel", s[26]);
-            var tracking = s.Skip(27).Take(16).ToList();
-            var first = tracking.FindIndex(x => x.Contains("TargetZone=First"));
-            Assert.True(first >= 0 && tracking.FindIndex(first, x => x.Contains("TargetZone=Third")) > first, "the session passes from zone 1 to zone 3");
-            Assert.Contains(tracking, x => Regex.IsMatch(x, @"HeartRate=(6\d|[7-9]\d|1\d\d)\b"));
+            Assert.Contains("[0] DeviceViewModel { Name=\"HRM Strap\"", s[11]);
+            Assert.Contains("DeviceName=\"HRM Strap\"", s[13]);
+            Assert.Contains("CanStartWorkout = True", s[16]);
+            Assert.Contains("fragment: CardioTrackingTabView  CardioTrackingTabViewModel", s[17]);
+            Assert.Contains("HeartRate=95, CurrentTargetZone=First", s[18]);
+            Assert.Contains("HeartRate=150, CurrentTargetZone=Third", s[20]);
+            // Home: the workout runs on in the background; the strap switched off drops, and the app notifies once.
+            Assert.Contains("(the app is in the background", s[21]);
+            Assert.Contains("notification: Heart Rate Monitor Connection Lost: Tap to Reconnect", s[22]);
+            Assert.Single(s, x => x.Contains("notification: Heart Rate Monitor Connection Lost"));
+            // Back in front, the paused workout asks for the monitor again; the strap, on again, is connected.
+            Assert.Contains("fragment: ExternalDevicesPairView", s[23]);
+            Assert.Contains("DeviceStatus=NotFound", s[23]);
+            Assert.Contains("IsPaused = True", s[26]);
+            Assert.Contains("HeartRate=140", s[28]);
             var recap = s[s.Length - 1];
             Assert.Contains("fragment: CardioWorkoutRecapView  CardioWorkoutRecapViewModel", recap);
             Assert.True(int.Parse(Regex.Match(recap, @"BPMHistory \[(\d+)\]").Groups[1].Value) > 3);
-            Assert.True(Regex.Matches(recap, @"Number=\d, BottomEnd=\d+, HighEnd=\d+, Range=""[^""]+"", TotalTime=""0:00:\d\d""").Count >= 2);
+            Assert.Matches(@"Number=1, BottomEnd=95, HighEnd=114, Range=""95 - 114"", TotalTime=""0:00:(0[1-9]|[1-5]\d)""", recap);
+            Assert.Matches(@"Number=3, BottomEnd=134, HighEnd=152, Range=""134 - 152"", TotalTime=""0:00:(0[1-9]|[1-5]\d)""", recap);
         }
 
         [Fact]

@@ -71,26 +71,31 @@ namespace App.Tests
         }
 
         [Fact]
-        public void DevicePairing_AsksForBluetooth_ListsTheQaMonitor_AndDisconnectsItOnATap()
+        public void DevicePairing_FindsConnectsAndDisconnectsTheStrap_InQaTheMockMonitorIsPaired()
         {
-            var screens = _app.RunIn("QA", _app.NewDataFolder(), Login.Concat(new[]
+            var screens = _app.Run(_app.NewDataFolder(), Login.Concat(new[] { "hr 80" }).Concat(CardioWorkout).Concat(new[]
+            {
+                "do ExternalDevicesCommand", "in AllDevices[0]", "do Select", "do ExternalDevicesCommand", "in AllDevices[0]", "do Select",
+                "tap workouts_pair_device_supported_devices"
+            }).ToArray());
+            var found = screens[11];
+            Assert.Contains("fragment: ExternalDevicesPairView  ExternalDevicesPairViewModel", found);
+            Assert.Contains("[0] DeviceViewModel { Name=\"HRM Strap\"", found);
+            Assert.Contains("DeviceStatusDisplayName=\"Not Paired\"", found);
+            Assert.DoesNotContain("Enable Bluetooth", found);
+            Assert.Contains("DeviceName=\"HRM Strap\"", screens[13]);
+            Assert.Contains("DeviceStatus=Connected", screens[14]);
+            Assert.Contains("IsPaired=False", screens[16]);
+            Assert.Contains("DeviceStatusDisplayName=\"Not Paired\"", screens[16]);
+            Assert.Contains("fragment: SupportedDevicesView", screens[17]);
+
+            var qa = _app.RunIn("QA", _app.NewDataFolder(), Login.Concat(new[]
             {
                 "do ViewSettingsCommand", "do QASettingsCommand", "in SettingsItems[20]", "do ClickCommand",
                 "in SettingsItems[0]", "set Value True", "up"
-            }).Concat(CardioWorkout).Concat(new[]
-            {
-                "do ExternalDevicesCommand", "tap Button2", "tap workouts_pair_device_scan", "tap Button2",
-                "do RefreshCommand", "in AllDevices[0]", "do Select", "up", "tap workouts_pair_device_supported_devices"
-            }).ToArray());
-
-            Assert.Contains("ExternalDevicePaired = True", After(screens, "do WorkoutSelectedCommand Workouts[0]"));
-            Assert.Contains("Enable Bluetooth to pair an external device.", After(screens, "do ExternalDevicesCommand"));
-            Assert.Contains("Enable Bluetooth to pair an external device.", After(screens, "tap workouts_pair_device_scan"));
-            var scan = After(screens, "do RefreshCommand");
-            Assert.Contains("AllDevices [1]", scan);
-            Assert.Contains("DeviceStatus=Connected", scan);
-            Assert.Contains("DeviceStatus = Disconnecting", After(screens, "do Select"));
-            Assert.Contains("fragment: SupportedDevicesView", After(screens, "tap workouts_pair_device_supported_devices"));
+            }).Concat(CardioWorkout).Append("do ExternalDevicesCommand").ToArray());
+            Assert.Contains("ExternalDevicePaired = True", After(qa, "do WorkoutSelectedCommand Workouts[0]"));
+            Assert.Contains("[0] DeviceViewModel { Name=\"Unknown device\", Address=null, IsPairing=False, IsPaired=True, DeviceStatus=Connected", qa.Last());
         }
 
         [Fact]

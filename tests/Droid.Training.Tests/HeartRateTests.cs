@@ -1,5 +1,10 @@
+using System;
 using System.Collections.Generic;
+using System.Diagnostics;
+using System.Linq;
 using Android.Bluetooth;
+using Android.OS;
+using CYRINO.Health.Core.Enums;
 using CYRINO.Health.Core.Modules.Workouts.Models;
 using CYRINO.Health.Core.Modules.Workouts.Models.LTConnect;
 using CYRINO.Health.Core.Modules.Workouts.Services;
@@ -9,41 +14,70 @@ using Xunit;
 namespace Droid.Training.Tests
 {
     /// <summary>
-    /// BluetoothLEManager as a heart-rate strap's notifications reach it.
+    /// BluetoothLEManager with the heart-rate strap of the Android stand-in: what it hands its listener.
     /// </summary>
     public class HeartRateTests
     {
-        /// <summary>
-        /// The manager with a listener that keeps the heart rates it is handed.
-        /// </summary>
-        private class Strap : BluetoothLEManager, IBLEListener
+        private class Listener : IBLEListener
         {
             public readonly List<int> Rates = new List<int>();
-
-            public Strap() => SetEventsListener(this);
-
-            public void Notify(string uuid, params byte[] value)
-            {
-                var characteristic = new BluetoothGattCharacteristic(Java.Util.UUID.FromString(uuid), GattProperty.Notify, GattPermission.Read);
-                characteristic.SetValue(value);
-                _gattCallback.OnCharacteristicChanged(null, characteristic);
-            }
+            public readonly List<DeviceModel> Found = new List<DeviceModel>();
+            public readonly List<DeviceStatus> Statuses = new List<DeviceStatus>();
 
             public void OnHeartRateUpdateRecived(HeartRateData details) => Rates.Add(details.Rate);
-            public void OnDeviceDiscovered(DeviceModel device) { }
-            public void OnDeviceStatusChanged(DeviceModel device) { }
+            public void OnDeviceDiscovered(DeviceModel device) => Found.Add(device);
+            public void OnDeviceStatusChanged(DeviceModel device) => Statuses.Add(device.Status);
             public void OnScanStatusChanged(bool isScanning) { }
         }
 
-        [Fact]
-        public void HeartRateMeasurementReachesTheListener()
+        /// <summary>Runs the main loop until the condition holds (or the time is up).</summary>
+        private static void RunUntil(Func<bool> done, int millis = 3000)
         {
-            var strap = new Strap();
+            var watch = Stopwatch.StartNew();
+            while (!done() && watch.ElapsedMilliseconds < millis)
+            {
+                Looper.MainLooper.RunPending();
+                System.Threading.Thread.Sleep(20);
+            }
+        }
 
-            strap.Notify(BluetoothLEManager.HEART_RATE_MEASUREMENT, 0x00, 72);
-            strap.Notify("00002a38-0000-1000-8000-00805f9b34fb", 0x00, 90);
+        [Fact]
+        public void TheRateReachesTheListenerOnlyWhileSubscribed_ADropIsADisconnect_AndAManualOneIsTold()
+        {
+            var listener = new Listener();
+            var manager = BluetoothLEManager.Current;
+            manager.SetEventsListener(listener);
+            HeartRateStrap.SetRate(72);
+            manager.StartScanningForDevices();
+            RunUntil(() => listener.Found.Count > 0);
+            manager.StopScanningForDevices();
+            var strap = Assert.Single(listener.Found);
 
-            Assert.Equal(new[] { 72 }, strap.Rates);
+            manager.ConnectToDevice(strap);
+            RunUntil(() => listener.Statuses.Contains(DeviceStatus.Connected));
+            RunUntil(() => false, 1500);
+            Assert.Empty(listener.Rates);
+
+            manager.SubscribeForHeartRateUpdate(true);
+            RunUntil(() => listener.Rates.Count > 0, 2500);
+            Assert.Equal(72, listener.Rates.First());
+
+            manager.SubscribeForHeartRateUpdate(false);
+            listener.Rates.Clear();
+            RunUntil(() => false, 1500);
+            Assert.Empty(listener.Rates);
+
+            HeartRateStrap.SwitchOff();
+            RunUntil(() => listener.Statuses.Last() != DeviceStatus.Connected);
+            Assert.Equal(DeviceStatus.Disconnected, listener.Statuses.Last());
+
+            HeartRateStrap.SetRate(80);
+            manager.ConnectToDevice(strap);
+            RunUntil(() => listener.Statuses.Last() == DeviceStatus.Connected);
+            manager.DisconnectDevice();
+            RunUntil(() => listener.Statuses.Last() != DeviceStatus.Connected);
+            Assert.Equal(DeviceStatus.DisconnectedManual, listener.Statuses.Last());
+            HeartRateStrap.SwitchOff();
         }
     }
 }
