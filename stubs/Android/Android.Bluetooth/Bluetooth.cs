@@ -1,14 +1,13 @@
 // Stands in for Android.Bluetooth and Android.Bluetooth.LE: an adapter that is on, and one heart-rate strap
 // (HeartRateStrap) that the host switches on at a rate ("hr BPM") and off ("hr off"). A strap that is on
-// advertises the heart-rate service to LE scans while no link holds it, takes GATT connections, shows its heart-rate service when
-// they are discovered and, once a link has enabled notifications (locally and in the client configuration
-// descriptor), notifies its rate each second. Switched off, its links drop by timeout. GATT callbacks and
-// scan results come on the main loop.
+// advertises the heart-rate service to LE scans while no link holds it, takes GATT connections, shows its
+// heart-rate service when they are discovered and, once a link has enabled notifications (locally and in the
+// client configuration descriptor), notifies its rate each second. Switched off, its links drop by timeout.
+// GATT callbacks and scan results come on the main loop.
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
-using Android.Bluetooth.LE;
 using Android.Content;
 using Android.OS;
 using Android.Runtime;
