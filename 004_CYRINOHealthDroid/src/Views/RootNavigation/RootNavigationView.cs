@@ -126,7 +126,6 @@ namespace CYRINO.Health.Droid.Views.RootNavigation
         {
             var set = this.CreateBindingSet<RootNavigationView, RootNavigationViewModel>();
             set.Bind(this).For(x => x.MessageCount).To(vm => vm.MessageCount);
-            set.Bind(FindViewById<MvxRecyclerViewX>(Resource.Id.root_menu_list)).For(x => x.ItemsSource).To(vm => vm.Items);
             set.Apply();
         }
 
