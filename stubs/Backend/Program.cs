@@ -19,6 +19,7 @@ using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Http;
 using Microsoft.Extensions.Logging;
 using Microsoft.Extensions.Configuration;
+using Microsoft.Extensions.FileProviders;
 using Microsoft.AspNetCore.Hosting;
 using ProgramDto = CYRINO.ProgramService.Dto.Program;
 using States = CYRINO.ProgramService.Dto.UserProgramStatus.UserProgramStates;
@@ -31,6 +32,9 @@ var store = Store.Load(builder.Configuration["seed"] ?? Path.Combine(AppContext.
 var app = builder.Build();
 
 IResult Json(object value) => Results.Content(JsonSerializer.Serialize(value, Store.Json), "application/json");
+// The seed links its documents by their path here ("/docs/..."): a member gets them at the address the app called, its API base.
+IResult Linked(HttpContext c, object value) => Results.Content(JsonSerializer.Serialize(value, Store.Json)
+    .Replace("\"/docs/", $"\"{c.Request.Scheme}://{c.Request.Host}/docs/"), "application/json");
 IResult Public(Func<IResult> handle) { lock (store) return handle(); }
 Member Caller(HttpContext c) => new[] { c.Request.Headers["X-ALBEVAN-SSOID"].ToString(), c.Request.Query["ssoid"].ToString(), c.Request.Query["ssosid"].ToString() }
     .Select(store.BySso).FirstOrDefault(m => m != null);
@@ -40,6 +44,8 @@ IResult Status(HttpContext c, int partyId, Guid programId, Guid statusId, Func<M
     m.ProgramStatuses.FirstOrDefault(s => s.ProgramId == programId && s.UserProgramStatusId == statusId) is { } s ? handle(m, s) : Results.NotFound());
 async Task<string> Body(HttpContext c) { using var reader = new StreamReader(c.Request.Body); return await reader.ReadToEndAsync(); }
 
+// The documents that tasks and materials link to (docs/ beside the server) are files anyone may fetch, as from a file host.
+app.UseStaticFiles(new StaticFileOptions { FileProvider = new PhysicalFileProvider(Path.Combine(AppContext.BaseDirectory, "docs")), RequestPath = "/docs" });
 app.Use(async (c, next) =>
 {
     var keys = new[] { c.Request.Headers["ocp-apim-subscription-key"].ToString(), c.Request.Query["subscription-key"].ToString(), c.Request.Query["key"].ToString() };
@@ -63,9 +69,9 @@ app.MapGet("/coach/coaching/coachingstatusinfo", (HttpContext c) => Signed(c, m 
 // ---- ProgramApiService (ProgramAppSettings: AppSettings.MobileAzureApiUrl + /prog-api/)
 var prog = app.MapGroup("/prog-api");
 prog.MapGet("/program", () => Public(() => Json(store.Programs.Where(p => p.Status == ProgramStates.Active))));
-prog.MapGet("/program/{programId:guid}", (Guid programId) => Public(() => store.Program(programId) is { } p ? Json(p) : Results.NotFound()));
+prog.MapGet("/program/{programId:guid}", (HttpContext c, Guid programId) => Public(() => store.Program(programId) is { } p ? Linked(c, p) : Results.NotFound()));
 // A member also gets the archived programs they took (the app shows those read-only).
-prog.MapGet("/program/party/{partyId:int}", (HttpContext c, int partyId) => Party(c, partyId, m => Json(store.Programs.Where(p => p.Status == ProgramStates.Active
+prog.MapGet("/program/party/{partyId:int}", (HttpContext c, int partyId) => Party(c, partyId, m => Linked(c, store.Programs.Where(p => p.Status == ProgramStates.Active
     || p.Status == ProgramStates.Archived && m.ProgramStatuses.Any(s => s.ProgramId == p.ProgramId))
     .Select(p => store.ProgramWithStatuses(p, m.ProgramStatuses.Where(s => s.ProgramId == p.ProgramId).Select(s => store.Refresh(m, s)))).ToList())));
 var user = prog.MapGroup("/user/{partyId:int}");

@@ -49,12 +49,15 @@ namespace App.Tests
         [Fact]
         public void Job6_HomeShowsGoalsProgramsAndLandingItems_NoGoalsEver_ThenActive_ThenEndedGoals()
         {
-            var alex = _app.Run(_app.NewDataFolder(), AppFixture.Login("alex", "in Source[0]"));
+            var alex = _app.Run(_app.NewDataFolder(), AppFixture.Login("alex", "in Source[0]", "up", "do ItemClickCommand Source[2]"));
             Assert.Contains("fragment: HomeActiveGoalsFragment  ActiveGoalsViewModel", alex[5]);
             Assert.Contains("Description=\"Walk 10,000 steps\"", alex[5]);
             Assert.Contains("HealthCoachingItemViewModel", alex[5]);
-            Assert.Contains("MealPlansHomeLandingItemViewModel", alex[5]);
+            Assert.Contains("[2] MealPlansHomeLandingItemViewModel", alex[5]);
             Assert.Contains("TitleText=\"Four weeks to better eating, moving and sleeping.\"", alex[6]);
+            // The Meal Plans tile opens the meal plans program.
+            Assert.Contains("fragment: ProgramDetailsView  ProgramDetailsViewModel", alex[8]);
+            Assert.Contains("Title = \"Meals Made Easy\"", alex[8]);
 
             // jamie never had a goal: sets one; on the next start tracks it today, ends it, and Back on Home asks again.
             var folder = _app.NewDataFolder();

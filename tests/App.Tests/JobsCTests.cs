@@ -77,7 +77,8 @@ namespace App.Tests
                 "do ClickOnTaskCommand Tasks[2]", "do ManualEntryCommand", "in Source[1]", "set DistanceMiles 0", "up",
                 "in Source[2]", "set Duration 00:32:00", "up", "in Source[1]", "set DistanceMiles 3.1", "up",
                 "tap save_menu_item", "set Rating 4", "do ContinueButtonCommand", "do ButtonCommand", "do ButtonCommand",
-                "back", "in Sections[0]", "do OpenProgramCommand Programs[{13}]", "do OpenWeekDetailsCommand Items[0]");
+                "back", "in Sections[0]", "do OpenProgramCommand Programs[{13}]", "do OpenWeekDetailsCommand Items[0]",
+                "back", "do OpenWeekDetailsCommand Items[1]", "do ClickOnTaskCommand Tasks[1]");
             Assert.Contains("fragment: WeekDetailsView  WeekDetailsViewModel", s[13]);
             Assert.Contains("WeeklyProgress = \"0/4 complete\"", s[13]);
             Assert.Contains("activity: DailyTaskVideoView  DailyTaskVideoViewModel", s[14]);
@@ -102,6 +103,11 @@ namespace App.Tests
             Assert.Contains("fragment: ProgramOverviewView  ProgramOverviewViewModel", s[54]);
             Assert.Contains("fragment: WeekDetailsReadOnlyView  WeekDetailsReadOnlyViewModel", s[58]);
             Assert.Contains("ContentName=\"A calm bedtime routine\"", s[58]);
+            // A document task: its file comes from the backend at the API base and opens in the PDF viewer, no toast or snackbar.
+            Assert.Contains("ContentType=Document, ContentName=\"Sleep diary (PDF)\", ContentUri=\"" + _app.BaseAddress + "/docs/sleep/diary.pdf\"", s[60]);
+            Assert.Contains("fragment: WeekDetailsReadOnlyView", s[61]);
+            Assert.DoesNotContain("toast:", s[61]);
+            Assert.DoesNotContain("snackbar:", s[61]);
         }
     }
 }

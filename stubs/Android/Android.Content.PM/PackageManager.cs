@@ -1,5 +1,5 @@
 // Stands in for Android.Content.PM.PackageManager and PackageInfo: the installed package is the one the
-// host read from the app's manifest.
+// host read from the app's manifest; beside it, a PDF viewer.
 using System.Collections.Generic;
 using Android.Runtime;
 
@@ -16,11 +16,15 @@ namespace Android.Content.PM
             return new PackageInfo { PackageName = packageName, VersionName = Host.VersionName, VersionCode = Host.VersionCode };
         }
 
-        // Only the app itself is installed: a launcher query finds it, any other finds nothing.
+        // Installed are the app itself and a PDF viewer, as a phone has: a launcher query finds the app, a view of a
+        // PDF finds the viewer, any other finds nothing.
         public virtual IList<ResolveInfo> QueryIntentActivities(Intent intent, PackageInfoFlags flags) =>
-            intent.Action == Intent.ActionMain && intent.Categories.Contains(Intent.CategoryLauncher)
-                ? new List<ResolveInfo> { new ResolveInfo { ActivityInfo = new ActivityInfo { PackageName = Host.PackageName } } }
+            intent.Action == Intent.ActionMain && intent.Categories.Contains(Intent.CategoryLauncher) ? Found(Host.PackageName)
+                : intent.Action == Intent.ActionView && intent.Type == "application/pdf" ? Found("pdf.viewer")
                 : new List<ResolveInfo>();
+
+        static IList<ResolveInfo> Found(string packageName) =>
+            new List<ResolveInfo> { new ResolveInfo { ActivityInfo = new ActivityInfo { PackageName = packageName } } };
 
         public virtual Intent GetLaunchIntentForPackage(string packageName) =>
             packageName == Host.PackageName ? new Intent(Intent.ActionMain).AddCategory(Intent.CategoryLauncher).SetPackage(packageName) : null;
