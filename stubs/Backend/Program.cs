@@ -68,7 +68,6 @@ app.MapGet("/coach/coaching/coachingstatusinfo", (HttpContext c) => Signed(c, m 
 
 // ---- ProgramApiService (ProgramAppSettings: AppSettings.MobileAzureApiUrl + /prog-api/)
 var prog = app.MapGroup("/prog-api");
-prog.MapGet("/program", () => Public(() => Json(store.Programs.Where(p => p.Status == ProgramStates.Active))));
 prog.MapGet("/program/{programId:guid}", (HttpContext c, Guid programId) => Public(() => store.Program(programId) is { } p ? Linked(c, p) : Results.NotFound()));
 // A member also gets the archived programs they took (the app shows those read-only).
 prog.MapGet("/program/party/{partyId:int}", (HttpContext c, int partyId) => Party(c, partyId, m => Linked(c, store.Programs.Where(p => p.Status == ProgramStates.Active
@@ -218,11 +217,8 @@ userGoals.MapGet("/trackinghistory/{goalId:guid}", (HttpContext c, int partyId, 
 
 // ---- WorkoutApiService (WorkoutAppSettings: AppSettings.BaseTrainingUrlAzure, MobileAzureApiUrl, Basevalrerixurl)
 var training = app.MapGroup("/training");
-IResult ById(JsonArray items, string idName, int id) => Public(() => items.FirstOrDefault(x => (int)x[idName] == id) is { } item ? Json(item) : Results.NotFound());
 training.MapGet("/workouts", () => Public(() => Json(store.Workouts)));
-training.MapGet("/workouts/{id:int}", (int id) => ById(store.Workouts, "id", id));
 training.MapGet("/exercises", () => Public(() => Json(store.Exercises)));
-training.MapGet("/exercises/{id:int}", (int id) => ById(store.Exercises, "Id", id));
 var history = training.MapGroup("/parties/{partyId:int}/workouts/history");
 history.MapGet("", (HttpContext c, int partyId) => Party(c, partyId, m => Json(m.Results)));
 history.MapPost("", async (HttpContext c, int partyId) =>
@@ -261,8 +257,6 @@ history.MapPost("/{key}/comments", async (HttpContext c, int partyId, string key
     });
 });
 app.MapGet("/myplan/ss/workout-types", () => Public(() => Json(store.ZoneWorkouts)));
-app.MapGet("/myplan/ss/workout-types/{id:int}/workouts", (int id) => Public(() =>
-    store.ZoneWorkouts.FirstOrDefault(z => (int)z["id"] == id) is { } zone ? Json(zone["workouts"]) : Results.NotFound()));
 app.MapGet("/myplan/ss/parties/{partyId:int}/workout-types", (HttpContext c, int partyId) => Party(c, partyId, m =>
 {
     var day = (Store.Date(c.Request.Query["date"]) ?? DateTimeOffset.Now).DayOfWeek.ToString();
@@ -342,7 +336,6 @@ app.MapPost("/registration", (HttpContext c, JsonObject body) => Signed(c, m =>
     return Json(store.Wire(registration));
 }));
 Registration Own(Member m, string id) => store.Registrations.FirstOrDefault(r => r.Id == id && r.AttendeeId == m.MemberId);
-app.MapGet("/registration/{id}", (HttpContext c, string id) => Signed(c, m => Own(m, id) is { } r ? Json(store.Wire(r)) : Results.NotFound()));
 app.MapPut("/registration/{id}", (HttpContext c, string id, JsonObject body) => Signed(c, m =>
 {
     if (Own(m, id) is not { } r)
@@ -369,8 +362,6 @@ app.MapGet("/registration/attendee/{memberId}", (HttpContext c, string memberId)
     var to = Store.Date(c.Request.Query["end"]) ?? DateTimeOffset.MaxValue;
     return Json(store.Registrations.Where(r => r.AttendeeId == memberId && r.Status != Store.Cancelled && r.Slot.Start >= from && r.Slot.Start <= to).Select(store.Wire).ToList());
 }));
-app.MapGet("/registration/{eventId}/attendees", (HttpContext c, string eventId) => Signed(c, m =>
-    Json(store.Registrations.Where(r => r.Slot.Id == eventId && r.Status != Store.Cancelled).Select(store.Wire).ToList())));
 
 // ---- LocalMessageApiService (string.Format(AppSettings.NotificationUrl, AppSettings.NotificationId, memberId))
 app.MapGet("/notifications/{notificationId}/members/{memberId}", (string notificationId, string memberId) => Public(() =>

@@ -165,8 +165,6 @@ namespace Backend
 
         public Member BySso(string ssoid) => ssoid != null && Sessions.TryGetValue(ssoid, out var member) ? member : null;
 
-        public Member ByMemberId(string memberId) => Members.FirstOrDefault(m => m.MemberId == memberId);
-
         // ---- members
 
         public JsonObject Profile(Member m)
