@@ -1,4 +1,3 @@
-using System;
 using Android.Runtime;
 
 namespace MaterialCalendarLibrary {
@@ -24,13 +23,6 @@ namespace MaterialCalendarLibrary {
 		public static CalendarDay From (int year, int month, int day)
 		{
 			return new CalendarDay (year, month, day);
-		}
-
-		[Register ("today", "()Lcom/dorberel/materialcalendarview/CalendarDay;", "")]
-		public static CalendarDay Today ()
-		{
-			var today = DateTime.Today;
-			return new CalendarDay (today.Year, today.Month - 1, today.Day);
 		}
 
 		public override bool Equals (object obj)

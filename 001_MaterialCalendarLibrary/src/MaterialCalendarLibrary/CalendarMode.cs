@@ -8,20 +8,15 @@ namespace MaterialCalendarLibrary {
 	[Register ("com/dorberel/materialcalendarview/CalendarMode", DoNotGenerateAcw=true)]
 	public sealed class CalendarMode : global::Java.Lang.Object {
 
-		CalendarMode (string name, int visibleWeeksCount)
+		CalendarMode (string name)
 		{
 			Name = name;
-			VisibleWeeksCount = visibleWeeksCount;
 		}
 
 		public string Name { get; }
-		public int VisibleWeeksCount { get; }
-
-		[Register ("MONTHS")]
-		public static CalendarMode Months { get; } = new CalendarMode ("MONTHS", 6);
 
 		[Register ("WEEKS")]
-		public static CalendarMode Weeks { get; } = new CalendarMode ("WEEKS", 1);
+		public static CalendarMode Weeks { get; } = new CalendarMode ("WEEKS");
 
 		public override string ToString ()
 		{

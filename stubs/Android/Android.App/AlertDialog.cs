@@ -29,7 +29,6 @@ namespace Android.App
         public void SetView(View view) => this.view = view;
         internal void SetItems(string[] items, EventHandler<DialogClickEventArgs> handler) { this.items = items; itemsHandler = handler; }
         public void SetButton(int whichButton, string text, EventHandler<DialogClickEventArgs> handler) => buttons[whichButton] = (text, handler);
-        public Button GetButton(int whichButton) => FindViewById<Button>(ButtonId(whichButton));
 
         static int ButtonId(int which) => which == (int)DialogButtonType.Positive ? Android.Resource.Id.Button1
             : which == (int)DialogButtonType.Negative ? Android.Resource.Id.Button2 : Android.Resource.Id.Button3;

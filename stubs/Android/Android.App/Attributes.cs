@@ -18,15 +18,12 @@ namespace Android.App
         public ScreenOrientation ScreenOrientation { get; set; }
         public ConfigChanges ConfigurationChanges { get; set; }
         public SoftInput WindowSoftInputMode { get; set; }
-        public LaunchMode LaunchMode { get; set; }
-        public bool Exported { get; set; }
     }
 
     [AttributeUsage(AttributeTargets.Class)]
     public sealed class ServiceAttribute : Attribute
     {
         public string Name { get; set; }
-        public bool Exported { get; set; }
     }
 
     [AttributeUsage(AttributeTargets.Class)]
@@ -49,6 +46,5 @@ namespace Android.App
     public sealed class BroadcastReceiverAttribute : Attribute
     {
         public bool Enabled { get; set; }
-        public bool Exported { get; set; }
     }
 }

@@ -7,6 +7,4 @@ namespace Android.Content.PM
 
     [System.Flags]
     public enum ConfigChanges { Keyboard = 0x10, KeyboardHidden = 0x20, Orientation = 0x80, ScreenSize = 0x400 }
-
-    public enum LaunchMode { Multiple = 0, SingleTop = 1, SingleTask = 2, SingleInstance = 3 }
 }

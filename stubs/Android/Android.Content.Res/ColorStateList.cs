@@ -5,22 +5,12 @@ namespace Android.Content.Res
 {
     public class ColorStateList : Java.Lang.Object
     {
-        readonly int[][] states;
         readonly int[] colors;
 
-        public ColorStateList(int[][] states, int[] colors) { this.states = states; this.colors = colors; }
+        public ColorStateList(int[][] states, int[] colors) { this.colors = colors; }
 
         public static ColorStateList ValueOf(Android.Graphics.Color color) => new ColorStateList(new[] { new int[0] }, new[] { color.ToArgb() });
         public int DefaultColor => colors.Length > 0 ? colors[colors.Length - 1] : 0;
-
-        // The colour of the first state set that the given state matches.
-        public int GetColorForState(int[] stateSet, int defaultColor)
-        {
-            for (var i = 0; i < states.Length; i++)
-                if (Array.TrueForAll(states[i], s => s < 0 ? Array.IndexOf(stateSet, -s) < 0 : Array.IndexOf(stateSet, s) >= 0))
-                    return colors[i];
-            return defaultColor;
-        }
     }
 }
 

@@ -11,7 +11,7 @@ namespace Android.Gms.Common
 {
     public sealed class ConnectionResult : Java.Lang.Object
     {
-        public const int Success = 0, ServiceMissing = 1;
+        public const int Success = 0;
         public int ErrorCode { get; }
     }
 
@@ -164,13 +164,13 @@ namespace Android.Gms.Cast
 
     public sealed class MediaStatus : Java.Lang.Object
     {
-        public const int PlayerStateUnknown = 0, PlayerStateIdle = 1, PlayerStatePlaying = 2, PlayerStatePaused = 3, PlayerStateBuffering = 4;
+        public const int PlayerStatePlaying = 2, PlayerStatePaused = 3;
         public int PlayerState { get; }
     }
 
     public sealed class MediaMetadata : Java.Lang.Object
     {
-        public const int MediaTypeGeneric = 0, MediaTypeMovie = 1;
+        public const int MediaTypeMovie = 1;
         public const string KeyTitle = "com.google.android.gms.cast.metadata.TITLE", MetadataKeyTitle = KeyTitle;
         public MediaMetadata(int mediaType) { }
         public void PutString(string key, string value) { }
@@ -178,7 +178,7 @@ namespace Android.Gms.Cast
 
     public sealed class MediaInfo : Java.Lang.Object
     {
-        public const int StreamTypeNone = 0, StreamTypeBuffered = 1, StreamTypeLive = 2;
+        public const int StreamTypeBuffered = 1;
 
         public sealed class Builder : Java.Lang.Object
         {

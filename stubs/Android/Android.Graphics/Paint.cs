@@ -48,12 +48,12 @@ namespace Android.Graphics
 
         public class FontMetrics : Java.Lang.Object
         {
-            public float Ascent, Descent, Top, Bottom, Leading;
+            public float Ascent, Descent, Top, Bottom;
         }
 
         public class FontMetricsInt : Java.Lang.Object
         {
-            public int Ascent, Descent, Top, Bottom, Leading;
+            public int Ascent, Descent, Top, Bottom;
         }
     }
 
@@ -86,8 +86,6 @@ namespace Android.Graphics
         public void DrawCircle(float cx, float cy, float radius, Paint paint) { }
         public int Save() => 1;
         public void Restore() { }
-        public void Rotate(float degrees) { }
-        public void Rotate(float degrees, float px, float py) { }
         public void Scale(float sx, float sy) { }
     }
 
@@ -135,7 +133,7 @@ namespace Android.Graphics
 
     public class Matrix : Java.Lang.Object
     {
-        public const int MscaleX = 0, MskewX = 1, MtransX = 2, MskewY = 3, MscaleY = 4, MtransY = 5, Mpersp0 = 6, Mpersp1 = 7, Mpersp2 = 8;
+        public const int MscaleX = 0, MskewX = 1, MtransX = 2, MskewY = 3, MscaleY = 4, MtransY = 5;
         readonly float[] values = { 1, 0, 0, 0, 1, 0, 0, 0, 1 };
 
         public Matrix() { }
@@ -171,12 +169,8 @@ namespace Android.Graphics
         public void LineTo(float x, float y) { }
         public void QuadTo(float x1, float y1, float x2, float y2) { }
         public void CubicTo(float x1, float y1, float x2, float y2, float x3, float y3) { }
-        public void AddRoundRect(RectF rect, float[] radii, Direction dir) { }
-        public void AddRoundRect(RectF rect, float rx, float ry, Direction dir) { }
         public void Close() { }
         public void Reset() { }
-
-        public enum Direction { Cw, Ccw }
     }
 
     public class Shader : Java.Lang.Object

@@ -1,5 +1,5 @@
 // Stands in for Android.OS.Looper and Handler: the main loop. Work posted from any thread waits in a
-// queue until the host's main thread runs it (Loop, or RunPending between the host's commands).
+// queue until the host's main thread runs it (RunPending between the host's commands).
 using System;
 using System.Collections.Generic;
 using System.Threading;
@@ -11,7 +11,6 @@ namespace Android.OS
         static readonly Looper main = new Looper();
         readonly List<(long due, long seq, Action action, Handler owner)> queue = new List<(long, long, Action, Handler)>();
         long seq;
-        bool quit;
 
         Looper() { Thread = System.Threading.Thread.CurrentThread; }
 
@@ -29,16 +28,7 @@ namespace Android.OS
         internal void Enqueue(Action action, long delayMillis, Handler owner)
         {
             lock (queue)
-            {
                 queue.Add((Now + Math.Max(0, delayMillis), seq++, action, owner));
-                Monitor.PulseAll(queue);
-            }
-        }
-
-        internal void Remove(Handler owner, Action action)
-        {
-            lock (queue)
-                queue.RemoveAll(m => m.owner == owner && (action == null || m.action == action));
         }
 
         bool TakeDue(out Action action, out long wait)
@@ -88,31 +78,6 @@ namespace Android.OS
                 }
             }
         }
-
-        public static void Loop()
-        {
-            main.quit = false;
-            while (!main.quit)
-            {
-                if (main.TakeDue(out var action, out var wait))
-                {
-                    action();
-                    continue;
-                }
-                lock (main.queue)
-                    if (!main.quit)
-                        Monitor.Wait(main.queue, wait < 0 ? Timeout.Infinite : (int)Math.Min(wait, int.MaxValue));
-            }
-        }
-
-        public void Quit()
-        {
-            lock (queue)
-            {
-                quit = true;
-                Monitor.PulseAll(queue);
-            }
-        }
     }
 
     public class Handler : Java.Lang.Object
@@ -126,7 +91,5 @@ namespace Android.OS
         public Looper Looper => looper;
         public bool Post(Action action) { looper.Enqueue(action, 0, this); return true; }
         public bool PostDelayed(Action action, long delayMillis) { looper.Enqueue(action, delayMillis, this); return true; }
-        public void RemoveCallbacks(Action action) => looper.Remove(this, action);
-        public void RemoveCallbacksAndMessages(Java.Lang.Object token) => looper.Remove(this, null);
     }
 }

@@ -1,6 +1,6 @@
 // Stands in for Android.Support.Design.Widget (TabLayout, BottomNavigationView, AppBarLayout, Snackbar,
-// BottomSheetBehavior, BottomSheetDialog, BottomSheetDialogFragment, TextInputEditText): tabs follow the
-// pager's pages, the bottom navigation keeps its menu and selection, and a snackbar writes to the log.
+// BottomSheetBehavior, BottomSheetDialog, BottomSheetDialogFragment, TextInputEditText): the tab layout keeps
+// its mode, the bottom navigation its menu, and a snackbar writes to the log.
 using System;
 using System.Collections.Generic;
 using Android.Content;
@@ -19,7 +19,6 @@ namespace Android.Support.Design.Widget
     public class TabLayout : HorizontalScrollView
     {
         public const int ModeScrollable = 0, ModeFixed = 1;
-        readonly List<Tab> tabs = new List<Tab>();
 
         public TabLayout(Context context) : base(context) { }
         public TabLayout(Context context, IAttributeSet attrs) : base(context, attrs) { }
@@ -27,43 +26,9 @@ namespace Android.Support.Design.Widget
         protected TabLayout(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
         public int TabMode { get; set; } = ModeFixed;
-        public int TabCount => tabs.Count;
-        public Tab GetTabAt(int index) => index >= 0 && index < tabs.Count ? tabs[index] : null;
-        public int SelectedTabPosition { get; private set; } = -1;
 
-        // One tab per page of the pager, titled by the adapter; selecting a tab turns the pager and back.
-        public void SetupWithViewPager(ViewPager viewPager)
-        {
-            tabs.Clear();
-            var adapter = viewPager?.Adapter;
-            for (var i = 0; i < (adapter?.Count ?? 0); i++)
-                tabs.Add(new Tab(this, i, adapter.GetPageTitle(i)));
-            SelectedTabPosition = tabs.Count > 0 ? viewPager.CurrentItem : -1;
-            if (viewPager != null)
-            {
-                viewPager.PageSelected += (s, e) => SelectedTabPosition = e.Position;
-                Pager = viewPager;
-            }
-        }
-
-        internal ViewPager Pager;
-
-        public sealed class Tab : Java.Lang.Object
-        {
-            readonly TabLayout parent;
-            internal Tab(TabLayout parent, int position, string text) { this.parent = parent; Position = position; Text = text; }
-            public int Position { get; }
-            public string Text { get; set; }
-            public View CustomView { get; private set; }
-            public Tab SetCustomView(View view) { CustomView = view; return this; }
-            public bool IsSelected => parent.SelectedTabPosition == Position;
-
-            public void Select()
-            {
-                parent.SelectedTabPosition = Position;
-                parent.Pager?.SetCurrentItem(Position, true);
-            }
-        }
+        // Nothing reads the tabs: the pager's pages are what the app and the host use.
+        public void SetupWithViewPager(ViewPager viewPager) { }
     }
 
     public class BottomNavigationView : FrameLayout
@@ -84,17 +49,6 @@ namespace Android.Support.Design.Widget
         public IMenu Menu { get; }
         public int SelectedItemId { get; private set; }
         public void SetOnNavigationItemSelectedListener(IOnNavigationItemSelectedListener listener) => this.listener = listener;
-
-        // A tap on the item with the given id.
-        public bool SelectItem(int itemId)
-        {
-            var item = Menu.FindItem(itemId);
-            if (item == null || listener?.OnNavigationItemSelected(item) == false)
-                return false;
-            SelectedItemId = itemId;
-            item.SetChecked(true);
-            return true;
-        }
 
         public interface IOnNavigationItemSelectedListener : IJavaObject
         {
@@ -130,7 +84,7 @@ namespace Android.Support.Design.Widget
 
     public abstract class BaseTransientBottomBar : Java.Lang.Object
     {
-        public const int LengthIndefinite = -2, LengthShort = -1, LengthLong = 0;
+        public const int LengthLong = 0;
     }
 
     public sealed class Snackbar : BaseTransientBottomBar
@@ -161,7 +115,7 @@ namespace Android.Support.Design.Widget
 
     public class BottomSheetBehavior : Java.Lang.Object
     {
-        public const int StateDragging = 1, StateSettling = 2, StateExpanded = 3, StateCollapsed = 4, StateHidden = 5;
+        public const int StateCollapsed = 4, StateHidden = 5;
         BottomSheetCallback callback;
         int state = StateCollapsed;
 

@@ -14,7 +14,7 @@ namespace Android.Support.V4.View
 {
     public class ViewPager : ViewGroup
     {
-        public const int ScrollStateIdle = 0, ScrollStateDragging = 1, ScrollStateSettling = 2;
+        public const int ScrollStateSettling = 2;
         readonly Dictionary<int, Java.Lang.Object> items = new Dictionary<int, Java.Lang.Object>();
         readonly List<IOnPageChangeListener> listeners = new List<IOnPageChangeListener>();
         readonly Observer observer;
@@ -28,7 +28,6 @@ namespace Android.Support.V4.View
 
         public int OffscreenPageLimit { get; set; } = 1;
         public event EventHandler<PageSelectedEventArgs> PageSelected;
-        public event EventHandler<PageScrolledEventArgs> PageScrolled;
         public event EventHandler<PageScrollStateChangedEventArgs> PageScrollStateChanged;
         public void AddOnPageChangeListener(IOnPageChangeListener listener) => listeners.Add(listener);
         public void RemoveOnPageChangeListener(IOnPageChangeListener listener) => listeners.Remove(listener);
@@ -139,14 +138,6 @@ namespace Android.Support.V4.View
             public int Position { get; }
         }
 
-        public class PageScrolledEventArgs : EventArgs
-        {
-            public PageScrolledEventArgs(int position, float positionOffset, int positionOffsetPixels) { Position = position; PositionOffset = positionOffset; PositionOffsetPixels = positionOffsetPixels; }
-            public int Position { get; }
-            public float PositionOffset { get; }
-            public int PositionOffsetPixels { get; }
-        }
-
         public class PageScrollStateChangedEventArgs : EventArgs
         {
             public PageScrollStateChangedEventArgs(int state) { State = state; }
@@ -168,7 +159,6 @@ namespace Android.Support.V4.View
         public virtual void DestroyItem(ViewGroup container, int position, Java.Lang.Object @object) => throw new NotSupportedException("Required method destroyItem was not overridden");
         public virtual int GetItemPosition(Java.Lang.Object @object) => PositionUnchanged;
         public virtual Java.Lang.ICharSequence GetPageTitleFormatted(int position) => null;
-        public string GetPageTitle(int position) => GetPageTitleFormatted(position)?.ToString();
         public virtual float GetPageWidth(int position) => 1f;
         public virtual void StartUpdate(ViewGroup container) { }
         public virtual void FinishUpdate(ViewGroup container) { }

@@ -14,7 +14,7 @@ namespace Android.Support.V4.Widget
 
     public class DrawerLayout : ViewGroup
     {
-        public const int LockModeUnlocked = 0, LockModeLockedClosed = 1, LockModeLockedOpen = 2;
+        public const int LockModeUnlocked = 0, LockModeLockedClosed = 1;
         readonly List<IDrawerListener> listeners = new List<IDrawerListener>();
         bool open;
 
@@ -26,7 +26,6 @@ namespace Android.Support.V4.Widget
         public void SetDrawerLockMode(int lockMode) => LockMode = lockMode;
         public int GetDrawerLockMode(int edgeGravity) => LockMode;
         public void AddDrawerListener(IDrawerListener listener) => listeners.Add(listener);
-        public void RemoveDrawerListener(IDrawerListener listener) => listeners.Remove(listener);
         public bool IsDrawerOpen(int gravity) => open;
         public void OpenDrawer(int gravity) => SetOpen(true);
         public void CloseDrawer(int gravity) => SetOpen(false);
@@ -59,8 +58,6 @@ namespace Android.Support.V4.Widget
         public NestedScrollView(Context context, IAttributeSet attrs) : base(context, attrs) { }
         public NestedScrollView(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs) { }
         protected NestedScrollView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
-
-        public void SmoothScrollTo(int x, int y) => ScrollTo(x, y);
     }
 
     public class SwipeRefreshLayout : ViewGroup
@@ -72,13 +69,6 @@ namespace Android.Support.V4.Widget
         public virtual bool Refreshing { get; set; }
         public event EventHandler Refresh;
         public void SetColorSchemeColors(params int[] colors) { }
-
-        // The pull-down gesture.
-        public void PerformRefresh()
-        {
-            Refreshing = true;
-            Refresh?.Invoke(this, EventArgs.Empty);
-        }
 
         protected override void OnLayout(bool changed, int l, int t, int r, int b) { }
     }

@@ -39,8 +39,6 @@ namespace Android.Support.V7.App
         public string Subtitle { get => toolbar.Subtitle; set => toolbar.Subtitle = value; }
         public bool IsShowing => toolbar.Visibility == ViewStates.Visible;
         public bool DisplayHomeAsUpEnabled { get; private set; }
-        public float Elevation { get; set; }
-        public View CustomView { get; private set; }
 
         public void SetDisplayHomeAsUpEnabled(bool showHomeAsUp) => DisplayHomeAsUpEnabled = showHomeAsUp;
         public void SetDisplayShowHomeEnabled(bool showHome) { }
@@ -51,8 +49,6 @@ namespace Android.Support.V7.App
         public void SetHomeAsUpIndicator(int resId) { }
         public void SetHomeAsUpIndicator(Drawable indicator) { }
         public void SetBackgroundDrawable(Drawable d) { }
-        public void SetCustomView(View view) => CustomView = view;
-        public void SetCustomView(int resId) => CustomView = LayoutInflater.From(toolbar.Context).Inflate(resId, null);
         public void Show() => toolbar.Visibility = ViewStates.Visible;
         public void Hide() => toolbar.Visibility = ViewStates.Gone;
     }

@@ -27,7 +27,6 @@ namespace Android.Support.V7.Widget
         LayoutManager layoutManager;
         public virtual void SetLayoutManager(LayoutManager layout) { layoutManager = layout; if (layout != null) layout.RecyclerView = this; }
         public bool HasFixedSize { get; set; }
-        public ItemAnimator GetItemAnimator() => itemAnimator;
         ItemAnimator itemAnimator;
         public void SetItemAnimator(ItemAnimator animator) => itemAnimator = animator;
         public void AddItemDecoration(ItemDecoration decor) { }
@@ -55,8 +54,6 @@ namespace Android.Support.V7.Widget
 
         public abstract class Adapter : Java.Lang.Object
         {
-            readonly List<AdapterDataObserver> observers = new List<AdapterDataObserver>();
-
             protected Adapter() { }
             protected Adapter(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
@@ -66,23 +63,13 @@ namespace Android.Support.V7.Widget
             public virtual void OnBindViewHolder(ViewHolder holder, int position, IList<Java.Lang.Object> payloads) => OnBindViewHolder(holder, position);
             public virtual int GetItemViewType(int position) => 0;
             public virtual long GetItemId(int position) => -1;
-            public bool HasStableIds { get; set; }
             public virtual void OnAttachedToRecyclerView(RecyclerView recyclerView) { }
             public virtual void OnDetachedFromRecyclerView(RecyclerView recyclerView) { }
             public virtual void OnViewAttachedToWindow(Java.Lang.Object holder) { }
             public virtual void OnViewDetachedFromWindow(Java.Lang.Object holder) { }
-            public virtual void OnViewRecycled(Java.Lang.Object holder) { }
 
-            public void RegisterAdapterDataObserver(AdapterDataObserver observer) => observers.Add(observer);
-            public void UnregisterAdapterDataObserver(AdapterDataObserver observer) => observers.Remove(observer);
-            public void NotifyDataSetChanged() => observers.ForEach(o => o.OnChanged());
-            public void NotifyItemChanged(int position) => observers.ForEach(o => o.OnChanged());
-            public void NotifyItemInserted(int position) => observers.ForEach(o => o.OnChanged());
-            public void NotifyItemRemoved(int position) => observers.ForEach(o => o.OnChanged());
-            public void NotifyItemMoved(int fromPosition, int toPosition) => observers.ForEach(o => o.OnChanged());
-            public void NotifyItemRangeChanged(int positionStart, int itemCount) => observers.ForEach(o => o.OnChanged());
-            public void NotifyItemRangeInserted(int positionStart, int itemCount) => observers.ForEach(o => o.OnChanged());
-            public void NotifyItemRangeRemoved(int positionStart, int itemCount) => observers.ForEach(o => o.OnChanged());
+            // Nothing observes the adapter: the list makes an item's views when a caller asks for them.
+            public void NotifyDataSetChanged() { }
 
             // Makes and binds the holder of one item, as the list would when the item comes into view.
             public ViewHolder CreateAndBind(ViewGroup parent, int position)
@@ -97,11 +84,6 @@ namespace Android.Support.V7.Widget
             }
         }
 
-        public abstract class AdapterDataObserver : Java.Lang.Object
-        {
-            public virtual void OnChanged() { }
-        }
-
         public abstract class ViewHolder : Java.Lang.Object
         {
             protected ViewHolder(View itemView) { ItemView = itemView; }
@@ -111,7 +93,6 @@ namespace Android.Support.V7.Widget
             public int AdapterPosition { get; internal set; } = -1;
             public int LayoutPosition { get; internal set; } = -1;
             public int ItemViewType { get; internal set; }
-            public bool IsRecyclable { get; set; } = true;
         }
 
         public abstract class LayoutManager : Java.Lang.Object
@@ -121,7 +102,6 @@ namespace Android.Support.V7.Widget
             public int ChildCount => RecyclerView?.ChildCount ?? 0;
             public View GetChildAt(int index) => RecyclerView?.GetChildAt(index);
             public virtual bool CanScrollVertically() => false;
-            public virtual bool CanScrollHorizontally() => false;
             public virtual void ScrollToPosition(int position) { }
         }
 
@@ -142,7 +122,6 @@ namespace Android.Support.V7.Widget
         public abstract class OnScrollListener : Java.Lang.Object
         {
             public virtual void OnScrolled(RecyclerView recyclerView, int dx, int dy) { }
-            public virtual void OnScrollStateChanged(RecyclerView recyclerView, int newState) { }
         }
     }
 
@@ -156,8 +135,6 @@ namespace Android.Support.V7.Widget
         public int Orientation { get; set; }
         public bool ReverseLayout { get; set; }
         public override bool CanScrollVertically() => Orientation == Vertical;
-        public override bool CanScrollHorizontally() => Orientation == Horizontal;
-        public int FindFirstVisibleItemPosition() => ChildCount > 0 ? 0 : -1;
     }
 
     public class DefaultItemAnimator : RecyclerView.ItemAnimator
@@ -170,7 +147,7 @@ namespace Android.Support.V7.Widget.Helper
     public class ItemTouchHelper : RecyclerView.ItemDecoration
     {
         public const int Left = 4, Right = 8, Up = 1, Down = 2, Start = 16, End = 32;
-        public const int ActionStateIdle = 0, ActionStateSwipe = 1, ActionStateDrag = 2;
+        public const int ActionStateSwipe = 1;
 
         public ItemTouchHelper(Callback callback) { TouchCallback = callback; }
 

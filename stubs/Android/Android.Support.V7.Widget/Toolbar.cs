@@ -1,4 +1,4 @@
-// Stands in for Android.Support.V7.Widget.Toolbar: keeps its title and navigation handler.
+// Stands in for Android.Support.V7.Widget.Toolbar: keeps its title and navigation icon.
 using System;
 using Android.Content;
 using Android.Runtime;
@@ -18,17 +18,11 @@ namespace Android.Support.V7.Widget
         public string Title { get => TitleFormatted?.ToString(); set => TitleFormatted = value == null ? null : new Java.Lang.String(value); }
         public Android.Graphics.Drawables.Drawable NavigationIcon { get; set; }
         public string Subtitle { get; set; }
-        public event EventHandler<NavigationClickEventArgs> NavigationClick;
 
         public void SetNavigationIcon(int resId) => NavigationIcon = Context.Resources.GetDrawable(resId);
         public void SetNavigationIcon(Android.Graphics.Drawables.Drawable icon) => NavigationIcon = icon;
         public void SetTitleTextColor(Android.Graphics.Color color) { }
-        public bool PerformNavigationClick() { NavigationClick?.Invoke(this, new NavigationClickEventArgs()); return NavigationClick != null; }
 
         protected override void OnLayout(bool changed, int l, int t, int r, int b) { }
-
-        public class NavigationClickEventArgs : EventArgs
-        {
-        }
     }
 }

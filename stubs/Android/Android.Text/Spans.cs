@@ -50,7 +50,6 @@ namespace Android.Text
 
         public int GetSpanStart(Java.Lang.Object tag) => Spans.Where(s => s.what == tag).Select(s => s.start).DefaultIfEmpty(-1).First();
         public int GetSpanEnd(Java.Lang.Object tag) => Spans.Where(s => s.what == tag).Select(s => s.end).DefaultIfEmpty(-1).First();
-        public T[] GetSpans<T>(int start, int end) where T : class => Spans.Where(s => s.start < end && s.end > start).Select(s => s.what as T).Where(t => t != null).ToArray();
 
         public Java.Lang.ICharSequence SubSequenceFormatted(int start, int end)
         {

@@ -1,5 +1,4 @@
-// Stands in for Android.Text: ITextWatcher, IEditable, TextChangedEventArgs, AfterTextChangedEventArgs,
-// InputTypes, TextUtils.
+// Stands in for Android.Text: ITextWatcher, IEditable, TextChangedEventArgs, AfterTextChangedEventArgs.
 using System;
 using Android.Runtime;
 
@@ -35,18 +34,5 @@ namespace Android.Text
     {
         public AfterTextChangedEventArgs(IEditable editable) { Editable = editable; }
         public IEditable Editable { get; }
-    }
-
-    [Flags]
-    public enum InputTypes
-    {
-        Null = 0, ClassText = 1, ClassNumber = 2, ClassPhone = 3, ClassDatetime = 4, NumberFlagDecimal = 8192,
-        TextVariationEmailAddress = 32, TextVariationPassword = 128, TextVariationVisiblePassword = 144, TextFlagNoSuggestions = 524288,
-    }
-
-    public static class TextUtils
-    {
-        public static bool IsEmpty(string str) => string.IsNullOrEmpty(str);
-        public static bool IsEmpty(Java.Lang.ICharSequence str) => str == null || str.ToString().Length == 0;
     }
 }

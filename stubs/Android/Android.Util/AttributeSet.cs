@@ -30,7 +30,6 @@ namespace Android.Util
         public XElement Element { get; }
         public int AttributeCount => attributes.Count;
         public string GetAttributeName(int index) => attributes[index].Name.LocalName;
-        public string GetAttributeNamespace(int index) => attributes[index].Name.NamespaceName;
         public string GetAttributeValue(int index) => attributes[index].Value;
 
         // A null namespace matches the name in any namespace.

@@ -1,6 +1,6 @@
 // Stands in for Android.Views.MotionEvent, ViewTreeObserver, GestureDetector, ViewConfiguration,
 // ViewAnimationUtils and the system UI flags: touches are events the host can make; the tree observer
-// keeps its listeners and tells them when the host asks.
+// keeps its listeners.
 using System;
 using System.Collections.Generic;
 using Android.Content;
@@ -42,18 +42,10 @@ namespace Android.Views
         readonly List<IOnScrollChangedListener> scrollListeners = new List<IOnScrollChangedListener>();
 
         public bool IsAlive => true;
-        public event EventHandler GlobalLayout;
         public void AddOnGlobalLayoutListener(IOnGlobalLayoutListener listener) => layoutListeners.Add(listener);
         public void RemoveOnGlobalLayoutListener(IOnGlobalLayoutListener listener) => layoutListeners.Remove(listener);
         public void AddOnScrollChangedListener(IOnScrollChangedListener listener) => scrollListeners.Add(listener);
         public void RemoveOnScrollChangedListener(IOnScrollChangedListener listener) => scrollListeners.Remove(listener);
-
-        // A layout pass of the window.
-        public void DispatchOnGlobalLayout()
-        {
-            foreach (var l in layoutListeners.ToArray()) l.OnGlobalLayout();
-            GlobalLayout?.Invoke(this, EventArgs.Empty);
-        }
 
         public interface IOnGlobalLayoutListener : IJavaObject
         {

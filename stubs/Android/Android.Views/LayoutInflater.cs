@@ -35,7 +35,6 @@ namespace Android.Views
 
         public static LayoutInflater From(Context context) => inflaters.GetValue(context, c => new LayoutInflater(c));
         public static LayoutInflater FromContext(Context context) => From(context);
-        public virtual LayoutInflater CloneInContext(Context newContext) => new LayoutInflater(this, newContext);
 
         public View Inflate(int resource, ViewGroup root) => Inflate(resource, root, root != null);
 

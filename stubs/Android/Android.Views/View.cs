@@ -48,25 +48,15 @@ namespace Android.Views
         public event EventHandler Click;
         public event EventHandler<LongClickEventArgs> LongClick;
         public event EventHandler<FocusChangeEventArgs> FocusChange;
-        IOnClickListener clickListener;
 
-        public void SetOnClickListener(IOnClickListener listener) { clickListener = listener; Clickable = true; }
         public IOnFocusChangeListener OnFocusChangeListener { get; set; }
         public static View Inflate(Context context, int resource, ViewGroup root) => LayoutInflater.From(context).Inflate(resource, root);
 
         public virtual bool PerformClick()
         {
-            var any = clickListener != null || Click != null;
-            clickListener?.OnClick(this);
+            var any = Click != null;
             Click?.Invoke(this, EventArgs.Empty);
             return any;
-        }
-
-        public virtual bool PerformLongClick()
-        {
-            var args = new LongClickEventArgs(true);
-            LongClick?.Invoke(this, args);
-            return LongClick != null && args.Handled;
         }
 
         public virtual bool RequestFocus()
@@ -92,9 +82,7 @@ namespace Android.Views
 
         public T FindViewById<T>(int id) where T : View => FindViewById(id) as T;
         public View FindViewById(int id) => FindViewTraversal(id);
-        public View FindViewWithTag(Java.Lang.Object tag) => FindViewWithTagTraversal(tag);
         protected internal virtual View FindViewTraversal(int id) => id == Id ? this : null;
-        protected internal virtual View FindViewWithTagTraversal(Java.Lang.Object tag) => Equals(tag, Tag) ? this : null;
 
         public View RootView => Parent is View parent ? parent.RootView : this;
 
@@ -105,7 +93,6 @@ namespace Android.Views
         public float TranslationY { get; set; }
         public float ScaleX { get; set; } = 1;
         public float ScaleY { get; set; } = 1;
-        public float Rotation { get; set; }
         public Android.Views.Animations.Animation Animation { get; private set; }
 
         public void StartAnimation(Android.Views.Animations.Animation animation)
@@ -155,9 +142,7 @@ namespace Android.Views
         protected virtual void OnConfigurationChanged(Android.Content.Res.Configuration newConfig) { }
         public void GetLocationOnScreen(int[] location) { location[0] = Left; location[1] = Top; }
         public void GetWindowVisibleDisplayFrame(Android.Graphics.Rect outRect) => outRect.Set(0, 0, Context.Resources.DisplayMetrics.WidthPixels, Context.Resources.DisplayMetrics.HeightPixels);
-        public int ScrollX { get; set; }
         public int ScrollY { get; set; }
-        public void ScrollTo(int x, int y) { ScrollX = x; ScrollY = y; }
         public virtual bool CanScrollVertically(int direction) => false;
         public virtual bool NestedScrollingEnabled { get; set; }
         public virtual bool StartNestedScroll(ScrollAxis axes) => false;
@@ -172,7 +157,6 @@ namespace Android.Views
         public int PaddingRight { get; private set; }
         public int PaddingBottom { get; private set; }
         public void SetPadding(int left, int top, int right, int bottom) { PaddingLeft = left; PaddingTop = top; PaddingRight = right; PaddingBottom = bottom; }
-        public float Elevation { get; set; }
         public string TransitionName { get; set; }
         public bool Pressed { get; set; }
         public bool LongClickable { get; set; }
@@ -187,7 +171,6 @@ namespace Android.Views
 
         public Android.Graphics.Drawables.Drawable Background { get; set; }
         public void SetBackgroundColor(Android.Graphics.Color color) => Background = new Android.Graphics.Drawables.ColorDrawable(color);
-        public void SetBackgroundResource(int resid) => Background = resid == 0 ? null : Context.Resources.GetDrawable(resid);
         public void SetBackgroundDrawable(Android.Graphics.Drawables.Drawable background) => Background = background;
 
         public StatusBarVisibility SystemUiVisibility
@@ -227,7 +210,6 @@ namespace Android.Views
         public static class MeasureSpec
         {
             public static int GetSize(int measureSpec) => measureSpec & 0x3FFFFFFF;
-            public static MeasureSpecMode GetMode(int measureSpec) => (MeasureSpecMode)(measureSpec & unchecked((int)0xC0000000));
             public static int MakeMeasureSpec(int size, MeasureSpecMode mode) => (size & 0x3FFFFFFF) | (int)mode;
         }
 
@@ -276,11 +258,6 @@ namespace Android.Views
         public virtual void OnStartTemporaryDetach() { }
         public virtual void OnFinishTemporaryDetach() { }
         protected internal virtual void OnFinishInflate() { }
-
-        public interface IOnClickListener : IJavaObject
-        {
-            void OnClick(View v);
-        }
 
         public interface IOnFocusChangeListener : IJavaObject
         {

@@ -71,19 +71,6 @@ namespace Android.Views
             return null;
         }
 
-        protected internal override View FindViewWithTagTraversal(Java.Lang.Object tag)
-        {
-            if (Equals(tag, Tag))
-                return this;
-            foreach (var child in children)
-            {
-                var found = child.FindViewWithTagTraversal(tag);
-                if (found != null)
-                    return found;
-            }
-            return null;
-        }
-
         protected abstract void OnLayout(bool changed, int l, int t, int r, int b);
         public virtual bool OnInterceptTouchEvent(MotionEvent ev) => false;
         public bool DisallowIntercept { get; private set; }

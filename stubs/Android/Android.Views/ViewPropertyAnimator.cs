@@ -31,19 +31,15 @@ namespace Android.Views
         public ViewPropertyAnimator TranslationY(float value) => Change(() => view.TranslationY = value);
         public ViewPropertyAnimator ScaleX(float value) => Change(() => view.ScaleX = value);
         public ViewPropertyAnimator ScaleY(float value) => Change(() => view.ScaleY = value);
-        public ViewPropertyAnimator Rotation(float value) => Change(() => view.Rotation = value);
         public ViewPropertyAnimator SetDuration(long duration) => this;
         public ViewPropertyAnimator SetStartDelay(long delay) => this;
         public ViewPropertyAnimator SetInterpolator(Android.Animation.ITimeInterpolator interpolator) => this;
-        public ViewPropertyAnimator WithEndAction(Action action) { endAction = action; return this; }
 
         public void Start()
         {
             foreach (var change in changes.ToArray())
                 change();
             changes.Clear();
-            endAction?.Invoke();
-            endAction = null;
         }
 
         public void Cancel() => changes.Clear();

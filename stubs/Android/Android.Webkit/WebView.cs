@@ -49,13 +49,6 @@ namespace Android.Webkit
             });
         }
 
-        // A link tapped in the page: the client may take it, else the page goes there.
-        public void OpenLink(string url)
-        {
-            if (client?.ShouldOverrideUrlLoading(this, new WebResourceRequest(url)) != true)
-                LoadUrl(url);
-        }
-
         public void Reload() => Loaded(true);
         public bool CanGoBack() => index > 0;
         public bool CanGoForward() => index < history.Count - 1;
@@ -66,12 +59,6 @@ namespace Android.Webkit
         public void ResumeTimers() { }
 
         protected override void OnLayout(bool changed, int l, int t, int r, int b) { }
-
-        sealed class WebResourceRequest : Java.Lang.Object, IWebResourceRequest
-        {
-            public WebResourceRequest(string url) { Url = Android.Net.Uri.Parse(url); }
-            public Android.Net.Uri Url { get; }
-        }
     }
 
     public class WebSettings : Java.Lang.Object

@@ -38,7 +38,6 @@ namespace Android.Widget
         public abstract View GetView(int position, View convertView, ViewGroup parent);
         public virtual int GetItemViewType(int position) => 0;
         public virtual int ViewTypeCount => 1;
-        public virtual bool HasStableIds => false;
         public virtual bool AreAllItemsEnabled() => true;
         public virtual bool IsEnabled(int position) => true;
         public virtual void RegisterDataSetObserver(DataSetObserver observer) => observers.Add(observer);
@@ -184,8 +183,6 @@ namespace Android.Widget
         public GridView(Context context) : base(context) { }
         public GridView(Context context, IAttributeSet attrs) : base(context, attrs) { }
         protected GridView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
-
-        public int NumColumns { get; set; }
 
         // The grid holds one view per item of the adapter set; a tap on an item's view is the item's click
         // when the adapter has that item enabled.

@@ -59,8 +59,6 @@ namespace Android.Widget
         }
     }
 
-    public enum LayoutRules { LeftOf = 0, RightOf = 1, Above = 2, Below = 3, AlignParentLeft = 9, AlignParentTop = 10, AlignParentRight = 11, AlignParentBottom = 12, CenterInParent = 13, CenterHorizontal = 14, CenterVertical = 15 }
-
     public class RelativeLayout : ViewGroup
     {
         public RelativeLayout(Context context) : base(context) { }
@@ -74,12 +72,9 @@ namespace Android.Widget
 
         public new class LayoutParams : MarginLayoutParams
         {
-            readonly System.Collections.Generic.Dictionary<LayoutRules, int> rules = new System.Collections.Generic.Dictionary<LayoutRules, int>();
             public LayoutParams(int width, int height) : base(width, height) { }
             public LayoutParams(ViewGroup.LayoutParams source) : base(source) { }
             public LayoutParams(Context context, IAttributeSet attrs) : base(context, attrs) { }
-            public void AddRule(LayoutRules verb) => rules[verb] = -1;
-            public void AddRule(LayoutRules verb, int subject) => rules[verb] = subject;
         }
     }
 }

@@ -1,5 +1,5 @@
 // Stands in for Android.Widget.TextView, Button and EditText: views that keep their text (raising the text
-// change events), hint, colour and size; an editor action can be performed as if the key was pressed.
+// change events), hint, colour and size.
 using System;
 using System.Collections.Generic;
 using Android.Content;
@@ -68,7 +68,6 @@ namespace Android.Widget
         public int Length() => Text.Length;
         public void Append(string value) => Text += value;
         public void AddTextChangedListener(ITextWatcher watcher) => watchers.Add(watcher);
-        public void RemoveTextChangedListener(ITextWatcher watcher) => watchers.Remove(watcher);
         protected virtual void OnTextChanged(Java.Lang.ICharSequence text, int start, int lengthBefore, int lengthAfter) { }
 
         public string Hint { get; set; }
@@ -83,7 +82,6 @@ namespace Android.Widget
         public virtual void SetTypeface(Typeface tf, TypefaceStyle style) => Typeface = tf;
         public GravityFlags Gravity { get; set; }
         public ImeAction ImeOptions { get; set; }
-        public int MaxLines { get; set; } = int.MaxValue;
         public float LetterSpacing { get; set; }
         IInputFilter[] filters = new IInputFilter[0];
         public IInputFilter[] GetFilters() => filters;
@@ -96,14 +94,6 @@ namespace Android.Widget
         public void SetLineSpacing(float add, float mult) { }
         public void SetCompoundDrawablesWithIntrinsicBounds(int left, int top, int right, int bottom) { }
         public void SetCompoundDrawablesWithIntrinsicBounds(Android.Graphics.Drawables.Drawable left, Android.Graphics.Drawables.Drawable top, Android.Graphics.Drawables.Drawable right, Android.Graphics.Drawables.Drawable bottom) { }
-
-        // The keyboard's action key (Done, Next, Search...) pressed in this view.
-        public bool OnEditorAction(ImeAction actionCode)
-        {
-            var args = new EditorActionEventArgs(false, this, actionCode, null);
-            EditorAction?.Invoke(this, args);
-            return args.Handled;
-        }
 
         public override string ToString() => Text;
 

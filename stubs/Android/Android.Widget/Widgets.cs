@@ -227,9 +227,6 @@ namespace Android.Widget
         public ScrollView(Context context) : base(context) { }
         public ScrollView(Context context, IAttributeSet attrs) : base(context, attrs) { }
         protected ScrollView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
-
-        public void ScrollTo(int x, int y) { }
-        public void SmoothScrollTo(int x, int y) { }
     }
 
     public class HorizontalScrollView : FrameLayout
@@ -237,8 +234,6 @@ namespace Android.Widget
         public HorizontalScrollView(Context context) : base(context) { }
         public HorizontalScrollView(Context context, IAttributeSet attrs) : base(context, attrs) { }
         protected HorizontalScrollView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
-
-        public void SmoothScrollTo(int x, int y) { }
     }
 
     public class DatePicker : FrameLayout

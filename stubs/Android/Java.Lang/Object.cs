@@ -15,7 +15,6 @@ namespace Java.Lang
         internal Object(object value) { Value = value; }
 
         public IntPtr Handle { get; protected set; }
-        public virtual JniPeerMembers JniPeerMembers => null;
         protected virtual IntPtr ThresholdClass => IntPtr.Zero;
         protected virtual Type ThresholdType => GetType();
 
