@@ -1,6 +1,6 @@
 // Stands in for Android.Support.Design.Widget (TabLayout, BottomNavigationView, AppBarLayout, Snackbar,
 // BottomSheetBehavior, BottomSheetDialog, BottomSheetDialogFragment, TextInputEditText): the tab layout keeps
-// its mode, the bottom navigation its menu, and a snackbar writes to the log.
+// its mode, the bottom navigation its menu and selection, and a snackbar writes to the log.
 using System;
 using System.Collections.Generic;
 using Android.Content;
@@ -49,6 +49,17 @@ namespace Android.Support.Design.Widget
         public IMenu Menu { get; }
         public int SelectedItemId { get; private set; }
         public void SetOnNavigationItemSelectedListener(IOnNavigationItemSelectedListener listener) => this.listener = listener;
+
+        // A tap on the item with the given id.
+        public bool SelectItem(int itemId)
+        {
+            var item = Menu.FindItem(itemId);
+            if (item == null || listener?.OnNavigationItemSelected(item) == false)
+                return false;
+            SelectedItemId = itemId;
+            item.SetChecked(true);
+            return true;
+        }
 
         public interface IOnNavigationItemSelectedListener : IJavaObject
         {
