@@ -106,6 +106,8 @@ namespace App.Tests
             // A document task: its file comes from the backend at the API base and opens in the PDF viewer, no toast or snackbar.
             Assert.Contains("ContentType=Document, ContentName=\"Sleep diary (PDF)\", ContentUri=\"" + _app.BaseAddress + "/docs/sleep/diary.pdf\"", s[60]);
             Assert.Contains("fragment: WeekDetailsReadOnlyView", s[61]);
+            Assert.Contains("intent: Intent { act=android.intent.action.VIEW dat=content://", s[61]);
+            Assert.Contains("diary.pdf typ=application/pdf }", s[61]);
             Assert.DoesNotContain("toast:", s[61]);
             Assert.DoesNotContain("snackbar:", s[61]);
         }
