@@ -57,6 +57,7 @@ namespace Android.Bluetooth
     // The strap the host drives: on at a rate, or off.
     public static class HeartRateStrap
     {
+        internal const string HeartRateService = "0000180d-0000-1000-8000-00805f9b34fb";
         internal static readonly BluetoothDevice Device = new BluetoothDevice("HRM Strap", "C4:7C:8D:6A:31:0E");
         internal static readonly List<BluetoothGatt> Links = new List<BluetoothGatt>();
         static Timer beat;
@@ -113,7 +114,6 @@ namespace Android.Bluetooth
 
     public sealed class BluetoothGatt : Java.Lang.Object
     {
-        static readonly Java.Util.UUID HeartRateService = Java.Util.UUID.FromString("0000180d-0000-1000-8000-00805f9b34fb");
         static readonly Java.Util.UUID HeartRateMeasurement = Java.Util.UUID.FromString("00002a37-0000-1000-8000-00805f9b34fb");
         internal static readonly Java.Util.UUID ClientConfiguration = Java.Util.UUID.FromString("00002902-0000-1000-8000-00805f9b34fb");
         readonly BluetoothGattCallback callback;
@@ -279,7 +279,7 @@ namespace Android.Bluetooth.LE
         void Advertise(ScanCallback callback) => Handler.Main.PostDelayed(() =>
         {
             if (scans.Contains(callback) && HeartRateStrap.Advertising)
-                callback.OnScanResult(ScanCallbackType.AllMatches, new ScanResult(HeartRateStrap.Device, -60, new ScanRecord(ParcelUuid.FromString("0000180d-0000-1000-8000-00805f9b34fb"))));
+                callback.OnScanResult(ScanCallbackType.AllMatches, new ScanResult(HeartRateStrap.Device, -60, new ScanRecord(ParcelUuid.FromString(HeartRateStrap.HeartRateService))));
         }, 500);
     }
 

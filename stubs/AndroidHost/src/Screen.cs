@@ -80,10 +80,10 @@ namespace AndroidHost
         public string Print()
         {
             Forget();
-            var text = new StringBuilder();
-            var views = Views();
             if (ActivityThread.InBackground)
                 return "(the app is in the background: launch brings it back)";
+            var text = new StringBuilder();
+            var views = Views();
             if (views.Count == 0)
                 text.AppendLine("(no activity: the app has closed)");
             foreach (var (kind, view, viewModel) in views)

@@ -9,9 +9,7 @@ using Android.Util;
 using Android.Views;
 using MvvmCross.Binding.BindingContext;
 using MvvmCross.Binding.Bindings;
-using MvvmCross.Binding.Bindings.Target.Construction;
 using MvvmCross.Binding.Droid.BindingContext;
-using MvvmCross.Platform;
 using MvvmCross.Platform.Exceptions;
 using MvvmCross.Platform.Platform;
 
@@ -48,9 +46,6 @@ namespace MvvmCross.Binding.Droid.Binders
         /// </summary>
         private static void BindView(IMvxBindingContext bindingContext, View view, string bindingText)
         {
-            var registry = Mvx.TryResolve<IMvxTargetBindingFactoryRegistry>(out var registered)
-                ? registered
-                : new MvxTargetBindingFactoryRegistry();
             foreach (var clause in (bindingText ?? "").Split(';'))
             {
                 var parts = clause.Trim().Split(new[] { ' ' }, 2, System.StringSplitOptions.RemoveEmptyEntries);
@@ -62,7 +57,7 @@ namespace MvvmCross.Binding.Droid.Binders
                 var description = new MvxBindingDescription { TargetName = parts[0], SourcePath = parts.Length > 1 ? parts[1].Trim() : "" };
                 try
                 {
-                    bindingContext.RegisterBinding(view, new MvxFullBinding(view, description, registry));
+                    bindingContext.RegisterBinding(view, new MvxFullBinding(view, description));
                 }
                 catch (MvxException exception)
                 {

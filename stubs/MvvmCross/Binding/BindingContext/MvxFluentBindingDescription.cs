@@ -6,8 +6,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq.Expressions;
 using MvvmCross.Binding.Bindings;
-using MvvmCross.Binding.Bindings.Target.Construction;
-using MvvmCross.Platform;
 using MvvmCross.Platform.Converters;
 using MvvmCross.Platform.Exceptions;
 
@@ -76,10 +74,7 @@ namespace MvvmCross.Binding.BindingContext
 
             var context = _owner.BindingContext
                           ?? throw new MvxException($"{_owner.GetType().Name} has no binding context");
-            var registry = Mvx.TryResolve<IMvxTargetBindingFactoryRegistry>(out var registered)
-                ? registered
-                : new MvxTargetBindingFactoryRegistry();
-            context.RegisterBinding(_target, new MvxFullBinding(_target, _description, registry));
+            context.RegisterBinding(_target, new MvxFullBinding(_target, _description));
             _applied = true;
         }
 

@@ -7,6 +7,7 @@ using System;
 using System.Globalization;
 using MvvmCross.Binding.Bindings.Target;
 using MvvmCross.Binding.Bindings.Target.Construction;
+using MvvmCross.Platform;
 using MvvmCross.Platform.Exceptions;
 using MvvmCross.Platform.Platform;
 
@@ -21,9 +22,15 @@ namespace MvvmCross.Binding.Bindings
         private object _dataContext;
         private bool _settingTarget;
 
-        public MvxFullBinding(object target, MvxBindingDescription description, IMvxTargetBindingFactoryRegistry registry)
+        /// <summary>
+        /// The target binding comes from the registered factory registry (one without custom bindings if none is).
+        /// </summary>
+        public MvxFullBinding(object target, MvxBindingDescription description)
         {
             _description = description;
+            var registry = Mvx.TryResolve<IMvxTargetBindingFactoryRegistry>(out var registered)
+                ? registered
+                : new MvxTargetBindingFactoryRegistry();
             if (!registry.TryCreateBinding(target, description.TargetName, out _targetBinding))
             {
                 throw new MvxException($"{target?.GetType().Name} has no bindable target '{description.TargetName}'");
