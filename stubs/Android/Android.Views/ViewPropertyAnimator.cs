@@ -10,7 +10,6 @@ namespace Android.Views
     {
         readonly View view;
         readonly List<Action> changes = new List<Action>();
-        Action endAction;
         bool scheduled;
 
         internal ViewPropertyAnimator(View view) { this.view = view; }
