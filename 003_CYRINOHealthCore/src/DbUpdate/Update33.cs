@@ -26,8 +26,8 @@ namespace CYRINO.Health.Core.DbUpdate
         {
             ExecuteUpdateBase(connection, (tr) =>
             {
-                // Exceptions are tracked with the last status reached and then swallowed, so the
-                // finishing status below is recorded even after a failure.
+                // Exceptions are tracked with the last status reached and then rethrown, so the
+                // finishing status below is recorded only on success.
                 try
                 {
                     TrackStatus("Started execution of Update33");
@@ -141,6 +141,7 @@ namespace CYRINO.Health.Core.DbUpdate
                 {
                     ex.TrackException(true, $"Update33 raised exception. Last successfull action: {_status}");
                     Logger.Error(ex.Message);
+                    throw;
                 }
 
                 TrackStatus("Update33 was finished successfully");
