@@ -31,9 +31,10 @@ namespace CYRINO.Health.Core.DbUpdate
                 }
                 catch (Exception e)
                 {
-                    // Exceptions are caught inside the transaction, so a failed step is only
-                    // logged, at trace level.
+                    // Exceptions are logged at trace level and rethrown, so the transaction
+                    // rolls back a failed step.
                     Logger.Debug(e.Message, LogLevel.Trace);
+                    throw;
                 }
             });
 
