@@ -70,7 +70,7 @@ namespace CYRINO.Health.Core.Extensions
 
         public static bool IsSameMonth(this DateTime source, DateTime param)
         {
-            return source.Month == param.Month;
+            return source.Year == param.Year && source.Month == param.Month;
         }
 
         public static bool IsSameLocalDate(this DateTime source, DateTime param)
