@@ -304,8 +304,8 @@ assessment.MapGet("/parties/{partyId:int}/forms/{formId:int}", (HttpContext c, i
 // ---- CoachSchedulerApiService (CoachSchedulerApiConfigurations: AppSettings.MobileAzureApiUrl)
 app.MapGet("/schedules/totalhealth/consultant-calls", (HttpContext c) => Public(() =>
 {
-    var from = Store.Date(c.Request.Query["start"], true) ?? DateTimeOffset.MinValue;
-    var to = Store.Date(c.Request.Query["end"], true) ?? DateTimeOffset.MaxValue;
+    var from = Store.Date(c.Request.Query["start"]) ?? DateTimeOffset.MinValue;
+    var to = Store.Date(c.Request.Query["end"]) ?? DateTimeOffset.MaxValue;
     return Json(store.Slots.Where(s => s.Plan.Kind == c.Request.Query["include"].ToString() && s.Start >= from && s.End <= to && s.Start > DateTimeOffset.Now)
         .Select(s => new JsonObject
         {

@@ -376,14 +376,12 @@ namespace Backend
 
         // ---- helpers
 
-        /// <summary>Reads a date the app put in a query string; the + of an offset arrives as a space.</summary>
-        public static DateTimeOffset? Date(string text, bool plusAsSpace = false)
+        /// <summary>Reads a date the app put in a query string.</summary>
+        public static DateTimeOffset? Date(string text)
         {
             if (string.IsNullOrEmpty(text))
                 return null;
             text = text.Trim('"');
-            if (plusAsSpace)
-                text = text.Replace(' ', '+');
             if (DateTimeOffset.TryParse(text, CultureInfo.InvariantCulture, DateTimeStyles.AssumeLocal, out var date)
                 || DateTimeOffset.TryParse(text, CultureInfo.CurrentCulture, DateTimeStyles.AssumeLocal, out date))
                 return date;

@@ -22,14 +22,14 @@ namespace CYRINO.Health.Core.Modules.Coach.Services
 		{
 			// JsonConvert.SerializeObject wraps the date in quotes, so the quotes are part of the
 			// query value.
-			return $"{AppSettings.MobileAzureApiUrl}/schedules/totalhealth/consultant-calls?start={JsonConvert.SerializeObject(rangeStart)}&end={JsonConvert.SerializeObject(rangeEnd)}&include={TotalHealthConsultation}";
+			return $"{AppSettings.MobileAzureApiUrl}/schedules/totalhealth/consultant-calls?start={Uri.EscapeDataString(JsonConvert.SerializeObject(rangeStart))}&end={Uri.EscapeDataString(JsonConvert.SerializeObject(rangeEnd))}&include={TotalHealthConsultation}";
 		}
 
         public static string GetCoachCallSchedulerUrl(DateTimeOffset rangeStart, DateTimeOffset rangeEnd)
         {
             // Same path as consultations; only the include value separates coach calls from
             // consultant calls.
-            return $"{AppSettings.MobileAzureApiUrl}/schedules/totalhealth/consultant-calls?start={JsonConvert.SerializeObject(rangeStart)}&end={JsonConvert.SerializeObject(rangeEnd)}&include={TotalHealthCoachCall}";
+            return $"{AppSettings.MobileAzureApiUrl}/schedules/totalhealth/consultant-calls?start={Uri.EscapeDataString(JsonConvert.SerializeObject(rangeStart))}&end={Uri.EscapeDataString(JsonConvert.SerializeObject(rangeEnd))}&include={TotalHealthCoachCall}";
         }
 
 		public static string GetCompletedCoachingConsultationUrl()
