@@ -324,7 +324,7 @@ namespace CYRINO.Health.Core.Modules.Coach.ViewModels.CoachScheduler
         {
             if (schedulerTimeSlotItem is SchedulerTimeSlotItemViewModel item)
             {
-                if (!item.IsSlotLoading && !IsRefreshing && CurrentPage < Schedules.Count)
+                if (!item.IsSlotLoading && !IsRefreshing && CurrentPage >= 0 && CurrentPage < Schedules.Count)
                     return !Schedules[CurrentPage].TimeSlots.OfType<SchedulerTimeSlotItemViewModel>().Any(s => s.IsSlotLoading);
             }
             return false;
