@@ -496,7 +496,7 @@ namespace CYRINO.Health.Core.Modules.Coach.ViewModels
                             ShowBlockingLoader = true;
                             // The existing booking is removed before the scheduler opens; if the
                             // member then backs out with no result, the call stays removed and
-                            // this screen is not updated.
+                            // this screen switches to the no-consults state.
                             var removingResponse = await _coachSchedulerDataManager.RemoveBookingAsync(CachedCoachingState.ConsInfo.Id);
                             switch (removingResponse.Status)
                             {
@@ -505,6 +505,11 @@ namespace CYRINO.Health.Core.Modules.Coach.ViewModels
                                     if (scheduleResponse != null)
                                     {
                                         UpdateByParameter(scheduleResponse);
+                                    }
+                                    else
+                                    {
+                                        CachedCoachingState.Mode = CoachSchedulerState.NoConsults;
+                                        UpdateViewModelState(CachedCoachingState);
                                     }
                                     break;
                                 default:
