@@ -205,8 +205,8 @@ namespace CYRINO.Health.Core.Modules.Goals.Services {
             var url = $"{AppSettings.BaseGoalUrlAzure}/user/{partyId}/trackinghistory/{userGoalId}?startDate={startDate}&endDate={endDate}";
             var responseResult = new ResponseWrapper<UserGoalResponse>(NetworkStatus.Success);
             try {
-                // Unlike the other member calls, no SSO id is set here, so the worker's last one
-                // is used.
+                // As with the other member calls, the SSO id is set before the request.
+                SetSsoId(WebWorker, ssoid);
                 responseResult.Result = await WebWorker.GetAsync<UserGoalResponse>(url, 30000, token).ConfigureAwait(false);
             }
             catch (Exception e) {
