@@ -30,7 +30,7 @@ namespace CYRINO.Health.Core.Modules.HealthAssessment.ViewModels.Elements
 		/// The parent is held weakly; when it is gone or was never given, the navigation calls do
 		/// nothing.
 		/// </summary>
-		HealthAssessmentViewModel ParentViewModel => _parent.TryGetTarget(out var vm) ? vm : null;
+		HealthAssessmentViewModel ParentViewModel => _parent != null && _parent.TryGetTarget(out var vm) ? vm : null;
 		public int Step { get; }
 		#endregion
 		#region Constructor
