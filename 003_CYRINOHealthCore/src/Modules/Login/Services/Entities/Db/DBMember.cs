@@ -160,8 +160,8 @@ namespace CYRINO.Health.Core.Modules.Login.Services.Entities.Db
 
         /// <summary>
         /// Works out the member type from the stored packages and does nothing when packages are
-        /// not loaded. The flags are only ever set here, never cleared, so a flag that was true
-        /// stays true.
+        /// not loaded. The package and access flags are worked out again from scratch on each
+        /// call.
         /// </summary>
         public void UpdateUserTypes()
         {
@@ -173,6 +173,8 @@ namespace CYRINO.Health.Core.Modules.Login.Services.Entities.Db
             // B2B is decided from any package, whether active or not.
             IsB2BMember = DbPackages.Any(p => p.Category == PackageCategory.B2B);
             var activePackages = DbPackages.Where(p => p.IsActive());
+            IsPackageMember = false;
+            IsAccessMember = false;
 
             // A day pass together with a non-access package makes a package member even when
             // neither package is active.
