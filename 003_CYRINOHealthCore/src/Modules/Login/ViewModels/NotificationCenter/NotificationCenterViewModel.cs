@@ -303,11 +303,16 @@ namespace CYRINO.Health.Core.Modules.Login.ViewModels.NotificationCenter
             {
                 return this._refreshCommand ?? (this._refreshCommand = new AlbevanAsyncCommand(async () =>
                 {
-                    // If LoadNewMessagesFromServer throws, IsRefreshing stays true, because
-                    // nothing resets it on failure.
+                    // IsRefreshing is reset even if LoadNewMessagesFromServer throws.
                     IsRefreshing = true;
-                    await LoadNewMessagesFromServer();
-                    IsRefreshing = false;
+                    try
+                    {
+                        await LoadNewMessagesFromServer();
+                    }
+                    finally
+                    {
+                        IsRefreshing = false;
+                    }
                 }));
             }
         }
@@ -420,8 +425,12 @@ namespace CYRINO.Health.Core.Modules.Login.ViewModels.NotificationCenter
                 var sortedMessages = savedMessages.OrderByDescending(m => m.Date.Ticks).Select(
                     dbMessage => new NotificationMessageViewModel(this, dbMessage));
                 // When the store returns null the previous list is kept, and on the first load
-                // Messages stays null, which SetEditMode below then dereferences.
+                // Messages starts empty.
                 Messages = new ObservableCollection<NotificationMessageViewModel>(sortedMessages);
+            }
+            else if (Messages == null)
+            {
+                Messages = new ObservableCollection<NotificationMessageViewModel>();
             }
             // Runs after every read so the fresh items start without checkboxes and the edit
             // button matches the new count.
