@@ -241,6 +241,7 @@ namespace CYRINO.Health.Core.Modules.Main.ViewModels.Home.GoalsSection
 				return;
 			}
 			Goals.Remove(goalItemViewModel);
+			UpdateTrackingStatistic();
 			UpdateButtonState();
 		}
 
