@@ -582,8 +582,8 @@ namespace CYRINO.Health.Core.Modules.Main.ViewModels.Home
 						this.ShowBlockingLoaderWithMessage(true, CoachingConsultationLoadingMessage);
 
 						// The existing booking is removed before the scheduler opens. If the
-						// scheduler returns null, the tile is left unchanged even though the
-						// booking is gone.
+						// scheduler returns null, the tile switches back to the booking item
+						// because the booking is gone.
 						var removingResponse = await CoachingModel.RemoveBookingAsync(registration.Id);
 
 						switch (removingResponse.Status)
@@ -604,6 +604,10 @@ namespace CYRINO.Health.Core.Modules.Main.ViewModels.Home
 										newState.ConsInfo = JsonConvert.DeserializeObject<ReservationRegistrationResponse>(navObj.SerializedConsInfo);
 
 									UpdateCoachingItem(newState);
+								}
+								else
+								{
+									UpdateCoachingItem(new CoachingViewModel.CoachingState { Mode = CoachSchedulerState.NoConsults });
 								}
 								break;
 							default:
