@@ -89,6 +89,7 @@ namespace CYRINO.Health.Core.Modules.Main.ViewModels.Profile
 				token.ThrowIfCancellationRequested();
 
 				var ha = await GetHealthAssessmentItemAsync(token);
+				token.ThrowIfCancellationRequested();
 				items.Add(ha);
 
 				// The list is swapped in one step only after every section has loaded, so a
