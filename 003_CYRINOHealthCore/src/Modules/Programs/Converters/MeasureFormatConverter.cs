@@ -12,7 +12,7 @@ namespace CYRINO.Health.Core.Modules.Programs.Converters
     public class MeasureFormatConverter : MvxValueConverter<decimal, string>
     {
         //Save previous value to use it if out of validation field was changed
-        private decimal _oldValue = -1;
+        private decimal _oldValue = decimal.Zero;
 
         protected override string Convert(decimal value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
@@ -31,10 +31,10 @@ namespace CYRINO.Health.Core.Modules.Programs.Converters
             // Search for the valid value
             var match = Regex.Match(input, pattern).Value;
 
-            // If match not found, return the last valid value
+            // If the field was cleared, store zero; if match not found, return the last valid value
             if (string.IsNullOrEmpty(match))
             {
-                return _oldValue;
+                return string.IsNullOrEmpty(input) ? (_oldValue = decimal.Zero) : _oldValue;
             }
 
             // Save value as last valid and return it
