@@ -338,9 +338,9 @@ namespace CYRINO.Health.Core.Modules.Programs
                 _programDbService.SaveActiveSessionContentItem(activeSession);
 
                 activeSession = _programDbService.GetActiveSessionContentItem(sessionGroupId, UserProgramStatusId);
-                // This branch assumes _userProgramStatus is loaded; when it is null the database
-                // lookup above was used to find no item and this line would throw.
-                _userProgramStatus.ActiveSessionGroupItems.Add(activeSession);
+                // The cached list is updated only when _userProgramStatus is loaded; otherwise the
+                // stored item is read from the database on the next lookup.
+                _userProgramStatus?.ActiveSessionGroupItems.Add(activeSession);
             }
             else
             {
