@@ -242,10 +242,10 @@ namespace CYRINO.Health.Core.Modules.Programs
 
                 var status = await _syncToServerTask.ConfigureAwait(false);
                 Logger.Debug($"Program Sync Completed {status} UPSID:{UserProgramStatusId}", LogLevel.Debug, ProgramSynchronizerLoggerTag);
-                // This returns true whenever the task finishes without throwing, even if the
-                // status is not Success. Only an exception makes SendToServer take the failure
+                // This returns true only when the task finishes with a Success status. A
+                // non-success status or an exception makes SendToServer take the failure
                 // branch.
-                return true;
+                return status == NetworkStatus.Success;
             }
             catch (Exception ex)
             {
