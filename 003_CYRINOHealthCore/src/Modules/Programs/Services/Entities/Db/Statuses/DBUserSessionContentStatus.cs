@@ -49,15 +49,16 @@ namespace CYRINO.Health.Core.Modules.Programs.Services.Entities.Db.Statuses
         }
 
         /// <summary>
-        /// Copy constructor. It does not copy the id, CompletionDate or IsSynchronized, so the copy
-        /// has no id and counts as incomplete and unsynced. The metadata list is a new list, but it
+        /// Copy constructor. It does not copy the id or IsSynchronized, so the copy
+        /// gets a fresh id and counts as unsynced. The metadata list is a new list, but it
         /// holds the same row objects, which still point to the source's id.
         /// </summary>
-        public DBUserSessionContentStatus(DBUserSessionContentStatus status)
+        public DBUserSessionContentStatus(DBUserSessionContentStatus status) : this()
         {
             UserProgramStatusId = status.UserProgramStatusId;
             SessionContentId = status.SessionContentId;
             StartDate = status.StartDate;
+            CompletionDate = status.CompletionDate;
             ModifiedDate = status.ModifiedDate;
             CreatedDate = status.CreatedDate;
             SessionId = status.SessionId;
