@@ -162,6 +162,8 @@ namespace CYRINO.Health.Core.Modules.Programs.ViewModels.Program.Overview.Abstra
                 if (isSuccessConfirmationDialog)
                 {
                     IsRefreshing = true;
+                    try
+                    {
                     $"Program Completed: [{OverviewModel.StatusDetails.Program.Name}]".TrackAction(AnalyticsTitle);
 
                     // The status manager is fetched again from the programs manager here, not
@@ -187,9 +189,12 @@ namespace CYRINO.Health.Core.Modules.Programs.ViewModels.Program.Overview.Abstra
                         GoToProgramRecapPage();
                     }
 
-                    // This line is skipped when an earlier await throws, which leaves IsRefreshing
-                    // set to true.
-                    IsRefreshing = false;
+                    }
+                    finally
+                    {
+                        // Runs even when an earlier await throws, so IsRefreshing is always cleared.
+                        IsRefreshing = false;
+                    }
                 }
             });
 
