@@ -240,6 +240,7 @@ namespace CYRINO.Health.Core.Modules.Programs.ViewModels.ProgramDetails
                     // A program that cannot be started is routed by its status: running programs
                     // open the overview, finished ones the recap, and any other status closes this
                     // screen after an alert.
+                    this.ShowBlockingLoaderWithMessage(false, "Hang on. Your download is in process.");
                     switch(initialStatusDetails.CurrentStatus)
                     {
                         case ProgramStatus.Started:
@@ -381,6 +382,7 @@ namespace CYRINO.Health.Core.Modules.Programs.ViewModels.ProgramDetails
                 // they must be raised here.
                 RaisePropertyChanged(() => ButtonText);
                 RaisePropertyChanged(() => ButtonVisible);
+                RaisePropertyChanged(() => HintVisible);
             }
         }
 
