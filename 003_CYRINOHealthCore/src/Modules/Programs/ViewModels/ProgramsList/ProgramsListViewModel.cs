@@ -108,6 +108,7 @@ namespace CYRINO.Health.Core.Modules.Programs.ViewModels.ProgramsList
                 // is made.
                 if (token.IsCancellationRequested)
                 {
+                    this.ShowBlockingLoaderWithMessage(false, "Hang on. Your download is in process.");
                     return;
                 }
 
@@ -119,6 +120,7 @@ namespace CYRINO.Health.Core.Modules.Programs.ViewModels.ProgramsList
                     // result is discarded instead of populating a closed view.
                     if (token.IsCancellationRequested)
                     {
+                        this.ShowBlockingLoaderWithMessage(false, "Hang on. Your download is in process.");
                         return;
                     }
 
