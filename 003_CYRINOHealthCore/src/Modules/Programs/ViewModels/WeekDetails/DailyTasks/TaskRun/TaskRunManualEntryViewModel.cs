@@ -34,8 +34,8 @@ namespace CYRINO.Health.Core.Modules.Programs.ViewModels.WeekDetails.DailyTasks.
         public ICommand SaveCommand => _saveCommand ?? (_saveCommand = new AlbevanAsyncCommand(async () =>
         {
             AnalyticsEx.TrackAction("Button: Save Manual Workout", AnalyticsTitle);
-            // The rating screen result is used straight after this call, so nothing here handles a
-            // null result.
+            // The rating screen returns no result when it goes without a rating; the workout is then
+            // saved unrated.
             var ratingModel = await NavigationService.Navigate<RateWorkoutViewModel, AlbevanViewModelParameter, RateStateInfoResult>(new AlbevanViewModelParameter());
 
             var date = this.DateModel.Date;
@@ -43,8 +43,8 @@ namespace CYRINO.Health.Core.Modules.Programs.ViewModels.WeekDetails.DailyTasks.
                 this.DistanceModel.DistanceMiles,
                 (int)this.DurationModel.Duration.TotalSeconds,
                 new DateTime(date.Year, date.Month, date.Day, 12, 0, 0, DateTimeKind.Local).ToUniversalTime(),
-                ratingModel.Rating,
-                ratingModel.Comment);
+                ratingModel?.Rating ?? 0,
+                ratingModel?.Comment);
 
             // -253 matches the id recorded by the manual entry choice on the select cardio screen.
             var message = new CardioWorkoutEventsMessage(this, workoutId, -253, CardioWorkoutEventsMessage.SessionState.Finished);
