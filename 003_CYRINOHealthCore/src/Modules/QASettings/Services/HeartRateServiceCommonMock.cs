@@ -52,7 +52,7 @@ namespace CYRINO.Health.Core.Modules.QASettings.Services
 			}
 			else
 			{
-				base.StartHeartRateMonitoring();
+				await base.StartHeartRateMonitoring();
 			}
 		}
 
