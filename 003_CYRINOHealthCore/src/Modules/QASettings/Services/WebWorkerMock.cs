@@ -45,6 +45,7 @@ namespace CYRINO.Health.Core.Modules.QASettings.Services
 
             // Only a request that already carries a subscription key gets it replaced; the program
             // keys map to the program key and any other value to the mobile key.
+            string subscriptionKey = null;
             if (Headers["ocp-apim-subscription-key"] != null)
             {
                 switch (Headers["ocp-apim-subscription-key"])
@@ -52,10 +53,10 @@ namespace CYRINO.Health.Core.Modules.QASettings.Services
                     //Program api key (used for health assessment)
                     case "<PROGRAM_API_KEY>":
                     case "<PROGRAM_API_KEY_ALT>":
-                        Headers["ocp-apim-subscription-key"] = AppSettings.ProgramApiKey;
+                        subscriptionKey = AppSettings.ProgramApiKey;
                         break;
                     default:
-                        Headers["ocp-apim-subscription-key"] = AppSettings.MobileAzureKey;
+                        subscriptionKey = AppSettings.MobileAzureKey;
                         break;
                 }
             }
@@ -63,7 +64,7 @@ namespace CYRINO.Health.Core.Modules.QASettings.Services
             // Runs after the swap so the replaced key is the one sent.
             foreach (var kvp in Headers)
             {
-                request.Headers.Add(kvp.Key, kvp.Value);
+                request.Headers.Add(kvp.Key, subscriptionKey != null && string.Equals(kvp.Key, "ocp-apim-subscription-key", StringComparison.OrdinalIgnoreCase) ? subscriptionKey : kvp.Value);
             }
 
             request.Headers.Add("User-Agent", "ALBEVAN");
