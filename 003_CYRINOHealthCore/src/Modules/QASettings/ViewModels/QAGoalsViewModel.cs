@@ -182,7 +182,7 @@ namespace CYRINO.Health.Core.Modules.QASettings.ViewModels
 
 		private async Task CompleteUserGoal()
 		{
-			var selectedUserGoal = _userGoalDataManager.UserGoalsData.FirstOrDefault(g => g.Id == SelectedUserGoalToComplete.Item.Key);
+			var selectedUserGoal = _userGoalDataManager.UserGoalsData.FirstOrDefault(g => g.Id == SelectedUserGoalToComplete?.Item.Key);
 			if(selectedUserGoal == null)
 			{
 				return;
