@@ -74,9 +74,8 @@ namespace CYRINO.Health.Core.Modules.QASettings.ViewModels
         {
             get => new AlbevanAsyncCommand(async () =>
             {
-                // This is not guarded by a platform check, so a tap on a platform other than iOS
-                // reaches a null service.
-                if (await _touchService.BiometryAuthenticate())
+                // On a platform other than iOS the service is null, so the tap reports failure.
+                if (_touchService != null && await _touchService.BiometryAuthenticate())
                 {
                     LabelText = "Auth Success";
                 }
