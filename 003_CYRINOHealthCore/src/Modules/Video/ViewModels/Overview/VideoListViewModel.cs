@@ -150,8 +150,8 @@ namespace CYRINO.Health.Core.Modules.Video.ViewModels.Overview
         }
 
         /// <summary>
-        /// ConfigureAwait(false) means the rest of this method, including the Source update and
-        /// property notifications, may run off the calling thread.
+        /// The rest of this method, including the Source update and property notifications,
+        /// resumes on the calling context.
         /// </summary>
         private async Task GetVideo()
         {
@@ -159,7 +159,7 @@ namespace CYRINO.Health.Core.Modules.Video.ViewModels.Overview
 
             List<VideoItemViewModel> videoList = new List<VideoItemViewModel>();
 
-            List<DBVideo> allVideoResult = await _videoDataManager.GetFilteredVideosAsync(FilterOptions.CurrentSearch).ConfigureAwait(false);
+            List<DBVideo> allVideoResult = await _videoDataManager.GetFilteredVideosAsync(FilterOptions.CurrentSearch);
 
             // Sorting happens here rather than in the data manager, so the order is the same for
             // any filter.
