@@ -298,8 +298,8 @@ namespace CYRINO.Health.Core.Modules.Video.ViewModels
 
 
         /// <summary>
-        /// Loads the video and fills the screen. If the video is missing, it shows an error and
-        /// closes without hiding the loader.
+        /// Loads the video and fills the screen. If the video is missing, it hides the loader,
+        /// shows an error and closes.
         /// </summary>
         private async Task UpdateWorkoutVideo()
         {
@@ -309,6 +309,7 @@ namespace CYRINO.Health.Core.Modules.Video.ViewModels
 
             if (video == null)
             {
+                this.ShowBlockingLoaderWithMessage(false, "Hang on. Your download is in process.");
                 await AlertDialogService.ShowOkDialog(ErrorGettingDataDialog.Title, ErrorGettingDataDialog.Message,ErrorGettingDataDialog.PositiveText);
                 await NavigationService.Close(this);
                 return;
