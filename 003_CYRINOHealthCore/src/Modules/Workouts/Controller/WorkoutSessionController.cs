@@ -79,6 +79,8 @@ namespace CYRINO.Health.Core.Modules.Workouts.Controller
         {
             TimeElapsed = activeSession.SecondsElapsed;
             IsPaused = activeSession.IsPaused;
+            _isWithoutHeartRateWorkout = activeSession.Workout.IsWithoutHeartRate;
+            _pauseDuration = (DateTime.UtcNow - activeSession.Workout.StartTime).TotalSeconds - activeSession.SecondsElapsed;
 
             _workoutSessionKey = activeSession.Workout.Id;
             IsActive = true;
