@@ -72,7 +72,7 @@ namespace CYRINO.Health.Core.Modules.Workouts.Extensions
 
         /// <summary>
         /// Null returns null, but a string with no non-empty items makes ToStringArray return null,
-        /// and ToIntArray on that null array then throws.
+        /// and an empty array is then returned.
         /// </summary>
         public static int[] ToIntArray(this string value)
         {
@@ -82,7 +82,7 @@ namespace CYRINO.Health.Core.Modules.Workouts.Extensions
             }
             string[] arr = value.ToStringArray();
 
-            return arr.ToIntArray();
+            return arr == null ? new int[0] : arr.ToIntArray();
         }
 
         /// <summary>
