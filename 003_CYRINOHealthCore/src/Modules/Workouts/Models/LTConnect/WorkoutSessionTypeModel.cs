@@ -28,19 +28,26 @@ namespace CYRINO.Health.Core.Modules.Workouts.Models.LTConnect
         }
 
         /// <summary>
-        /// Parses a type name. On success only SessionType is copied from the lookup and Name is
-        /// left unset. On failure SessionType keeps its default value and Name is set to Generic.
+        /// Parses a type name. On success SessionType, Name, MaxSpeed and MapUsingAllowed are copied
+        /// from the lookup. On failure SessionType keeps its default value and Name is set to Generic.
         /// </summary>
         public WorkoutSessionTypeModel(string type)
         {
             WorkoutSessionType sessionType;
             if (System.Enum.TryParse(type, out sessionType))
-                SessionType = GetByType(sessionType).SessionType;
+            {
+                var model = GetByType(sessionType);
+                SessionType = model.SessionType;
+                Name = model.Name;
+                MaxSpeed = model.MaxSpeed;
+                MapUsingAllowed = model.MapUsingAllowed;
+            }
             else
+            {
                 Name = WorkoutSessionType.Generic.ToString();
-
-            MaxSpeed = 0;
-            MapUsingAllowed = false;
+                MaxSpeed = 0;
+                MapUsingAllowed = false;
+            }
         }
 
         /// <summary>
