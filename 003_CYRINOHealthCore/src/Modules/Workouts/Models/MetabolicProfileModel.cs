@@ -44,6 +44,7 @@ namespace CYRINO.Health.Core.Modules.Workouts.Models
 				Zones = netProfileModel.Zones.Select(r => new ZoneModel(r)).ToList();
 			}
 
+			_dbModel = model;
 			DBKey = model.Key;
 			IsCustom = model.IsLocalProfile;
 			LastSelectedDate = model.LastSelectedDate;
@@ -51,8 +52,8 @@ namespace CYRINO.Health.Core.Modules.Workouts.Models
 
 		public DBMetabolicProfile GetDbModel()
 		{
-			// The first call creates the stored model; later calls update and return that same
-			// instance.
+			// Without a stored model, the first call creates one; later calls update and return that
+			// same instance.
 			var model = _dbModel ?? new DBMetabolicProfile();
 
 			// DBKey is overwritten with the stored model's key, even when this model already had a
