@@ -23,9 +23,8 @@ namespace CYRINO.Health.Core.Modules.Workouts.Services.Entities.Db
             Description = workout.description;
             DateCreated = workout.CreatedDate;
             Completed = false;
-            // Throws if tags is null or has no tag whose type is exactly "Duration", because Find
-            // then returns null.
-            Duration = workout.tags.Find(t => t.type == "Duration").value;
+            // Duration stays null if tags is null or has no tag whose type is exactly "Duration".
+            Duration = workout.tags?.Find(t => t.type == "Duration")?.value;
             IsFavorite = false;
             ModifiedDate = workout.ModifiedDate.ToDate();
             InactiveDate = workout.InactiveDate.ToDate();
