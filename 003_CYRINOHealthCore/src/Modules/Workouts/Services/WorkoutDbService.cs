@@ -840,6 +840,12 @@ namespace CYRINO.Health.Core.Modules.Workouts.Services
             foreach (var exercise in workout.exercises)
             {
                 var dbExercise = new DBWorkoutExercise(exercise, workout.id, exerciseSequence++);
+                // An exercise listed again in the same workout gets a key from its position too, so
+                // each entry keeps its own row.
+                if (workoutExercises.Any(e => e.ExerciseId == dbExercise.ExerciseId))
+                {
+                    dbExercise.ExerciseId = new { dbExercise.ExerciseId, dbExercise.Order }.GetHashCode();
+                }
                 // Durations are keyed by the exercise's ExerciseId and not by the workout, so the
                 // same exercise appearing in two workouts produces durations with the same
                 // exerciseId.

@@ -18,7 +18,7 @@ namespace CYRINO.Health.Core.Modules.Workouts.Services.Entities.Db
             Id = e.id;
             WorkoutId = workoutId;
             // Primary key hashed from the exercise and workout ids. The same exercise listed twice
-            // in one workout gets one key.
+            // in one workout gets one key here, and WorkoutDbService gives the later one its own.
             ExerciseId = new { Id, WorkoutId }.GetHashCode();
             RestDuration = e.rest;
             Order = order;
