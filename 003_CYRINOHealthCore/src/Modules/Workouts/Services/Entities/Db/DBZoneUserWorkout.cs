@@ -116,10 +116,10 @@ namespace CYRINO.Health.Core.Modules.Workouts.Services.Entities.Db {
         public DBZoneUserWorkout(Net.LTConnect.ConnectedWorkout data, string userLogin) {
             Key = data.id.ToString();
             UserLogin = userLogin;
-            // Only DateStarted is converted to UTC. DateEnded is data.date plus the duration
-            // without conversion, so the two can differ in kind.
+            // DateStarted is converted to UTC. DateEnded is DateStarted plus the duration,
+            // so the two are of the same kind.
             DateStarted = data.date.ToUniversalTime();
-            DateEnded = data.date.AddSeconds(data.duration);
+            DateEnded = DateStarted.AddSeconds(data.duration);
             ExerciseType = data.exercise_type;
             ExerciseTypeSlug = data.exercise_type_slug;
             ExerciseSegment = data.exercise_segment;
