@@ -454,11 +454,15 @@ namespace CYRINO.Health.Core.Modules.Workouts.ViewModels.Devices
         
         /// <summary>
         /// Leaving a running, unfinished workout with no connected monitor asks the user to end it
-        /// or scan again; any other case closes with ShouldBeFinished.
+        /// or scan again; a running, unfinished workout with a connected monitor closes with
+        /// CanBeContinued, and any other case closes with ShouldBeFinished.
         /// </summary>
         public async Task Return()
         {
-            var returnValue = CardioWorkoutState.ShouldBeFinished;
+            var returnValue = _workoutService?.ActiveSessionController != null
+                && !_workoutService.ActiveSessionController.IsFinished
+                ? CardioWorkoutState.CanBeContinued
+                : CardioWorkoutState.ShouldBeFinished;
             
             if (_workoutService?.ActiveSessionController != null
                 && !_workoutService.ActiveSessionController.IsFinished
