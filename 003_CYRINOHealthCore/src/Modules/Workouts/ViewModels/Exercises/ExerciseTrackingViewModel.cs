@@ -492,11 +492,12 @@ namespace CYRINO.Health.Core.Modules.Workouts.ViewModels.Exercises
         }
 
         /// <summary>
-        /// This moves the same view model to the next exercise without navigating. _exerciseId
-        /// changes before FillData, so an id of 0 on the last exercise leaves the screen as it was.
+        /// This moves the same view model to the next exercise without navigating. On the last
+        /// exercise the next id is 0, and the screen and _exerciseId stay as they were.
         /// </summary>
         private void NextExercise()
         {
+            if (this._nextExerciseID == 0) return;
             this._exerciseId = this._nextExerciseID;
             FillData(this._exerciseId);
         }
