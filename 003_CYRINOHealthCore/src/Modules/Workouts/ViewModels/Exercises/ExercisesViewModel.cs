@@ -193,7 +193,15 @@ namespace CYRINO.Health.Core.Modules.Workouts.ViewModels.Exercises
                 // If the shared task faulted, the exception surfaces here and the list below is
                 // never built; the next Load starts a fresh download because Faulted counts as
                 // replaceable.
-                await _syncTrainingDataTask;
+                try
+                {
+                    await _syncTrainingDataTask;
+                }
+                catch
+                {
+                    ShowBlockingLoader = false;
+                    throw;
+                }
             }
 
             var exercises = _workoutDataManager.GetAllExercises();
