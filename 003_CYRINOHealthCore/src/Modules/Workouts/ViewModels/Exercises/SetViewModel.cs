@@ -596,7 +596,7 @@ namespace CYRINO.Health.Core.Modules.Workouts.ViewModels.Exercises
         {
             if (IsCompleted) return;
 
-            var sets = (_parent.Target as ExerciseTrackingViewModel).Sets;
+            var sets = (_parent.Target as ExerciseTrackingViewModel)?.Sets;
             // All sibling sets are deactivated, including this one, before this set applies the
             // active styles, so only one set looks active.
             sets?.ForEach(s => s.Deactivate());
