@@ -51,7 +51,8 @@ namespace CYRINO.Health.Core.Modules.Workouts.ViewModels
                     async item =>
                 {
                     ShowBlockingLoader = true;
-
+                    try
+                    {
                     var ids = new List<string>();
                     // Filter definitions are loaded once and cached statically across screens
                     // until going back clears them.
@@ -90,9 +91,12 @@ namespace CYRINO.Health.Core.Modules.Workouts.ViewModels
 
                     await NavigationService.Navigate<BrowseWorkoutViewModel, BrowseWorkoutViewModel.BrowseWorkoutParametr>(workoutBrowseModel);
 
-                    // The loader is cleared only after navigation completes; an exception earlier
-                    // leaves it showing.
-                    ShowBlockingLoader = false;
+                    }
+                    finally
+                    {
+                        // The loader is cleared once navigation completes or any earlier step fails.
+                        ShowBlockingLoader = false;
+                    }
                 });
             }
         }
