@@ -173,11 +173,15 @@ namespace CYRINO.Health.Core.Modules.Workouts.ViewModels
                 }
                 else if (loadWorkouts == TrainingDataStateInfo.Expired)
                 {
-                    // Expired data can still be used: choosing Continue ends the method here, but
-                    // it does not navigate to T.
+                    // Expired data can still be used: choosing Continue resolves any unfinished
+                    // workout and then navigates to T.
                     if (await AlertDialogService.ShowConfirmationDialog(null, AppRes.Strings.PromptToRetryUpdateTrainingData, AppRes.Strings.Retry, AppRes.Strings.Continue))
                     {
                         await StartOpenWorkoutScreen<T>();
+                    }
+                    else if (await CheckCurrentStartedWorkout())
+                    {
+                        await NavigationService.Navigate<T>();
                     }
                 }
             }
