@@ -244,13 +244,14 @@ namespace CYRINO.Health.Core.Modules.Workouts.ViewModels.Workouts.Browse
         }
 
         /// <summary>
-        /// Starts a new download only when none exists or the previous one completed or faulted;
-        /// one still running or cancelled is reused.
+        /// Starts a new download only when none exists or the previous one completed, faulted or
+        /// was cancelled; one still running is reused.
         /// </summary>
         private void StartSyncTaskIfNeeded()
         {
             if (_syncTrainingDataTask == null ||
                 _syncTrainingDataTask.Status == TaskStatus.RanToCompletion ||
+                _syncTrainingDataTask.Status == TaskStatus.Canceled ||
                 _syncTrainingDataTask.Status == TaskStatus.Faulted)
             {
                 _syncTrainingDataTask = null;
