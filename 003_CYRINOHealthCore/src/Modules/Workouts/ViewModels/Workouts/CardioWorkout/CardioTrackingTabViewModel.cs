@@ -207,14 +207,18 @@ namespace CYRINO.Health.Core.Modules.Workouts.ViewModels.Workouts.CardioWorkout
                             AlertDialogService.ShowOkDialog(
                                 TrackRouteDialogResource.Title,
                                 TrackRouteDialogResource.Message,
-                                TrackRouteDialogResource.PositiveText).ContinueWith(t => _isTrackRouteOn = false,
+                                TrackRouteDialogResource.PositiveText).ContinueWith(t =>
+                                {
+                                    _isTrackRouteOn = false;
+                                    SettingsService.IsTrackRoute = false;
+                                },
                                 TaskScheduler.FromCurrentSynchronizationContext());
                         }
                         else if (currentStatus == LocationServiceState.Authorized && !value && _isTrackRouteOn)
                         {
                             _isTrackRouteOn = false;
                         }
-                        else if (currentStatus == LocationServiceState.Authorized)
+                        else if (currentStatus == LocationServiceState.Authorized && value)
                         {
                             if (IsPaused)
                             {
