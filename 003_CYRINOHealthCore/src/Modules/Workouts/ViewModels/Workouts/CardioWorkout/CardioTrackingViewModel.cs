@@ -185,8 +185,8 @@ namespace CYRINO.Health.Core.Modules.Workouts.ViewModels.Workouts.CardioWorkout
         };
         public XStyle PrimaryButtonStyle { get; } = new XStyle
         {
-            Text = AppRes.ColorGuide.Green,
-            Text_Pressed = AppRes.ColorGuide.GreenDark,
+            Text = AppRes.ColorGuide.White,
+            Text_Pressed = AppRes.ColorGuide.White,
             Text_Disabled = AppRes.ColorGuide.Gray7,
             Background = AppRes.ColorGuide.Green,
             Background_Pressed = AppRes.ColorGuide.GreenDark,
