@@ -172,19 +172,23 @@ namespace CYRINO.Health.Core.Modules.Workouts.ViewModels.Workouts.CardioWorkout
                         else
                         {
                             _gpsChecker.ShowLocationDialog(this);
-                            // Setting false re-enters this setter, so the value is stored,
-                            // notified and persisted through the same path.
-                            IsTrackRouteOn = false;
+                            // The field is cleared here, then notified and persisted below.
+                            _isTrackRouteOn = false;
                         }
                     }
                     else if (locationState == LocationServiceState.Authorized && value == false && _isTrackRouteOn)
                     {
-                        // The field stays true until the user dismisses the dialog. The change
-                        // notification below fires before that happens.
+                        // The field stays true until the user dismisses the dialog, and is then
+                        // notified and persisted.
                         AlertDialogService.ShowOkDialog(TrackRouteDialogResource.Title, TrackRouteDialogResource.Message, TrackRouteDialogResource.PositiveText)
-                            .ContinueWith(t => _isTrackRouteOn = false, TaskScheduler.FromCurrentSynchronizationContext());
+                            .ContinueWith(t =>
+                            {
+                                _isTrackRouteOn = false;
+                                RaisePropertyChanged(() => IsTrackRouteOn);
+                                SettingsService.IsTrackRoute = _isTrackRouteOn;
+                            }, TaskScheduler.FromCurrentSynchronizationContext());
                     }
-                    else if (locationState == LocationServiceState.Authorized)
+                    else if (locationState == LocationServiceState.Authorized && value)
                     {
                         // Turning route tracking on with location authorized also resumes a paused
                         // workout.
@@ -356,6 +360,9 @@ namespace CYRINO.Health.Core.Modules.Workouts.ViewModels.Workouts.CardioWorkout
 						// The session is resumed before OnGpsStatusChanged runs, because that
 						// handler returns early while the session is paused. GPS state is then
 						// rechecked so a fix lost during the dialog pauses the workout again.
+						// A workout the user paused stays paused.
+						if (IsPaused)
+							break;
 						_session.Resume();
 						var status = GpsStatus.Enabled;
             	if (_gpsChecker.CheckStatus() != LocationServiceState.Authorized)
