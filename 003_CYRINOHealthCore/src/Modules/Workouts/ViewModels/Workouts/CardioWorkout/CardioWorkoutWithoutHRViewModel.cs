@@ -380,10 +380,14 @@ namespace CYRINO.Health.Core.Modules.Workouts.ViewModels.Workouts.CardioWorkout
                             _gpsChecker.CheckStatus(() =>
                             {
                                 _isTrackRouteOn = true;
+                                RaisePropertyChanged(nameof(IsTrackRouteOn));
+                                SettingsService.IsTrackRoute = _isTrackRouteOn;
                             },
                             () =>
                             {
                                 _isTrackRouteOn = false;
+                                RaisePropertyChanged(nameof(IsTrackRouteOn));
+                                SettingsService.IsTrackRoute = _isTrackRouteOn;
                             });
                         }
                         else
