@@ -404,6 +404,7 @@ namespace CYRINO.Health.Core.Modules.Workouts.ViewModels.Workouts.History
             foreach(var session in notValidSessions)
             {
                 sessionsNotSync.Remove(session);
+                HistoricalWorkouts.Remove(HistoricalWorkouts.FirstOrDefault(x => x.Key == session.WorkoutInstanceKey));
             }
         }
 
