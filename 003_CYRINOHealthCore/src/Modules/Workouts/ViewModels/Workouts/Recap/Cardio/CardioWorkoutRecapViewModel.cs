@@ -208,6 +208,8 @@ namespace CYRINO.Health.Core.Modules.Workouts.ViewModels.Workouts.Recap.Cardio
             ZoneItems = new List<MvxNotifyPropertyChanged>(WorkoutZones);
             ZoneItems.Insert(0, new RecapHeartRateZoneItemModel());
             ZoneItems.Insert(3, new PrifileAnaerobicThresholdListViewModel());
+            RaisePropertyChanged(() => WorkoutZones);
+            RaisePropertyChanged(() => ZoneItems);
 
             RaisePropertyChanged(() => LocationsInfo);
         }
@@ -238,6 +240,7 @@ namespace CYRINO.Health.Core.Modules.Workouts.ViewModels.Workouts.Recap.Cardio
             BPMHistory = hrEvents.Select(e => new CardioRecapPointBPMItemModel(
                (int)e.Offset,
                Math.Min(maxBeatsPerMinute, Math.Max(0, e.BeatsPerMinute)))).ToList();
+            RaisePropertyChanged(() => BPMHistory);
         }
 
         private List<HeartRateChannelEvent> ReducePointsToMaxLimit(List<HeartRateChannelEvent> events)
