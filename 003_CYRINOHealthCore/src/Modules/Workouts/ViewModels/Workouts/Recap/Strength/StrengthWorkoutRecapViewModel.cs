@@ -131,10 +131,9 @@ namespace CYRINO.Health.Core.Modules.Workouts.ViewModels.Workouts.Recap.Strength
             // is false when nothing was finished.
             foreach (var userExercise in UserWorkout.Exercises.ToListNotNull())
             {
-                // First throws when an exercise id was dropped in LoadExercises; the exception is
-                // caught in Initialize and the screen closes.
-                var exercise = _workoutExercises.First(e => e.Id == userExercise.ExerciseId);
-                if (userExercise.Sets.Any(s => s.IsCompleted))
+                // Exercises whose id was dropped in LoadExercises are skipped.
+                var exercise = _workoutExercises.FirstOrDefault(e => e.Id == userExercise.ExerciseId);
+                if (exercise != null && userExercise.Sets.Any(s => s.IsCompleted))
                 {
                     Exercises.Add(new StrengthExerciseRecapItemModel(exercise.Name, userExercise));
                 }
