@@ -52,11 +52,12 @@ namespace CYRINO.Health.Core.Modules.Workouts.ViewModels.Workouts.Strength
             HeaderText = _userWorkout == null 
                 ? $"{_exercises.Count} Exercises"
                 : $"{_userWorkout.ExercisesCompletedCount}/{_exercises.Count} Exercises";
+            RaisePropertyChanged(() => HeaderText);
 
             var listOfUserWorkoutExercisesWithDidComplete = _userWorkout?.Sessions.Select(s => s.UserWorkoutExercises);
             // A workout that has not been started gives an empty sequence, so every item starts as
             // not completed.
-            listOfUserWorkoutExercisesWithDidComplete = listOfUserWorkoutExercisesWithDidComplete ?? new List<DBUserWorkoutExercise>();
+            listOfUserWorkoutExercisesWithDidComplete = listOfUserWorkoutExercisesWithDidComplete ?? new List<DBUserWorkoutExercise>[0];
             
             List<(DBExercise exercise, bool DidComplete)> exercises = new List<(DBExercise exercise, bool DidComplete)>();
             exercises.Clear();
