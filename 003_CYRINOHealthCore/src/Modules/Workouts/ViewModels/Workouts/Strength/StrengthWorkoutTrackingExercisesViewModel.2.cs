@@ -183,7 +183,7 @@ namespace CYRINO.Health.Core.Modules.Workouts.ViewModels.Workouts.Strength
             if (state.Data.TryGetValue(nameof(IsContinue), out str))
             {
                 bool parsed;
-                IsContinue = bool.TryParse(str, out parsed);
+                IsContinue = bool.TryParse(str, out parsed) && parsed;
             }
 
             base.ReloadFromBundle(state);
