@@ -90,12 +90,12 @@ namespace CYRINO.Health.Core.Modules.Workouts.ViewModels.ZoneProfiles.Overview
             {
                 return new ZoneProfileSelectItemModel(p, Select);
             }).ToList();
-            // Source is assigned, with its change notice raised, before the create entry is added,
-            // so the entry must already be in the list by the time the view reads it again on the
-            // next notice.
-            Source = Profiles.ToList();
+            // Source is assigned, with its change notice raised, only after the create entry is
+            // added, so the entry is already in the list when the view reads it on that notice.
+            var source = Profiles.ToList();
             //add custom profile template
-            Source.Add(new CreateZoneProfileSelectItemModel((obj) => Create()));
+            source.Add(new CreateZoneProfileSelectItemModel((obj) => Create()));
+            Source = source;
         }
 
         private void Create()
