@@ -94,9 +94,10 @@ namespace CYRINO.Health.Core.Modules.Workouts.ViewModels.ZoneProfiles.Wizard.Ent
 
         private bool AreAllZonesValid()
         {
-            // Checks each zone against the limits only. Order and gaps between zones depend on the
-            // neighbour fixes below.
+            // Checks each zone against the limits and that its bottom lies under its top. Order and
+            // gaps between zones depend on the neighbour fixes below.
             return HeartZones.TrueForAll(z =>
+                z.BottomEnd < z.HighEnd &&
                 z.BottomEnd >= Constants.MINIMUM_HEART_RATE &&
                 z.BottomEnd < Constants.MAXIMUM_HEART_RATE &&
                 z.HighEnd > Constants.MINIMUM_HEART_RATE &&
