@@ -54,7 +54,7 @@ namespace CYRINO.Health.Core.Modules.Workouts
 
 		/// <summary>
 		/// Items without a ResultKey go to the server queue; items that already have a key go to
-		/// the valrerix queue only if IsToServerSynced is true. Any other item is not queued. A null
+		/// the valrerix queue only if IsToServerSynced is false. Any other item is not queued. A null
 		/// element throws, but items before it stay queued.
 		/// </summary>
 		public void AddItemsToQueue(List<DBWorkoutResults> itemsToSync)
@@ -74,7 +74,7 @@ namespace CYRINO.Health.Core.Modules.Workouts
 				}
 				else
 				{
-					if (item.IsToServerSynced)
+					if (!item.IsToServerSynced)
 					{
 						lock (_toValreRixQueue)
 						{
