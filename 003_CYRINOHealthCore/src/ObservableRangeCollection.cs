@@ -57,9 +57,9 @@ namespace CYRINO.Health.Core
                     }
                 }
             }
-            // A start index of zero means nothing is done, so a replacement beginning at the first
-            // item is skipped.
-            if (startIndex == 0)
+            // Nothing is done when the anchor is missing, or when there are items to delete but
+            // none of them is in the collection.
+            if (insertAfter != null ? startIndex == 0 : toDelete.Count > 0 && !Items.Any(toDelete.Contains))
             {
                 return;
             }
@@ -162,26 +162,27 @@ namespace CYRINO.Health.Core
             var toRemove = collection.ToList();
             if (toRemove.Any())
             {
-                // The Remove event reports only the first item's index, even when the items were
-                // not next to each other.
-                var indexOfFirst = Items.IndexOf(toRemove.FirstOrDefault());
-
+                // Each removed item raises its own Remove event with its own index.
                 foreach (var item in toRemove)
                 {
-                    Items.Remove(item);
-                }
+                    var index = Items.IndexOf(item);
+                    if (index < 0)
+                    {
+                        continue;
+                    }
+                    Items.RemoveAt(index);
 
-                if (!skipEvent)
-                {
-                    OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Remove, toRemove, indexOfFirst));
+                    if (!skipEvent)
+                    {
+                        OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Remove, item, index));
+                    }
                 }
             }
         }
 
         public void AddRangeRemoveRange(IEnumerable<T> collectionToAdd, IEnumerable<T> collectionToRemove, T itemToInsertAfter, Action completionAction = null, int maxSyncCount = 0)
         {
-            // Captured on the calling thread; the events are posted back to it, so this needs a
-            // context, as on a UI thread.
+            // Captured on the calling thread.
             SynchronizationContext context = SynchronizationContext.Current;
 
             List<T> toInsert = collectionToAdd.ToList();
@@ -226,13 +227,9 @@ namespace CYRINO.Health.Core
                 var removedIndex = IndexOf(item1);
                 Items.Remove(item1);
 
-                // The collection is changed at once, but its events are raised later on the
-                // captured context.
-                context.Post(x =>
-                {
-                    OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Add, new List<T> { item }, insertedIndex));
-                    OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Remove, new List<T> { item1 }, removedIndex));
-                }, state);
+                // The collection is changed and its events are raised at once, in order.
+                OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Add, new List<T> { item }, insertedIndex));
+                OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Remove, new List<T> { item1 }, removedIndex));
             });
 
             for (i = 0; i < itemsToAdd.Count; i++)
@@ -256,7 +253,14 @@ namespace CYRINO.Health.Core
             var itemsToRemove1 = collectionToRemove.Skip(i).ToList();
 
             RemoveRange(itemsToRemove1);
-            InsertRange(itemToInsertAfter, itemsToAdd1);
+            if (itemToInsertAfter == null && i > 0)
+            {
+                AddRange(itemsToAdd1);
+            }
+            else
+            {
+                InsertRange(itemToInsertAfter, itemsToAdd1);
+            }
              if (completionAction != null)
             {
                 completionAction();
