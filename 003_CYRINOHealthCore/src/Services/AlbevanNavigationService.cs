@@ -83,7 +83,9 @@ namespace CYRINO.Health.Core.Services
             {
                 // Closing the screen found here unwinds the physical stack back to the existing
                 // instance of the target.
-                var modelTypeToClose = GetPhysicalStackViewModelToClose(physicalStack, targetViewModelType);
+                var modelTypeToClose = targetViewModelType.IsInstanceOfType(physicalStack.Peek())
+                    ? null
+                    : GetPhysicalStackViewModelToClose(physicalStack, targetViewModelType);
                 if (modelTypeToClose != null)
                 {
                     await MvxNavigationService.Close(modelTypeToClose);
