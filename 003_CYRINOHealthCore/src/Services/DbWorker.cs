@@ -310,7 +310,7 @@ namespace CYRINO.Health.Core.Services
 
         /// <summary>
         /// Runs the queued commands in order inside one SQLite transaction. If a command throws,
-        /// Rollback is never called and the exception propagates.
+        /// the transaction is rolled back and the exception propagates.
         /// </summary>
         private void Commit(Transaction tr)
         {
@@ -319,12 +319,20 @@ namespace CYRINO.Health.Core.Services
             lock (_transactionLockObject)
             {
                 Connection.BeginTransaction();
-                foreach (var command in tr.TransactionCommands)
+                try
                 {
-                    command(Connection);
-                }
+                    foreach (var command in tr.TransactionCommands)
+                    {
+                        command(Connection);
+                    }
 
-                Connection.Commit();
+                    Connection.Commit();
+                }
+                catch
+                {
+                    Connection.Rollback();
+                    throw;
+                }
             }
         }
 
