@@ -39,7 +39,7 @@ namespace CYRINO.Health.Core
                     var jsonAttribute = propInfo.GetCustomAttribute<JsonPropertyAttribute>();
                     // Only the attribute's name is honoured; other JsonProperty options are
                     // ignored.
-                    writer.WritePropertyName(jsonAttribute != null ? jsonAttribute.PropertyName : propInfo.Name);
+                    writer.WritePropertyName(jsonAttribute != null && jsonAttribute.PropertyName != null ? jsonAttribute.PropertyName : propInfo.Name);
                     serializer.Serialize(writer, proValue);
                 }
             }
