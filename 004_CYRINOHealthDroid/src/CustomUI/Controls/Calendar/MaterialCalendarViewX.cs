@@ -56,7 +56,7 @@ namespace CYRINO.Health.Droid.CustomUI.Controls.Calendar
 
 				// The selection is only drawn once bookable dates have been set; the calendar
 				// still moves to the date.
-				if (AvailableDates.Any())
+				if (AvailableDates != null && AvailableDates.Any())
 				{
 					base.SelectedDate = value;
 				}
