@@ -178,9 +178,12 @@ namespace CYRINO.Health.Droid.CustomUI.Controls
             {
                 _columns = value;
                 // The grid values are computed once per assignment, from the largest column with
-                // three steps. Max throws on an empty list, so setting an empty list throws here.
+                // three steps. An empty list keeps the previous values, which OnDraw does not read.
                 // Adding to the list in place leaves YAxisValues as it was.
-                YAxisValues = ChartViewHelper.GetYBasisValues(_columns.Max(), 3);
+                if (_columns.Count > 0)
+                {
+                    YAxisValues = ChartViewHelper.GetYBasisValues(_columns.Max(), 3);
+                }
                 Invalidate();
             }
         }
@@ -318,10 +321,11 @@ namespace CYRINO.Health.Droid.CustomUI.Controls
         {
             // Descent plus ascent is negative because ascent is above the baseline. Its absolute
             // value gives the glyph height used to place the baseline.
+            _primaryTextPaint.TextSize = DimensionHelper.SpToPixels(12);
             var chartValueLabelHeight = Math.Abs(_primaryTextPaint.Descent() + _primaryTextPaint.Ascent());
             var chartValueLabelYPosition =
                 DimensionHelper.DpToPixels(27.7f) + chartValueLabelHeight;
-            canvas.DrawText(ChartValueLabel, CoordinateGridLeftPadding, chartValueLabelYPosition, _primaryTextPaint);
+            canvas.DrawText(ChartValueLabel ?? string.Empty, CoordinateGridLeftPadding, chartValueLabelYPosition, _primaryTextPaint);
 
             var totalMilesValueLabelHeight =
                 Math.Abs(_totalMilesValueTextPaint.Descent() + _totalMilesValueTextPaint.Ascent());
@@ -329,8 +333,8 @@ namespace CYRINO.Health.Droid.CustomUI.Controls
                 , DimensionHelper.DpToPixels(86),
                 DimensionHelper.DpToPixels(24.7f) + totalMilesValueLabelHeight, _totalMilesValueTextPaint);
 
-            // This changes the shared paint for good, so from the second draw on the caption is
-            // also measured and drawn at 10sp.
+            // This changes the shared paint for the grid labels; the caption size is set again at
+            // the start of each draw.
             _primaryTextPaint.TextSize = DimensionHelper.SpToPixels(10);
             var coordinateGridYAxisValueLabelHeight =
                 Math.Abs(_primaryTextPaint.Descent() + _primaryTextPaint.Ascent());
