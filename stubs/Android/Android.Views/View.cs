@@ -131,6 +131,8 @@ namespace Android.Views
         protected virtual void OnMeasure(int widthMeasureSpec, int heightMeasureSpec) =>
             SetMeasuredDimension(MeasureSpec.GetSize(widthMeasureSpec), MeasureSpec.GetSize(heightMeasureSpec));
         protected void SetMeasuredDimension(int measuredWidth, int measuredHeight) { this.measuredWidth = measuredWidth; this.measuredHeight = measuredHeight; }
+        // An unspecified spec gives the size asked; at-most and exact specs give the spec's size.
+        public static int GetDefaultSize(int size, int measureSpec) => (measureSpec & unchecked((int)0xC0000000)) == 0 ? size : MeasureSpec.GetSize(measureSpec);
         protected virtual int SuggestedMinimumWidth => 0;
         protected virtual int SuggestedMinimumHeight => 0;
         protected virtual void OnDraw(Android.Graphics.Canvas canvas) { }

@@ -464,10 +464,10 @@ namespace CYRINO.Health.Droid.CustomUI.Controls
 
         protected override void OnMeasure(int widthMeasureSpec, int heightMeasureSpec)
         {
-            base.SetMeasuredDimension(widthMeasureSpec, heightMeasureSpec);
+            var width = GetDefaultSize(SuggestedMinimumWidth, widthMeasureSpec);
+            var height = GetDefaultSize(SuggestedMinimumHeight, heightMeasureSpec);
 
-            var width = MeasureSpec.GetSize(widthMeasureSpec);
-            var height = MeasureSpec.GetSize(heightMeasureSpec);
+            base.SetMeasuredDimension(width, height);
 
             // The rect is inset by half the stroke so the round stroke stays inside the view. A
             // width of 200 with stroke 8 gives 4..196.
