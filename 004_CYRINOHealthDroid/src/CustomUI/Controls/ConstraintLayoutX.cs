@@ -70,7 +70,7 @@ namespace CYRINO.Health.Droid.CustomUI.Controls
                 return _style;
             }
             set {
-                if (!value.Equals(_style)) {
+                if (!object.Equals(value, _style)) {
                     ApplyStyle(value);
                 }
                 _style = value;
