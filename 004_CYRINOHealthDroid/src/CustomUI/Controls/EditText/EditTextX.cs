@@ -42,6 +42,7 @@ namespace CYRINO.Health.Droid.CustomUI.Controls.EditText
 
 		public EditTextX(Context context) : base(context)
 		{
+			_textColor = new Color(CurrentTextColor);
 		}
 
 		public EditTextX(Context context, IAttributeSet attrs) : base(context, attrs)
@@ -76,7 +77,7 @@ namespace CYRINO.Health.Droid.CustomUI.Controls.EditText
 				SetCursorVisible(true);
 				// Keeps the XML text color so IsError can restore it when the error state is
 				// cleared.
-				_textColor = b.GetColor(0, 0);
+				_textColor = b.GetColor(0, CurrentTextColor);
 				_shouldClear = c.GetBoolean(Resource.Styleable.EditTextX_shouldClear, false);
 				DisableLineBreaks = c.GetBoolean(Resource.Styleable.EditTextX_disableLineBreaks, false);
 				HideKeyboardOnTouchOutside = c.GetBoolean(Resource.Styleable.EditTextX_hideKeyboardOnTouchOutside, true);
@@ -162,7 +163,7 @@ namespace CYRINO.Health.Droid.CustomUI.Controls.EditText
 			set
 			{
 				// ApplyStyle runs only when the style differs, but the field is stored either way.
-				if (!value.Equals(_style))
+				if (!Equals(value, _style))
 				{
 					ApplyStyle(value);
 				}
@@ -327,7 +328,12 @@ namespace CYRINO.Health.Droid.CustomUI.Controls.EditText
 		string GetMaskFromPosition(int position, string chars = "")
 		{
 			// Recurses over literal characters until the next placeholder, so "##-/##" at position
-			// 2 yields "-/"; a mask ending in literals runs past its end.
+			// 2 yields "-/"; a mask ending in literals stops at its end.
+			if (position >= Mask.Length)
+			{
+				return chars;
+			}
+
 			var charMask = Mask[position];
 			if (charMask.Equals(PlaceholderChar))
 			{
