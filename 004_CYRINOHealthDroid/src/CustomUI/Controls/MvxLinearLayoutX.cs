@@ -69,8 +69,8 @@ namespace CYRINO.Health.Droid.CustomUI.Controls
         }
 
         /// <summary>
-        /// Children that are not ViewGroups give null here; the null access throws, the empty catch
-        /// swallows it, and the children after it stay unsubscribed.
+        /// Children that are not ViewGroups are skipped, so the children after them are still
+        /// subscribed.
         /// </summary>
         private void SubscribeAllChilds()
         {
@@ -79,8 +79,11 @@ namespace CYRINO.Health.Droid.CustomUI.Controls
                 for (var i = 0; i < ChildCount; i++)
                 {
                     var child = GetChildAt(i) as ViewGroup;
-                    child.Tag = i;
-                    child.Click += OnClick;
+                    if (child != null)
+                    {
+                        child.Tag = i;
+                        child.Click += OnClick;
+                    }
                 }
             }
             catch (Exception)
@@ -89,15 +92,17 @@ namespace CYRINO.Health.Droid.CustomUI.Controls
         }
 
         /// <summary>
-        /// Unlike subscribing, this has no catch, so a child that is not a ViewGroup throws out of
-        /// OnDetachedFromWindow.
+        /// Unlike subscribing, this has no catch; children that are not ViewGroups are skipped.
         /// </summary>
         private void UnsubscribeAllChilds()
         {
             for (var i = 0; i < ChildCount; i++)
             {
                 var child = GetChildAt(i) as ViewGroup;
-                child.Click -= OnClick;
+                if (child != null)
+                {
+                    child.Click -= OnClick;
+                }
             }
         }
 
