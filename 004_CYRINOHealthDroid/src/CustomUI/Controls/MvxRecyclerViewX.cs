@@ -24,6 +24,11 @@ namespace CYRINO.Health.Droid.CustomUI.Controls
 		/// </summary>
 		private bool _temporarilyDetached;
 
+		/// <summary>
+		/// True once Init has added the divider decoration.
+		/// </summary>
+		private bool _dividerAdded;
+
 		#region Public Properties
 
 		public bool NoDecorator { get; private set; }
@@ -90,6 +95,7 @@ namespace CYRINO.Health.Droid.CustomUI.Controls
 				AddItemDecoration(new DividerItemDecoration(new ColorDrawable(AppRes.ColorGuide.Gray10.ToAndroidColor()),
                     displaySeparatorAtStart, displaySeparatorAtEnd,
 					(int)DimensionHelper.DpToPixels(Context, 1)));
+				_dividerAdded = true;
 			}
 
 			styledAttributes.Recycle();
@@ -142,8 +148,8 @@ namespace CYRINO.Health.Droid.CustomUI.Controls
         #region Global Methods
 
 		/// <summary>
-		/// Callers of this on a view built from XML get a second divider, since Init already added
-		/// one unless NoDecorator is set.
+		/// A divider is added here only when NoDecorator is not set and Init has not already
+		/// added one.
 		/// </summary>
 		public static MvxRecyclerViewX FindView(View view, int id, Context context)
 		{
@@ -151,7 +157,7 @@ namespace CYRINO.Health.Droid.CustomUI.Controls
 
 			mvxRecyclerViewX.SetLayoutManager(new LinearLayoutManager(context));
 
-			if (!mvxRecyclerViewX.NoDecorator)
+			if (!mvxRecyclerViewX.NoDecorator && !mvxRecyclerViewX._dividerAdded)
 			{
 				mvxRecyclerViewX.AddItemDecoration(new DividerItemDecoration(new ColorDrawable(AppRes.ColorGuide.Gray10.ToAndroidColor()),
                     false, false,
