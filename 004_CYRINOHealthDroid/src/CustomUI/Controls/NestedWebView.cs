@@ -95,6 +95,7 @@ namespace CYRINO.Health.Droid.CustomUI.Controls
 						// Positive when the finger moves up. Example: mLastY 300 and y 280 give
 						// deltaY 20.
 						int deltaY = mLastY - y;
+						mLastY = y;
 						// The parent may take part of the scroll first; only the rest is left for
 						// the page.
 						if (DispatchNestedPreScroll(0, deltaY, mScrollConsumed, mScrollOffset))
