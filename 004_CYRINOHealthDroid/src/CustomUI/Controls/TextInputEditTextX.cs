@@ -25,7 +25,7 @@ namespace CYRINO.Health.Droid.CustomUI.Controls
     {
         protected TextInputEditTextX(System.IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
-        public TextInputEditTextX(Context context) : base(context) { }
+        public TextInputEditTextX(Context context) : base(context) { _textColor = new Color(CurrentTextColor); }
 
         public TextInputEditTextX(Context context, IAttributeSet attrs) : base(context, attrs) => Init(attrs);
 
@@ -42,7 +42,7 @@ namespace CYRINO.Health.Droid.CustomUI.Controls
             try
             {
                 SetCursorVisible(true);
-                _textColor = primaryTextColor.GetColor(0, 0);
+                _textColor = primaryTextColor.GetColor(0, CurrentTextColor);
                 // Styleable index 0 decides whether Back clears the text; index 2 decides whether
                 // losing focus hides the keyboard, and it defaults to true.
                 _shouldClear = a.GetBoolean(0, false);
@@ -73,8 +73,8 @@ namespace CYRINO.Health.Droid.CustomUI.Controls
             get => _style;
             set
             {
-                // Setting null throws because Equals is called on the new value.
-                if (!value.Equals(_style))
+                // A null style is stored and leaves the look as it is.
+                if (!Equals(value, _style))
                     ApplyStyle(value);
                 _style = value;
             }
