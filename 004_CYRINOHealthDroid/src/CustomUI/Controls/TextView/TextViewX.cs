@@ -119,8 +119,8 @@ namespace CYRINO.Health.Droid.CustomUI.Controls.TextView
             get => _style;
             set
             {
-                // Setting null throws because Equals is called on the new value.
-                if (!value.Equals(_style))
+                // A null style is stored and leaves the look as it is.
+                if (!Equals(value, _style))
                     ApplyStyle(value);
                 _style = value;
             }
@@ -161,9 +161,15 @@ namespace CYRINO.Health.Droid.CustomUI.Controls.TextView
                     // maps to the earliest match. A link whose text is missing gives -1 and
                     // SetSpan then throws.
                     var m = linkFreeText.IndexOf(linkItem.Text, System.StringComparison.Ordinal);
-                    // One span instance serves every link, so all links share one style and run
+                    // Each link gets its own span instance, but all links share one style and run
                     // the same command without a parameter.
-                    spannableString.SetSpan(_clickableSpan, m, m + linkItem.Text.Length, SpanTypes.ExclusiveExclusive);
+                    var linkSpan = new PartialClickableSpan
+                    {
+                        Click = ClickableSpanClick,
+                        Style = _linkStyle,
+                        Underlined = _isLinkUnderlined
+                    };
+                    spannableString.SetSpan(linkSpan, m, m + linkItem.Text.Length, SpanTypes.ExclusiveExclusive);
                 }
                 TextFormatted = spannableString;
                 // A LinkMovementMethod is needed for taps on the spans to reach OnClick.
