@@ -52,14 +52,14 @@ namespace CYRINO.Health.Droid.CustomUI.Controls.ViewPagerIndicator
             {
                 try
                 {
-                    if (ViewPager?.Adapter == null)
-                        return;
-
-                    // Unregistering drops the adapter's reference to this indicator via the
-                    // observer.
-                    ViewPager.Adapter.UnregisterDataSetObserver(_datasetObserver);
-                    _datasetObserver.Dispose();
-                    _datasetObserver = null;
+                    if (ViewPager?.Adapter != null)
+                    {
+                        // Unregistering drops the adapter's reference to this indicator via the
+                        // observer.
+                        ViewPager.Adapter.UnregisterDataSetObserver(_datasetObserver);
+                        _datasetObserver.Dispose();
+                        _datasetObserver = null;
+                    }
                 }
                 catch (Exception ex)
                 {
