@@ -18,6 +18,8 @@ namespace CYRINO.Health.Droid.Infrastructure.Helpers
             }
             var totalHeight = listView.PaddingTop + listView.PaddingBottom;
             var count = adapter.Count;
+            var shown = count;
+            var maxHeightInPx = (int)(maxHeightInDp * listView.Resources.DisplayMetrics.Density);
             // Before the first layout, the width is 0 and items are measured with an unspecified
             // width.
             var desiredWidth = listView.Width > 0 ? View.MeasureSpec.MakeMeasureSpec(listView.Width, MeasureSpecMode.Exactly) : 0;
@@ -32,14 +34,15 @@ namespace CYRINO.Health.Droid.Infrastructure.Helpers
                 }
                 listItem.Measure(desiredWidth, 0);
                 totalHeight += listItem.MeasuredHeight;
-                if (totalHeight >= maxHeightInDp && maxHeightInDp != 0)
+                if (totalHeight >= maxHeightInPx && maxHeightInDp != 0)
                 {
+                    shown = i + 1;
                     break;
                 }
             }
 
             var layoutParameters = listView.LayoutParameters;
-            layoutParameters.Height = totalHeight + (listView.DividerHeight * (count - 1));
+            layoutParameters.Height = totalHeight + (listView.DividerHeight * (shown - 1));
             listView.LayoutParameters = layoutParameters;
         }
 
