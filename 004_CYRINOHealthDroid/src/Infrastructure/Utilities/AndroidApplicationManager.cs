@@ -57,7 +57,7 @@ namespace CYRINO.Health.Droid.Infrastructure.Utilities
                     // catch below.
                     var intent = Application.Context.PackageManager.GetLaunchIntentForPackage(packageName);
                     var extras = new Bundle();
-                    extras.PutString("memberId", "103406358");
+                    extras.PutString("memberId", appID);
                     intent.PutExtras(extras);
 
                     Application.Context.StartActivity(intent);
