@@ -106,7 +106,7 @@ namespace CYRINO.Health.Droid.Services
                 .PutExtra("endTime", endTime)
                 .PutExtra("title", calendarEvent.Title)
                 .PutExtra("eventLocation", calendarEvent.Location)
-                .PutExtra("allDay", Convert.ToInt32(calendarEvent.AllDay))
+                .PutExtra("allDay", Convert.ToBoolean(calendarEvent.AllDay))
                 .PutExtra("availability", 0);
         }
 
