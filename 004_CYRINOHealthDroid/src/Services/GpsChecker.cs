@@ -48,14 +48,14 @@ namespace CYRINO.Health.Droid.Services
                     .SetPositiveButton(Strings.Settings, (sender, args) =>
                     {
                         // The listener is told before the settings screen opens.
-                        _listener.GoToSettings();
+                        _listener?.GoToSettings();
                         var intent = new Intent(Android.Provider.Settings.ActionLocationSourceSettings);
                         // NewTask is required because the settings screen is started from the
                         // application context, not from an activity.
                         intent.AddFlags(ActivityFlags.NewTask);
                         Application.Context.StartActivity(intent);
                     })
-                    .SetNegativeButton(Strings.Cancel, (sender, args) => { _listener.CancelSettings(); })
+                    .SetNegativeButton(Strings.Cancel, (sender, args) => { _listener?.CancelSettings(); })
                     .Show();
             }
             catch (System.Exception ex)
