@@ -15,7 +15,7 @@ namespace CYRINO.Health.Droid.Services
     {
         /// <summary>
         /// True below API 23, where permissions are granted at install, or when all are held.
-        /// Otherwise the missing ones are requested and false returns at once. The answer arrives
+        /// Otherwise the missing ones are requested when an activity is on top, and false returns at once. The answer arrives
         /// later under permissionType.
         /// </summary>
         public bool CheckAndRequestSelfPermission(List<string> permissions, int permissionType)
@@ -26,9 +26,8 @@ namespace CYRINO.Health.Droid.Services
                 var activity = Mvx.Resolve<IMvxAndroidCurrentTopActivity>().Activity;
                 foreach (var permission in permissions)
                 {
-                    // With no top activity nothing is collected, and the method returns true.
-                    if (activity != null &&
-                        PermissionChecker.CheckSelfPermission(activity, permission) != (int) Permission.Granted)
+                    // With no top activity the application context is used for the check.
+                    if (PermissionChecker.CheckSelfPermission(activity ?? Application.Context, permission) != (int) Permission.Granted)
                     {
                         permisionsToRequest.Add(permission);
                     }
