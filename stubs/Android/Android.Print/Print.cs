@@ -33,6 +33,7 @@ namespace Android.Print
     public abstract class WriteResultCallback : Java.Lang.Object
     {
         public virtual void OnWriteFinished(PageRange[] pages) { }
+        public virtual void OnWriteFailed(string error) { }
     }
 
     public abstract class PrintDocumentAdapter : Java.Lang.Object

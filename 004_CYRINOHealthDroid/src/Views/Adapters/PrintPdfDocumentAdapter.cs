@@ -59,13 +59,13 @@ namespace CYRINO.Health.Droid.Views.Adapters
                 // reported.
                 callback.OnWriteFinished(new PageRange[] { PageRange.AllPages });
             }
-            catch (FileNotFoundException)
+            catch (FileNotFoundException e)
             {
-
+                callback.OnWriteFailed(e.Message);
             }
-            catch (System.Exception)
+            catch (System.Exception e)
             {
-
+                callback.OnWriteFailed(e.Message);
             }
             finally
             {
