@@ -163,8 +163,8 @@ namespace CYRINO.Health.Droid.Views.HealthAssessment
                 if (coachCommand != null && coachCommand.CanExecute(null))
                 {
                     // Posted so the command runs after the menu click has finished being handled;
-                    // this needs a focused view in the activity.
-                    Activity.CurrentFocus.Post(() => {
+                    // the focused view, or else this fragment's view, posts it.
+                    (Activity.CurrentFocus ?? View).Post(() => {
                         coachCommand.Execute(null);
                     });
                 }
@@ -177,7 +177,7 @@ namespace CYRINO.Health.Droid.Views.HealthAssessment
 
                 if (profileCommand != null && profileCommand.CanExecute(null))
                 {
-                    Activity.CurrentFocus.Post(() => {
+                    (Activity.CurrentFocus ?? View).Post(() => {
                         profileCommand.Execute(null);
                     });
                 }
