@@ -50,6 +50,8 @@ namespace Android.Views
         public event EventHandler<FocusChangeEventArgs> FocusChange;
 
         public IOnFocusChangeListener OnFocusChangeListener { get; set; }
+        // One listener slot, as on Android: the FocusChange event rides on it, so setting the listener drops the event's handlers.
+        public void SetOnFocusChangeListener(IOnFocusChangeListener listener) { OnFocusChangeListener = listener; FocusChange = null; }
         public static View Inflate(Context context, int resource, ViewGroup root) => LayoutInflater.From(context).Inflate(resource, root);
 
         public virtual bool PerformClick()

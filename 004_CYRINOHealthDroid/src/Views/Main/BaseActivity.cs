@@ -324,6 +324,7 @@ namespace CYRINO.Health.Droid.Views.Main
             if (_commentEditText != null)
             {
                 _commentEditText.SetOnTouchListener(null);
+                _commentEditText.SetOnFocusChangeListener(null);
                 _commentEditText.OnKeyboardMinimize = null;
             }
 
