@@ -76,6 +76,7 @@ namespace CYRINO.Health.Droid.Views.Main
             // dropped rather than reused.
             _swipeLoopAnimationSet = null;
             _appearAnimationSet = null;
+            _appearAnimationPlayed = false;
 
             return view;
         }
