@@ -75,9 +75,9 @@ namespace CYRINO.Health.Droid.Views.Programs.Abstractions
             switch (item.ItemId)
             {
                 case Resource.Id.menuAction0:
-                    // The command is posted to the focused view's queue so it runs after the menu
-                    // event finishes; this needs a focused view.
-                    Activity.CurrentFocus.Post(() =>
+                    // The command is posted to the focused view's queue (or the window's decor view
+                    // when nothing holds focus) so it runs after the menu event finishes.
+                    (Activity.CurrentFocus ?? Activity.Window.DecorView).Post(() =>
                     ViewModel.ContactCoachCommand.Execute());
                     return true;
             }
