@@ -29,12 +29,21 @@ namespace CYRINO.Health.Droid.Views.Programs.Adapters
         /// </summary>
         private readonly Dictionary<Type, string> _oldValues = new Dictionary<Type, string>();
 
+        private readonly Dictionary<RecyclerView.ViewHolder, Action> _unsubscribers = new Dictionary<RecyclerView.ViewHolder, Action>();
+
         public MeasureRecyclerAdapter(IMvxAndroidBindingContext bindingContext) : base(bindingContext)
         {
         }
 
         public override void OnBindViewHolder(RecyclerView.ViewHolder holder, int position)
         {
+            Action unsubscribe;
+            if (_unsubscribers.TryGetValue(holder, out unsubscribe))
+            {
+                unsubscribe();
+                _unsubscribers.Remove(holder);
+            }
+
             var item = GetItem(position);
 
             var model = item as BaseMeasurementItemViewModel;
@@ -61,6 +70,8 @@ namespace CYRINO.Health.Droid.Views.Programs.Adapters
                     focustrick.FocusableInTouchMode = false;
                 };
 
+                EventHandler<TextView.EditorActionEventArgs> editorAction = null;
+
                 // Rows 0 and 1 send Next to move to the following field; row 2 is last and uses
                 // Done to leave editing. Rows past 2 keep the layout's IME option.
                 switch (position)
@@ -73,21 +84,23 @@ namespace CYRINO.Health.Droid.Views.Programs.Adapters
                         break;
                     case 2:
                         edit.ImeOptions = ImeAction.Done;
-                        edit.EditorAction += (sender, args) =>
+                        editorAction = (sender, args) =>
                         {
                             focusDelegate();
                         };
+                        edit.EditorAction += editorAction;
                         break;
                 }
                 
-                holder.ItemView.Click += (sender, args) =>
+                EventHandler click = (sender, args) =>
                 {
                     edit.RequestFocus();
                 };
+                holder.ItemView.Click += click;
 
                 // Same focus handling as the history row, but the restore value comes from
                 // _oldValues and the hint from the model's Placeholder.
-                edit.FocusChange += (sender, args) =>
+                EventHandler<View.FocusChangeEventArgs> focusChange = (sender, args) =>
                 {
                     if (args.HasFocus)
                     {
@@ -117,10 +130,22 @@ namespace CYRINO.Health.Droid.Views.Programs.Adapters
 
                     imm.HideSoftInputFromWindow(edit.WindowToken, HideSoftInputFlags.None);
                 };
+                edit.FocusChange += focusChange;
 
-                edit.TextChanged += (sender, args) =>
+                EventHandler<TextChangedEventArgs> textChanged = (sender, args) =>
                 {
                     edit.SetSelection(args.Text.Count());
+                };
+                edit.TextChanged += textChanged;
+
+                var itemView = holder.ItemView;
+                _unsubscribers[holder] = () =>
+                {
+                    if (editorAction != null)
+                        edit.EditorAction -= editorAction;
+                    itemView.Click -= click;
+                    edit.FocusChange -= focusChange;
+                    edit.TextChanged -= textChanged;
                 };
 
                 // Dismissing the keyboard runs the same focus shift as Done, so blur clean-up
