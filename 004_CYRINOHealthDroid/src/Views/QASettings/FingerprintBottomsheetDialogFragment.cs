@@ -158,7 +158,7 @@ namespace CYRINO.Health.Droid.Views.QASettings
                                                      .GetDefaultSharedPreferences(Application.Context)
                                                      .GetString(Pin, null), cipher);
 
-                SetFingerprintViewState(AuthStatus.Success, $"Success! Decoded password: {pass}");
+                SetFingerprintViewState(AuthStatus.Success, "Success!");
             }
 
             private void SetFingerprintViewState(AuthStatus authStatus, string message)
