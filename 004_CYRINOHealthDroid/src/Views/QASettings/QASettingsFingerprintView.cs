@@ -60,6 +60,11 @@ namespace CYRINO.Health.Droid.Views.QASettings
             // stored.
             if (pin.Length > 0)
             {
+                if (!FingerprintUtils.IsSensorStateAt(FingerprintUtils.FingerprintSensorState.Ready, Context))
+                {
+                    Toast.MakeText(Context, "Fingerprint sensor is not ready.", ToastLength.Short).Show();
+                    return;
+                }
                 SavePassword(pin);
                 _passwordEdit.Text = string.Empty;
                 Toast.MakeText(Context, "Saved.", ToastLength.Short).Show();
@@ -89,8 +94,8 @@ namespace CYRINO.Health.Droid.Views.QASettings
         }
 
         /// <summary>
-        /// Nothing is stored when the sensor is not Ready, yet the caller still clears the field
-        /// and shows "Saved.", so a later login can still report no password.
+        /// Nothing is stored when the sensor is not Ready; the caller checks that state first and
+        /// reports it instead of showing "Saved.".
         /// </summary>
         private void SavePassword(string pin)
         {
