@@ -30,9 +30,9 @@ namespace CYRINO.Health.Droid.Views.QASettings
             viewModel.StoredAppVersion = AppStoredBuild;
             viewModel.MockAppVersion = currentAppVersion;
 
-            // The snackbar needs the current activity's focused view. This throws if nothing has
-            // focus.
-            Snackbar.Make(Plugin.CurrentActivity.CrossCurrentActivity.Current.Activity.CurrentFocus.RootView,
+            // The snackbar is anchored to the current activity's window decor view, which does not
+            // depend on focus.
+            Snackbar.Make(Plugin.CurrentActivity.CrossCurrentActivity.Current.Activity.Window.DecorView.RootView,
                           Html.FromHtml("<font color=\"#ffffff\">Request Rating was reset to initial params.</font>", FromHtmlOptions.ModeCompact),
                           Snackbar.LengthLong)
                     .Show();
@@ -50,7 +50,7 @@ namespace CYRINO.Health.Droid.Views.QASettings
 
             if (showToast)
             {
-                Snackbar.Make(Plugin.CurrentActivity.CrossCurrentActivity.Current.Activity.CurrentFocus.RootView,
+                Snackbar.Make(Plugin.CurrentActivity.CrossCurrentActivity.Current.Activity.Window.DecorView.RootView,
                               Html.FromHtml("<font color=\"#ffffff\">'Last Request Date and' and 'Launches since new release' was reset.</font>", FromHtmlOptions.ModeCompact),
                               Snackbar.LengthLong)
                         .Show();
@@ -69,7 +69,7 @@ namespace CYRINO.Health.Droid.Views.QASettings
 
             if (showToast)
             {
-                Snackbar.Make(Plugin.CurrentActivity.CrossCurrentActivity.Current.Activity.CurrentFocus.RootView,
+                Snackbar.Make(Plugin.CurrentActivity.CrossCurrentActivity.Current.Activity.Window.DecorView.RootView,
                               Html.FromHtml("<font color=\"#ffffff\">'Launches since new release' was reset.</font>", FromHtmlOptions.ModeCompact),
                               Snackbar.LengthLong)
                         .Show();
