@@ -25,6 +25,8 @@ namespace CYRINO.Health.Droid.Views.Training.Categories
     public class TrainingCategoriesAdapter : MvxRecyclerAdapterX
     {
         private TrainingCategoriesView _parentView;
+        private readonly Dictionary<View, EventHandler> _cardClickHandlers = new Dictionary<View, EventHandler>();
+        private readonly Dictionary<View, EventHandler<View.LayoutChangeEventArgs>> _imageLayoutChangeHandlers = new Dictionary<View, EventHandler<View.LayoutChangeEventArgs>>();
 
         public TrainingCategoriesAdapter()
         {
@@ -93,13 +95,17 @@ namespace CYRINO.Health.Droid.Views.Training.Categories
                 img.TransitionName = "animationImage" + position;
                 categoryTitle.TransitionName = "categoryTitleTransitionName" + position;
 
+                // The layout handler from the previous bind is removed, and position is captured
+                // at bind time.
+                EventHandler<View.LayoutChangeEventArgs> previousLayoutChangeHandler;
+                if (_imageLayoutChangeHandlers.TryGetValue(img, out previousLayoutChangeHandler))
+                    img.LayoutChange -= previousLayoutChangeHandler;
+
                 //  So first element position = 0
                 if (position > 2 && position < 6)
                 {
                     img.SetScaleType(ImageView.ScaleType.Matrix);
-                    // The handler is added on each bind and never removed, so a rebound holder
-                    // collects extra handlers.
-                    img.LayoutChange += (sender, e) =>
+                    EventHandler<View.LayoutChangeEventArgs> layoutChangeHandler = (sender, e) =>
                                         {
                                             var imageView = sender as ImageView;
                                             if (imageView == null)
@@ -140,11 +146,16 @@ namespace CYRINO.Health.Droid.Views.Training.Categories
                                             matrix.PreTranslate(0, -yTranslation);
                                             img.ImageMatrix = matrix;
                                         };
+                    img.LayoutChange += layoutChangeHandler;
+                    _imageLayoutChangeHandlers[img] = layoutChangeHandler;
                 }
 
-                // Click handlers also pile up across rebinds, and position is captured at bind
-                // time.
-                cardContainer.Click += (sender, e) =>
+                // The click handler from the previous bind is removed, and position is captured
+                // at bind time.
+                EventHandler previousClickHandler;
+                if (_cardClickHandlers.TryGetValue(cardContainer, out previousClickHandler))
+                    cardContainer.Click -= previousClickHandler;
+                EventHandler clickHandler = (sender, e) =>
                                        {
                                            // Shared elements are registered only for the first six
                                            // cards, under fixed names that the destination must
@@ -161,6 +172,8 @@ namespace CYRINO.Health.Droid.Views.Training.Categories
                                     var item = GetItem(position) as TrainingHomeItemModel;
                                     item?.CardCommand?.Execute(null);
                                        };
+                cardContainer.Click += clickHandler;
+                _cardClickHandlers[cardContainer] = clickHandler;
             }
         }
     }
