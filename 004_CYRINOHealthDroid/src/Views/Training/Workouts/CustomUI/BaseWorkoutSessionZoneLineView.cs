@@ -122,15 +122,16 @@ namespace CYRINO.Health.Droid.Views.Training.Workouts.CustomUI
                 var currentTimeSpan = TimeSpan.FromSeconds(_currentTime);
                 // This is negative once elapsed time passes the exercise duration.
                 var remainingTimeSpan = TimeSpan.FromSeconds(_exercise.Duration - _currentTime);
-                // The format depends only on elapsed time, and remaining time uses the same
-                // format. For example, 3725 s gives "1:02:05" and 125 s gives "02:05".
+                // Each format depends on its own magnitude. For example, 3725 s gives "1:02:05"
+                // and 125 s gives "02:05".
                 var targetFormat = currentTimeSpan >= TimeSpan.FromHours(1) ? @"h\:mm\:ss" : @"mm\:ss";
+                var leftFormat = remainingTimeSpan.Duration() >= TimeSpan.FromHours(1) ? @"h\:mm\:ss" : @"mm\:ss";
                 var txtCurrentTime = currentTimeSpan.ToString(targetFormat);
                 // Custom TimeSpan formats print no sign, so the minus is added by hand. Exactly
                 // zero remaining shows without a minus.
                 var txtLeftTime = Math.Abs(remainingTimeSpan.TotalSeconds) < double.Epsilon
-                    ? remainingTimeSpan.ToString(targetFormat)
-                    : $"-{remainingTimeSpan.ToString(targetFormat)}";
+                    ? remainingTimeSpan.ToString(leftFormat)
+                    : $"-{remainingTimeSpan.ToString(leftFormat)}";
 
                 // draw timer only
                 if (_displayTimer)
