@@ -89,7 +89,8 @@ namespace CYRINO.Health.Droid.Views.Training.Workouts.CustomUI
             if (Profile != null)
             {
                 // Zone bounds are inclusive, and the first matching zone wins.
-                var zone = Profile.Zones.FirstOrDefault(z => z.Bottom <= _heartRate && z.Top >= _heartRate);
+                // A zone whose Top is 0 is open-ended upwards.
+                var zone = Profile.Zones.FirstOrDefault(z => z.Bottom <= _heartRate && (z.Top == 0 || z.Top >= _heartRate));
                 if (zone != null)
                 {
                     _color = ((int)zone.Type).GetZoneColor().ToAndroidColor();
@@ -98,7 +99,7 @@ namespace CYRINO.Health.Droid.Views.Training.Workouts.CustomUI
                 {
                     // A rate above some zone's top with no zone containing it gets the Fitness
                     // colour. A rate below every zone stays gray.
-                    if (Profile.Zones.Any(z => z.Top < _heartRate))
+                    if (Profile.Zones.Any(z => z.Top != 0 && z.Top < _heartRate))
                     {
                         _color = ((int)ZoneType.Fitness).GetZoneColor().ToAndroidColor();
                     }
