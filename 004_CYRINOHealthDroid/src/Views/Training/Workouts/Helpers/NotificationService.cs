@@ -21,10 +21,10 @@ namespace CYRINO.Health.Droid.Views.Training.Workouts.Helpers
         /// </summary>
         public void ShowMessage(string title, string message)
         {
-            // The small icon is a fixed resource id, so it must match the built resources.
+            // The small icon is the app's notification bar drawable, as for the other notifications.
             NotificationCompat.Builder builder = new NotificationCompat.Builder(_context)
                                                 .SetContentTitle(title)
-                                                .SetSmallIcon(2130837941)
+                                                .SetSmallIcon(Resource.Drawable.notificationBarIcon)
                                                 .SetContentText(message);
 
             NotificationManager manager = _context.GetSystemService(Context.NotificationService) as NotificationManager;
