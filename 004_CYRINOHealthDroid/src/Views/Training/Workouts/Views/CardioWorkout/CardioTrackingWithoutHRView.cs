@@ -73,8 +73,8 @@ namespace CYRINO.Health.Droid.Views.Training.Workouts.Views.CardioWorkout
             _root = base.OnCreateView(inflater, container, savedInstanceState);
 
             _mapView = _root.FindViewById<MapView>(Resource.Id.map);
-            // The MapView is created and resumed once here; the fragment's own lifecycle events
-            // are not passed on to it.
+            // The MapView is created and resumed once here; it is paused and destroyed in
+            // OnDestroyView.
             _mapView.OnCreate(null);
             _mapView.OnResume();
             _mapView.GetMapAsync(this);
@@ -88,6 +88,11 @@ namespace CYRINO.Health.Droid.Views.Training.Workouts.Views.CardioWorkout
 
         public override void OnDestroyView()
         {
+            if (_mapView != null)
+            {
+                _mapView.OnPause();
+                _mapView.OnDestroy();
+            }
             base.OnDestroyView();
             // Unregister throws IllegalArgumentException when the receiver is not registered; that
             // case is logged and ignored.
