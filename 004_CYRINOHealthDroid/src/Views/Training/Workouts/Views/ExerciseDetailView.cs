@@ -395,6 +395,8 @@ namespace CYRINO.Health.Droid.Views.Training.Workouts.Views
         public bool OnError(MediaPlayer mp, [GeneratedEnum] MediaError what, int extra)
         {
             this.BackToPortraitMode();
+
+            ViewModel.IsVideoStarted = false;
             return true;
         }
 
