@@ -107,7 +107,7 @@ namespace CYRINO.Health.Droid.Views.Training.Workouts.Views.Exercises.Details
 
 		public override void OnRouteUnselected(MediaRouter router, RouteInfo route)
 		{
-			_selectedDevice = null;
+			CloseMediaChannel();
 			if (_root.TryGetTarget(out ExerciseDetailViewModel viewModel))
                 viewModel.TrackRemoteVideoCompleted();
 		}
