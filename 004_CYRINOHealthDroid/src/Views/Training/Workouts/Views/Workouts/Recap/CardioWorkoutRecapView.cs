@@ -329,7 +329,7 @@ namespace CYRINO.Health.Droid.Views.Training.Workouts.Views.Workouts.Recap
             for (int i = 0; i < ViewModel.Route.Count; i++)
             {
                 var second = ViewModel.Route[i].Second;
-                var bpmPoint = ViewModel.BPMHistory
+                var bpmPoint = ViewModel.BPMHistory.DefaultIfEmpty()
                         .Aggregate((x, y) => Math.Abs(x.Second - second) <= Math.Abs(y.Second - second) ? x : y);
 
                 var zoneBpm = 0;
