@@ -184,9 +184,12 @@ namespace CYRINO.Health.Droid.Views.Training.Workouts.Views.Workouts.Recap
                 _routeView = _routeView ?? new CusomMapFragment();
                 _routeView.SetListener(this);
                 _routeView.GetMapAsync(this);
-                var transaction = ChildFragmentManager.BeginTransaction();
-                transaction.Add(Resource.Id.routeviewContainer, _routeView, "routeView");
-                transaction.Commit();
+                if (!_routeView.IsAdded)
+                {
+                    var transaction = ChildFragmentManager.BeginTransaction();
+                    transaction.Add(Resource.Id.routeviewContainer, _routeView, "routeView");
+                    transaction.Commit();
+                }
             }
 
             return view;
