@@ -23,7 +23,7 @@ namespace CYRINO.Health.Droid.Views.Training.Workouts.Views.Workouts.Select.List
         public WorkoutsSelectViewRowItem(Context context, IMvxLayoutInflaterHolder layoutInflater, object dataContext, ViewGroup parent, int templateId, bool isLast)
             : base(context, layoutInflater, dataContext, parent, templateId)
         {
-
+            Content.Click += ContentHolder_Click;
         }
 
         /// <summary>
