@@ -74,6 +74,20 @@ namespace CYRINO.Health.Droid.Views.Training.Workouts.Views.ZoneProfiles.Wizard.
             ZoneRangePickerDialog.SelectPreviousField -= ZoneRangePickerDialog_SelectPreviousField;
         }
 
+        protected override void OnAttachedToWindow()
+        {
+            base.OnAttachedToWindow();
+            UnSubscribeFromEvents();
+            ZoneRangePickerDialog.SelectNextField += ZoneRangePickerDialog_SelectNextField;
+            ZoneRangePickerDialog.SelectPreviousField += ZoneRangePickerDialog_SelectPreviousField;
+        }
+
+        protected override void OnDetachedFromWindow()
+        {
+            UnSubscribeFromEvents();
+            base.OnDetachedFromWindow();
+        }
+
         /// <summary>
         /// Unsubscribing here lets the static events release this row.
         /// </summary>
