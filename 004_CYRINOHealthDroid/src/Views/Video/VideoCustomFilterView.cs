@@ -31,8 +31,8 @@ namespace CYRINO.Health.Droid.Views.Video
             set
             {
                 _enabled = value;
-                // Throws if the binding fires before OnPrepareOptionsMenu has set _applyButton.
-                _applyButton.SetEnabled(_enabled);
+                // If the binding fires before OnPrepareOptionsMenu has set _applyButton, the value is applied there.
+                _applyButton?.SetEnabled(_enabled);
             }
         }
 
@@ -48,9 +48,9 @@ namespace CYRINO.Health.Droid.Views.Video
             base.OnPrepareOptionsMenu(menu);
 
             _applyButton = menu.FindItem(Resource.Id.action_apply);
-            // Resets the apply item to disabled each time the menu is prepared; later binding
-            // updates enable it again.
-            _applyButton.SetEnabled(false);
+            // Applies the last bound state each time the menu is prepared; later binding
+            // updates change it again.
+            _applyButton.SetEnabled(_enabled);
         }
 
         public override bool OnOptionsItemSelected(IMenuItem item)
