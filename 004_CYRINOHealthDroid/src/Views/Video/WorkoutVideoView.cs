@@ -399,7 +399,7 @@ namespace CYRINO.Health.Droid.Views.Video
         /// </summary>
         private void SetupToolbar(bool isPortraitMode)
         {
-            var rootLayout = View.FindViewById<ConstraintLayout>(Resource.Id.rlRoot);
+            var rootLayout = (ConstraintLayout)RootView.Parent;
 
             var constraintSet = new ConstraintSet();
             constraintSet.Clone(rootLayout);
