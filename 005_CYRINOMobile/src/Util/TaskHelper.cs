@@ -13,19 +13,28 @@ namespace CYRINO.Mobile.Util {
 
         public struct UniqueTaskIdentifier {
             private readonly int _hashCode;
+            private readonly string _taskName;
+            private readonly Type _taskResultType;
+            private readonly object _parameter;
             public string UniqName { get; }
 
             public UniqueTaskIdentifier(string taskName, Type taskResultType, object parameter) {
+                _taskName = taskName;
+                _taskResultType = taskResultType;
+                _parameter = parameter;
                 // XOR of the three hashes; null parts count as 0, so swapping a name and parameter
-                // with equal hashes gives the same key.
+                // with equal hashes gives the same hash.
                 _hashCode = (taskName?.GetHashCode() ?? 0) ^ (taskResultType?.GetHashCode() ?? 0) ^ (parameter?.GetHashCode() ?? 0);
                 UniqName = $"'{taskName}' UTI: {_hashCode}";
             }
 
             public override bool Equals(object obj) {
-                // Equality is hash equality only, so two different identifiers with the same hash
-                // count as the same task.
-                return GetHashCode() == obj.GetHashCode();
+                // Equality compares name, result type and parameter, so identifiers that only
+                // share a hash count as different tasks.
+                return obj is UniqueTaskIdentifier other
+                    && _taskName == other._taskName
+                    && _taskResultType == other._taskResultType
+                    && object.Equals(_parameter, other._parameter);
             }
             public override int GetHashCode() {
                 return _hashCode;
@@ -102,8 +111,7 @@ namespace CYRINO.Mobile.Util {
                 if (UniqueTasks.ContainsKey(uti)) {
                     // We're checking values of allocated parameters.
                     Logger.Debug($"Task {uti.UniqName} is already started.");
-                    // Cast succeeds because typeof(T) is part of the key, unless two different
-                    // keys share a hash.
+                    // Cast succeeds because typeof(T) is part of the key.
                     task = (Task<T>) UniqueTasks[uti];
                 }
 
