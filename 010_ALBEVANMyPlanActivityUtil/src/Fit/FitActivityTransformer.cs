@@ -274,7 +274,7 @@ namespace ALBEVAN.MyPlan.ActivityUtil.Fit {
 
       DistanceDetail distanceDetail = activity.GetDetails<DistanceDetail>();
       if (distanceDetail != null && distanceDetail.DistanceInMiles > 0) {
-        sessionMesg.SetTotalDistance((float) distanceDetail.DistanceInMiles);
+        sessionMesg.SetTotalDistance((float) (UnitConverter.MilesToKilometers(distanceDetail.DistanceInMiles) * 1000)); //[m]
       }
 
       return sessionMesg;
