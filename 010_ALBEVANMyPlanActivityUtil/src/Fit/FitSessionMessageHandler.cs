@@ -37,9 +37,9 @@ namespace ALBEVAN.MyPlan.ActivityUtil.Fit
                     distanceDetail = new DistanceDetail();
                     activity.Details["distance"] = distanceDetail;
                 }
-                // The total distance is rounded to 6 decimals and stored unconverted, even though
-                // the property is named in miles.
-                distanceDetail.DistanceInMiles = System.Math.Round((double)sessionMesg.GetTotalDistance(), 6);
+                // The total distance is given in meters; it is converted to miles and rounded
+                // to 6 decimals.
+                distanceDetail.DistanceInMiles = System.Math.Round((double)sessionMesg.GetTotalDistance() / 1609.344, 6);
             }
 
             // Requires a "heart-rate" detail created by earlier hr_zone messages. If the key is
@@ -102,7 +102,7 @@ namespace ALBEVAN.MyPlan.ActivityUtil.Fit
                 detail.ThresholdPower = sessionMesg.GetThresholdPower();
                 detail.AvgSpeed = sessionMesg.GetAvgSpeed();
                 detail.MaxSpeed = sessionMesg.GetMaxSpeed();
-                detail.Distance = sessionMesg.GetTotalDistance();
+                detail.Distance = sessionMesg.GetTotalDistance() / 1609.344;
             }
 
 
