@@ -11,7 +11,7 @@ namespace ALBEVAN.MyPlan.ActivityUtil.Fit
 
             // The Description is set only for a non-empty name. Type is always overwritten, so
             // whichever of the sport or session handlers runs last decides the activity type.
-            if (sportMesg.GetName().Length != 0)
+            if (sportMesg.GetName() != null && sportMesg.GetName().Length != 0)
             {
                 activity.Description = System.Text.Encoding.UTF8.GetString(sportMesg.GetName(), 0,
                     sportMesg.GetName().Length);
