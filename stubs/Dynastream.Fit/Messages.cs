@@ -144,6 +144,7 @@ namespace Dynastream.Fit
 
         public void SetMessageIndex(ushort? messageIndex) => SetFieldValue(254, BaseType.UInt16, (long?)messageIndex);
         public void SetWktStepName(byte[] wktStepName) => SetFieldValue(0, BaseType.String, wktStepName);
+        public WktStepDuration? GetDurationType() => (WktStepDuration?)(long?)GetFieldValue(1);
         public void SetDurationType(WktStepDuration? durationType) => SetFieldValue(1, BaseType.Enum, (long?)durationType);
         public uint? GetDurationValue() => (uint?)(long?)GetFieldValue(2);
         /// <summary>The duration_time reading of duration_value: seconds, kept in milliseconds.</summary>

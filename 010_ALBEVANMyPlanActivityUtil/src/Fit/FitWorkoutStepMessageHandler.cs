@@ -19,8 +19,8 @@ namespace ALBEVAN.MyPlan.ActivityUtil.Fit
             // the only step target type we track is heart rate, ignore everything else
             if (workoutStepMesg.GetTargetType() == WktStepTarget.HeartRate)
             {
-                // Only heart-rate target steps with a duration advance the offset. Other steps add
-                // no time.
+                // Only heart-rate target steps with a duration get a zone event. Every step with a
+                // time duration advances the offset below.
                 if (workoutStepMesg.GetDurationValue() != null)
                 {
                     Activity.Channel target;
@@ -35,11 +35,14 @@ namespace ALBEVAN.MyPlan.ActivityUtil.Fit
                         Offset = _nextOffset,
                         Zone = (HeartRateZoneEnum)workoutStepMesg.GetTargetValue()
                     });
-
-                    // Duration is in milliseconds and integer-divided, so 300000 gives 300 and
-                    // 1500 gives 1.
-                    _nextOffset += ((uint)workoutStepMesg.GetDurationValue() / 1000);
                 }
+            }
+
+            // Duration is in milliseconds and integer-divided, so 300000 gives 300 and
+            // 1500 gives 1.
+            if (workoutStepMesg.GetDurationType() == WktStepDuration.Time && workoutStepMesg.GetDurationValue() != null)
+            {
+                _nextOffset += ((uint)workoutStepMesg.GetDurationValue() / 1000);
             }
         }
     }
