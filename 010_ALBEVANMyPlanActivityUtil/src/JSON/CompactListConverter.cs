@@ -76,6 +76,10 @@ namespace ALBEVAN.MyPlan.ActivityUtil.JSON
         {
             var temp = JObject.Load(reader);
             var elementType = objectType.GetTypeInfo().GenericTypeArguments.Single();
+            if (temp.GetValue(TypeKey) == null)
+            {
+                return (existingValue as IList) ?? (IList) Activator.CreateInstance(typeof(List<>).MakeGenericType(elementType));
+            }
             var typeName = temp.GetValue(TypeKey).ToObject<string>();
             var type = Type.GetType(typeName);
             if (type == null || !elementType.GetTypeInfo().IsAssignableFrom(type.GetTypeInfo()))
