@@ -23,13 +23,16 @@ namespace ALBEVAN.MyPlan.ActivityUtil.Model.Detail
 
         public void CalculateFields(Activity activity)
         {
-            AnaerobicThreshold = Zones.FirstOrDefault(z => z.Key == HeartRateZoneEnum.Zone3).HighHeartRate;
+            AnaerobicThreshold = Zones.FirstOrDefault(z => z.Key == HeartRateZoneEnum.Zone3)?.HighHeartRate;
             if (activity.Channels.ContainsKey(KEY))
             {
                 var heartRateEvents = activity.Channels[KEY].Events.OfType<HeartRateChannelEvent>().ToList();
-                MinHeartRate = heartRateEvents.Min(hr => hr.BeatsPerMinute);
-                AvgHeartRate = (int) heartRateEvents.Average(hr => hr.BeatsPerMinute);
-                MaxHeartRate = heartRateEvents.Max(hr => hr.BeatsPerMinute);
+                if (heartRateEvents.Count > 0)
+                {
+                    MinHeartRate = heartRateEvents.Min(hr => hr.BeatsPerMinute);
+                    AvgHeartRate = (int) heartRateEvents.Average(hr => hr.BeatsPerMinute);
+                    MaxHeartRate = heartRateEvents.Max(hr => hr.BeatsPerMinute);
+                }
             }
         }
     }
