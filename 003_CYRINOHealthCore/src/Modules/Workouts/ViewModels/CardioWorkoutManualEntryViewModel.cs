@@ -37,15 +37,15 @@ namespace CYRINO.Health.Core.Modules.Workouts.ViewModels
                     AnalyticsEx.TrackAction("Button: Save Manual Workout", AnalyticsTitle);
 
                     // Waits for the rating screen to return so the rating and comment go in with
-                    // the saved workout.
+                    // the saved workout; with no result the workout is saved unrated.
                     var rateViewModel = await ((IResultNavigation)NavigationService).Navigate<RateWorkoutViewModel, AlbevanViewModelParameter, RateStateInfoResult>(new AlbevanViewModelParameter());
 
                     var userWorkoutKey = WorkoutService.FinishManualWorkout(
                         DistanceModel.DistanceMiles, 
                         (int)DurationModel.Duration.TotalSeconds, 
                         new DateTime(DateModel.Date.Year, DateModel.Date.Month, DateModel.Date.Day, 12, 0, 0, DateTimeKind.Local).ToUniversalTime(),
-                        rateViewModel.Rating,
-                        rateViewModel.Comment);
+                        rateViewModel?.Rating ?? 0,
+                        rateViewModel?.Comment);
 
                     var parametrs = new BaseWorkoutRecapViewModel.WorkoutParametrs
                     {
