@@ -48,7 +48,7 @@ namespace CYRINO.Health.Droid.CustomUI.Controls
             get => _style;
             set
             {
-                if (!value.Equals(_style))
+                if (!Equals(value, _style))
                     ApplyStyle(value);
                 _style = value;
             }
