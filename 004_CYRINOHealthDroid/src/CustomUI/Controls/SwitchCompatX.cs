@@ -53,9 +53,9 @@ namespace CYRINO.Health.Droid.CustomUI.Controls
             get => _style;
             set
             {
-                // Setting null throws here because Equals is called on the new value; setting an
-                // equal style skips the re-apply but still stores it.
-                if (!value.Equals(_style))
+                // Setting null leaves the look as it is; setting an equal style skips the
+                // re-apply but still stores it.
+                if (!Equals(value, _style))
                     ApplyStyle(value);
                 _style = value;
             }
