@@ -94,9 +94,9 @@ namespace CYRINO.Health.Droid.CustomUI.Controls
 
             set
             {
-                // Throws when the new value is null. The style is applied only when it differs
+                // A null value leaves the look as it is. The style is applied only when it differs
                 // from the current one, but it is stored either way.
-                if (!value.Equals(_style))
+                if (!Equals(value, _style))
                 {
                     ApplyStyle(value);
                 }
