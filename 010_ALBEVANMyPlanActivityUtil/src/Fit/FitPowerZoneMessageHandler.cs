@@ -38,9 +38,9 @@ namespace ALBEVAN.MyPlan.ActivityUtil.Fit
             }
 
             PowerZoneEnum zoneEnum;
-            // Names are matched to PowerZoneEnum case-insensitively. Any name that does not match
-            // is ignored.
-            if (!Enum.TryParse(Encoding.UTF8.GetString(powerZoneMesg.GetName(), 0, powerZoneMesg.GetName().Length), true, out zoneEnum))
+            // Names are matched to PowerZoneEnum case-insensitively. A missing name, or any name
+            // that does not match, is ignored.
+            if (powerZoneMesg.GetName() == null || !Enum.TryParse(Encoding.UTF8.GetString(powerZoneMesg.GetName(), 0, powerZoneMesg.GetName().Length), true, out zoneEnum))
             {
                 // we found some values for name that we couldn't parse (e.g. "Width", "Max")
                 // i've noticed this for E planned workouts, where it seems to be timing info for the workout
