@@ -165,9 +165,19 @@ namespace CYRINO.Health.Core.Modules.Workouts.ViewModels.Workouts.CardioWorkout
                     {
                         if (locationState == LocationServiceState.NotDetermined)
                         {
-                            // While the permission prompt is pending, its callbacks set the field
-                            // directly and raise no change notification.
-                            _gpsChecker.CheckStatus(() => _isTrackRouteOn = true, () => _isTrackRouteOn = false);
+                            // The permission prompt's callbacks set the field, then notify and
+                            // persist it once the user answers.
+                            _gpsChecker.CheckStatus(() =>
+                            {
+                                _isTrackRouteOn = true;
+                                RaisePropertyChanged(() => IsTrackRouteOn);
+                                SettingsService.IsTrackRoute = _isTrackRouteOn;
+                            }, () =>
+                            {
+                                _isTrackRouteOn = false;
+                                RaisePropertyChanged(() => IsTrackRouteOn);
+                                SettingsService.IsTrackRoute = _isTrackRouteOn;
+                            });
                         }
                         else
                         {
