@@ -47,6 +47,16 @@ namespace Core.Tests
             public override void ExecuteUpdate(SQLiteConnection connection) => ExecuteUpdateBase(connection, c => _log.Add(_version));
         }
 
+        class FailingStep : UpdateBase
+        {
+            public override int Version() => 50;
+            public override void ExecuteUpdate(SQLiteConnection connection) => ExecuteUpdateBase(connection, c =>
+            {
+                c.Execute("DROP TABLE Leftover");
+                throw new InvalidOperationException("step failed");
+            });
+        }
+
         private readonly string _dir = Directory.CreateTempSubdirectory("core-tests").FullName;
 
         private string DbFile(string name) => Path.Combine(_dir, name);
@@ -140,6 +150,11 @@ namespace Core.Tests
                 step.ExecuteUpdate(db.Connection);
             }
             Assert.Equal(new[] { 40 }, log);
+
+            // A failing step is rolled back: its change is undone and the version stays.
+            Assert.Throws<InvalidOperationException>(() => new FailingStep().ExecuteUpdate(db.Connection));
+            Assert.NotEmpty(db.GetTableInfo("Leftover"));
+            Assert.Equal("40", db.Find<DBVersion>(v => true).Version);
         }
     }
 }
