@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Net.Http;
 using System.Threading.Tasks;
 using CYRINO.Health.Core.Interfaces;
 using CYRINO.Health.Core.Modules.Programs.Extensions;
@@ -7,6 +8,7 @@ using CYRINO.Health.Core.Modules.Programs.ViewModels.Measures.Validators;
 using CYRINO.Health.Core.Modules.Programs.ViewModels.WeekDetails.DailyTasks;
 using CYRINO.Health.Core.ViewModels.Interfaces;
 using CYRINO.ProgramService.Dto;
+using Newtonsoft.Json;
 using Xunit;
 
 namespace Core.Programs.Tests
@@ -47,6 +49,22 @@ namespace Core.Programs.Tests
                 var measures = world.StatusManager.GetStatusDetails().UserMeasures;
                 Assert.Equal(180m, measures.Single(m => m.MeasurementType == MeasurementType.Weight).MeasureValue);
                 Assert.Equal(34m, measures.Single(m => m.MeasurementType == MeasurementType.Waist).MeasureValue);
+            }
+        }
+
+        [Fact]
+        public async Task AMeasurementTheServerFailsOnceIsSentAgain()
+        {
+            using (var world = new ProgramWorld())
+            {
+                var failures = 1;
+                world.Server.Routes["/measurement/"] = () => failures-- > 0 ? throw new HttpRequestException("offline")
+                    : JsonConvert.SerializeObject(new UserMeasure { UserMeasureId = Guid.NewGuid(), MeasurementType = MeasurementType.Weight, MeasureValue = 180, MeasureDate = DateTime.UtcNow, Active = true });
+                world.StatusManager.SaveMeasure(MeasurementType.Weight, "180");
+
+                await Task.Delay(3000);
+
+                Assert.Empty(world.Db.GetNotSyncUserMeasures(world.Status.UserProgramStatusId));
             }
         }
 
