@@ -40,7 +40,8 @@ namespace App.Tests
             File.WriteAllBytes(Path.Combine(folder, "Pictures", "beach.jpg"), new byte[] { 0xff, 0xd8, 0xff, 0xd9 });
             var s = RunLoggedIn(folder, "do ViewProfileCommand", "in ItemsSource[0]", "do ShowChoosePhotoDialog", "tap Text1 Choose From Library", "tap home",
                 "in ItemsSource[0]", "do ShowChoosePhotoDialog", "tap Text1 Choose From Library", "tap btnCrop", "up",
-                "do BottomNavigateCommand Articles", "do OpenWebPageCommand Source[1]", "back", "do ViewSettingsCommand");
+                "do BottomNavigateCommand Articles", "do OpenWebPageCommand Source[1]", "back", "do BottomNavigateCommand Articles",
+                "do ViewSettingsCommand");
             Assert.Contains("fragment: ProfileView  ProfileViewModel", s[1]);
             Assert.Contains("activity: ProfileEditPhotoView  EditPhotoViewModel", s[4]);
             Assert.Contains("ButtonText=\"add photo\"", s[5]);
@@ -50,7 +51,9 @@ namespace App.Tests
             Assert.Contains("Source [3]", s[11]);
             Assert.Contains("Url = \"https://magazine.example/category/fitness/\"", s[12]);
             Assert.Contains("fragment: ArticlesView", s[13]);
-            Assert.Contains("fragment: SettingsView  SettingsViewModel", s[14]);
+            // The tab of the screen shown, tapped again, leaves that screen open.
+            Assert.Contains("fragment: ArticlesView  ArticlesViewModel", s[14]);
+            Assert.Contains("fragment: SettingsView  SettingsViewModel", s[15]);
         }
 
         [Fact]
