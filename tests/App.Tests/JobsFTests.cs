@@ -28,6 +28,7 @@ namespace App.Tests
             var s = Run(_app.NewDataFolder(), "do BottomNavigateCommand Training", "do OpenCardioCommand", "do ItemClickCommand Items[2]",
                 "do SelectActivityCommand", "do SelectItemCommand Activities[9]", "do SaveCommand", "do TrackRouteCommand true",
                 "do StartWorkoutCommand", "gps 40.7128 -74.0060", "gps 40.7138 -74.0060", "gps 40.7148 -74.0060", "gps 40.7158 -74.0060",
+                "do PauseWorkout", "do RateWorkout", "tap Button3",
                 "do RateWorkout", "tap Button1", "set Rating 5", "set Comment felt strong", "do ContinueButtonCommand", "back",
                 "do ItemClickCommand Items[0]", "tap action_save", "in Source[1]", "set DistanceMiles 3", "up", "in Source[2]",
                 "set Duration 00:30:00", "up", "tap action_save", "set Rating 4", "do ContinueButtonCommand");
@@ -39,10 +40,12 @@ namespace App.Tests
             Assert.Contains("Route [4]", s[17]);
             Assert.Contains("Distance = 333.", s[17]);
             Assert.DoesNotContain("TimeString = \"00:00:00\"", s[17]);
-            Assert.Contains("END & SAVE WORKOUT", s[18]);
-            Assert.Contains("dialog: RateWorkoutView  RateWorkoutViewModel", s[19]);
+            // Back to the workout from the end dialog: the workout the user paused stays paused.
+            Assert.Contains("IsPaused = True", s[20]);
+            Assert.Contains("END & SAVE WORKOUT", s[21]);
+            Assert.Contains("dialog: RateWorkoutView  RateWorkoutViewModel", s[22]);
             // The first fix only starts the way: the recap's route and distance are the three after it.
-            var recap = s[22];
+            var recap = s[25];
             Assert.Contains("fragment: CardioWorkoutWithoutHRRecapView", recap);
             Assert.Contains("fragment: CusomMapFragment", recap);
             Assert.Contains("Notes = \"felt strong\"", recap);
@@ -50,12 +53,12 @@ namespace App.Tests
             Assert.Contains("Latitude=40.7158, Longitude=-74.006", recap);
             Assert.Contains("Title=\"Distance\", Value=\"0.14 mi\"", recap);
             Assert.Matches(@"Title=""Average Pace"", Value=""\d+:\d\d min/mi""", recap);
-            Assert.Contains("fragment: CardioWorkoutSubtypeListView", s[23]);
-            Assert.Contains("no view or menu item action_save took the tap", s[25]);
-            Assert.Contains("IsSaveButtonEnabled = True", s[31]);
-            Assert.Contains("fragment: CardioWorkoutWithoutHRRecapView", s[34]);
-            Assert.Contains("Value=\"3 mi\"", s[34]);
-            Assert.Contains("Value=\"10:00 min/mi\"", s[34]);
+            Assert.Contains("fragment: CardioWorkoutSubtypeListView", s[26]);
+            Assert.Contains("no view or menu item action_save took the tap", s[28]);
+            Assert.Contains("IsSaveButtonEnabled = True", s[34]);
+            Assert.Contains("fragment: CardioWorkoutWithoutHRRecapView", s[37]);
+            Assert.Contains("Value=\"3 mi\"", s[37]);
+            Assert.Contains("Value=\"10:00 min/mi\"", s[37]);
         }
 
         [Fact]
