@@ -114,5 +114,19 @@ namespace ActivityUtil.Tests
             var compressed = new CompressedJsonActivityTransformer();
             AssertSameActivity(RoundTrip(compressed, compressed, false), false);
         }
+
+        [Fact]
+        public void CompressedJsonFileGivesBackAnEmptyChannel()
+        {
+            var compressed = new CompressedJsonActivityTransformer();
+            Activity activity = Sample(false);
+            activity.Channels["exercise"] = new Activity.Channel();
+            var stream = new MemoryStream();
+            compressed.Serialize(activity, stream);
+            stream.Position = 0;
+            Activity read = compressed.Deserialize(stream);
+            Assert.Empty(read.Channels["exercise"].Events);
+            AssertSameActivity(read, false);
+        }
     }
 }
