@@ -105,6 +105,20 @@ namespace ActivityUtil.Tests
             Assert.False(fit.IsValidFitData(new MemoryStream(new byte[] { 1, 2, 3, 4, 5, 6, 7, 8, 9, 10, 11, 12, 13, 14 })));
         }
 
+        [Fact]
+        public void JsonFileIsWrittenForHeartRateZonesWithoutReadings()
+        {
+            var json = new JSONActivityTransformer();
+            Activity activity = Sample(false);
+            activity.Channels["heart-rate"].Events.Clear();
+            var stream = new MemoryStream();
+            json.Serialize(activity, stream);
+            stream.Position = 0;
+            HeartRateDetail read = json.Deserialize(stream).GetDetails<HeartRateDetail>();
+            Assert.Null(read.MinHeartRate);
+            Assert.Equal(150, read.AnaerobicThreshold);
+        }
+
         // Without a bike-data detail: BikeDataDetail has no constructor that JSON can call.
         [Fact]
         public void JsonFilesGiveBackTheActivity()
