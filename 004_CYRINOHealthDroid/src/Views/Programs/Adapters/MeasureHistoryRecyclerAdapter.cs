@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using Android.Content;
 using Android.Runtime;
 using Android.Support.V7.Widget;
@@ -22,6 +23,8 @@ namespace CYRINO.Health.Droid.Views.Programs.Adapters
     /// </summary>
     public class MeasureHistoryRecyclerAdapter : MvxRecyclerAdapterX
     {
+        private readonly Dictionary<RecyclerView.ViewHolder, Action> _unsubscribers = new Dictionary<RecyclerView.ViewHolder, Action>();
+
         public MeasureHistoryRecyclerAdapter(IMvxAndroidBindingContext bindingContext) : base(bindingContext)
         {
 
@@ -29,6 +32,13 @@ namespace CYRINO.Health.Droid.Views.Programs.Adapters
 
         public override void OnBindViewHolder(RecyclerView.ViewHolder holder, int position)
         {
+            Action unsubscribe;
+            if (_unsubscribers.TryGetValue(holder, out unsubscribe))
+            {
+                unsubscribe();
+                _unsubscribers.Remove(holder);
+            }
+
             if (GetItem(position) is MeasureHistoryItemTodayViewModel model)
             {
                 var edit = holder.ItemView.FindViewById<EditTextX>(Resource.Id.metric_value);
@@ -40,13 +50,14 @@ namespace CYRINO.Health.Droid.Views.Programs.Adapters
                     edit.Hint = string.IsNullOrEmpty(model.MeasureValue) ? "add" : string.Empty;
                     // Tapping anywhere on the row moves focus into the field, which opens the
                     // keyboard through FocusChange.
-                    holder.ItemView.Click += (sender, args) =>
+                    EventHandler click = (sender, args) =>
                     {
                         edit.RequestFocus();
                     };
+                    holder.ItemView.Click += click;
 
                     var imm = (InputMethodManager)edit.Context.GetSystemService(Context.InputMethodService);
-                    edit.FocusChange += (sender, args) =>
+                    EventHandler<View.FocusChangeEventArgs> focusChange = (sender, args) =>
                     {
                         if (args.HasFocus) 
                         {
@@ -76,13 +87,15 @@ namespace CYRINO.Health.Droid.Views.Programs.Adapters
 
                         imm.HideSoftInputFromWindow(edit.WindowToken, HideSoftInputFlags.None);
                     };
+                    edit.FocusChange += focusChange;
 
                     // Done or any editor action moves focus to the hidden focustrick view, which
                     // runs the blur path above and hides the keyboard.
-                    edit.EditorAction += (sender, args) =>
+                    EventHandler<TextView.EditorActionEventArgs> editorAction = (sender, args) =>
                     {
                         focustrick.RequestFocus();
                     };
+                    edit.EditorAction += editorAction;
 
                     // Dismissing the keyboard is treated like Done so the same blur clean-up runs.
                     edit.OnKeyboardMinimize = () =>
@@ -92,9 +105,19 @@ namespace CYRINO.Health.Droid.Views.Programs.Adapters
 
                     // Keeps the cursor at the end after each change, including the programmatic
                     // rewrites above.
-                    edit.TextChanged += (sender, args) =>
+                    EventHandler<TextChangedEventArgs> textChanged = (sender, args) =>
                     {
                         edit.SetSelection(args.Text.Count());
+                    };
+                    edit.TextChanged += textChanged;
+
+                    var itemView = holder.ItemView;
+                    _unsubscribers[holder] = () =>
+                    {
+                        itemView.Click -= click;
+                        edit.FocusChange -= focusChange;
+                        edit.EditorAction -= editorAction;
+                        edit.TextChanged -= textChanged;
                     };
                 }
             }
