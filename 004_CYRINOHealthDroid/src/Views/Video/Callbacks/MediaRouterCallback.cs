@@ -108,11 +108,11 @@ namespace CYRINO.Health.Droid.Views.Video.Callbacks
         }
 
         /// <summary>
-        /// Only clears the device; the API client stays connected until CloseMediaChannel runs.
+        /// Closes the cast session, so the API client is disconnected and the device cleared.
         /// </summary>
         public override void OnRouteUnselected(MediaRouter router, MediaRouter.RouteInfo route)
         {
-            _selectedDevice = null;
+            CloseMediaChannel();
 
             if (_root.TryGetTarget(out var vm))
             {
