@@ -821,7 +821,7 @@ namespace CYRINO.Health.Core.Modules.Workouts.Services
         {
             var tags = new List<DBWorkoutTag>();
 
-            foreach (var tag in workout.tags)
+            foreach (var tag in workout.tags.ToListNotNull())
             {
                 var dbTag = new DBWorkoutTag(tag, workout.id);
                 tags.Add(dbTag);
