@@ -227,10 +227,10 @@ namespace CYRINO.Health.Core.Modules.Workouts.ViewModels.Exercises
         void StartSyncTaskIfNeeded()
         {
             // A task that is still running (or only waiting to run) is reused; only a missing,
-            // finished or faulted one is replaced. A canceled task is not in this list, so it
-            // would be awaited again as is.
+            // finished, canceled or faulted one is replaced.
             if(_syncTrainingDataTask == null
                || _syncTrainingDataTask.Status == TaskStatus.RanToCompletion
+               || _syncTrainingDataTask.Status == TaskStatus.Canceled
                || _syncTrainingDataTask.Status == TaskStatus.Faulted){
                 _syncTrainingDataTask = null;
                 _syncTrainingDataTask = _workoutDataManager.DownloadDataDictionaryAsync(CancellationToken.None);
