@@ -172,8 +172,8 @@ namespace CYRINO.Health.Core.Modules.Workouts.ViewModels.Exercises
             {
                 var ids = message.ToStringArray();
                 // IDs are compared as strings, so "7" matches ID 7 but " 7" does not. Filtering
-                // keeps the name order of _allExercises.
-                Exercises = new ObservableCollection<ExerciseItemModel>(_allExercises.Where(e => ids.Contains(e.ID.ToString())));
+                // keeps the name order of _allExercises; a string with no IDs matches none.
+                Exercises = new ObservableCollection<ExerciseItemModel>(_allExercises.Where(e => ids?.Contains(e.ID.ToString()) == true));
             }
             else
             {                
