@@ -67,6 +67,8 @@ namespace App.Tests
                 "do StartWorkoutCommand", "in Sets[0]", "set RepsString ten", "set RepsString 12", "set WeightString 25",
                 "do Complete", "up", "do RateCommand", "tap Button1", "set Rating 4", "set Comment Felt strong",
                 "do ContinueButtonCommand", "in Exercises[0]", "up", "do RepeatCommand", "back", "tap Button2",
+                "do WorkoutSelectedCommand Workouts[0]", "do StartWorkoutCommand", "do NextExerciseCommand",
+                "do NextExerciseCommand", "do NextExerciseCommand", "in Sets[0]", "set RepsString 5",
             }).ToArray());
             Assert.Contains("fragment: StrengthWorkoutDetailsView  StrengthWorkoutDetailsViewModel", s[9]);
             Assert.Contains("Tabs [3]", s[9]);
@@ -88,6 +90,9 @@ namespace App.Tests
             Assert.Contains("Set=1, Reps=12, RepsString=\"12\", Weight=25", s[27]);
             // Ending the repeat without saving leaves tracking for the workout list.
             Assert.Contains("fragment: BrowseWorkoutView  BrowseWorkoutViewModel", s[29]);
+            // Finished! on the last exercise keeps it on screen, and its sets can still be changed.
+            Assert.Contains("Title = \"Exercise 3 of 3\"", s[34]);
+            Assert.DoesNotContain("error:", s[36]);
         }
     }
 }
