@@ -48,5 +48,21 @@ namespace Core.Modules.Tests
             Assert.Equal(DeviceStatus.Disconnected, pairing.AllDevices.Single(d => d.Name == "Polar H10").DeviceStatus);
             Assert.Equal(CardioWorkoutState.CanBeContinued, ((ExternalDevicesPairViewModel.Results)closedWith).State);
         }
+
+        [Fact]
+        public async Task BackWithTheMonitorConnected_DuringARunningWorkout_LetsTheWorkoutGoOn()
+        {
+            object closedWith = null;
+            var strap = new DeviceModel { Name = "Polar H10", Address = "AA:01", Status = DeviceStatus.Connected };
+            Mvx.RegisterSingleton(Stub<IBLEService>.Of(("SetListener", a => null), ("get_ConnectedDevice", a => strap), ("ScanForDevices", a => null)));
+            Mvx.RegisterSingleton(Stub<IAlbevanResultNavigationService>.Of(("Close", a => { closedWith = a[1]; return Task.FromResult(true); })));
+            var running = Stub<IWorkoutSessionController>.Of(("get_IsFinished", a => false));
+            var workouts = Stub<IWorkoutSessionService>.Of(("get_ActiveSessionController", a => running));
+            var pairing = new ExternalDevicesPairViewModel(new MvxMessengerHub(), Stub<IBleDeviceService>.Of(("GetBleDevice", a => null)), workouts);
+
+            pairing.Run();
+            await pairing.OnBackPressed();
+            Assert.Equal(CardioWorkoutState.CanBeContinued, ((ExternalDevicesPairViewModel.Results)closedWith).State);
+        }
     }
 }
