@@ -262,7 +262,7 @@ namespace CYRINO.Health.Core.Modules.Workouts.ViewModels
 
                         // Order: save the rating, clear the active session, finish the zone
                         // session, and only then queue the result for upload.
-                        _workoutsDataManager.UpdateCardioUserWorkout(workoutKey, (WorkoutRating)cardioRecap.Rating, cardioRecap.Comment);
+                        _workoutsDataManager.UpdateCardioUserWorkout(workoutKey, (WorkoutRating)(cardioRecap?.Rating ?? 0), cardioRecap?.Comment);
                         _workoutsDataManager.DeleteActiveSessionState();
                         _workoutsDataManager.FinishZoneWorkoutSession(workoutKey);
                         _workoutsDataManager.AddWorkoutResultForUpload(workoutKey);

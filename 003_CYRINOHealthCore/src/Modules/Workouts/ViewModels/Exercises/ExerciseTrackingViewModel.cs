@@ -548,8 +548,8 @@ namespace CYRINO.Health.Core.Modules.Workouts.ViewModels.Exercises
             _workoutDataManager.FinishStrengthUserWorkout(WorkoutType.Strength);
 
             var rating = await NavigationService.Navigate<RateWorkoutViewModel, AlbevanViewModelParameter, RateStateInfoResult>(new AlbevanViewModelParameter());
-            _workoutDataManager.UpdateStrengthUserWorkout(_userWorkoutKey, (WorkoutRating)rating.Rating, rating.Comment);
-            _workoutDataManager.FinishAndUploadCurrentStrengthWorkout(_userWorkoutKey, (WorkoutRating)rating.Rating, rating.Comment);
+            _workoutDataManager.UpdateStrengthUserWorkout(_userWorkoutKey, (WorkoutRating)(rating?.Rating ?? 0), rating?.Comment);
+            _workoutDataManager.FinishAndUploadCurrentStrengthWorkout(_userWorkoutKey, (WorkoutRating)(rating?.Rating ?? 0), rating?.Comment);
             _messenger.Publish(new WorkoutIsCompleteMessage(this, WorkoutType.Strength, _userWorkoutKey));
 
             // When the training categories screen is on the stack, this screen is replaced by the

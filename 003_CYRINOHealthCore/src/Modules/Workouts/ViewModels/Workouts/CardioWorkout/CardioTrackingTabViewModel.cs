@@ -487,7 +487,7 @@ namespace CYRINO.Health.Core.Modules.Workouts.ViewModels.Workouts.CardioWorkout
 
             var ratingResults = await NavigationService.Navigate<RateWorkoutViewModel, AlbevanViewModelParameter, RateStateInfoResult>(new AlbevanViewModelParameter());
 
-            WorkoutDataManager.UpdateCardioUserWorkout(SessionModel.Id, (WorkoutRating)ratingResults.Rating, ratingResults.Comment);
+            WorkoutDataManager.UpdateCardioUserWorkout(SessionModel.Id, (WorkoutRating)(ratingResults?.Rating ?? 0), ratingResults?.Comment);
             WorkoutDataManager.UpdateFinishedZoneWorkoutSession(SessionModel.Id);
             Messenger.Publish(new WorkoutIsCompleteMessage(this, WorkoutType.Cardio, SessionModel.Id));
 

@@ -399,7 +399,7 @@ namespace CYRINO.Health.Core.Modules.Workouts.ViewModels.Workouts.CardioWorkout
 
             // The rating result is cast straight to WorkoutRating, so its numeric values must
             // match that enum.
-            WorkoutDataManager.UpdateCardioUserWorkout(SessionModel.Id, (WorkoutRating)result.Rating, result.Comment);
+            WorkoutDataManager.UpdateCardioUserWorkout(SessionModel.Id, (WorkoutRating)(result?.Rating ?? 0), result?.Comment);
             WorkoutDataManager.UpdateFinishedZoneWorkoutSession(SessionModel.Id);
             Messenger.Publish(new WorkoutIsCompleteMessage(this, WorkoutType.Cardio, SessionModel.Id));
 
