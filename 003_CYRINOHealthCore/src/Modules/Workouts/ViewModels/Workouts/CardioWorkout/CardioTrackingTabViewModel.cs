@@ -171,9 +171,7 @@ namespace CYRINO.Health.Core.Modules.Workouts.ViewModels.Workouts.CardioWorkout
                     if (value && currentStatus != LocationServiceState.Authorized)
                     {
                         // When the permission state is still undetermined, the backing field is
-                        // set from the permission callbacks. No property change is raised from
-                        // them here, so the binding only sees the value raised just below, which
-                        // is still the old one.
+                        // set from the permission callbacks, which then notify and persist it.
                         if (currentStatus == LocationServiceState.NotDetermined)
                         {
                             _gpsChecker.CheckStatus(
@@ -181,27 +179,29 @@ namespace CYRINO.Health.Core.Modules.Workouts.ViewModels.Workouts.CardioWorkout
                                 {
                                     // Authorized
                                     _isTrackRouteOn = true;
+                                    RaisePropertyChanged(() => IsTrackRouteOn);
+                                    SettingsService.IsTrackRoute = _isTrackRouteOn;
                                 },
                                 () =>
                                 {
                                     // Denied
                                     _isTrackRouteOn = false;
+                                    RaisePropertyChanged(() => IsTrackRouteOn);
+                                    SettingsService.IsTrackRoute = _isTrackRouteOn;
                                 });
                         }
                         else
                         {
                             _gpsChecker.ShowLocationDialog(this, false);
-                            // This recursive set takes the else branch because value is false. The
-                            // result is written to the field, raised and persisted there, then
-                            // raised and persisted again by this outer call.
-                            IsTrackRouteOn = false;
+                            // The field is cleared here, then notified and persisted below.
+                            _isTrackRouteOn = false;
                         }
                     }
                     else
                     {
                         // Switching tracking off while the map tab is showing waits for the user
                         // to acknowledge a dialog. The field is cleared only after that, on the UI
-                        // context, and the change raised below still carries the old true value.
+                        // context, and then notified and persisted.
                         if (currentStatus == LocationServiceState.Authorized && !value && _isTrackRouteOn && CurrentIndex == 1)
                         {
                             AlertDialogService.ShowOkDialog(
@@ -210,6 +210,7 @@ namespace CYRINO.Health.Core.Modules.Workouts.ViewModels.Workouts.CardioWorkout
                                 TrackRouteDialogResource.PositiveText).ContinueWith(t =>
                                 {
                                     _isTrackRouteOn = false;
+                                    RaisePropertyChanged(() => IsTrackRouteOn);
                                     SettingsService.IsTrackRoute = false;
                                 },
                                 TaskScheduler.FromCurrentSynchronizationContext());
