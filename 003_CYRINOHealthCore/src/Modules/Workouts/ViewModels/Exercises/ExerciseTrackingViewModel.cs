@@ -492,11 +492,12 @@ namespace CYRINO.Health.Core.Modules.Workouts.ViewModels.Exercises
         }
 
         /// <summary>
-        /// This moves the same view model to the next exercise without navigating. _exerciseId
-        /// changes before FillData, so an id of 0 on the last exercise leaves the screen as it was.
+        /// This moves the same view model to the next exercise without navigating. On the last
+        /// exercise the next id is 0, and the screen and _exerciseId stay as they were.
         /// </summary>
         private void NextExercise()
         {
+            if (this._nextExerciseID == 0) return;
             this._exerciseId = this._nextExerciseID;
             FillData(this._exerciseId);
         }
@@ -547,8 +548,8 @@ namespace CYRINO.Health.Core.Modules.Workouts.ViewModels.Exercises
             _workoutDataManager.FinishStrengthUserWorkout(WorkoutType.Strength);
 
             var rating = await NavigationService.Navigate<RateWorkoutViewModel, AlbevanViewModelParameter, RateStateInfoResult>(new AlbevanViewModelParameter());
-            _workoutDataManager.UpdateStrengthUserWorkout(_userWorkoutKey, (WorkoutRating)rating.Rating, rating.Comment);
-            _workoutDataManager.FinishAndUploadCurrentStrengthWorkout(_userWorkoutKey, (WorkoutRating)rating.Rating, rating.Comment);
+            _workoutDataManager.UpdateStrengthUserWorkout(_userWorkoutKey, (WorkoutRating)(rating?.Rating ?? 0), rating?.Comment);
+            _workoutDataManager.FinishAndUploadCurrentStrengthWorkout(_userWorkoutKey, (WorkoutRating)(rating?.Rating ?? 0), rating?.Comment);
             _messenger.Publish(new WorkoutIsCompleteMessage(this, WorkoutType.Strength, _userWorkoutKey));
 
             // When the training categories screen is on the stack, this screen is replaced by the

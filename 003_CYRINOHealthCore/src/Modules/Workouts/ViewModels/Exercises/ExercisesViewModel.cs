@@ -172,8 +172,8 @@ namespace CYRINO.Health.Core.Modules.Workouts.ViewModels.Exercises
             {
                 var ids = message.ToStringArray();
                 // IDs are compared as strings, so "7" matches ID 7 but " 7" does not. Filtering
-                // keeps the name order of _allExercises.
-                Exercises = new ObservableCollection<ExerciseItemModel>(_allExercises.Where(e => ids.Contains(e.ID.ToString())));
+                // keeps the name order of _allExercises; a string with no IDs matches none.
+                Exercises = new ObservableCollection<ExerciseItemModel>(_allExercises.Where(e => ids?.Contains(e.ID.ToString()) == true));
             }
             else
             {                
@@ -193,7 +193,15 @@ namespace CYRINO.Health.Core.Modules.Workouts.ViewModels.Exercises
                 // If the shared task faulted, the exception surfaces here and the list below is
                 // never built; the next Load starts a fresh download because Faulted counts as
                 // replaceable.
-                await _syncTrainingDataTask;
+                try
+                {
+                    await _syncTrainingDataTask;
+                }
+                catch
+                {
+                    ShowBlockingLoader = false;
+                    throw;
+                }
             }
 
             var exercises = _workoutDataManager.GetAllExercises();
@@ -219,10 +227,10 @@ namespace CYRINO.Health.Core.Modules.Workouts.ViewModels.Exercises
         void StartSyncTaskIfNeeded()
         {
             // A task that is still running (or only waiting to run) is reused; only a missing,
-            // finished or faulted one is replaced. A canceled task is not in this list, so it
-            // would be awaited again as is.
+            // finished, canceled or faulted one is replaced.
             if(_syncTrainingDataTask == null
                || _syncTrainingDataTask.Status == TaskStatus.RanToCompletion
+               || _syncTrainingDataTask.Status == TaskStatus.Canceled
                || _syncTrainingDataTask.Status == TaskStatus.Faulted){
                 _syncTrainingDataTask = null;
                 _syncTrainingDataTask = _workoutDataManager.DownloadDataDictionaryAsync(CancellationToken.None);

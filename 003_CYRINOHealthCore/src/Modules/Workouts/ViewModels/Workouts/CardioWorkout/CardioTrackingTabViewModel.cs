@@ -171,9 +171,7 @@ namespace CYRINO.Health.Core.Modules.Workouts.ViewModels.Workouts.CardioWorkout
                     if (value && currentStatus != LocationServiceState.Authorized)
                     {
                         // When the permission state is still undetermined, the backing field is
-                        // set from the permission callbacks. No property change is raised from
-                        // them here, so the binding only sees the value raised just below, which
-                        // is still the old one.
+                        // set from the permission callbacks, which then notify and persist it.
                         if (currentStatus == LocationServiceState.NotDetermined)
                         {
                             _gpsChecker.CheckStatus(
@@ -181,40 +179,47 @@ namespace CYRINO.Health.Core.Modules.Workouts.ViewModels.Workouts.CardioWorkout
                                 {
                                     // Authorized
                                     _isTrackRouteOn = true;
+                                    RaisePropertyChanged(() => IsTrackRouteOn);
+                                    SettingsService.IsTrackRoute = _isTrackRouteOn;
                                 },
                                 () =>
                                 {
                                     // Denied
                                     _isTrackRouteOn = false;
+                                    RaisePropertyChanged(() => IsTrackRouteOn);
+                                    SettingsService.IsTrackRoute = _isTrackRouteOn;
                                 });
                         }
                         else
                         {
                             _gpsChecker.ShowLocationDialog(this, false);
-                            // This recursive set takes the else branch because value is false. The
-                            // result is written to the field, raised and persisted there, then
-                            // raised and persisted again by this outer call.
-                            IsTrackRouteOn = false;
+                            // The field is cleared here, then notified and persisted below.
+                            _isTrackRouteOn = false;
                         }
                     }
                     else
                     {
                         // Switching tracking off while the map tab is showing waits for the user
                         // to acknowledge a dialog. The field is cleared only after that, on the UI
-                        // context, and the change raised below still carries the old true value.
+                        // context, and then notified and persisted.
                         if (currentStatus == LocationServiceState.Authorized && !value && _isTrackRouteOn && CurrentIndex == 1)
                         {
                             AlertDialogService.ShowOkDialog(
                                 TrackRouteDialogResource.Title,
                                 TrackRouteDialogResource.Message,
-                                TrackRouteDialogResource.PositiveText).ContinueWith(t => _isTrackRouteOn = false,
+                                TrackRouteDialogResource.PositiveText).ContinueWith(t =>
+                                {
+                                    _isTrackRouteOn = false;
+                                    RaisePropertyChanged(() => IsTrackRouteOn);
+                                    SettingsService.IsTrackRoute = false;
+                                },
                                 TaskScheduler.FromCurrentSynchronizationContext());
                         }
                         else if (currentStatus == LocationServiceState.Authorized && !value && _isTrackRouteOn)
                         {
                             _isTrackRouteOn = false;
                         }
-                        else if (currentStatus == LocationServiceState.Authorized)
+                        else if (currentStatus == LocationServiceState.Authorized && value)
                         {
                             if (IsPaused)
                             {
@@ -483,7 +488,7 @@ namespace CYRINO.Health.Core.Modules.Workouts.ViewModels.Workouts.CardioWorkout
 
             var ratingResults = await NavigationService.Navigate<RateWorkoutViewModel, AlbevanViewModelParameter, RateStateInfoResult>(new AlbevanViewModelParameter());
 
-            WorkoutDataManager.UpdateCardioUserWorkout(SessionModel.Id, (WorkoutRating)ratingResults.Rating, ratingResults.Comment);
+            WorkoutDataManager.UpdateCardioUserWorkout(SessionModel.Id, (WorkoutRating)(ratingResults?.Rating ?? 0), ratingResults?.Comment);
             WorkoutDataManager.UpdateFinishedZoneWorkoutSession(SessionModel.Id);
             Messenger.Publish(new WorkoutIsCompleteMessage(this, WorkoutType.Cardio, SessionModel.Id));
 
