@@ -1,11 +1,13 @@
 namespace CYRINO.Health.Core.Enums
 {
-    public static class UnitOfDistanceExtension
+    /// <summary>
+    /// Distance unit with its short label.
+    /// </summary>
+    public enum UnitOfDistance
     {
-        public static UnitOfDistance GetBasedOnState(string state)
-        {
-            // Kilometres only for states keyed in StatesOfCanada; any other state gets miles.
-            return AppSettings.StatesOfCanada.ContainsKey(state) ? UnitOfDistance.Kilometer : UnitOfDistance.Mile;
-        }
+        [Display("km", "")]
+        Kilometer,
+        [Display("mi", "")]
+        Mile
     }
 }

@@ -1,80 +1,56 @@
-using System;
-using System.Reflection;
 using System.Runtime.Serialization;
-using MvvmCross.Platform;
 
 namespace CYRINO.Health.Core.Modules.Workouts.Enums
 {
+    
     /// <summary>
-    /// Holds a display name for an enum field; equality and hash go by DisplayName only.
+    /// EnumMember values are the serialized names; EnumName values are display text, and the two
+    /// can differ.
     /// </summary>
-    [AttributeUsage(AttributeTargets.Field)]
-    public class EnumNameAttribute : Attribute
+    public enum WorkoutFilter
     {
-        public static readonly EnumNameAttribute Default = new EnumNameAttribute();
-        public virtual string DisplayName
-        {
-            get { return this.DisplayNameValue; }
-        }
+        
+        [EnumName("None")]
+        [EnumMember(Value = "None")]
+        None = 0,
 
-        protected string DisplayNameValue { get; set; }
+        [EnumName("Category")]
+        [EnumMember(Value= "Category")]
+        Category = 1,
 
-        public EnumNameAttribute()
-             : this(string.Empty)
-        {
-        }
+        [EnumName("Difficulty")]
+        [EnumMember(Value = "Difficulty")]
+        Difficulty = 2,
 
-        public EnumNameAttribute(string displayName)
-        {
-            this.DisplayNameValue = displayName;
-        }
+        [EnumName("Duration")]
+        [EnumMember(Value = "Duration")]
+        Duration = 3,
 
-        public override bool Equals(object obj)
-        {
-            if (obj == this)
-            {
-                return true;
-            }
+        [EnumName("Equipment")]
+        [EnumMember(Value = "Equipment")]
+        Equipment = 4,
 
-            var other = obj as EnumNameAttribute;
-
-            return (other != null) && other.DisplayName == this.DisplayName;
-        }
-
-        public override int GetHashCode()
-        {
-            // Assumes DisplayName is not null; the parameterless constructor passes an empty
-            // string so Default is safe here.
-            return this.DisplayName.GetHashCode();
-        }
-    }
-
-    public static class FilterExtensions
-    {
-        /// <summary>
-        /// Returns the EnumMember value for this member, or the enum member name when none is set.
-        /// A value that is not a defined member gives no field, so fi is null and this throws.
-        /// </summary>
-        public static string GetMember(this WorkoutFilter source)
-        {
-            var type = source.GetType();
-            var fi = type.GetField(source.ToString());
-            var attributes = (EnumMemberAttribute[])fi.GetCustomAttributes(typeof(EnumMemberAttribute), false);
-
-            return (attributes.Length > 0) ? attributes[0].Value : source.ToString();
-
-        }
+        [EnumName("Muscle Group")]
+        [EnumMember(Value ="Muscle Group")]
+        MuscleGroup = 5,
 
         /// <summary>
-        /// Same lookup as GetMember but for EnumNameAttribute's DisplayName.
+        /// TargetArea serializes as "Muscle Group", the same as MuscleGroup, so the two collide
+        /// once serialized.
         /// </summary>
-        public static string GetName(this WorkoutFilter source)
-        {
-            var type = source.GetType();
-            var fi = type.GetField(source.ToString());
-            var attributes = (EnumNameAttribute[])fi.GetCustomAttributes(typeof(EnumNameAttribute), false);
+        [EnumName("Target Area")]
+        [EnumMember(Value ="Muscle Group")]
+        TargetArea = 6,
 
-            return (attributes.Length > 0) ? attributes[0].DisplayName : source.ToString();
-        }
+        [EnumName("Type")]
+        [EnumMember(Value ="Type")]
+        Type = 7,
+
+        /// <summary>
+        /// The display text and the serialized value differ for this member.
+        /// </summary>
+        [EnumName("No equipment necessary")]
+        [EnumMember(Value = "No equipment flag")]
+        NoEquipment = 8
     }
 }
