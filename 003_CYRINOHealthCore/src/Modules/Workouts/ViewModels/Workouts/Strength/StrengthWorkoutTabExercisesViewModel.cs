@@ -1,83 +1,162 @@
-using System.Collections.Generic;
-using System.Linq;
+using CYRINO.Health.Core.Extensions;
+using CYRINO.Health.Core.Modules.Workouts.Models;
 using CYRINO.Health.Core.Modules.Workouts.Services.Entities.Db;
-using CYRINO.Health.Core.Modules.Workouts.ViewModels.Workouts.Messages;
+using CYRINO.Health.Core.Resources;
 using CYRINO.Health.Core.Services.Interfaces;
 using CYRINO.Health.Core.ViewModels;
-using CYRINO.Health.Core.ViewModels.Interfaces;
 using MvvmCross.Core.ViewModels;
 using MvvmCross.Plugins.Messenger;
+using System.Collections.Generic;
+using System.Linq;
+using System;
+using System.Windows.Input;
+using CYRINO.Health.Core.Commands;
+using CYRINO.Health.Core.Modules.Workouts.ViewModels.Exercises.Details;
 
 namespace CYRINO.Health.Core.Modules.Workouts.ViewModels.Workouts.Strength
 {
-    /// <summary>
-    /// Exercises tab: one item per workout exercise, with a header that shows progress once the
-    /// workout has started.
-    /// </summary>
-    public class StrengthWorkoutTabExercisesViewModel : AlbevanViewModel, IDataSourceViewModel
-    {
-        public StrengthWorkoutTabExercisesViewModel(IMvxMessenger messenger)
+	/// <summary>
+	/// Exercises tab of a strength workout. Each item carries whether the user has already
+	/// completed that exercise in the given user workout.
+	/// </summary>
+	public class StrengthWorkoutTabExercisesViewModel : AlbevanViewModel, IDataSourceViewModel
+	{
+	    // ------------------------------------------------------------------------------------------------------------
+	    #region Variables
+		// ------------------------------------------------------------------------------------------------------------
+
+		readonly IMvxMessenger _messenger;
+
+        private List<StrengthWorkoutExerciseItemModel> _exercisesItems;
+	    private bool _isDataLoading;
+        private ICommand _openExerciseCommand;
+
+        #endregion
+
+        // ------------------------------------------------------------------------------------------------------------
+        #region Commands
+
+        public ICommand OpenExerciseCommand => _openExerciseCommand ??
+                                               (_openExerciseCommand = new AlbevanAsyncCommand<StrengthWorkoutExerciseItemModel>(async item =>
+                                               {
+                                                   // Navigates to the detail screen by the item's
+                                                   // exercise id. The item comes in as the command
+                                                   // parameter from the bound list.
+                                                   await NavigationService.Navigate<ExerciseDetailViewModel, ExerciseDetailViewModel.Parameters>(
+                                                       new ExerciseDetailViewModel.Parameters {Id = item.ExerciseID});
+                                               }));
+
+        #endregion
+
+        // ------------------------------------------------------------------------------------------------------------
+        #region Properties
+
+        public List<StrengthWorkoutExerciseItemModel> ExercisesItems
+	    {
+	        get { return _exercisesItems; }
+	        private set
+	        {
+	            _exercisesItems = value;
+                RaisePropertyChanged(() => ExercisesItems);
+	        }
+	    }
+
+		#endregion
+
+		// ------------------------------------------------------------------------------------------------------------
+		#region Constructors
+
+		public StrengthWorkoutTabExercisesViewModel(IMvxMessenger messenger)
+		{
+			DisplayTitle = "Exercises";
+			_messenger = messenger;
+		    ExercisesItems = new List<StrengthWorkoutExerciseItemModel>();
+		    IsDataLoading = true;
+		}
+
+	    /// <summary>
+	    /// Builds the items first, then clears IsDataLoading, so bindings see the full list when
+	    /// loading ends.
+	    /// </summary>
+	    public void SetLoadedData(int workoutId, DBUserWorkout dbUserWorkout, List<DBExercise> exercises)
+	    {
+	        BuildWorkoutExercises(workoutId, dbUserWorkout, exercises);
+
+			IsDataLoading = false;
+	    }
+
+        #endregion
+
+        // ------------------------------------------------------------------------------------------------------------
+        #region DB Methods
+
+        private void BuildWorkoutExercises(int workoutId, DBUserWorkout dbUserWorkout, List<DBExercise> dbExercises)
         {
-            _messenger = messenger;
+            // With no user workout, items get an empty key and every exercise counts as not
+            // completed.
+            string userWorkoutKey = dbUserWorkout != null ? dbUserWorkout.Key : string.Empty;
+
+            // Items hold this view model only through a WeakReference, so a long-lived item does
+            // not keep the tab alive.
+            ExercisesItems = dbExercises.Select(e => new StrengthWorkoutExerciseItemModel(new WeakReference(this),
+                _messenger,
+                e, workoutId, userWorkoutKey, IsUserExerciseCompleted(dbUserWorkout, e.Id))).ToList();
         }
-
-        private int _workoutId;
-        private DBUserWorkout _userWorkout;
-        private List<DBExercise> _exercises;
-
-        private readonly IMvxMessenger _messenger;
-        private readonly MvxSubscriptionToken _onWorkoutIsStartedSubscriptionToken;
-        
-        public List<StrengthWorkoutExerciseItemModel> ExercisesItems { get; private set; } = new List<StrengthWorkoutExerciseItemModel>();
-        public string HeaderText { get; private set; } = "Exercises";
 
         /// <summary>
-        /// Set models with data loaded if exists, otherwise null
+        /// An exercise counts as completed only if some user-workout entry for the same exercise id
+        /// has DidComplete set. Entries for it without completion do not count.
         /// </summary>
-        /// <param name="userWorkout">The user workout started. Can be null if the workout is not started yet.</param>
-        /// <param name="exercises">The list of exercises to be done</param>
-        public void SetLoadedData(int workoutId, DBUserWorkout userWorkout, List<DBExercise> exercises)
+        private bool IsUserExerciseCompleted(DBUserWorkout dbUserWorkout, int exerciseId)
         {
-            _workoutId = workoutId;
-            _userWorkout = userWorkout;
-            _exercises = exercises;
-
-            SetExercisesItems();
-            RaisePropertyChanged(() => ExercisesItems);
+            if (dbUserWorkout == null)
+                return false;
+            return dbUserWorkout.Exercises.Any(e => e.ExerciseId == exerciseId && e.DidComplete);
         }
 
-        private void SetExercisesItems()
+        #endregion
+
+        #region IDataSourceViewModel
+
+        public bool IsDataLoading
         {
-            // Example: 2 of 5 completed gives "2/5 Exercises"; not started gives "5 Exercises".
-            HeaderText = _userWorkout == null 
-                ? $"{_exercises.Count} Exercises"
-                : $"{_userWorkout.ExercisesCompletedCount}/{_exercises.Count} Exercises";
-            RaisePropertyChanged(() => HeaderText);
-
-            var listOfUserWorkoutExercisesWithDidComplete = _userWorkout?.Sessions.Select(s => s.UserWorkoutExercises);
-            // A workout that has not been started gives an empty sequence, so every item starts as
-            // not completed.
-            listOfUserWorkoutExercisesWithDidComplete = listOfUserWorkoutExercisesWithDidComplete ?? new List<DBUserWorkoutExercise>[0];
-            
-            List<(DBExercise exercise, bool DidComplete)> exercises = new List<(DBExercise exercise, bool DidComplete)>();
-            exercises.Clear();
-
-            foreach (var exercise in _exercises)
+            get { return _isDataLoading; }
+            set
             {
-                bool didComplete = listOfUserWorkoutExercisesWithDidComplete.Any(e => e.Any(e2 => e2.UserwWorkoutExerciseComplete));
-                exercises.Add((exercise, didComplete));
+                SetProperty(ref _isDataLoading, value, nameof(IsDataLoading));
             }
-
-            ExercisesItems = exercises.Select(e => new StrengthWorkoutExerciseItemModel((this as StrengthWorkoutTabExercisesViewModel).GetWeakReference(), _messenger, e.exercise, _workoutId, _userWorkout?.Key, e.DidComplete)).ToList();
         }
 
+        public void UpdateSource()
+        {
+			//data does not update.
+        }
+
+        #endregion
+
+        /// <summary>
+        /// Passes the key of a newly started user workout to every current item. Items built later
+        /// do not get it.
+        /// </summary>
         public void SetWorkoutIsStarted(string userWorkoutKey)
         {
-            // The stub holds only the key, so no sessions means every item is rebuilt as not
-            // completed, with the header read from this stub.
-            _userWorkout = new DBUserWorkout {Key = userWorkoutKey};
-            SetExercisesItems();
-            RaisePropertyChanged(() => ExercisesItems);
+            foreach (var e in ExercisesItems)
+            {
+                e.SetWorkoutIsStarted(userWorkoutKey);
+            }
         }
+        /// <summary>
+        /// The base finish runs first, then each item is finished so it can release what it holds,
+        /// such as messenger subscriptions.
+        /// </summary>
+        public override void OnFinished()
+        {
+            base.OnFinished();
+            foreach (var e in ExercisesItems)
+            {
+                e.OnFinished();
+            }
+        }
+
     }
 }
