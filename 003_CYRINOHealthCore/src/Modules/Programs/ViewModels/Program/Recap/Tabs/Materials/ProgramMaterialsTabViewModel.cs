@@ -9,7 +9,6 @@ using CYRINO.Health.Core.ViewModels.Interfaces;
 using CYRINO.Mobile.Logging;
 using CYRINO.Mobile.Util;
 using System;
-using IBaseEltavelViewModel = CYRINO.Health.Core.ViewModels.IBaseViewModel;
 
 namespace CYRINO.Health.Core.Modules.Programs.ViewModels.Program.Recap.Tabs.Materials
 {

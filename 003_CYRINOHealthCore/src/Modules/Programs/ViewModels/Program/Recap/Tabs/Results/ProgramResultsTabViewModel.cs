@@ -6,7 +6,6 @@ using CYRINO.Mobile.Logging;
 using CYRINO.Mobile.Util;
 using System;
 using System.Threading.Tasks;
-using IBaseEltavelViewModel = CYRINO.Health.Core.ViewModels.IBaseViewModel;
 
 namespace CYRINO.Health.Core.Modules.Programs.ViewModels.Program.Recap.Tabs.Results
 {
