@@ -339,7 +339,7 @@ namespace CYRINO.Health.Core.Modules.Video.ViewModels
             var videoHistoryId = _videoDataManager.WatchVideo(VideoId);
 
             //ask rate
-            RateStateInfoResult result = await ((IResultNavigation) NavigationService)
+            RateStateInfoResult result = await NavigationService
                 .Navigate<RateWorkoutViewModel, AlbevanViewModelParameter, RateStateInfoResult>(new AlbevanViewModelParameter());
             // A null result means no rating was given, so nothing is stored.
             if (result != null)

@@ -107,7 +107,7 @@ namespace CYRINO.Health.Core.Modules.Workouts.Extensions
             {
                 // Integer division: 250 items with desiredLength 100 gives step 2, keeping indexes
                 // 0, 2, 4 and so on, 125 items; any step of 1 or less leaves the list untouched.
-                Int32 step = (Int32) ((Int32) list.Count/desiredLength);
+                Int32 step = list.Count/desiredLength;
                 if (step > 1)
                 {
                     list = list.Where((t, i) => i%step == 0).Select(r => r).ToList();

@@ -29,7 +29,7 @@ namespace CYRINO.Health.Core.Modules.Workouts.Openers
 			int id = Convert.ToInt32(stringId);
 			if (id == 0)
 			{
-				((IBaseAlbevanViewModel)viewModel).ToastService.ShowMessage("Unnable to open workout.");
+				viewModel.ToastService.ShowMessage("Unnable to open workout.");
 				return;
 			}
 

@@ -38,7 +38,7 @@ namespace CYRINO.Health.Core.Modules.Workouts.ViewModels
 
                     // Waits for the rating screen to return so the rating and comment go in with
                     // the saved workout; with no result the workout is saved unrated.
-                    var rateViewModel = await ((IResultNavigation)NavigationService).Navigate<RateWorkoutViewModel, AlbevanViewModelParameter, RateStateInfoResult>(new AlbevanViewModelParameter());
+                    var rateViewModel = await NavigationService.Navigate<RateWorkoutViewModel, AlbevanViewModelParameter, RateStateInfoResult>(new AlbevanViewModelParameter());
 
                     var userWorkoutKey = WorkoutService.FinishManualWorkout(
                         DistanceModel.DistanceMiles, 

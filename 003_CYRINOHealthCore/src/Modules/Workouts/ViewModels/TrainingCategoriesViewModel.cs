@@ -257,7 +257,7 @@ namespace CYRINO.Health.Core.Modules.Workouts.ViewModels
                         var workoutKey = startedService.WorkoutKey;
                         var cardioRecap =
                             await
-                                ((IResultNavigation)NavigationService)
+                                NavigationService
                                     .Navigate<RateWorkoutViewModel, AlbevanViewModelParameter, RateStateInfoResult>(new AlbevanViewModelParameter());
 
                         // Order: save the rating, clear the active session, finish the zone
@@ -281,7 +281,7 @@ namespace CYRINO.Health.Core.Modules.Workouts.ViewModels
                 case WorkoutType.Strength:
                     {
                         var param = (StrengthWorkoutTrackingExercisesViewModel.Parameters)startedService.CreateParameters();
-                        var exerciseTracking = await ((IResultNavigation)NavigationService).Navigate<StrengthWorkoutTrackingExercisesViewModel, StrengthWorkoutTrackingExercisesViewModel.Parameters, StrengthWorkoutTrackingExercisesViewModel.Results>(param);
+                        var exerciseTracking = await NavigationService.Navigate<StrengthWorkoutTrackingExercisesViewModel, StrengthWorkoutTrackingExercisesViewModel.Parameters, StrengthWorkoutTrackingExercisesViewModel.Results>(param);
                         await NavigationService.Navigate<ExerciseTrackingViewModel, ExerciseTrackingViewModel.Parameters>(new ExerciseTrackingViewModel.Parameters
                         {
                             UserWorkoutKey = startedService.WorkoutKey,
@@ -318,7 +318,7 @@ namespace CYRINO.Health.Core.Modules.Workouts.ViewModels
                 return false;
             }
 
-            return await NavigationService.Close((IBaseViewModel)this);
+            return await NavigationService.Close(this);
         }
 
         /// <summary>

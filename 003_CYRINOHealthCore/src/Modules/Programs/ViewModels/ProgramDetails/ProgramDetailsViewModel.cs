@@ -311,7 +311,7 @@ namespace CYRINO.Health.Core.Modules.Programs.ViewModels.ProgramDetails
                     StartProgramCommand.Execute(null);
                     break;
                 default:
-                    await ((IResultNavigation)NavigationService).Navigate<ProgramConfirmationInterrupterViewModel, InfoInterrupterParams, BooleanInterrupterResult>(new InfoInterrupterParams()
+                    await NavigationService.Navigate<ProgramConfirmationInterrupterViewModel, InfoInterrupterParams, BooleanInterrupterResult>(new InfoInterrupterParams()
                     {
                         Title = "Congrats! Your request has \nbeen sent.",
                         Body = "Check your email for the link to get the \n \"Healthy Living\" program.",

@@ -133,7 +133,7 @@ namespace CYRINO.Health.Core.Modules.Workouts.ViewModels.Exercises
             // The filter screen caches its options and selections statically; clearing them on
             // leaving makes the next visit start unfiltered.
             TrainingFilterViewModel.ClearCache();
-            return NavigationService.Close((IBaseViewModel)this);
+            return NavigationService.Close(this);
         }
 
         public override Task<bool> OnBackPressed() => GoBack();

@@ -97,7 +97,7 @@ namespace CYRINO.Health.Core.Modules.Programs.ViewModels.WeekDetails.Abstraction
             }
             else
             {
-                await ((IBaseAlbevanViewModel)parent).AlertDialogService.ShowAlert(AlertDialogType.InternetFailure);
+                await parent.AlertDialogService.ShowAlert(AlertDialogType.InternetFailure);
             }
         }
 

@@ -227,7 +227,7 @@ namespace CYRINO.Health.Core.Modules.Workouts.ViewModels.Workouts.CardioWorkout
                 return;
             }
 
-            ((IResultNavigation)NavigationService).Navigate<ExternalDevicesPairViewModel, ExternalDevicesPairViewModel.Parameters, ExternalDevicesPairViewModel.Results>(new ExternalDevicesPairViewModel.Parameters());
+            NavigationService.Navigate<ExternalDevicesPairViewModel, ExternalDevicesPairViewModel.Parameters, ExternalDevicesPairViewModel.Results>(new ExternalDevicesPairViewModel.Parameters());
         });
 
         public ICommand GeneralSettingsCommand => new AlbevanCommand(() =>

@@ -437,7 +437,7 @@ namespace CYRINO.Health.Core.Modules.Workouts.ViewModels.Workouts.CardioWorkout
         public ICommand SelectActivityCommand =>
             _selectActivityCommand ?? (_selectActivityCommand = new AlbevanAsyncCommand(async () =>
                                     {
-                                        var result = await ((IResultNavigation)NavigationService).Navigate<ActivityTypeViewModel, ActivityTypeViewModel.ActivityParameter, ActivityTypeViewModel.ActivityParameter>(new ActivityTypeViewModel.ActivityParameter(SelectedActivity));
+                                        var result = await NavigationService.Navigate<ActivityTypeViewModel, ActivityTypeViewModel.ActivityParameter, ActivityTypeViewModel.ActivityParameter>(new ActivityTypeViewModel.ActivityParameter(SelectedActivity));
                                         var sessionType = result?.SessionType;
 
                                         // A null result means the picker closed without a choice.

@@ -183,7 +183,7 @@ namespace CYRINO.Health.Core.Modules.Programs.ViewModels.Program.Overview.Abstra
 
                     // This cast needs a NavigationService that implements IResultNavigation;
                     // otherwise it throws.
-                    BooleanInterrupterResult result = await ((IResultNavigation)NavigationService).Navigate<ProgramCongratulationViewModel, ProgramCongratulationViewModel.ProgramCongratulationParams, BooleanInterrupterResult>(programCongratulationModalParams);
+                    BooleanInterrupterResult result = await NavigationService.Navigate<ProgramCongratulationViewModel, ProgramCongratulationViewModel.ProgramCongratulationParams, BooleanInterrupterResult>(programCongratulationModalParams);
                     if (result.Success)
                     {
                         GoToProgramRecapPage();

@@ -198,7 +198,7 @@ namespace CYRINO.Health.Core.Modules.Workouts.ViewModels.Workouts.Recap.Cardio
             WorkoutZones = detailType.Zones.Select(z => new RecapHeartRateZoneItemModel(
                 (int)z.Key,
                 Math.Max(0, z.LowHeartRate),
-                Math.Min((int)maxBeatsPerMinute, z.HighHeartRate),
+                Math.Min(maxBeatsPerMinute, z.HighHeartRate),
                 (int)Math.Round(z.TimeInZone),
                 z.TimeInZone == 0 ? 0 : Math.Min(100, z.TimeInZone / totalSecondsNotRounded * 100)
                 )).OrderByDescending(z => z.Number).ToList();

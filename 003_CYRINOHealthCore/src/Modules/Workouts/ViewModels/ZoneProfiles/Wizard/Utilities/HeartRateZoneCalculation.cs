@@ -20,7 +20,7 @@ namespace CYRINO.Health.Core.Modules.Workouts.ViewModels.ZoneProfiles.Wizard.Uti
             // Decimal keeps products such as 170 * 1.1 exact before Floor, where double could land
             // just under 187.
             List<int> thresholds = atZoneRanges
-                .Select(r => (int)Math.Floor((decimal)anaerobicThreshold * (decimal)r))
+                .Select(r => (int)Math.Floor(anaerobicThreshold * (decimal)r))
                 .ToList();
 
             return ThresholdsToZoneModels(thresholds);
@@ -56,7 +56,7 @@ namespace CYRINO.Health.Core.Modules.Workouts.ViewModels.ZoneProfiles.Wizard.Uti
         public static List<ZoneModel> FromMax(int maxHeartRate)
         {
             List<int> thresholds = maxZoneRanges
-                .Select(r => (int)Math.Floor((decimal)maxHeartRate * (decimal)r))
+                .Select(r => (int)Math.Floor(maxHeartRate * (decimal)r))
                 .ToList();
 
             return ThresholdsToZoneModels(thresholds);
