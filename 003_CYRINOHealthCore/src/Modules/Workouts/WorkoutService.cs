@@ -277,7 +277,7 @@ namespace CYRINO.Health.Core.Modules.Workouts
                 DateStarted = date.AddSeconds(-durationSeconds),
                 UserLogin = _membershipService.CurrentMember.LocalState?.UserName,
                 Type = WorkoutType.WithoutHR.ToString(),
-                WorkoutId = 261,
+                WorkoutId = ActivityExtension.ManualWorkoutId,
                 WorkoutNotes = notes,
                 WorkoutRating = (WorkoutRating)rate,
                 Distance = distance,

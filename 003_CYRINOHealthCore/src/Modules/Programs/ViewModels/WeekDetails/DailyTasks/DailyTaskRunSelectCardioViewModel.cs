@@ -108,7 +108,7 @@ namespace CYRINO.Health.Core.Modules.Programs.ViewModels.WeekDetails.DailyTasks
             AnalyticsEx.TrackAction("Button: Manual Entry", AnalyticsTitle);
             // -253 is the same value the manual entry screen sends in its finish message, which
             // keeps the selection and the finished event tied to one id.
-            ProgramStatusModel.OnWorkoutForTaskSelected(Parameter.SessionId, Parameter.SessionContentId, -253);
+            ProgramStatusModel.OnWorkoutForTaskSelected(Parameter.SessionId, Parameter.SessionContentId, CardioWorkoutEventsMessage.ManualWorkoutTemplateId);
 
             // Replace rather than Navigate takes this screen off the stack, so the manual entry
             // screen closes back to whatever opened the chooser.

@@ -47,7 +47,7 @@ namespace CYRINO.Health.Core.Modules.Programs.ViewModels.WeekDetails.DailyTasks.
                 ratingModel?.Comment);
 
             // -253 matches the id recorded by the manual entry choice on the select cardio screen.
-            var message = new CardioWorkoutEventsMessage(this, workoutId, -253, CardioWorkoutEventsMessage.SessionState.Finished);
+            var message = new CardioWorkoutEventsMessage(this, workoutId, CardioWorkoutEventsMessage.ManualWorkoutTemplateId, CardioWorkoutEventsMessage.SessionState.Finished);
             _messenger.Publish(message);
 
             await NavigationService.Close(this);
