@@ -134,10 +134,10 @@ namespace CYRINO.Health.Core.Modules.Programs.Models
                                 Name = "Measurements"
                             };
 
-                            // Despite its name this call is synchronous; it returns an empty list
+                            // This call is synchronous; it returns an empty list
                             // when cancellation was already requested, leaving the Measurements
                             // header with no items.
-                            var measurementItems = this.GetMeasureItemsAsync(token, true);
+                            var measurementItems = this.GetMeasureItems(token, true);
                             items.Add(measureSection);
                             items.AddRange(measurementItems);
                         }
@@ -252,7 +252,7 @@ namespace CYRINO.Health.Core.Modules.Programs.Models
             return allSessionContents.FirstOrDefault(s => s.ContentType == ContentType.SetProgramGoal);
         }
 
-        protected List<BaseMeasureProgressItemViewModel> GetMeasureItemsAsync(CancellationToken token, bool isEditMeasureEnabled)
+        protected List<BaseMeasureProgressItemViewModel> GetMeasureItems(CancellationToken token, bool isEditMeasureEnabled)
         {
             if (token.IsCancellationRequested)
             {

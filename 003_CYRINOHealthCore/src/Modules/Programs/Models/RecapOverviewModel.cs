@@ -81,7 +81,7 @@ namespace CYRINO.Health.Core.Modules.Programs.Models
 				        {
 				            Name = "Measurements",
 				        };
-				        var measurementsModels = GetMeasureItemsAsync(token, false);
+				        var measurementsModels = GetMeasureItems(token, false);
 				        items.Add(measureHeaderModel);
 				        items.AddRange(measurementsModels);
 				    }

@@ -49,10 +49,10 @@ namespace CYRINO.Health.Core.Modules.Programs.ViewModels.WeekDetails.DailyTasks
 
         public void TrackVideoClosed()
         {
-            // Position is in milliseconds, so dividing by 1000 gives seconds, even though the
-            // variable is named milliseconds. For example, 90500 becomes 90.5.
-            var milliseconds = ((double)this.Position) / 1000;
-            AnalyticsEx.TrackState("Video", "Video stopped", $"Member stopped watching video {this.DisplayTitle} at {System.DateTime.UtcNow}. Progress in seconds: {milliseconds}");
+            // Position is in milliseconds, so dividing by 1000 gives seconds. For example, 90500
+            // becomes 90.5.
+            var seconds = ((double)this.Position) / 1000;
+            AnalyticsEx.TrackState("Video", "Video stopped", $"Member stopped watching video {this.DisplayTitle} at {System.DateTime.UtcNow}. Progress in seconds: {seconds}");
         }
 
         public void TrackVideoCompleted()
