@@ -99,16 +99,16 @@ namespace CYRINO.Health.Core.Modules.Video.Services
         {
             var globalVideo = GetVideo (id);
 
-            DBVideoHistory vide0W = new DBVideoHistory();
-            vide0W.VideoId = id;
+            DBVideoHistory videoHistory = new DBVideoHistory();
+            videoHistory.VideoId = id;
             // Local time is labelled as UTC without conversion, so SeenTime is off by the device's
             // offset.
-            vide0W.SeenTime = DateTime.SpecifyKind(System.DateTime.Now, DateTimeKind.Utc);
-            vide0W.PartyId = partyId;
-            vide0W.Video = globalVideo;
-            DbWorker.InsertOrReplaceWithChildren(vide0W);
+            videoHistory.SeenTime = DateTime.SpecifyKind(System.DateTime.Now, DateTimeKind.Utc);
+            videoHistory.PartyId = partyId;
+            videoHistory.Video = globalVideo;
+            DbWorker.InsertOrReplaceWithChildren(videoHistory);
 
-            return vide0W.Id;
+            return videoHistory.Id;
         }
 
 		public void UpdateVideoRate (int videoHistoryId, int rating, string comment)
