@@ -208,7 +208,7 @@ namespace CYRINO.Health.Core
             int i = 0;
             object state = new object();
 
-            var action = new Action<T, T>((item, item1) =>
+            var action = new Action<T, T>((item, removedItem) =>
             {
                 int insertedIndex = -1;
                 if (itemToInsertAfter != null)
@@ -224,12 +224,12 @@ namespace CYRINO.Health.Core
                     Items.Add(item);
                 }
 
-                var removedIndex = IndexOf(item1);
-                Items.Remove(item1);
+                var removedIndex = IndexOf(removedItem);
+                Items.Remove(removedItem);
 
                 // The collection is changed and its events are raised at once, in order.
                 OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Add, new List<T> { item }, insertedIndex));
-                OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Remove, new List<T> { item1 }, removedIndex));
+                OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Remove, new List<T> { removedItem }, removedIndex));
             });
 
             for (i = 0; i < itemsToAdd.Count; i++)
@@ -249,17 +249,17 @@ namespace CYRINO.Health.Core
 
             // i is the number of pairs already handled, so only the unpaired remainder goes
             // through the range methods.
-            var itemsToAdd1 = collectionToAdd.Skip(i).ToList();
-            var itemsToRemove1 = collectionToRemove.Skip(i).ToList();
+            var remainingToAdd = collectionToAdd.Skip(i).ToList();
+            var remainingToRemove = collectionToRemove.Skip(i).ToList();
 
-            RemoveRange(itemsToRemove1);
+            RemoveRange(remainingToRemove);
             if (itemToInsertAfter == null && i > 0)
             {
-                AddRange(itemsToAdd1);
+                AddRange(remainingToAdd);
             }
             else
             {
-                InsertRange(itemToInsertAfter, itemsToAdd1);
+                InsertRange(itemToInsertAfter, remainingToAdd);
             }
              if (completionAction != null)
             {

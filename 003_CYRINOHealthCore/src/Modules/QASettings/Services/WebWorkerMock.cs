@@ -78,8 +78,8 @@ namespace CYRINO.Health.Core.Modules.QASettings.Services
 
             // Uses the base serializer settings so mock bodies have the same JSON shape as real
             // ones.
-            var rawggested = JsonConvert.SerializeObject(content, JsonSerializerSettings);
-            request.Content = new StringContent(rawggested, Encoding.UTF8, "application/json");
+            var json = JsonConvert.SerializeObject(content, JsonSerializerSettings);
+            request.Content = new StringContent(json, Encoding.UTF8, "application/json");
 
             return request;
         }

@@ -91,12 +91,12 @@ namespace CYRINO.Health.Core.Modules.QASettings.ViewModels
                         var value = Math.Round(rnd.Next(minValue, rnd.Next(minValue, maxValue)) + rnd.NextDouble(), 1);
                         list.Add(new ChartItem { Value = value });
                     }
-                    var sorced = CollectionsExtensions.Shuffle(list).ToList();
+                    var shuffled = CollectionsExtensions.Shuffle(list).ToList();
 
                     // Both collections are replaced together so they stay the same length and
                     // order.
-                    Source = new MvxObservableCollection<ChartItem>(sorced);
-                    Items = new List<double>(sorced.Select(x => x.Value));
+                    Source = new MvxObservableCollection<ChartItem>(shuffled);
+                    Items = new List<double>(shuffled.Select(x => x.Value));
                 }
                 catch (Exception)
                 {
