@@ -36,7 +36,7 @@ namespace CYRINO.Health.Core.Modules.Main.ViewModels.Home.LandingItems
 			PrepareProgramsCts = new CancellationTokenSource();
 			try
 			{
-				IsProgramsLoading = Programs.Count == 0; //show loader only on first load #4495
+				IsProgramsLoading = Programs.Count == 0; //show loader only on first load
 				var ct = PrepareProgramsCts.Token;
 				ICarouselItemCommandsProvider targetCommandsProvider;
 				if (commandsProvider.TryGetTarget(out targetCommandsProvider))
@@ -53,7 +53,7 @@ namespace CYRINO.Health.Core.Modules.Main.ViewModels.Home.LandingItems
 
 				// The position is reset before the cancellation check, so even a superseded load
 				// moves the carousel back to 0.
-				CarouselCurrentPosition = 0; //MVxBindableListView doesn't rebind to 0 index. So need to update mannual #4579
+				CarouselCurrentPosition = 0; //MVxBindableListView doesn't rebind to 0 index. So need to update mannual
 				if (ct.IsCancellationRequested)
 				{
 					return;
