@@ -382,7 +382,7 @@ namespace CYRINO.Health.Core
             var requestMessage = GetRequestMessage(client, url, method, timeout);
             // Strings are sent as-is, so a caller passing JSON text does not get it quoted a
             // second time.
-            var json = (content is string ? content as string : JsonConvert.SerializeObject(content, JsonSerializerSettings)) as string;
+            var json = content is string ? content as string : JsonConvert.SerializeObject(content, JsonSerializerSettings);
             requestMessage.Content = new StringContent(json, Encoding.UTF8, "application/json");
             return requestMessage;
         }
