@@ -16,16 +16,13 @@ namespace CYRINO.Health.Core.Extensions
             // Null or empty input gives an empty string rather than a bare base URL.
             if (str.IsEmpty()) return string.Empty;
 
-            var result = string.Format("{0}/{1}", AppSettings.MediaBaseUrlThumbnail, str);
-
-            return result;
+            return string.Format("{0}/{1}", AppSettings.MediaBaseUrlThumbnail, str);
         }
 
         public static string ToPhotoUrl(this string str)
         {
             // Unlike ToThumbnailUrl, an empty name still gives the base URL followed by a slash.
-            var result = string.Format("{0}/{1}", AppSettings.MediaBaseUrlPhoto, str);
-            return result;
+            return string.Format("{0}/{1}", AppSettings.MediaBaseUrlPhoto, str);
         }
 
         /// <summary>

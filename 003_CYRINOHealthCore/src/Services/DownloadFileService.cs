@@ -63,8 +63,7 @@ namespace CYRINO.Health.Core.Services
             // "lifetime_doc.pdf".
             var fileName = $"{LifeTimePrefix}{Path.GetFileName(url) ?? url}";
             string directory = _directoryService.GetDownloadDirectory();
-            string filePath = Path.Combine(directory, fileName);
-            return filePath;
+            return Path.Combine(directory, fileName);
         }
 
         public bool IsFileExists(string url)

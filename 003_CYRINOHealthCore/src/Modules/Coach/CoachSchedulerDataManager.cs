@@ -130,8 +130,7 @@ namespace CYRINO.Health.Core.Modules.Coach
 		public async Task<SchedulerResponseWrapper<List<ReservationRegistrationResponse>>> GetAttendeesOfEvent(string eventId, CancellationToken token)
         {
             string userId = _membershipService.CurrentMember.LocalState.SsoId;
-            var result = await _apiService.GetAttendeesOfEventAsync(eventId, userId, token);
-            return result;
+            return await _apiService.GetAttendeesOfEventAsync(eventId, userId, token);
         }
     }
 }

@@ -193,8 +193,7 @@ namespace CYRINO.Health.Core.Modules.Goals.Services {
             // Each server set is converted to a database entity before the whole list replaces the
             // stored catalogue.
             var goalSetList = data.Select(gs => {
-                var goalSet = new DBGoalSet(gs);
-                return goalSet;
+                return new DBGoalSet(gs);
             }).ToList();
             _dbService.SaveGoalSetList(goalSetList);
             return goalSetList;

@@ -179,8 +179,7 @@ namespace CYRINO.Health.Core.Modules.Login.Services
 
             return await TaskHelper.RunUnique("GetMembership", async () =>
             {
-                ResponseWrapper<IMember> wrapper = await LoadAndUpdateLocalMemberAsync(_currentMember);
-                return wrapper;
+                return await LoadAndUpdateLocalMemberAsync(_currentMember);
             }, _currentMember.PartyId);
         }
 

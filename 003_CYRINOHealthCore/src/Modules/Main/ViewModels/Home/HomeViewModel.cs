@@ -403,8 +403,7 @@ namespace CYRINO.Health.Core.Modules.Main.ViewModels.Home
 
 				// True for every section other than ActiveGoalsViewModel, including a null section
 				// before the first load.
-				var isGoalActive = !(GoalSectionViewModel?.GetType() == typeof(ActiveGoalsViewModel));
-				return isGoalActive;
+				return !(GoalSectionViewModel?.GetType() == typeof(ActiveGoalsViewModel));
 			}
 		}
 
