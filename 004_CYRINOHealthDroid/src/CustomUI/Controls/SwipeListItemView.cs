@@ -205,7 +205,7 @@ namespace CYRINO.Health.Droid.CustomUI.Controls
 			/// </summary>
 			public SimpleViewFragment()
 			{
-				LayoutId = 2130968839;
+				LayoutId = Resource.Layout.simpleview_fragment;
 			}
 
 			public override void OnCreate(Android.OS.Bundle savedInstanceState)

@@ -16,7 +16,7 @@ using CYRINO.Health.Droid.CustomUI.Controls;
 namespace CYRINO.Health.Droid.Views.Programs
 {
     [MvxFragmentX(typeof(RootNavigationViewModel), Resource.Id.contentFrame, true,
-        2131034112, 2131034113, 2131034112, 2131034113, int.MinValue)]
+        Resource.Animation.abc_fade_in, Resource.Animation.abc_fade_out, Resource.Animation.abc_fade_in, Resource.Animation.abc_fade_out, int.MinValue)]
     public class BehaviourGoalSelectionView : BaseBackNavigationFragment<BehaviorGoalSelectionViewModel>
     {
         /// <summary>

@@ -17,7 +17,7 @@ namespace CYRINO.Health.Droid.Views.Programs
     /// Registered under a fixed Java name so the Android-side class name stays the same.
     /// </summary>
     [MvxFragmentX(typeof(RootNavigationViewModel), Resource.Id.contentFrame, true,
-        2131034112, 2131034113, 2131034112, 2131034113, int.MinValue)]
+        Resource.Animation.abc_fade_in, Resource.Animation.abc_fade_out, Resource.Animation.abc_fade_in, Resource.Animation.abc_fade_out, int.MinValue)]
     [Register("lt.program.droid.views.ContactCoachLaurenView")]
     public class ContactCoachLaurenView : BaseBackNavigationFragment<ContactCoachLaurenViewModel>
     {

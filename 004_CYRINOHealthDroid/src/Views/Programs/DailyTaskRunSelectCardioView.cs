@@ -15,7 +15,7 @@ namespace CYRINO.Health.Droid.Views.Programs
     /// Card-selection screen for cardio tasks, registered under a fixed Java name.
     /// </summary>
     [MvxFragmentX(typeof(RootNavigationViewModel), Resource.Id.contentFrame, true,
-       2131034112, 2131034113, 2131034112, 2131034113, int.MinValue)]
+       Resource.Animation.abc_fade_in, Resource.Animation.abc_fade_out, Resource.Animation.abc_fade_in, Resource.Animation.abc_fade_out, int.MinValue)]
     [Android.Runtime.Register("lt.program.droid.views.DailyTaskRunSelectCardioView")]
     public class DailyTaskRunSelectCardioView : BaseBackNavigationFragment<DailyTaskRunSelectCardioViewModel>
     {

@@ -23,11 +23,7 @@ namespace CYRINO.Health.Droid.Views.Programs
         private View _view;
         private MvxRecyclerViewX _recycler;
 
-        /// <summary>
-        /// Raw resource identifier: it must match the generated value for the intended layout, and
-        /// it shifts whenever resources are regenerated.
-        /// </summary>
-        protected override int FragmentLayoutId { get; } = 2130968792;
+        protected override int FragmentLayoutId { get; } = Resource.Layout.programrecapnotabs_fragment;
         protected override int? ScrollingViewGroupId { get; set; } = Resource.Id.sessionsRecycler;
 
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)

@@ -20,11 +20,7 @@ namespace CYRINO.Health.Droid.Views.Programs
     {
         protected override int FragmentLayoutId => Resource.Layout.View_Program_Recap;
 
-        /// <summary>
-        /// Raw resource identifier for the scrolling group; it has to equal the generated id of a
-        /// view in the recap layout.
-        /// </summary>
-        protected override int? ScrollingViewGroupId => 2131362151;
+        protected override int? ScrollingViewGroupId => Resource.Id.toolbars_container;
 
         /// <summary>
         /// Storage permissions are asked for with the same request code 11 as the tab-less recap.

@@ -19,7 +19,7 @@ using System;
 namespace CYRINO.Health.Droid.Views.QASettings
 {
     [MvxFragmentX(typeof(RootNavigationViewModel), Resource.Id.contentFrame, true,
-       2131034112, 2131034113, 2131034112, 2131034113, int.MinValue)]
+       Resource.Animation.abc_fade_in, Resource.Animation.abc_fade_out, Resource.Animation.abc_fade_in, Resource.Animation.abc_fade_out, int.MinValue)]
     [MvxViewFor(typeof(QASettingsTouchIDViewModel))]
     public class QASettingsFingerprintView : BaseBackNavigationFragment<QASettingsTouchIDViewModel>
     {

@@ -16,7 +16,7 @@ using MvvmCross.Droid.Support.V4;
 namespace CYRINO.Health.Droid.Views.QASettings
 {
     [MvxFragmentX(typeof(RootNavigationViewModel), Resource.Id.contentFrame, true,
-    2131034112, 2131034113, 2131034112, 2131034113, int.MinValue)]
+    Resource.Animation.abc_fade_in, Resource.Animation.abc_fade_out, Resource.Animation.abc_fade_in, Resource.Animation.abc_fade_out, int.MinValue)]
     [Register("lt.qasettings.fitness.droid.views.QASettingsView")]
     public class QASettingsMainPageView : BaseBackNavigationFragment<QASettingsMainPageViewModel>
     {

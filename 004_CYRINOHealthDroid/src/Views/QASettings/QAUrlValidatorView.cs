@@ -11,13 +11,10 @@ namespace CYRINO.Health.Droid.Views.QASettings
     /// QA URL check screen; its behaviour lives in the bound view model.
     /// </summary>
     [MvxFragmentX(typeof(RootNavigationViewModel), Resource.Id.contentFrame, true,
-    2131034112, 2131034113, 2131034112, 2131034113, int.MinValue)]
+    Resource.Animation.abc_fade_in, Resource.Animation.abc_fade_out, Resource.Animation.abc_fade_in, Resource.Animation.abc_fade_out, int.MinValue)]
     public class QAUrlValidatorView : BaseBackNavigationFragment<QAUrlValidatorViewModel>
     {
-        /// <summary>
-        /// Layout given as a raw resource id instead of a Resource.Layout constant.
-        /// </summary>
-        protected override int FragmentLayoutId => 2130968821;
+        protected override int FragmentLayoutId => Resource.Layout.qaurlvalidator_fragment;
 
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
         {

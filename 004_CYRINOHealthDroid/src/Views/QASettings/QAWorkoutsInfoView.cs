@@ -21,7 +21,7 @@ namespace CYRINO.Health.Droid.Views.QASettings
     /// view model and the view_qa_workout_info layout.
     /// </summary>
     [MvxFragmentX(typeof(RootNavigationViewModel), Resource.Id.contentFrame, true,
-    2131034112, 2131034113, 2131034112, 2131034113, int.MinValue)]
+    Resource.Animation.abc_fade_in, Resource.Animation.abc_fade_out, Resource.Animation.abc_fade_in, Resource.Animation.abc_fade_out, int.MinValue)]
 
     public class QAWorkoutsInfoView : BaseBackNavigationFragment<QAWorkoutsInfoViewModel>
     {

@@ -33,7 +33,7 @@ namespace CYRINO.Health.Droid.Views.Training.Workouts.Views
     /// remote playback route, and keeps the playback position in the view model across pause and
     /// resume.
     /// </summary>
-    [MvxFragmentX(typeof(RootNavigationViewModel), Resource.Id.content_frame, true, 2131034112, 2131034113, 2131034112, 2131034113)]
+    [MvxFragmentX(typeof(RootNavigationViewModel), Resource.Id.content_frame, true, Resource.Animation.abc_fade_in, Resource.Animation.abc_fade_out, Resource.Animation.abc_fade_in, Resource.Animation.abc_fade_out)]
     [Register("lt.workout.droid.views.ExerciseDetailView")]
     [MvxViewFor((typeof(ExerciseDetailViewModel)))]
     public class ExerciseDetailView : BaseBackNavigationFragment<ExerciseDetailViewModel>, MediaPlayer.IOnCompletionListener, MediaPlayer.IOnErrorListener, MediaPlayer.IOnPreparedListener

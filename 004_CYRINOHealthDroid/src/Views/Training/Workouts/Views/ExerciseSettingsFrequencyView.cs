@@ -12,7 +12,7 @@ namespace CYRINO.Health.Droid.Views.Training.Workouts.Views
     /// Settings page for the exercise frequency; its content comes only from the layout and its
     /// bindings.
     /// </summary>
-    [MvxFragmentX(typeof(RootNavigationViewModel), Resource.Id.content_frame, true, 2131034112, 2131034113, 2131034112, 2131034113)]
+    [MvxFragmentX(typeof(RootNavigationViewModel), Resource.Id.content_frame, true, Resource.Animation.abc_fade_in, Resource.Animation.abc_fade_out, Resource.Animation.abc_fade_in, Resource.Animation.abc_fade_out)]
     [Register("lt.workout.droid.views.ExerciseSettingsFrequencyView")]
     public class ExerciseSettingsFrequencyView : BaseBackNavigationFragment<ExerciseSettingsFrequencyViewModel>
     {

@@ -12,7 +12,7 @@ namespace CYRINO.Health.Droid.Views.Training.Workouts.Views
     /// Settings page for the exercise types; like the frequency page it has no code of its own
     /// beyond the layout.
     /// </summary>
-    [MvxFragmentX(typeof(RootNavigationViewModel), Resource.Id.content_frame, true, 2131034112, 2131034113, 2131034112, 2131034113)]
+    [MvxFragmentX(typeof(RootNavigationViewModel), Resource.Id.content_frame, true, Resource.Animation.abc_fade_in, Resource.Animation.abc_fade_out, Resource.Animation.abc_fade_in, Resource.Animation.abc_fade_out)]
     [Register("lt.workout.droid.views.ExerciseSettingsTypesView")]
     [MvxViewFor((typeof(ExerciseSettingsTypesViewModel)))]
     public class ExerciseSettingsTypesView : BaseBackNavigationFragment<ExerciseSettingsTypesViewModel>

@@ -15,7 +15,7 @@ namespace CYRINO.Health.Droid.Views.Training.Workouts.Views
     /// Settings menu with two cells that open the frequency page and the types page after the touch
     /// animation has played.
     /// </summary>
-    [MvxFragmentX(typeof(RootNavigationViewModel), Resource.Id.content_frame, true, 2131034112, 2131034113, 2131034112, 2131034113)]
+    [MvxFragmentX(typeof(RootNavigationViewModel), Resource.Id.content_frame, true, Resource.Animation.abc_fade_in, Resource.Animation.abc_fade_out, Resource.Animation.abc_fade_in, Resource.Animation.abc_fade_out)]
     [Register("lt.workout.droid.views.ExerciseSettingsView")]
     public class ExerciseSettingsView : BaseBackNavigationFragment<ExerciseSettingsViewModel>
     {

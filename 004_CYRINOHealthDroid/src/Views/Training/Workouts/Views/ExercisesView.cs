@@ -19,7 +19,7 @@ namespace CYRINO.Health.Droid.Views.Training.Workouts.Views
     /// Exercise list with a filter button in the menu; the recycler view is the scrolling content
     /// of the page.
     /// </summary>
-    [MvxFragmentX(typeof(RootNavigationViewModel), Resource.Id.content_frame, true, 2131034112, 2131034113, 2131034112, 2131034113)]
+    [MvxFragmentX(typeof(RootNavigationViewModel), Resource.Id.content_frame, true, Resource.Animation.abc_fade_in, Resource.Animation.abc_fade_out, Resource.Animation.abc_fade_in, Resource.Animation.abc_fade_out)]
     [Register("lt.workout.droid.views.ExercisesView")]
     [MvxViewFor((typeof(ExercisesViewModel)))]
     public class ExercisesView : BaseBackNavigationFragment<ExercisesViewModel>
@@ -63,7 +63,7 @@ namespace CYRINO.Health.Droid.Views.Training.Workouts.Views
                 for (int i = 0; i < layoutManager.ChildCount; i++)
                 {
                     var view = layoutManager.GetChildAt(i);
-                    view?.FindViewById<ImageView>(2131362202).Dispose();
+                    view?.FindViewById<ImageView>(Resource.Id.IVThumb).Dispose();
                 }
             }
             catch (Exception)
