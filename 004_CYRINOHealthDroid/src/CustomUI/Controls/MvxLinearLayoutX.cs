@@ -31,7 +31,7 @@ namespace CYRINO.Health.Droid.CustomUI.Controls
                 return;
             }
 
-            string backroundStyle = Context.ObtainStyledAttributes(attrs, Resource.Styleable.LayoutX).GetString(0);
+            string backroundStyle = Context.ObtainStyledAttributes(attrs, Resource.Styleable.LayoutX).GetString(Resource.Styleable.LayoutX_xCornerRadii);
             _roundedCorners = LayoutHelper.GetCornerRadii(backroundStyle, 2);
             ApplyStyle(Context.ObtainStyledAttributes(attrs, Resource.Styleable.XStyled));
         }

@@ -59,7 +59,7 @@ namespace CYRINO.Health.Droid.CustomUI.Controls
 
 			try
 			{
-				string backgroundStyle = typedArr.GetString(0);
+				string backgroundStyle = typedArr.GetString(Resource.Styleable.LayoutX_xCornerRadii);
 				XStyle xStyle;
 				if (XStyleHelper.TryObtainXStyleFromXmlAttr(Context, attrs, out xStyle))
 				{

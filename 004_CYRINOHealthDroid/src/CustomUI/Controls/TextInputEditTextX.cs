@@ -45,8 +45,8 @@ namespace CYRINO.Health.Droid.CustomUI.Controls
                 _textColor = primaryTextColor.GetColor(0, CurrentTextColor);
                 // Styleable index 0 decides whether Back clears the text; index 2 decides whether
                 // losing focus hides the keyboard, and it defaults to true.
-                _shouldClear = a.GetBoolean(0, false);
-                HideKeyboardOnTouchOutside = a.GetBoolean(2, true);
+                _shouldClear = a.GetBoolean(Resource.Styleable.EditTextX_shouldClear, false);
+                HideKeyboardOnTouchOutside = a.GetBoolean(Resource.Styleable.EditTextX_hideKeyboardOnTouchOutside, true);
 
                 if (XStyleHelper.TryObtainXStyleFromXmlAttr(Context, attrs, out XStyle style))
                     ApplyStyle(style);

@@ -56,8 +56,8 @@ namespace CYRINO.Health.Droid.CustomUI.Controls.TextView
             try
             {
                 // Indexes 0 and 1 set whole-text underline and strike-through.
-                Underlined = textViewAttr.GetBoolean(0, false);
-                Crossed = textViewAttr.GetBoolean(1, false);
+                Underlined = textViewAttr.GetBoolean(Resource.Styleable.TextViewX_underlined, false);
+                Crossed = textViewAttr.GetBoolean(Resource.Styleable.TextViewX_crossed, false);
 
                 SetupLinkStyleFromXmlAttr();
 
@@ -65,7 +65,7 @@ namespace CYRINO.Health.Droid.CustomUI.Controls.TextView
                 {
                     // The corner string is parsed with 2 passed to the helper; ripple defaults to
                     // off for XML but to on when Style is set from code.
-                    float[] corners = LayoutHelper.GetCornerRadii(layoutAttr.GetString(0), 2);
+                    float[] corners = LayoutHelper.GetCornerRadii(layoutAttr.GetString(Resource.Styleable.LayoutX_xCornerRadii), 2);
                     var isNeedRipple = layoutAttr.GetBoolean(1, false);
                     ApplyStyle(style, corners, isNeedRipple);
                 }
