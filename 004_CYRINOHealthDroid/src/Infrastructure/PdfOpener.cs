@@ -93,7 +93,7 @@ namespace CYRINO.Health.Droid.Infrastructure
             return selfPermissionChecker.CheckAndRequestSelfPermission(new System.Collections.Generic.List<string>
             {
                 Android.Manifest.Permission.WriteExternalStorage
-            }, 11);
+            }, (int)PermissionType.WriteToExternalStorage);
         }
     }
 }

@@ -54,7 +54,7 @@ namespace CYRINO.Health.Droid.Views.Programs
             permissions.Add(Android.Manifest.Permission.ReadExternalStorage);
             permissions.Add(Android.Manifest.Permission.WriteExternalStorage);
 
-            permissionChecker.CheckAndRequestSelfPermission(permissions, 11);
+            permissionChecker.CheckAndRequestSelfPermission(permissions, (int)PermissionType.WriteToExternalStorage);
         }
 
     }

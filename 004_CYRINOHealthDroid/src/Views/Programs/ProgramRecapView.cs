@@ -34,7 +34,7 @@ namespace CYRINO.Health.Droid.Views.Programs
             permissions.Add(Android.Manifest.Permission.ReadExternalStorage);
             permissions.Add(Android.Manifest.Permission.WriteExternalStorage);
 
-            permissionChecker.CheckAndRequestSelfPermission(permissions, 11);
+            permissionChecker.CheckAndRequestSelfPermission(permissions, (int)PermissionType.WriteToExternalStorage);
         }
 
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
