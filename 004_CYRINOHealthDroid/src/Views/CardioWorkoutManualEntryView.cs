@@ -41,7 +41,7 @@ namespace CYRINO.Health.Droid.Views
         {
             base.OnViewCreated(view, savedInstanceState);
 
-            ((Android.Support.V7.App.AppCompatActivity)MvxActivity).SupportActionBar.SetHomeAsUpIndicator(Resource.Drawable.navigation_back_arrow_icon);
+            MvxActivity.SupportActionBar.SetHomeAsUpIndicator(Resource.Drawable.navigation_back_arrow_icon);
 
             var recyclerView = view.FindViewById<MvxRecyclerView>(Resource.Id.task_run_entry_recyclerview);
             // Fixed size lets RecyclerView skip relayout of the list when item content changes.

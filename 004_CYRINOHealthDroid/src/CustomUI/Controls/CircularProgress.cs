@@ -245,7 +245,7 @@ namespace CYRINO.Health.Droid.CustomUI.Controls
             get { return _progress; }
             // Only values above Max wrap. With Max 100, 130 shows as 30 and sweeps 30/100*360 =
             // 108°, while 100 stays a full circle.
-            set { _progress = value; if (_progress > Max) { _progress %= Max; } SetCircleAngle((float)_progress / (float)Max * 360); }
+            set { _progress = value; if (_progress > Max) { _progress %= Max; } SetCircleAngle((float)_progress / Max * 360); }
         }
 
         /// <summary>
@@ -410,7 +410,7 @@ namespace CYRINO.Health.Droid.CustomUI.Controls
             var progressAnimator = ObjectAnimator.OfFloat(this, "circleAngle", 0, (((float)_progress / Max) * 360));
             // The duration grows with the square root of the fraction. 25 of 100 gives 250 +
             // 0.5*250 = 375 ms, a full ring 500 ms and zero 250 ms.
-            progressAnimator.SetDuration((long)(250 + (int)(Math.Sqrt((float)_progress/Max)*250)));
+            progressAnimator.SetDuration(250 + (int)(Math.Sqrt((float)_progress/Max)*250));
             progressAnimator.SetInterpolator(Interpolator);
 
             return progressAnimator;
@@ -490,12 +490,12 @@ namespace CYRINO.Health.Droid.CustomUI.Controls
             RectF scaledRectF = GetScaledRectF(_scaleFactor);
 
             // The unfinished color is redrawn with the animated alpha, keeping its RGB values.
-            _paint.Color = Color.Argb(_unfinishedStrokeColorAlpha, (int)UnfinishedStrokeColor.R, (int)UnfinishedStrokeColor.G, (int)UnfinishedStrokeColor.B);
+            _paint.Color = Color.Argb(_unfinishedStrokeColorAlpha, UnfinishedStrokeColor.R, UnfinishedStrokeColor.G, UnfinishedStrokeColor.B);
 
             // A full 360° background ring is drawn first, and the finished arc is painted over it
             // from the same start angle.
             canvas.DrawArc(scaledRectF, startAngle, 360, false, _paint);
-            _paint.Color = Color.Argb(_finishedStrokeColorAlpha, (int)FinishedStrokeColor.R, (int)FinishedStrokeColor.G, (int)FinishedStrokeColor.B);
+            _paint.Color = Color.Argb(_finishedStrokeColorAlpha, FinishedStrokeColor.R, FinishedStrokeColor.G, FinishedStrokeColor.B);
 
             canvas.DrawArc(scaledRectF, startAngle, sweepAngle, false, _paint);
 
@@ -504,7 +504,7 @@ namespace CYRINO.Health.Droid.CustomUI.Controls
             {
                 // The same TextPaint serves the number, the suffix and the caption, so size, color
                 // and typeface are set again before each one.
-                TextPaint.Color = Color.Argb(_textColorAlpha, (int)TextColor.R, (int)TextColor.G, (int)TextColor.B);
+                TextPaint.Color = Color.Argb(_textColorAlpha, TextColor.R, TextColor.G, TextColor.B);
                 TextPaint.TextSize = TextSize;
                 TextPaint.SetTypeface(TypefaceHelper.GetTypeface(FontType.Secondary));
 
@@ -522,7 +522,7 @@ namespace CYRINO.Health.Droid.CustomUI.Controls
             if (!string.IsNullOrEmpty(BottomText))
             {
                 TextPaint.TextSize = BottomTextSize;
-                TextPaint.Color = Color.Argb(_bottomTextColorAlpha, (int)TextColor.R, (int)TextColor.G, (int)TextColor.B);
+                TextPaint.Color = Color.Argb(_bottomTextColorAlpha, TextColor.R, TextColor.G, TextColor.B);
                 TextPaint.SetTypeface(TypefaceHelper.GetTypeface(FontType.Primary));
 
                 float textHeight = TextPaint.Descent() + TextPaint.Ascent();

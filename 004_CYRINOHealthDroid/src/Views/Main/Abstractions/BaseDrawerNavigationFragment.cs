@@ -36,7 +36,7 @@ namespace CYRINO.Health.Droid.Views.Main.Abstractions
             {
                 // Both casts throw if the host activity is not an IMvxView whose view model is an
                 // IRootNavigationViewModel; the catch logs that and leaves the badge unchanged.
-                var vm = ((IRootNavigationViewModel) ((IMvxView) NavigationActivity).ViewModel);
+                var vm = ((IRootNavigationViewModel) NavigationActivity.ViewModel);
                 SetMenuIconWithBadge(vm.MessageCount);
             }
             catch (Exception ex)
@@ -47,7 +47,7 @@ namespace CYRINO.Health.Droid.Views.Main.Abstractions
 
         private void UpdateProfileImage()
         {
-            ((IRootNavigationViewModel)((IMvxView)NavigationActivity).ViewModel).UpdateProfilePhotoFromDisk();
+            ((IRootNavigationViewModel)NavigationActivity.ViewModel).UpdateProfilePhotoFromDisk();
        }
 
         protected override void OnDrawerSet(INavigationActivity activity)

@@ -23,7 +23,7 @@ namespace CYRINO.Health.Droid.Views.Main.Adapters
         /// Reaching Settling means a page change is about to happen, so the progress rings are
         /// reset at that point.
         /// </summary>
-        private const int BeforePageChangedEventState = (int) ViewPager.ScrollStateSettling;
+        private const int BeforePageChangedEventState = ViewPager.ScrollStateSettling;
         private BindableViewPager _pager;
         private ViewPagerIndicator _indicator;
         /// <summary>

@@ -118,11 +118,11 @@ namespace CYRINO.Health.Droid.Views.Training.Categories
                                             // scale of 1.0, taken from the height.
                                             if ((img.Drawable.IntrinsicWidth * imageView.Height) > (img.Drawable.IntrinsicHeight * imageView.Width))
                                             {
-                                                scale = (float)imageView.Height / (float)img.Drawable.IntrinsicHeight;
+                                                scale = (float)imageView.Height / img.Drawable.IntrinsicHeight;
                                             }
                                             else
                                             {
-                                                scale = (float)imageView.Width / (float)img.Drawable.IntrinsicWidth;
+                                                scale = (float)imageView.Width / img.Drawable.IntrinsicWidth;
                                             }
 
                                             matrix.SetScale(scale, scale);

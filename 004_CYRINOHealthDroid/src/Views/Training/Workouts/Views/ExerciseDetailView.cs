@@ -230,7 +230,7 @@ namespace CYRINO.Health.Droid.Views.Training.Workouts.Views
             this.videoPlayer = null;
 
             this.mMediaRouter.SelectRoute(this.mMediaRouter.DefaultRoute);
-            this.mMediaRouter.RemoveCallback((MediaRouter.Callback)this.mMediaRouterCallback);
+            this.mMediaRouter.RemoveCallback(this.mMediaRouterCallback);
             this.mMediaRouter.Dispose();
             this.mMediaRouter = null;
 

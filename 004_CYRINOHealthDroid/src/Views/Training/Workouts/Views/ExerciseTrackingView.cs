@@ -81,7 +81,7 @@ namespace CYRINO.Health.Droid.Views.Training.Workouts.Views
         void SetUpBottomButtons()
         {
             RelativeLayout btnEndWorkout = (RelativeLayout)_rootView.FindViewById(Resource.Id.workouts_exercise_tracking_end);
-            RelativeLayout btnNextExercise = (RelativeLayout)_rootView.FindViewById<RelativeLayout>(Resource.Id.workouts_exercise_tracking_next);
+            RelativeLayout btnNextExercise = _rootView.FindViewById<RelativeLayout>(Resource.Id.workouts_exercise_tracking_next);
 
             btnEndWorkout.Click += BtnEndWorkout_Click;
             btnNextExercise.Click += BtnNextExercise_Click;

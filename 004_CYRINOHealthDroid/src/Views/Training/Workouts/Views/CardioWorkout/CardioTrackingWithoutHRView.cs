@@ -78,7 +78,7 @@ namespace CYRINO.Health.Droid.Views.Training.Workouts.Views.CardioWorkout
             _mapView.OnCreate(null);
             _mapView.OnResume();
             _mapView.GetMapAsync(this);
-            (MvxActivity as AppCompatActivity).SupportActionBar.SetDisplayHomeAsUpEnabled(false);
+            MvxActivity.SupportActionBar.SetDisplayHomeAsUpEnabled(false);
 
             // Watches GPS being switched on or off while the screen is open.
             Context.RegisterReceiver(_gpsStatusReceiver, new IntentFilter("android.location.PROVIDERS_CHANGED"));

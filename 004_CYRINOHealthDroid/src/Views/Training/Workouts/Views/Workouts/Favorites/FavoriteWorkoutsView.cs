@@ -143,7 +143,7 @@ namespace CYRINO.Health.Droid.Views.Training.Workouts.Views.Workouts.Favorites
         {
             var view = base.OnCreateView(inflater, container, savedInstanceState);
 
-            ((AppCompatActivity) MvxActivity).SupportActionBar.Title = Core.Resources.AppRes.Strings.FavoriteWorkouts;
+            MvxActivity.SupportActionBar.Title = Core.Resources.AppRes.Strings.FavoriteWorkouts;
 
             Init(view);
             Bind();
@@ -324,7 +324,7 @@ namespace CYRINO.Health.Droid.Views.Training.Workouts.Views.Workouts.Favorites
         
         private void UpdateTitle()
         {
-            ((AppCompatActivity) MvxActivity).SupportActionBar.Title = IsInEditMode
+            MvxActivity.SupportActionBar.Title = IsInEditMode
                 ? ViewModel.MarkedToDeleteTitle
                 : "Favorite Workouts";
         }

@@ -70,7 +70,7 @@ namespace CYRINO.Health.Droid.Views.Training.Workouts.Views.Workouts.History
                 // so the first display never animates from blank.
                 if (string.IsNullOrWhiteSpace(TitleAnimated) || TitleAnimated == value)
                 {
-                    ((AppCompatActivity)MvxActivity).SupportActionBar.Title = value;
+                    MvxActivity.SupportActionBar.Title = value;
                     return;
                 }
 
@@ -192,7 +192,7 @@ namespace CYRINO.Health.Droid.Views.Training.Workouts.Views.Workouts.History
                 return;
             }
 
-            ((AppCompatActivity)MvxActivity).SupportActionBar.Title = ViewModel.CheckedItemsNumber.ToString();
+            MvxActivity.SupportActionBar.Title = ViewModel.CheckedItemsNumber.ToString();
         }
 
         void UpdateMenu()
@@ -219,7 +219,7 @@ namespace CYRINO.Health.Droid.Views.Training.Workouts.Views.Workouts.History
                 if (oldTitle != _toolbarTitleTextView.Text)
                     return;
 
-                ((AppCompatActivity)MvxActivity).SupportActionBar.Title = title;
+                MvxActivity.SupportActionBar.Title = title;
                 _toolbarTitleTextView.StartAnimation(fadeInAnimation);
             };
 

@@ -29,7 +29,7 @@ namespace CYRINO.Health.Droid.Views.Training.Workouts.Views.Workouts.Strength.Eq
                 // A true value hides the equipment list at once; false fades it back in.
                 if (value)
                 {
-                    ((View)lvWorkoutEquipment).Alpha = 0;
+                    lvWorkoutEquipment.Alpha = 0;
                     return;
                 }
 

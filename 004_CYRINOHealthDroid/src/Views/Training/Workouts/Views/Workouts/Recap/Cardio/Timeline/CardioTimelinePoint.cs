@@ -35,7 +35,7 @@ namespace CYRINO.Health.Droid.Views.Training.Workouts.Views.Workouts.Recap.Cardi
 			// This guards the division below: a total of zero or less is treated as one second.
 			totalSeconds = System.Math.Max(totalSeconds, 1);
 
-			float distanceForOneSecond = (float)timeLineView.Width / (float)totalSeconds;
+			float distanceForOneSecond = (float)timeLineView.Width / totalSeconds;
 			// maxBPM equals the height in dp, so distanceForOneBPM comes out as the density. At
 			// density 3, 120 bpm is drawn 360 px above the bottom.
 			float maxBPM = timeLineView.Height / Resources.System.DisplayMetrics.Density;
