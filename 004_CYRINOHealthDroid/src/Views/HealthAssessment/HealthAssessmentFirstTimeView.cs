@@ -15,9 +15,7 @@ namespace CYRINO.Health.Droid.Views.HealthAssessment
     {
         public override Android.Views.View OnCreateView(Android.Views.LayoutInflater inflater, Android.Views.ViewGroup container, Android.OS.Bundle savedInstanceState)
         {
-            var resultView = base.OnCreateView(inflater, container, savedInstanceState);
-
-            return resultView;
+            return base.OnCreateView(inflater, container, savedInstanceState);
         }
 
         protected override int FragmentLayoutId { get; } = Resource.Layout.HealthAssessmentFirstTimeView;

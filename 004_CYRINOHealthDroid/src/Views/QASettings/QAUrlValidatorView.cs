@@ -18,9 +18,7 @@ namespace CYRINO.Health.Droid.Views.QASettings
 
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
         {
-            var view = base.OnCreateView(inflater, container, savedInstanceState);
-
-            return view;
+            return base.OnCreateView(inflater, container, savedInstanceState);
         }
     }
 }

@@ -32,9 +32,7 @@ namespace CYRINO.Health.Droid.Views.QASettings
         /// </summary>
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
         {
-            var view = base.OnCreateView(inflater, container, savedInstanceState);
-
-            return view;
+            return base.OnCreateView(inflater, container, savedInstanceState);
         }
     }
 }

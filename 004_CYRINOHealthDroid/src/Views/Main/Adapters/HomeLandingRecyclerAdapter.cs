@@ -172,8 +172,7 @@ namespace CYRINO.Health.Droid.Views.Main.Adapters
         {
             try
             {
-                var res = _pager.Adapter.ItemViews[position].FindViewById<CircularProgress>(Resource.Id.cp_carousel_item_progress);
-                return res;
+                return _pager.Adapter.ItemViews[position].FindViewById<CircularProgress>(Resource.Id.cp_carousel_item_progress);
             }
             catch (System.Exception e)
             {

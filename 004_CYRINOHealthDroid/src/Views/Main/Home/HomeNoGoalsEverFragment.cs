@@ -23,8 +23,7 @@ namespace CYRINO.Health.Droid.Views.Main.Home
         {
             base.OnCreateView(inflater, container, savedInstanceState);
 
-            var view = this.BindingInflate(Resource.Layout.fragment_homenocurrentactivegoals, null);
-            return view;
+            return this.BindingInflate(Resource.Layout.fragment_homenocurrentactivegoals, null);
         }
     }
 }

@@ -153,9 +153,7 @@ namespace CYRINO.Health.Droid.Views.Training.Workouts.Views.Workouts.Favorites
 
         private TextView GetToolbarTitleTextView()
         {
-            var result = Toolbar.GetViews<TextView>().FirstOrDefault();
-
-            return result;
+            return Toolbar.GetViews<TextView>().FirstOrDefault();
         }
 
         public override void OnCreateOptionsMenu(IMenu menu, MenuInflater inflater)

@@ -306,8 +306,7 @@ namespace CYRINO.Health.Droid.Views.Training.Workouts.Views.Workouts.Recap
         {
             var northLat = ViewModel.Route.Min(c => c.Latitude);
             var westLat = ViewModel.Route.Min(c => c.Longitude);
-            LatLng nw = new LatLng(northLat, westLat);
-            return nw;
+            return new LatLng(northLat, westLat);
         }
 
         /// <summary>
@@ -318,8 +317,7 @@ namespace CYRINO.Health.Droid.Views.Training.Workouts.Views.Workouts.Recap
         {
             var northLat = ViewModel.Route.Max(c => c.Latitude);
             var westLat = ViewModel.Route.Max(c => c.Longitude);
-            LatLng nw = new LatLng(northLat, westLat);
-            return nw;
+            return new LatLng(northLat, westLat);
         }
 
         void ShowActivityResults()
