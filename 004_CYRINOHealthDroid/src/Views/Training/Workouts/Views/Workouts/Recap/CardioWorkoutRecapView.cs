@@ -395,22 +395,22 @@ namespace CYRINO.Health.Droid.Views.Training.Workouts.Views.Workouts.Recap
 
         /// <summary>
         /// This uses the smallest latitude and longitude of the route as one corner of the camera
-        /// bounds. GetSouthEast uses the largest values.
+        /// bounds. GetNorthEast uses the largest values.
         /// </summary>
-        private LatLng GetNorthWest()
+        private LatLng GetSouthWest()
         {
-            var maxLat = ViewModel.Route.Min(c => c.Latitude);
+            var minLat = ViewModel.Route.Min(c => c.Latitude);
             var minLong = ViewModel.Route.Min(c => c.Longitude);
 
-            return new LatLng(maxLat, minLong);
+            return new LatLng(minLat, minLong);
         }
 
-        private LatLng GetSouthEast()
+        private LatLng GetNorthEast()
         {
-            var minLat = ViewModel.Route.Max(c => c.Latitude);
+            var maxLat = ViewModel.Route.Max(c => c.Latitude);
             var maxLong = ViewModel.Route.Max(c => c.Longitude);
 
-            return new LatLng(minLat, maxLong);
+            return new LatLng(maxLat, maxLong);
         }
 
         /// <summary>
@@ -566,7 +566,7 @@ namespace CYRINO.Health.Droid.Views.Training.Workouts.Views.Workouts.Recap
         {
             try
             {
-                _map.MoveCamera(CameraUpdateFactory.NewLatLngBounds(new LatLngBounds(GetNorthWest(), GetSouthEast()), 100));
+                _map.MoveCamera(CameraUpdateFactory.NewLatLngBounds(new LatLngBounds(GetSouthWest(), GetNorthEast()), 100));
             }
             catch(Exception ex)
             {

@@ -298,26 +298,25 @@ namespace CYRINO.Health.Droid.Views.Training.Workouts.Views.Workouts.Recap
         }
 
         /// <summary>
-        /// Returns the smallest latitude and longitude, which are the south-west corner, despite
-        /// the method name. LatLngBounds expects south-west first, so this pairs correctly with
-        /// GetSouthEast.
+        /// Returns the smallest latitude and longitude, the south-west corner. LatLngBounds expects
+        /// south-west first, so this pairs with GetNorthEast.
         /// </summary>
-        LatLng GetNorthWest()
+        LatLng GetSouthWest()
         {
-            var northLat = ViewModel.Route.Min(c => c.Latitude);
-            var westLat = ViewModel.Route.Min(c => c.Longitude);
-            return new LatLng(northLat, westLat);
+            var southLat = ViewModel.Route.Min(c => c.Latitude);
+            var westLong = ViewModel.Route.Min(c => c.Longitude);
+            return new LatLng(southLat, westLong);
         }
 
         /// <summary>
         /// Returns the largest latitude and longitude, the north-east corner. It is the second
         /// argument to LatLngBounds.
         /// </summary>
-        LatLng GetSouthEast()
+        LatLng GetNorthEast()
         {
             var northLat = ViewModel.Route.Max(c => c.Latitude);
-            var westLat = ViewModel.Route.Max(c => c.Longitude);
-            return new LatLng(northLat, westLat);
+            var eastLong = ViewModel.Route.Max(c => c.Longitude);
+            return new LatLng(northLat, eastLong);
         }
 
         void ShowActivityResults()
@@ -385,7 +384,7 @@ namespace CYRINO.Health.Droid.Views.Training.Workouts.Views.Workouts.Recap
         {
             try
             {
-                _map.MoveCamera(CameraUpdateFactory.NewLatLngBounds(new LatLngBounds(GetNorthWest(), GetSouthEast()), 100));
+                _map.MoveCamera(CameraUpdateFactory.NewLatLngBounds(new LatLngBounds(GetSouthWest(), GetNorthEast()), 100));
             }
             catch (Exception ex)
             {
