@@ -1,4 +1,4 @@
-// Jobs 4 to 7 run from the start: login help and create account, signing out, Home's goal states, the messages.
+// Run from the start: login help and create account, signing out, Home's goal states, the messages.
 using System;
 using System.Linq;
 using Xunit;

@@ -1,4 +1,4 @@
-// Jobs 8 to 10 run from the start: profile with its photo, articles, web pages and settings; creating goals
+// Run from the start: profile with its photo, articles, web pages and settings; creating goals
 // (suggested, own, restarted from history); tracking a goal on its calendar.
 using System;
 using System.IO;

@@ -1,4 +1,4 @@
-// Jobs 11 to 13 run from the start as alex: the programs list, details and starting a program; the
+// Run from the start as alex: the programs list, details and starting a program; the
 // program overview with its tabs; week details and its daily tasks. The tests share one backend, so
 // each works whether Run Ready is still purchased or already started.
 using System.Linq;

@@ -1,4 +1,4 @@
-// Jobs 14 to 17 run from the start as jamie (Healthy Habits and Run Ready started): behaviour goals, measurement
+// Run from the start as jamie (Healthy Habits and Run Ready started): behaviour goals, measurement
 // history, program completion and recap, contacting the coach.
 using System.Linq;
 using Xunit;

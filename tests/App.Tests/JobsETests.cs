@@ -1,4 +1,4 @@
-// Jobs 18 and 19 run from the start: training home, browsing strength workouts with filters and
+// Run from the start: training home, browsing strength workouts with filters and
 // favourites; a strength workout's details, tracking its sets, rating and the recap.
 using System.Linq;
 using Xunit;

@@ -1,6 +1,6 @@
-// Jobs 20 to 22 run from the start: cardio workouts (outdoors without a monitor, its route from the positions the
+// Run from the start: cardio workouts (outdoors without a monitor, its route from the positions the
 // host's GPS is given; by manual entry; with the heart-rate strap the host drives, through the zones, and the
-// notification of job 29 when the strap drops while the workout runs in the background), the workout history,
+// disconnect notification when the strap drops while the workout runs in the background), the workout history,
 // and exercises with their settings.
 using System;
 using System.Linq;

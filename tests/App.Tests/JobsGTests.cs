@@ -1,4 +1,4 @@
-// Jobs 23 to 25 run from the start: heart-rate zone profiles (by age, and of the member's own zones), heart-rate
+// Run from the start: heart-rate zone profiles (by age, and of the member's own zones), heart-rate
 // devices, videos.
 using System;
 using System.Linq;

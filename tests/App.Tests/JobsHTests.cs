@@ -1,4 +1,4 @@
-// Jobs 26 to 28 run from the start: the health assessment with each answer kind, two coaching bookings of
+// Run from the start: the health assessment with each answer kind, two coaching bookings of
 // which the second asks for a slot the first took, and a QA switch with its effect. The seed member robin
 // is theirs, so what they post leaves alex as other tests find him.
 using System;

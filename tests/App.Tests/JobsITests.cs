@@ -1,4 +1,4 @@
-// Job 29 run from the start: the rating request that each app launch to home may show, reached the QA way
+// Run from the start: the rating request that each app launch to home may show, reached the QA way
 // (Dev configuration: the mock rating service with a newer build and no minimum launches), then postponed.
 // The notification of a monitor that drops while a started workout runs in the background is seen in JobsFTests'
 // heart-rate workout, on the path that workout takes.

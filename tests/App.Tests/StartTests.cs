@@ -1,4 +1,4 @@
-// Jobs 1 to 3 run from the start: the first start, legal consent, logging in, and the next start.
+// Run from the start: the first start, legal consent, logging in, and the next start.
 using Xunit;
 
 namespace App.Tests

@@ -19,7 +19,7 @@ using Xunit;
 
 namespace Core.Login.Tests
 {
-    /// <summary>Job 1: CybeTixAppStart shows the start screen, login or home, from what the database holds.</summary>
+    /// <summary>CybeTixAppStart shows the start screen, login or home, from what the database holds.</summary>
     public class AppStartTests : IDisposable
     {
         private readonly DbWorker _db = TestDb.Create();

@@ -18,7 +18,7 @@ using Xunit;
 
 namespace Core.Login.Tests
 {
-    /// <summary>Jobs 9 and 10: creating, ending and tracking a goal, and the goal calendar's days.</summary>
+    /// <summary>Creating, ending and tracking a goal, and the goal calendar's days.</summary>
     public class GoalTests : IDisposable
     {
         private static readonly DBGoalSet Fitness = new DBGoalSet { Id = Guid.NewGuid(), Category = "Fitness" };

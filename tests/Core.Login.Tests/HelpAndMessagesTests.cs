@@ -24,7 +24,7 @@ using Xunit;
 
 namespace Core.Login.Tests
 {
-    /// <summary>Jobs 4 and 7: login help's call and e-mail, the messages' updates and deletion.</summary>
+    /// <summary>Login help's call and e-mail, the messages' updates and deletion.</summary>
     public class HelpAndMessagesTests : IDisposable
     {
         private readonly DBMember _member = new DBMember { PartyId = 42, MembershipId = "7" };

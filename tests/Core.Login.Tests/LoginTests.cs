@@ -16,7 +16,7 @@ using Xunit;
 
 namespace Core.Login.Tests
 {
-    /// <summary>Job 3: the login screen's refusals and messages, and the member it stores.</summary>
+    /// <summary>The login screen's refusals and messages, and the member it stores.</summary>
     public class LoginTests : IDisposable
     {
         private readonly FakeLoginApi _api = new FakeLoginApi();

@@ -1,4 +1,4 @@
-// Job 8 rests on the profile photo kept on disk: one photo per member, its file name in the member state.
+// The profile rests on the photo kept on disk: one photo per member, its file name in the member state.
 using System;
 using System.IO;
 using System.Threading.Tasks;

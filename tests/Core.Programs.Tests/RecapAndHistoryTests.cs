@@ -1,4 +1,4 @@
-// Rules behind jobs 14 to 16 that the start tests do not reach: the read-only measure history, a custom behaviour
+// Rules that the start tests do not reach: the read-only measure history, a custom behaviour
 // goal and the recap without tabs.
 using System;
 using System.Linq;

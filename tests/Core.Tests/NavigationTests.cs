@@ -88,7 +88,7 @@ namespace Core.Tests
         [Fact]
         public async Task ReplaceSwapsInTheNewScreen_OrClosesTheScreensAboveItWhenItIsBelow()
         {
-            // Job 9 rests on Replace. A > B > C: the screen above A is swapped for a new Profile.
+            // Creating a goal rests on Replace. A > B > C: the screen above A is swapped for a new Profile.
             var platform = new Platform();
             var service = new AlbevanNavigationService(platform, platform, platform);
             service.ResetStack(new A());

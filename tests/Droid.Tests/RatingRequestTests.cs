@@ -9,7 +9,7 @@ using QASettings = CYRINO.Health.Core.QASettings;
 namespace Droid.Tests
 {
     /// <summary>
-    /// Job 29: the rating service counts one launch per request, per build, in the shared preferences (through
+    /// The rating service counts one launch per request, per build, in the shared preferences (through
     /// the app's QA subclass, whose build comes from the QA settings).
     /// </summary>
     public class RatingRequestTests : IDisposable

@@ -10,7 +10,7 @@ using Xunit;
 namespace Droid.Training.Tests
 {
     /// <summary>
-    /// Job 29: a heart-rate monitor that drops during a cardio workout posts a local notification
+    /// A heart-rate monitor that drops during a cardio workout posts a local notification
     /// through the app's LocalNotificationService into the Android notification manager.
     /// </summary>
     public class DisconnectNotificationTests
