@@ -6,19 +6,19 @@ using Xunit;
 namespace App.Tests
 {
     [Collection("App")]
-    public class JobsETests
+    public class StrengthTrainingTests
     {
         private static readonly string[] Login = AppFixture.Login("alex");
 
         private readonly AppFixture _app;
 
-        public JobsETests(AppFixture app)
+        public StrengthTrainingTests(AppFixture app)
         {
             _app = app;
         }
 
         [Fact]
-        public void Job18_BrowseStrengthByFocus_FilterByDuration_FavouriteTwo_DeleteOne()
+        public void BrowseStrengthByFocus_FilterByDuration_FavouriteTwo_DeleteOne()
         {
             var s = _app.Run(_app.NewDataFolder(), Login.Concat(new[]
             {
@@ -58,7 +58,7 @@ namespace App.Tests
         }
 
         [Fact]
-        public void Job19_StrengthDetails_TrackASet_RateRecapAndRepeat()
+        public void StrengthDetails_TrackASet_RateRecapAndRepeat()
         {
             var s = _app.Run(_app.NewDataFolder(), Login.Concat(new[]
             {

@@ -6,17 +6,17 @@ using Xunit;
 namespace App.Tests
 {
     [Collection("App")]
-    public class JobsATests
+    public class AccountHomeAndMessagesTests
     {
         private readonly AppFixture _app;
 
-        public JobsATests(AppFixture app)
+        public AccountHomeAndMessagesTests(AppFixture app)
         {
             _app = app;
         }
 
         [Fact]
-        public void Job4_LoginHelpOpensRecoveryPagesAndAsksBeforeCalling_CreateAccountOpensTheSignUpPage()
+        public void LoginHelpOpensRecoveryPagesAndAsksBeforeCalling_CreateAccountOpensTheSignUpPage()
         {
             var screens = _app.Run(_app.NewDataFolder(), "do GetStartedCommand", "do IAgreeCommand", "do LoginHelpCommand",
                 "do ForgotPasswordCommand", "back", "do CallCommand", "tap Button2", "back", "do CreateAccountCommand", "do RegisterB2BCommand");
@@ -31,7 +31,7 @@ namespace App.Tests
         }
 
         [Fact]
-        public void Job5_SignOutFromHomeAsksFirst_SignOutFromSettings_NextStartShowsLogin()
+        public void SignOutFromHomeAsksFirst_SignOutFromSettings_NextStartShowsLogin()
         {
             var folder = _app.NewDataFolder();
             var screens = _app.Run(folder, AppFixture.Login("alex", "tap signOutMenuItem", "tap Button2", "tap signOutMenuItem", "tap Button1",
@@ -47,7 +47,7 @@ namespace App.Tests
         }
 
         [Fact]
-        public void Job6_HomeShowsGoalsProgramsAndLandingItems_NoGoalsEver_ThenActive_ThenEndedGoals()
+        public void HomeShowsGoalsProgramsAndLandingItems_NoGoalsEver_ThenActive_ThenEndedGoals()
         {
             var alex = _app.Run(_app.NewDataFolder(), AppFixture.Login("alex", "in Source[0]", "up", "do ItemClickCommand Source[2]"));
             Assert.Contains("fragment: HomeActiveGoalsFragment  ActiveGoalsViewModel", alex[5]);
@@ -81,7 +81,7 @@ namespace App.Tests
         }
 
         [Fact]
-        public void Job7_MessagesAreListed_ReadingOneLowersTheUnreadCount_EditModeOnlySelects()
+        public void MessagesAreListed_ReadingOneLowersTheUnreadCount_EditModeOnlySelects()
         {
             var folder = _app.NewDataFolder();
             var screens = _app.Run(folder, AppFixture.Login("alex", "do ViewMessagesCommand", "do ClickCommand Messages[3]",

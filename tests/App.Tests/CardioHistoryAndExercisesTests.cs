@@ -10,12 +10,12 @@ using Xunit;
 namespace App.Tests
 {
     [Collection("App")]
-    public class JobsFTests
+    public class CardioHistoryAndExercisesTests
     {
         private static readonly string[] Login = AppFixture.Login("alex");
         private readonly AppFixture _app;
 
-        public JobsFTests(AppFixture app)
+        public CardioHistoryAndExercisesTests(AppFixture app)
         {
             _app = app;
         }

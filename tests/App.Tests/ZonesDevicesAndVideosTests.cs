@@ -7,13 +7,13 @@ using Xunit;
 namespace App.Tests
 {
     [Collection("App")]
-    public class JobsGTests
+    public class ZonesDevicesAndVideosTests
     {
         private static readonly string[] Login = AppFixture.Login("alex");
         private static readonly string[] CardioWorkout = { "do BottomNavigateCommand Training", "do OpenCardioCommand", "do ItemClickCommand Items[1]", "do WorkoutSelectedCommand Workouts[0]" };
         private readonly AppFixture _app;
 
-        public JobsGTests(AppFixture app)
+        public ZonesDevicesAndVideosTests(AppFixture app)
         {
             _app = app;
         }

@@ -6,11 +6,11 @@ using Xunit;
 namespace App.Tests
 {
     [Collection("App")]
-    public class JobsDTests
+    public class StartedProgramsTests
     {
         private readonly AppFixture _app;
 
-        public JobsDTests(AppFixture app)
+        public StartedProgramsTests(AppFixture app)
         {
             _app = app;
         }

@@ -8,12 +8,12 @@ using Xunit;
 namespace App.Tests
 {
     [Collection("App")]
-    public class JobsCTests
+    public class ProgramsAndWeeksTests
     {
         private static readonly string[] Login = AppFixture.Login("alex");
         private readonly AppFixture _app;
 
-        public JobsCTests(AppFixture app)
+        public ProgramsAndWeeksTests(AppFixture app)
         {
             _app = app;
         }
@@ -30,7 +30,7 @@ namespace App.Tests
         }
 
         [Fact]
-        public void Job11_ProgramsListDetailsAndStart_EnrolledIsRefused_ExpiredAsksForEnrollment()
+        public void ProgramsListDetailsAndStart_EnrolledIsRefused_ExpiredAsksForEnrollment()
         {
             var s = RunAsAlex("do OpenProgramsListCommand", "in Sections[0]", "do OpenProgramCommand Programs[{11}]", "up", "tap btnStart", "tap Button1",
                 "in Sections[0]", "do OpenProgramCommand Programs[{14}]", "up", "do EnrollCommand", "do ButtonCommand", "back",
@@ -47,7 +47,7 @@ namespace App.Tests
         }
 
         [Fact]
-        public void Job12_OverviewTabsOfAStartedProgram_AndTheOverviewWithoutTabs()
+        public void OverviewTabsOfAStartedProgram_AndTheOverviewWithoutTabs()
         {
             var s = RunAsAlex("do OpenProgramsListCommand", "in Sections[0]", "do OpenProgramCommand Programs[{12}]", "up", "tap btnStart", "up",
                 "in Tabs[0]", "up", "in Tabs[1]", "do SelectItemCommand Items[0]", "up", "in Tabs[2]", "up", "back",
@@ -66,7 +66,7 @@ namespace App.Tests
         }
 
         [Fact]
-        public void Job13_WeekTasksVideoSurveyMeasurementRun_VotesAndCheers_WeekCongratulation_ReadOnlyWeek()
+        public void WeekTasksVideoSurveyMeasurementRun_VotesAndCheers_WeekCongratulation_ReadOnlyWeek()
         {
             var s = RunAsAlex("do OpenProgramsListCommand", "in Sections[0]", "do OpenProgramCommand Programs[{12}]", "up", "tap btnStart", "up",
                 "in Tabs[0]", "do OpenWeekDetailsCommand Items[1]",

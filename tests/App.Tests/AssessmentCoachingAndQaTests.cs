@@ -10,13 +10,13 @@ using Xunit;
 namespace App.Tests
 {
     [Collection("App")]
-    public class JobsHTests
+    public class AssessmentCoachingAndQaTests
     {
         private static readonly string[] Login = AppFixture.Login("robin");
         private static readonly string[] Up = { "up", "up", "in CurrentModel" };
         private readonly AppFixture _app;
 
-        public JobsHTests(AppFixture app)
+        public AssessmentCoachingAndQaTests(AppFixture app)
         {
             _app = app;
         }

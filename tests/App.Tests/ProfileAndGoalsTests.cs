@@ -7,12 +7,12 @@ using Xunit;
 namespace App.Tests
 {
     [Collection("App")]
-    public class JobsBTests
+    public class ProfileAndGoalsTests
     {
         private static readonly string[] Login = AppFixture.Login("alex");
         private readonly AppFixture _app;
 
-        public JobsBTests(AppFixture app)
+        public ProfileAndGoalsTests(AppFixture app)
         {
             _app = app;
         }

@@ -1,6 +1,6 @@
 // Run from the start: the rating request that each app launch to home may show, reached the QA way
 // (Dev configuration: the mock rating service with a newer build and no minimum launches), then postponed.
-// The notification of a monitor that drops while a started workout runs in the background is seen in JobsFTests'
+// The notification of a monitor that drops while a started workout runs in the background is seen in CardioHistoryAndExercisesTests'
 // heart-rate workout, on the path that workout takes.
 using System;
 using System.Linq;
@@ -9,12 +9,12 @@ using Xunit;
 namespace App.Tests
 {
     [Collection("App")]
-    public class JobsITests
+    public class RatingRequestLaunchTests
     {
         private static readonly string[] Login = AppFixture.Login("alex");
         private readonly AppFixture _app;
 
-        public JobsITests(AppFixture app)
+        public RatingRequestLaunchTests(AppFixture app)
         {
             _app = app;
         }
