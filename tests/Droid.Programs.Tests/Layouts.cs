@@ -26,7 +26,7 @@ namespace Droid.Programs.Tests
         }
 
         private static string ResourcesBesideTests([CallerFilePath] string source = "") =>
-            Path.Combine(Path.GetDirectoryName(source), "..", "..", "004_CYRINOHealthDroid", "Resources");
+            Path.Combine(Path.GetDirectoryName(source), "..", "..", "CYRINO.Health.Droid", "Resources");
 
         public Layouts() : base(Application.Context) { }
 

@@ -61,9 +61,9 @@ namespace Droid.Training.Tests
         public TrainingViewsTests()
         {
             var dir = new DirectoryInfo(System.AppContext.BaseDirectory);
-            while (!Directory.Exists(Path.Combine(dir.FullName, "004_CYRINOHealthDroid")))
+            while (!Directory.Exists(Path.Combine(dir.FullName, "CYRINO.Health.Droid")))
                 dir = dir.Parent;
-            Host.ResourcesFolder = Path.Combine(dir.FullName, "004_CYRINOHealthDroid", "Resources");
+            Host.ResourcesFolder = Path.Combine(dir.FullName, "CYRINO.Health.Droid", "Resources");
             Host.RegisterResources(typeof(Resource));
             _context = new MvxAndroidBindingContext(Application.Context, _inflater);
         }

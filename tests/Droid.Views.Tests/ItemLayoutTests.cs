@@ -72,9 +72,9 @@ namespace Droid.Views.Tests
         {
             Host.RegisterResources(typeof(Resource));
             var dir = new DirectoryInfo(AppContext.BaseDirectory);
-            while (!Directory.Exists(Path.Combine(dir.FullName, "004_CYRINOHealthDroid")))
+            while (!Directory.Exists(Path.Combine(dir.FullName, "CYRINO.Health.Droid")))
                 dir = dir.Parent;
-            Host.ResourcesFolder = Path.Combine(dir.FullName, "004_CYRINOHealthDroid", "Resources");
+            Host.ResourcesFolder = Path.Combine(dir.FullName, "CYRINO.Health.Droid", "Resources");
             _context = new MvxAndroidBindingContext(Application.Context, _inflater);
         }
 

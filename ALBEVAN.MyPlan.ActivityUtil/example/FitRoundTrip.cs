@@ -1,6 +1,6 @@
 // 010 as a library: a run written to a FIT file, read back, and its calories counted from the heart-rate zones
-// that came back. From the root: dotnet run 010_ALBEVANMyPlanActivityUtil/example/FitRoundTrip.cs
-#:project ../010_ALBEVANMyPlanActivityUtil.csproj
+// that came back. From the root: dotnet run ALBEVAN.MyPlan.ActivityUtil/example/FitRoundTrip.cs
+#:project ../ALBEVAN.MyPlan.ActivityUtil.csproj
 using System;
 using System.IO;
 using System.Linq;
