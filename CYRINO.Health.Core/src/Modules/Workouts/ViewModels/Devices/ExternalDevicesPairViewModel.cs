@@ -459,14 +459,13 @@ namespace CYRINO.Health.Core.Modules.Workouts.ViewModels.Devices
         /// </summary>
         public async Task Return()
         {
-            var returnValue = _workoutService?.ActiveSessionController != null
-                && !_workoutService.ActiveSessionController.IsFinished
+            var isWorkoutRunning = _workoutService?.ActiveSessionController != null
+                && !_workoutService.ActiveSessionController.IsFinished;
+            var returnValue = isWorkoutRunning
                 ? CardioWorkoutState.CanBeContinued
                 : CardioWorkoutState.ShouldBeFinished;
             
-            if (_workoutService?.ActiveSessionController != null
-                && !_workoutService.ActiveSessionController.IsFinished
-                && ConnectedDevice == null)
+            if (isWorkoutRunning && ConnectedDevice == null)
             {
                 var remainWorkout = await AlertDialogService.ShowConfirmationDialog(
                     AppRes.Strings.TryScanAgainOrFinish,
