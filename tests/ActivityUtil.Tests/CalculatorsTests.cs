@@ -47,12 +47,13 @@ namespace ActivityUtil.Tests
             calories = calculator.CalculateCalories();
             Assert.Equal((101, 34, 135), (calories.FatCalories, calories.CarbCalories, calories.TotalCalories));
 
-            // Bike data wins over heart-rate zones: 200 W for an hour, zero power skipped.
+            // Bike data wins over heart-rate zones: each gap at the later sample's power, so the
+            // 1000 s up to the zero-power sample add nothing and 2600 s at 200 W give 520.
             hr.Channels["bike-data"] = new Activity.Channel { Events = { new BikeDataChannelEvent { Offset = 0, Power = 200 },
                 new BikeDataChannelEvent { Offset = 1000, Power = 0 }, new BikeDataChannelEvent { Offset = 1800, Power = 200 }, new BikeDataChannelEvent { Offset = 3600, Power = 200 } } };
             calculator = CalorieCalculatorFactory.GetCalorieCalculator(hr);
             Assert.IsType<BikePowerCalorieCalculator>(calculator);
-            Assert.Equal(720, calculator.CalculateCalories().TotalCalories);
+            Assert.Equal(520, calculator.CalculateCalories().TotalCalories);
 
             Assert.Null(CalorieCalculatorFactory.GetCalorieCalculator(WithChannel("location")));
         }

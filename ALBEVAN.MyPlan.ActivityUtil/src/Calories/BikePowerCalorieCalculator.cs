@@ -32,13 +32,13 @@ namespace ALBEVAN.MyPlan.ActivityUtil.Calories
                         if (lastOffset != null)
                         {
                             // Power divided by 3600 times seconds gives watt-hours. Each gap is
-                            // charged at the later sample's power, and samples with zero or
-                            // missing power are skipped.
+                            // charged at the later sample's power, so the time up to a zero-power
+                            // sample adds nothing; samples with missing power are skipped.
                             joulesOutput += ((evt.Power.Value / 3600.0) * (evt.Offset - lastOffset.Value));
                         }
-
-                        lastOffset = evt.Offset;
                     }
+
+                    lastOffset = evt.Offset;
                 }
             }
 
