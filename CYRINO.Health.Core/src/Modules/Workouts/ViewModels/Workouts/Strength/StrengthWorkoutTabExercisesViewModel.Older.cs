@@ -64,7 +64,7 @@ namespace CYRINO.Health.Core.Modules.Workouts.ViewModels.Workouts.Strength
 
             foreach (var exercise in _exercises)
             {
-                bool didComplete = listOfUserWorkoutExercisesWithDidComplete.Any(e => e.Any(e2 => e2.UserwWorkoutExerciseComplete));
+                bool didComplete = listOfUserWorkoutExercisesWithDidComplete.Any(e => e.Any(e2 => e2.ExerciseId == exercise.Id && e2.UserwWorkoutExerciseComplete));
                 exercises.Add((exercise, didComplete));
             }
 
