@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
@@ -72,6 +73,22 @@ namespace Core.Programs.Tests
 
                 var items = await new OverviewModel(world.StatusManager).GetProgressListingAsync(CancellationToken.None);
                 Assert.Equal("Walk daily", items.OfType<ProgressWeekItemViewModel>().Single().GoalText);
+            }
+        }
+
+        [Fact]
+        public async Task AWeekGoalWhoseWeekTheProgramNoLongerHasStillLeavesTheProgressTabListed()
+        {
+            using (var world = new ProgramWorld())
+            {
+                world.Program.FeatureToggle.HasSessionGroupGoals = true;
+                await world.Db.FullUpdateDbProgramAsync(world.Program, CancellationToken.None);
+                world.Status.UserSessionGroupGoals.Add(new UserSessionGroupGoal { UserProgramStatusId = world.Status.UserProgramStatusId, SessionGroupId = world.WeekNo(2).SessionGroupId, GoalText = "Walk daily", OrderBy = 2 });
+                world.Status.UserSessionGroupGoals.Add(new UserSessionGroupGoal { UserProgramStatusId = world.Status.UserProgramStatusId, SessionGroupId = Guid.NewGuid(), GoalText = "Sleep early", OrderBy = 4 });
+                world.Db.SaveProgramStatus(world.Status);
+
+                var items = await new OverviewModel(world.StatusManager).GetProgressListingAsync(CancellationToken.None);
+                Assert.Equal(new[] { "Walk daily", "Sleep early" }, items.OfType<ProgressWeekItemViewModel>().Select(w => w.GoalText));
             }
         }
     }

@@ -431,9 +431,9 @@ namespace CYRINO.Health.Core.Modules.Programs.Models
 
         private List<DailyStatsItemViewModel> GetUpdatedTrackGoalStatusItemsAsync(List<DailyStatsItemViewModel> defaultDailyStats, DBUserSessionGroupGoal goal)
         {
-            // Throws if the goal's SessionGroupId matches no session group, because FirstOrDefault
-            // yields null before Sessions is read.
-            var sessions = this.Program.SessionGroups.FirstOrDefault(x => x.SessionGroupId == goal.SessionGroupId).Sessions.ToList();
+            // A goal whose SessionGroupId matches no session group has no sessions, so all its days
+            // stay None.
+            var sessions = this.Program.SessionGroups.FirstOrDefault(x => x.SessionGroupId == goal.SessionGroupId)?.Sessions.ToList() ?? new List<SessionModel>();
             var histories = goal.GoalHistory.OrderBy(x => x.TrackingDate).ToList();
 
             foreach (var session in sessions)
