@@ -42,7 +42,7 @@ namespace CYRINO.Health.Core.Modules.Programs.Models
         }
 
         public bool HasProgressOverview => FeatureToggle != null && 
-            (FeatureToggle.HasMeasurements || FeatureToggle.HasProgramGoals || FeatureToggle.HasMeasurements);
+            (FeatureToggle.HasMeasurements || FeatureToggle.HasProgramGoals || FeatureToggle.HasSessionGroupGoals);
 
         /// <summary>
         /// Searches every session of every group and returns the first content with the id, or null
