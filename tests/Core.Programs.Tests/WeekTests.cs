@@ -1,10 +1,12 @@
 using System.Linq;
+using System.Threading;
 using System.Threading.Tasks;
 using CYRINO.Health.Core.Models.Dto;
 using CYRINO.Health.Core.Modules.Programs.Models;
 using CYRINO.Health.Core.Modules.Programs.ViewModels.Interrupters;
 using CYRINO.Health.Core.Modules.Programs.ViewModels.WeekDetails;
 using CYRINO.Health.Core.Modules.Programs.ViewModels.WeekDetails.TaskListItems;
+using CYRINO.ProgramService.Dto;
 using Xunit;
 
 namespace Core.Programs.Tests
@@ -25,6 +27,27 @@ namespace Core.Programs.Tests
                 Assert.Equal("open+going locked locked", Weeks());
                 world.StatusManager.CompleteContent(week1[1].SessionContentId);
                 Assert.Equal("open+done open locked", Weeks());
+            }
+        }
+
+        [Fact]
+        public async Task ACompletedRecoveryItemDoesNotCountTowardsTheWeekOrTheProgram()
+        {
+            using (var world = new ProgramWorld())
+            {
+                var day = world.WeekNo(1).Sessions.Single();
+                day.SessionContent.Add(new SessionContent { SessionId = day.SessionId, ContentType = ContentType.NoContent, ContentName = "Rest", OrderBy = 2 });
+                await world.Db.FullUpdateDbProgramAsync(world.Program, CancellationToken.None);
+                var week1 = day.SessionContent.ToList();
+                string Weeks() => string.Join(" ", new OverviewModel(world.StatusManager).GetSessionGroupItems()
+                    .Select(w => (w.Enabled ? "open" : "locked") + (w.IsCompleted ? "+done" : w.IsInProgress ? "+going" : "")));
+
+                world.StatusManager.CompleteContent(week1[2].SessionContentId);
+                world.StatusManager.CompleteContent(week1[0].SessionContentId);
+                Assert.Equal("open+going locked locked", Weeks());
+                world.StatusManager.CompleteContent(week1[1].SessionContentId);
+                Assert.Equal("open+done open locked", Weeks());
+                Assert.Equal(40f, world.StatusManager.GetStatusDetails().CompletionProgress.GetProgressPercent());
             }
         }
 

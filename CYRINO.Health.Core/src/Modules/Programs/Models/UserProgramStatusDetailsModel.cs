@@ -56,9 +56,9 @@ namespace CYRINO.Health.Core.Modules.Programs.Models
         }
 
         /// <summary>
-        /// TotalCount counts only completable content in the group, while CompletedCount counts
-        /// every completed status in its sessions. Example: 4 tasks plus 1 biometric record, with
-        /// all 5 completed, gives 5 of 4.
+        /// TotalCount counts only completable content in the group, and CompletedCount only the
+        /// completed statuses of that content. Example: 4 tasks plus 1 biometric record, with
+        /// all 5 completed, gives 4 of 4.
         /// </summary>
         public ProgressStatus GetSessionGroupCompletionProgress(System.Guid sessionGroupId)
         {
@@ -72,7 +72,7 @@ namespace CYRINO.Health.Core.Modules.Programs.Models
             var sessionContentStatuses = SessionContentStatuses.FindAll(s => sessionIds.Any(sid => sid == s.SessionId));
 
             progress.TotalCount = sessionContents.Count;
-            progress.CompletedCount = sessionContentStatuses.Count(cs => cs.CompletionDate.HasValue);
+            progress.CompletedCount = sessionContentStatuses.Count(cs => cs.CompletionDate.HasValue && sessionContents.Any(sc => sc.SessionContentId == cs.SessionContentId));
 
             return progress;
         }
