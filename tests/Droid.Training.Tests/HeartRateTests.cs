@@ -23,11 +23,12 @@ namespace Droid.Training.Tests
             public readonly List<int> Rates = new List<int>();
             public readonly List<DeviceModel> Found = new List<DeviceModel>();
             public readonly List<DeviceStatus> Statuses = new List<DeviceStatus>();
+            public bool Scanning;
 
             public void OnHeartRateUpdateRecived(HeartRateData details) => Rates.Add(details.Rate);
             public void OnDeviceDiscovered(DeviceModel device) => Found.Add(device);
             public void OnDeviceStatusChanged(DeviceModel device) => Statuses.Add(device.Status);
-            public void OnScanStatusChanged(bool isScanning) { }
+            public void OnScanStatusChanged(bool isScanning) => Scanning = isScanning;
         }
 
         /// <summary>Runs the main loop until the condition holds (or the time is up).</summary>
@@ -77,6 +78,44 @@ namespace Droid.Training.Tests
             manager.DisconnectDevice();
             RunUntil(() => listener.Statuses.Last() != DeviceStatus.Connected);
             Assert.Equal(DeviceStatus.DisconnectedManual, listener.Statuses.Last());
+            HeartRateStrap.SwitchOff();
+        }
+
+        [Fact]
+        public void ConnectingTheOriginalWayStopsTheScanOnceTheStrapIsFound()
+        {
+            var listener = new Listener();
+            var manager = BluetoothLEManager.Current;
+            manager.SetEventsListener(listener);
+            HeartRateStrap.SetRate(72);
+
+            manager.ConnectToDeviceOrig(new DeviceModel { Name = "HRM Strap", Address = "C4:7C:8D:6A:31:0E" });
+            RunUntil(() => listener.Statuses.Contains(DeviceStatus.Connected));
+            var scanningWhenConnected = listener.Scanning;
+            HeartRateStrap.SwitchOff();
+            RunUntil(() => listener.Statuses.Last() != DeviceStatus.Connected);
+
+            Assert.Contains(DeviceStatus.Connected, listener.Statuses);
+            Assert.False(scanningWhenConnected);
+        }
+
+        [Fact]
+        public void ANewScanBegunWhileAnEarlierOneRunsFindsAStrapSwitchedOnLateInItsOwnWindow()
+        {
+            var listener = new Listener();
+            var manager = BluetoothLEManager.Current;
+            manager.SetEventsListener(listener);
+
+            manager.StartScanningForDevices();
+            RunUntil(() => false, 8000);
+            manager.StartScanningForDevices();
+            RunUntil(() => false, 3500);
+            HeartRateStrap.SetRate(72);
+            RunUntil(() => listener.Found.Count > 0);
+            Assert.Single(listener.Found);
+            Assert.True(listener.Scanning);
+
+            manager.StopScanningForDevices();
             HeartRateStrap.SwitchOff();
         }
     }

@@ -34,6 +34,11 @@ namespace CYRINO.Health.Droid.Views.Training.Workouts.Helpers
 
         private bool _needToStopScanning;
 
+        /// <summary>
+        /// Counts the scans begun, so a watchdog left from an earlier scan leaves a newer one alone.
+        /// </summary>
+        private int _scanNumber;
+
         protected IBLEListener _eventsListener;
 
         protected BluetoothManager _manager;
@@ -217,6 +222,8 @@ namespace CYRINO.Health.Droid.Views.Training.Workouts.Helpers
                 {
                     if (BleHelper.IsSameDevices(foundDevice, device))
                     {
+                        StopScanningForDevices();
+
                         ConnectToDevice(foundDevice);
                     }
                     else if (_eventsListener != null)
@@ -379,6 +386,8 @@ namespace CYRINO.Health.Droid.Views.Training.Workouts.Helpers
                 _eventsListener.OnScanStatusChanged(true);
             }
 
+            int scanNumber = ++_scanNumber;
+
             Task.Factory.StartNew(() =>
             {
                 // Set on the worker thread, so a stop that comes in before this line runs is
@@ -393,9 +402,9 @@ namespace CYRINO.Health.Droid.Views.Training.Workouts.Helpers
                     // The loop runs until timePassed passes 10000, i.e. about 10.5 s with 500 ms
                     // steps.
                     timePassed += 500;
-                } while (_needToStopScanning && timePassed <= _scanTimeout);
+                } while (_needToStopScanning && scanNumber == _scanNumber && timePassed <= _scanTimeout);
 
-                if (_needToStopScanning)
+                if (_needToStopScanning && scanNumber == _scanNumber)
                 {
                     StopScanningForDevices();
 
