@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Net;
 using System.Net.Http;
 using System.Net.Sockets;
@@ -10,6 +12,9 @@ using CYRINO.Health.Core.Entity.Net;
 using CYRINO.Health.Core.Enums;
 using CYRINO.Health.Core.Services;
 using CYRINO.Health.Core.Services.Interfaces;
+using CYRINO.Mobile.Analytics;
+using CYRINO.Mobile.Analytics.Interfaces;
+using CYRINO.Mobile.Util;
 using Xunit;
 
 namespace Core.Tests
@@ -39,6 +44,24 @@ namespace Core.Tests
                     return ExceptionResponse<T>(e, url, false);
                 }
             }
+        }
+
+        /// <summary>
+        /// An analytics backend that notes the timed events, with the failure named on an end.
+        /// </summary>
+        class TimedEvents : IAnalyticsService
+        {
+            public readonly List<string> Lines = new List<string>();
+
+            public void TrackTimedEventStart(string eventName, Dictionary<string, string> parameters) { lock (Lines) Lines.Add("start " + eventName); }
+            public void TrackTimedEventEnd(string eventName, Dictionary<string, string> additionalParameters)
+            {
+                lock (Lines) Lines.Add("end " + eventName + (additionalParameters.TryGetValue("Exception event name", out var failure) ? " " + failure : ""));
+            }
+            public void SetUserIdentifierProvider(IUserIdentifierProvider provider) { }
+            public void TrackEvent(string eventName, Dictionary<string, string> parameters) { }
+            public void TrackView(string viewName, Dictionary<string, string> parameters) { }
+            public void ReportException(Exception exception, Dictionary<string, string> parameters, bool isFatal) { }
         }
 
         private readonly HttpListener _listener = new HttpListener();
@@ -90,6 +113,26 @@ namespace Core.Tests
             Assert.Equal(NetworkStatus.Unauthorized, (await api.Get<Package>(_base + "401")).Status);
             Assert.Equal(NetworkStatus.NotFound404, (await api.Get<Package>(_base + "404")).Status);
             Assert.Equal(NetworkStatus.ServiceUnavailable, (await api.Get<Package>(_base + "slow", 300)).Status);
+        }
+
+        [Fact]
+        public async Task TimedCallEventsEnd_AndAFailureIsNamedOnTheEnd()
+        {
+            var events = new TimedEvents();
+            Analytics.SetAnalytics(new List<IAnalyticsService> { events });
+            try
+            {
+                var api = new Api(new WebWorker(new ClientProvider()));
+                await api.Get<Package>(_base + "package");
+                await api.Get<Package>(_base + "404");
+            }
+            finally
+            {
+                Analytics.SetAnalytics(new List<IAnalyticsService>());
+            }
+
+            Assert.Equal(new[] { $"start {_base}package", $"end {_base}package", $"start {_base}{{int}}", $"end {_base}{{int}} Service Call HttpException - NotFound 404" },
+                events.Lines.Where(l => l.Contains(_base)));
         }
     }
 }

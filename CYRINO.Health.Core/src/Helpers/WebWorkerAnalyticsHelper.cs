@@ -176,7 +176,7 @@ namespace CYRINO.Health.Core.Helpers
 
             public void Stop()
             {
-                Analytics.TrackTimedEventStart(_name, _data);
+                Analytics.TrackTimedEventEnd(_name, _data);
             }
 
             public void AddParameter(string key, string value)
