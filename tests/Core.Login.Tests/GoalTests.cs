@@ -1,9 +1,15 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
+using System.Net;
+using System.Net.Http;
+using System.Threading;
 using System.Threading.Tasks;
+using System.Web;
 using CYRINO.GoalService.Dto.Request;
 using CYRINO.GoalService.Dto.Response;
+using CYRINO.Health.Core;
 using CYRINO.Health.Core.Entity.Net;
 using CYRINO.Health.Core.Enums;
 using CYRINO.Health.Core.Modules.Coach.Services.Entities.Db;
@@ -13,6 +19,7 @@ using CYRINO.Health.Core.Modules.Goals.Services;
 using CYRINO.Health.Core.Modules.Goals.Services.Interfaces;
 using CYRINO.Health.Core.Modules.Goals.ViewModels.Calendar;
 using CYRINO.Health.Core.Modules.Login.Services.Entities.Db;
+using CYRINO.Health.Core.Services.Interfaces;
 using CYRINO.Health.Core.Services.Membership;
 using Xunit;
 
@@ -110,6 +117,42 @@ namespace Core.Login.Tests
             Assert.Equal(2, calendar.MonthOffset);
             Assert.Equal("Goal 1", calendar.DisplayTitle);
             Assert.Equal("End Goal", calendar.ActionMenuText);
+        }
+
+        [Fact]
+        public async Task TrackingHistoryAsksForDatesTheServerReadsAlike_OnABritishDevice()
+        {
+            var server = new GoalServer();
+            var culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("en-GB");
+            try
+            {
+                var response = await new GoalApiService(new WebWorker(server)).GetUserGoalTrackingHistoryAsync("sso", 42, Guid.NewGuid(),
+                    new DateTime(2024, 5, 13), new DateTime(2024, 5, 19, 23, 59, 59), CancellationToken.None);
+                Assert.Equal(NetworkStatus.Success, response.Status);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
+
+            var query = HttpUtility.ParseQueryString(server.Asked.Query);
+            Assert.Equal(new DateTime(2024, 5, 13), DateTime.Parse(query["startDate"], CultureInfo.InvariantCulture));
+            Assert.Equal(new DateTime(2024, 5, 19, 23, 59, 59), DateTime.Parse(query["endDate"], CultureInfo.InvariantCulture));
+        }
+
+        /// <summary>The goal server: answers with an empty goal and keeps the address asked for.</summary>
+        private class GoalServer : HttpMessageHandler, IHttpClientProvider
+        {
+            public Uri Asked;
+
+            public HttpClient GetClient() => new HttpClient(this, false);
+
+            protected override Task<HttpResponseMessage> SendAsync(HttpRequestMessage request, CancellationToken cancellationToken)
+            {
+                Asked = request.RequestUri;
+                return Task.FromResult(new HttpResponseMessage(HttpStatusCode.OK) { Content = new StringContent("{}") });
+            }
         }
 
         private static T Add<T>(List<T> list, T item)

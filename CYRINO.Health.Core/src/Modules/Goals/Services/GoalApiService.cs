@@ -200,9 +200,8 @@ namespace CYRINO.Health.Core.Modules.Goals.Services {
         ///     Gets tracking list of user goal 
         /// </summary>
         public async Task<ResponseWrapper<UserGoalResponse>> GetUserGoalTrackingHistoryAsync(string ssoid, int partyId, Guid userGoalId, DateTime startDate, DateTime endDate, CancellationToken token) {
-            // The dates are inserted with default DateTime formatting and no URL encoding, so the
-            // query text depends on the device culture.
-            var url = $"{AppSettings.BaseGoalUrlAzure}/user/{partyId}/trackinghistory/{userGoalId}?startDate={startDate}&endDate={endDate}";
+            // The dates go out in the round-trip (ISO 8601) form, escaped, whatever the device culture.
+            var url = $"{AppSettings.BaseGoalUrlAzure}/user/{partyId}/trackinghistory/{userGoalId}?startDate={Uri.EscapeDataString(startDate.ToString("o"))}&endDate={Uri.EscapeDataString(endDate.ToString("o"))}";
             var responseResult = new ResponseWrapper<UserGoalResponse>(NetworkStatus.Success);
             try {
                 // As with the other member calls, the SSO id is set before the request.
