@@ -1,10 +1,14 @@
+using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.IO;
 using Android.Views;
 using CYRINO.Health.Core.Modules.Main.ViewModels.Home;
 using CYRINO.Health.Droid.Infrastructure;
 using CYRINO.Health.Droid.Infrastructure.Converters;
 using CYRINO.Health.Droid.Infrastructure.Helpers;
+using MvvmCross.Platform;
+using MvvmCross.Platform.Droid.Platform;
 using Xunit;
 
 namespace Droid.Tests
@@ -64,6 +68,30 @@ namespace Droid.Tests
         {
             Assert.Contains(typeof(HomeViewModel), ViewModelTypeHelper.ResolveInterfaceTypes(typeof(IHomeViewModel)));
             Assert.Equal(new[] { typeof(HomeViewModel) }, ViewModelTypeHelper.ResolveInterfaceTypes(typeof(HomeViewModel)));
+        }
+
+        [Fact]
+        public void MapOpensAtTheCoordinatesInADeviceLanguageWithDecimalCommas()
+        {
+            var top = new MvxAndroidLifetimeMonitor();
+            Mvx.RegisterSingleton<IMvxAndroidCurrentTopActivity>(top);
+            top.OnActivityResumed(new Android.App.Activity());
+            var culture = CultureInfo.CurrentCulture;
+            var error = Console.Error;
+            var log = new StringWriter();
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            Console.SetError(log);
+            try
+            {
+                new ExternalMaps().OpenMap(52.5219, 13.4132, "Alexanderplatz 1");
+            }
+            finally
+            {
+                Console.SetError(error);
+                CultureInfo.CurrentCulture = culture;
+            }
+
+            Assert.Contains("dat=geo:52.5219,13.4132?q=Alexanderplatz%201 ", log.ToString());
         }
     }
 }

@@ -12,12 +12,12 @@ namespace CYRINO.Health.Droid.Infrastructure.Helpers
     public class ExternalMaps : Core.IExternalMaps
     {
         /// <summary>
-        /// The address is URI-encoded and used as the query. The coordinates are formatted with the
-        /// current culture's ToString.
+        /// The address is URI-encoded and used as the query. The coordinates are written with a
+        /// decimal point, whatever the device language.
         /// </summary>
         public void OpenMap(double latitude, double longitude, string address)
         {
-            var gmmIntentUri = Uri.Parse($"geo:{latitude},{longitude}?q={Uri.Encode(address)}");
+            var gmmIntentUri = Uri.Parse(System.FormattableString.Invariant($"geo:{latitude},{longitude}?q={Uri.Encode(address)}"));
             var mapIntent = new Intent(Intent.ActionView, gmmIntentUri);
             // The package is pinned, so only that maps app can handle this intent. If it is not
             // installed, StartActivity throws ActivityNotFoundException.
