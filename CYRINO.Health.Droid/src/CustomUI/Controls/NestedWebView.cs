@@ -105,10 +105,12 @@ namespace CYRINO.Health.Droid.CustomUI.Controls
 							trackedEvent.OffsetLocation(0, -mScrollOffset[1]);
 							mNestedOffsetY += mScrollOffset[1];
 						}
+						int oldScrollY = ScrollY;
 						result = base.OnTouchEvent(trackedEvent);
-						// The whole Y offset is passed as consumed and the full deltaY as
-						// unconsumed, so the parent can scroll on past the end of the page.
-						if (DispatchNestedScroll(0, mScrollOffset[1], 0, deltaY, mScrollOffset))
+						// What the page scrolled is passed as consumed and only the rest as
+						// unconsumed, so the parent scrolls on only past the end of the page.
+						int scrolledY = ScrollY - oldScrollY;
+						if (DispatchNestedScroll(0, scrolledY, 0, deltaY - scrolledY, mScrollOffset))
 						{
 							trackedEvent.OffsetLocation(0, mScrollOffset[1]);
 							mNestedOffsetY += mScrollOffset[1];
