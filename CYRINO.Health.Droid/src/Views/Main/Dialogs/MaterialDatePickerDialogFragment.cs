@@ -8,7 +8,9 @@ using Android.Support.V7.App;
 namespace CYRINO.Health.Droid.Views.Main.Dialogs
 {
 	/// <summary>
-	/// A fixed Java name, so Android can find the class again when it recreates the fragment.
+	/// A fixed Java name and a parameterless constructor, so Android can find and build the class
+	/// again when it recreates the fragment. A rotation keeps this instance, with its dates and
+	/// listener, as it keeps the screens that open the picker.
 	/// </summary>
 	[Register("lt.app.health.droid.views.main.MaterialDatePickerDialogFragment")]
 	public class MaterialDatePickerDialogFragment : AppCompatDialogFragment
@@ -16,6 +18,14 @@ namespace CYRINO.Health.Droid.Views.Main.Dialogs
 		private DateTime _date;
 		private readonly DateTime _minDate;
 		private readonly DatePickerDialog.IOnDateSetListener _listener;
+
+		/// <summary>
+		/// For Android, when it restores the fragment after the process has ended: the dialog
+		/// brings back the date it showed, but no listener, so a date picked then reaches no screen.
+		/// </summary>
+		public MaterialDatePickerDialogFragment()
+		{
+		}
 
 		/// <summary>
 		/// Leaving minDate at its default means no lower limit is set.
@@ -28,6 +38,7 @@ namespace CYRINO.Health.Droid.Views.Main.Dialogs
 			_date = date;
 			_minDate = minDate;
 			_listener = listener;
+			RetainInstance = true;
 		}
 
 		public override Dialog OnCreateDialog(Bundle savedState)
